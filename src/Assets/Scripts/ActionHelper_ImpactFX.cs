@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class ActionHelper_ImpactFX : MonoBehaviour
+{
+public Transform	m_spawnPoint;
+
+
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PetSkill : MonoBehaviour
+{
+    public int m_temp;
+}

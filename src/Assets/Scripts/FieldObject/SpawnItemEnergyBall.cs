@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpawnItemEnergyBall : MonoBehaviour
+{
+	public bool isSpawnItemEnergyBall = false;
+}

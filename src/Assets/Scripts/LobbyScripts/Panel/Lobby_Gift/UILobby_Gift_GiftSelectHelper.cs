@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class UILobby_Gift_GiftSelectHelper : MonoBehaviour {
+}

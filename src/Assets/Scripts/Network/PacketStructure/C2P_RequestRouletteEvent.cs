@@ -1,0 +1,34 @@
+using UnityEngine;
+using System;
+
+using SNetwork;
+
+using Shared;
+
+namespace Packet_C2P
+{
+	public class C2P_RequestRouletteEvent : INetSerialize, INetPacket
+	{		
+		public C2P_RequestRouletteEvent()
+		{
+		}
+
+		public CryptType GetCrypt()
+		{
+			return CryptType.AES;
+		}		
+
+		public UInt16 GetProtocol()
+		{
+			return (UInt16) EPacketProtocol.C2P_REQUEST_ROULETTE_EVENT;
+		}		
+
+		public void Read( SNetReader Reader )
+		{
+		}
+
+		public void Write( SNetWriter Writer )
+		{
+		}
+	}
+}

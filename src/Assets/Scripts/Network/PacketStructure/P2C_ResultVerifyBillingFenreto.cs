@@ -1,0 +1,44 @@
+using UnityEngine;
+using System;
+
+using SNetwork;
+
+using Shared;
+
+namespace Packet_C2P
+{
+	public class P2C_ResultVerifyBillingFenreto : INetSerialize, INetPacket
+	{
+		public UInt16 m_Result;		// 요청 결과(EResult)
+		public String m_VerifyType;	// 검증 종류
+		public String m_Response;	// 응답 JSON
+		
+		public P2C_ResultVerifyBillingFenreto()
+		{
+		}
+
+		public CryptType GetCrypt()
+		{
+			return CryptType.XOR;
+		}		
+
+		public UInt16 GetProtocol()
+		{
+			return (UInt16) EPacketProtocol.P2C_RESULT_VERIFY_BILLING_FENRETO;
+		}		
+
+		public void Read( SNetReader Reader )
+		{
+			if ( Reader.Read( out m_Result ) == false ) { return; }
+			if ( Reader.Read( out m_VerifyType ) == false ) { return; }
+			if ( Reader.Read( out m_Response ) == false ) { return; }
+		}
+
+		public void Write( SNetWriter Writer )
+		{
+			Writer.Write( m_Result );
+			Writer.Write( m_VerifyType );
+			Writer.Write( m_Response );
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//------------------------------------
+// old!!!
+public class SpawnedObject_Controller : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TutorialPlayUI04Control : MonoBehaviour {
+	
+#region PUBLIC
+	public UILabel m_labelDescription = null;
+#endregion
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class TutorialPlayUI06Control : MonoBehaviour {
+
+#region PUBLIC
+	public UIButtonMessage m_buttonMessage = null;
+	public UILabel m_labelDescription = null;
+	public GameObject m_indicator = null;
+#endregion
+	
+#region UNITY EVENT
+	private void Awake() {
+		if (m_indicator)
+			m_indicator.SetActive(false);
+	}
+#endregion
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TutorialPlayUI10Control : MonoBehaviour {
+
+#region PUBLIC
+	public UILabel m_labelDescription = null;
+#endregion
+}

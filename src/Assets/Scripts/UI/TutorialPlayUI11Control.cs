@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TutorialPlayUI11Control : MonoBehaviour {
+
+#region PUBLIC
+	public UILabel m_labelDescription = null;
+	public GameObject m_indicator = null;
+#endregion
+	
+#region UNITY EVENT
+	private void Awake() {
+		m_indicator.SetActive(false);
+	}
+#endregion
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIPlay_BoosterSlot : MonoBehaviour
+{
+    public UISprite m_iconOn;
+}

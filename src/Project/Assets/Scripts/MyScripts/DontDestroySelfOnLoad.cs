@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroySelfOnLoad : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Player_ItemControl : MonoBehaviour 
+{
+
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIPlay_Life_Info : MonoBehaviour 
+{
+	
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UIPlay_EnchantEffect_Helper : MonoBehaviour
+{
+}

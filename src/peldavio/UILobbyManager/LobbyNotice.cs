@@ -1,0 +1,14 @@
+using System;
+public class LobbyNotice
+{
+    public string Notice
+    {
+        get;
+        set;
+    }
+    public DateTime RecvTime
+    {
+        get;
+        set;
+    }
+}
