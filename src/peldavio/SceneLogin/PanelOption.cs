@@ -3,7 +3,7 @@ using UnityEngine;
 public class PanelOption : MonoBehaviour
 {
 	
-	FacebookSignInDelegate m_FacebookDelegate;
+	PluginManager.FacebookSignInDelegate m_FacebookDelegate;
     [SerializeField]
     public GameObject[] m_BgmState;
     [SerializeField]

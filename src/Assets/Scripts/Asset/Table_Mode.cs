@@ -183,7 +183,7 @@ public class AssetTable_Mode
         if (stage != null)
         {
 			if (modeData.m_conditionClearStage > stage.Stage 
-			||	(modeData.m_conditionClearStage == stage.Stage && stage.MissionState != (byte)CGameDefine.eMISSIONSTATE.MISSIONSTATE_CLEAR))
+			||	(modeData.m_conditionClearStage == stage.Stage && stage.MissionState != (byte)CGameDefine.MissionState.Mission_Clear))
 			{
 				StageMapXml xml = AssetTable.Instance.m_StageTable.m_stageMapXml;
 				if (xml != null)
@@ -249,7 +249,7 @@ public class AssetTable_Mode
                 CStageData stage = userData.GetStageData(modeData.m_conditionClearStage);
                 if (stage != null)
                 {
-                    if (stage.MissionState != (byte)CGameDefine.eMISSIONSTATE.MISSIONSTATE_CLEAR)
+                    if (stage.MissionState != (byte)CGameDefine.MissionState.Mission_Clear)
                     {
                         return false;
                     }
@@ -271,7 +271,7 @@ public class AssetTable_Mode
                     CStageData stage = userData.GetStageData(modeData.m_conditionClearStage);
                     if (stage != null)
                     {
-                        if (stage.MissionState != (byte)CGameDefine.eMISSIONSTATE.MISSIONSTATE_CLEAR)
+                        if (stage.MissionState != (byte)CGameDefine.MissionState.Mission_Clear)
                         {
                             return false;
                         }

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-using Asset_Common;
+using static Asset_Common;
 using Shared;
 
 

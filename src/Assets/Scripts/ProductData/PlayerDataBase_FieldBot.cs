@@ -1,6 +1,7 @@
 using UnityEngine;
 
-using Asset_Common;
+using static Asset_Common;
+using Shared;
 
 [System.Serializable]
 public class FieldBot_Behaviour

@@ -1,7 +1,8 @@
 using System;
 using UnityEngine;
 
-using Asset_Common;
+using static Asset_Common;
+using Shared;
 
 /// 화면에 등장할 캐릭터 정보
 [System.Serializable]

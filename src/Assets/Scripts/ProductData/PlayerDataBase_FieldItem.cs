@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-using Asset_Common;
+using static Asset_Common;
 using Shared;
 
 

@@ -122,7 +122,7 @@ public class Trigger_EnemyCollision : MonoBehaviour
 
     private bool ExplodeLifeBackByActionShield()
     {
-        if (DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.IsOn(Enchant.Effect_X1Life))
+        if (DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.IsOn(Enchant.Effect.X1Life))
         {
             ExplodeLifeBack();
             return true;

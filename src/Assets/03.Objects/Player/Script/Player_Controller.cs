@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Asset_Common;
+using static Asset_Common;
 
 /// <summary>
 /// 플레이어의 컨트롤러 (이동 속도라던가 갖가지 setting value. player move controller)

@@ -169,7 +169,7 @@ public class SetupPlay : MonoBehaviour
 			pCFocus.targets[0] = pControl.m_startSetupInner.m_mainCameraLookAt;
 			pCFocus.SetupTarget();
 
-			if(AssetTable.Instance.m_StageTable.m_spawnStageType != AssetTable.SpawnStageType.Play)
+			if(AssetTable.Instance.m_StageTable.m_spawnStageType != StageTable.StageSpawnType.eNone)
 			{
 				pCFocus.SetupCamOffsetY(m_startSetupOuter.m_yCamOffsetInBlockStage);
 			}

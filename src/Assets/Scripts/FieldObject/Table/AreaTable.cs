@@ -4,7 +4,7 @@ using System;
 using System.Text;
 using UnityEngine;
 using PathologicalGames;
-using Asset_Common;
+using static Asset_Common;
 
 [System.Serializable]
 public class Area

@@ -52,7 +52,7 @@ public class UINewLobby_StageInfo_Ranking : MonoBehaviour {
 			}
 			else
 			{
-				Shared.FriendInfo friendInfo = FriendManager.GetInstance().GetFriendInfo(_UserKey);
+				FriendInfo friendInfo = FriendManager.GetInstance().GetFriendInfo(_UserKey);
 				if (friendInfo != null)
 				{
 					_url = accountManager.BuddyList[_UserKey].ProfileImageUrl;

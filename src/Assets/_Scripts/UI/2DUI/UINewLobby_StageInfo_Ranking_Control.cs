@@ -383,7 +383,7 @@ public class UINewLobby_StageInfo_Ranking_Control : MonoBehaviour
 		// 서버에서 받은 하트 요청 정보.
 		CSendHeartData sendHeartData = userData.SendHeartList.Find(e => e.FriendID == userID);
 
-		Shared.FriendInfo friendInfo;
+		FriendInfo friendInfo;
 
 		if (FriendManager.GetInstance().GetFriendList().TryGetValue(userID, out friendInfo))
 		{

@@ -15,6 +15,7 @@ public class LocalizeManager : MonoBehaviour
             return m_instance;
         }
     }
+    public static LocalizeManager GetInstance() { return Instance; }
 
     public CLanguage[] LanguageList;
 
@@ -34,7 +35,7 @@ public class LocalizeManager : MonoBehaviour
         _SetLanguage();
     }
 
-    public void LoadTable(bool _SystemTable)
+    public void LoadTable(bool _SystemTable = false)
     {
         CLanguage _Language = null;
         for (int i = 0, max = LanguageList.Length; i < max; i++)

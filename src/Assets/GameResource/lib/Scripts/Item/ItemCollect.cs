@@ -2,7 +2,7 @@ using UnityEngine;
 
 using PathologicalGames;
 
-using Asset_Common;
+using static Asset_Common;
 
 /**
  * @file ItemCollect.cs

@@ -3,7 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-using Asset_Common;
+using static Asset_Common;
 using PathologicalGames;
 /**
  * @file ItemHelper.cs

@@ -139,7 +139,7 @@ public class UIStartManager : MonoBehaviour {
 
 			// 2014.02.14 lookup-table
 			PatchManager.BundleType Type = PatchManager.BundleType.Tables;
-			while(Type < PatchManager.BundleType.StageAnimation) {
+			while(Type < PatchManager.BundleType.MAX) {
 				yield return StartCoroutine( Singleton<PatchManager>.GetInstance().LoadData(Type) );
 				Type = Type + 1;
 			}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Asset_Common;
+using static Asset_Common;
 using PathologicalGames;
 
 public class PetSkill_CreateItemPerCoolTime : MonoBehaviour

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Asset_Common;
+using static Asset_Common;
 
 public class PetSkill_Passive : MonoBehaviour
 {
