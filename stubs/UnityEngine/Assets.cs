@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): assets and their loading. Resources.Load reads the data files shipped
 // with the game (Data/Resources beside the program: text becomes a TextAsset); art that is not shipped comes back as
-// a blank placeholder object of the asked type. WWW reads local files and http URLs, URLs listed in Data/UrlMap.txt
-// from folders on this machine (asset bundles: folders of files); AsyncOperation tracks a scene load. Nothing is
-// decoded or drawn.
+// a blank placeholder object of the asked type. WWW reads local files, and the URLs listed in Data/UrlMap.txt from
+// folders on this machine (asset bundles: folders of files); it reaches no other host. AsyncOperation tracks a scene
+// load. Nothing is decoded or drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -338,11 +337,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Reads a URL: one under a prefix listed in UrlMap, file:// and plain paths from this machine, other http(s)
-	/// through HttpClient. Done when read.</summary>
+	/// <summary>Reads a URL: one under a prefix listed in UrlMap, file:// and plain paths from this machine. Other
+	/// addresses fail as an unreachable host would: the player does not reach the internet. Done when read.</summary>
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient s_http = new HttpClient();
 		readonly Task<byte[]> m_task;
 
 		public WWW(string url)
@@ -363,6 +361,8 @@ namespace UnityEngine
 			m_task = Fetch(url, new WWWForm { m_raw = postData });
 		}
 
+		public WWW(string url, byte[] postData, System.Collections.Generic.Dictionary<string, string> headers) : this(url, postData) { }
+
 		static async Task<byte[]> Fetch(string url, WWWForm form)
 		{
 			string mapped = UrlMap.Resolve(url);
@@ -372,11 +372,7 @@ namespace UnityEngine
 				return await File.ReadAllBytesAsync(new Uri(url).LocalPath);
 			if (!url.StartsWith("http://") && !url.StartsWith("https://"))
 				return await File.ReadAllBytesAsync(url);
-			HttpResponseMessage response = form == null
-				? await s_http.GetAsync(url)
-				: await s_http.PostAsync(url, new ByteArrayContent(form.data));
-			response.EnsureSuccessStatusCode();
-			return await response.Content.ReadAsByteArrayAsync();
+			throw new IOException("Cannot connect to destination host (" + url + " is not mapped to this machine in Data/UrlMap.txt)");
 		}
 
 		public string url { get; private set; }

@@ -51,7 +51,10 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
 
-	public class GUISkin : Object { }
+	public class GUISkin : Object
+	{
+		public GUIStyle window { get; set; } = new GUIStyle();
+	}
 
 	public class GUIStyle { }
 
@@ -75,6 +78,7 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		public static void BeginArea(Rect screenRect) { }
+		public static void BeginArea(Rect screenRect, string text, GUIStyle style) { }
 		public static void EndArea() { }
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static bool Button(string text, params GUILayoutOption[] options) { return false; }

@@ -268,6 +268,7 @@ namespace UnityEngine
 		public float length { get { return clip != null ? clip.length : 1.0f; } }
 		public float time { get { return m_playing ? (Time.time - m_startTime) * speed : 0.0f; } set { m_startTime = Time.time - value / (speed == 0.0f ? 1.0f : speed); } }
 		public float normalizedTime { get { return time / length; } set { time = value * length; } }
+		public static implicit operator bool(AnimationState state) { return state != null; }
 		public void AddMixingTransform(Transform mix) { }
 		public void AddMixingTransform(Transform mix, bool recursive) { }
 	}
@@ -334,6 +335,7 @@ namespace UnityEngine
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 		public AnimationState CrossFadeQueued(string animation) { Play(animation); return this[animation]; }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength) { Play(animation); return this[animation]; }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { Play(animation); return this[animation]; }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { Play(animation, mode); return this[animation]; }
 		public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
@@ -372,6 +374,7 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { m_parameters[name] = value; }
 		public void SetTrigger(string name) { m_parameters[name] = true; }
 		public void Play(string stateName) { m_parameters["@state"] = stateName; }
+		public void Play(int stateNameHash) { m_parameters["@state"] = stateNameHash; }
 	}
 
 	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }

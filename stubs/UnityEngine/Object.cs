@@ -194,6 +194,8 @@ namespace UnityEngine
 						AddComponent(required);
 			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
+			if (c is MonoBehaviour)
+				Serialization.InitFields(c);
 			c.m_gameObject = this;
 			m_components.Add(c);
 			Engine.OnComponentAdded(c);

@@ -19,6 +19,12 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
+	public static class AndroidJNI
+	{
+		public static int AttachCurrentThread() { return 0; }
+		public static int DetachCurrentThread() { return 0; }
+	}
+
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) : base(className) { }

@@ -42,6 +42,21 @@ namespace UnityPlayer
 			}
 			root.AddComponent<LogoWatcher>();
 			SceneFiller.Fill(root);
+
+			// The string tables: the system table shipped with the game, the rest from the patch's Tables bundle.
+			GameObject localize = new GameObject("LocalizeManager");
+			LocalizeManager manager = localize.AddComponent<LocalizeManager>();
+			manager.LanguageList = new[]
+			{
+				new CLanguage
+				{
+					m_Language = SystemLanguage.English,
+					m_SystemTable = Resources.Load<TextAsset>("Localize/SystemText_English"),
+					m_TableFileName = "TextTable_English",
+					m_SizeRatio = 1.0f,
+				},
+			};
+			SceneFiller.Fill(localize);
 		}
 
 		/// <summary>Prints each logo as it is shown and as it has faded out (the player has no screen).</summary>

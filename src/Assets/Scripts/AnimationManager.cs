@@ -62,6 +62,8 @@ public class AnimationManager : MonoBehaviour
     /// </summary>
     public enum PlayerAnimationID : int
     {
+        CASE_NONE                   = -1,
+
         CASE_RUN                    = 0,
         CASE_JUMP1                  = 1,
         CASE_JUMP2                  = 2,

@@ -987,7 +987,7 @@ public class Asset_Common
 			return false;
 		}
 
-		return userData.StageList.Exists(e => e.Stage == iCheckValue && e.MissionState == (byte)CGameDefine.MissionState.Success);
+		return userData.StageList.Exists(e => e.Stage == iCheckValue && e.MissionState == (byte)CGameDefine.MissionState.Mission_Clear);
 	}
 
 	private static bool CheckLevel(Dictionary<CGameDefine.LockType, int> dicLock)
@@ -1074,7 +1074,7 @@ public class Asset_Common
 			return false;
 		}
 
-		return userData.StageList.Exists(e => e.Stage == iCheckValue && e.MissionState == (byte)CGameDefine.MissionState.Success);
+		return userData.StageList.Exists(e => e.Stage == iCheckValue && e.MissionState == (byte)CGameDefine.MissionState.Mission_Clear);
 	}
 
 	private static bool CheckGateway(Dictionary<CGameDefine.LockType, int> dicLock)

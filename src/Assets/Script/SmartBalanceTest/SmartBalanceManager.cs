@@ -15,6 +15,19 @@ public class SmartBalanceManager {
         MAX
     }
 
+    // AddSpawn 의 스폰 종류
+    public static class SMART_BALANCE_SPAWN_WISE
+    {
+        public const int eCoinBox = 0;      // Trigger_SpawnItem
+        public const int SMART_SPAWN = 1;   // Trigger_Spawn_Smart
+    }
+
+    // AddSpawnZombie 의 좀비 수
+    public static class SMART_BALANCE_SPAWN_ZOMBIE_WISE
+    {
+        public const int NORMAL_SPAWN = 1;
+    }
+
     public class Spawn
     {
         public BetterList<Trigger_SpawnItem> ListSpawn;

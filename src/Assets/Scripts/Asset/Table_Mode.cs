@@ -300,7 +300,7 @@ public class AssetTable_Mode
 			short achieveStarTotCount = 0;
 			for (short i=0, iEnd=(short)userData.StageList.Count; i<iEnd; ++i)
 			{
-				stageInfo = xmlInfo.GetStageMapData(userData.StageList[i].Stage);
+				stageInfo = xmlInfo.GetStageMapData((short)userData.StageList[i].Stage);
 				if (stageInfo == null || stageInfo.m_stageType == Asset_Common.StageType.Stage_Gateway)
 				{
 					continue;

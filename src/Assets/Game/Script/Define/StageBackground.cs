@@ -3,7 +3,7 @@ using UnityEngine;
 // 스테이지 배경 묶음 : 한 번에 하나만 켜고, 다음 배경으로 바꿀 수 있다
 public class StageBackground : MonoBehaviour
 {
-	public GameObject[] m_backgrounds;
+	public GameObject[] m_backgrounds = new GameObject[0];
 
 	private int m_current = 0;
 

@@ -85,7 +85,7 @@ public class MainShop_Helper : MonoBehaviour {
 
     public void RefreshUpdateCashSlot(UINewLobby_Cash_SlotHelper.eType type) {
         for (int i = 0; i < m_cashSlotHelper.Length; i++) {
-            if (m_cashSlotHelper[i].m_type == UINewLobby_Cash_SlotHelper.eType.eTypeNone) {
+            if (m_cashSlotHelper[i].m_type == UINewLobby_Cash_SlotHelper.eType.None) {
                 m_cashSlotHelper[i].InitSlot();
             } else {
                 if (m_cashSlotHelper[i].m_type == type) {

@@ -56,6 +56,9 @@ public class UIModalControl : MonoBehaviour
 
 	void Awake()
 	{
+		// 어느 씬에서나 쓴다 (PluginManager 등)
+		DontDestroyOnLoad(gameObject);
+
 		SetActiveUI(false, false);
 	}
 

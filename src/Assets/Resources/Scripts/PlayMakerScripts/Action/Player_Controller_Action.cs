@@ -1478,7 +1478,7 @@ public class Player_Controller : MonoBehaviour
     }    
 
 
-    public void SetGearInfo(bool activeGear, int typeGear, float speedGear, float gravityGear, bool likeJump, float heightGear)
+    public void SetGearInfo(bool activeGear, int typeGear, float speedGear, float gravityGear, bool likeJump = false, float heightGear = 0)
     {
         StopCoroutine_VerticalSpeedChangeDelayTime();
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 // 스테이지 블록들 : 블록마다 land set 과 object set 하나를 만들어 두고, 캐릭터가 지나가는 블록과 다음 블록만 켠다
 public class StageBlockInfo : MonoBehaviour
 {
-	public StageBlockPrefab[] m_stageBlocks;
+	public StageBlockPrefab[] m_stageBlocks = new StageBlockPrefab[0];
 
 	private List<GameObject> m_blockInstances = new List<GameObject>();
 

@@ -117,7 +117,7 @@ public class PanelManager
         return this.m_PanelList.ContainsKey(_Type) && this.m_PanelList[_Type].gameObject.activeSelf;
     }
 
-    public void Active(PanelManager.PanelType _Type, bool _Active)
+    public void Active(PanelManager.PanelType _Type, bool _Active = true)
     {
         if (!this.m_PanelList.ContainsKey(_Type))
         {

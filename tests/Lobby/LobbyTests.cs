@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using DraveLio.IAP;
+using Meldevio;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Writes down the answers a message box sends back.</summary>
+	public class ModalAnswerLog : MonoBehaviour
+	{
+		public List<string> log = new List<string>();
+
+		void OnAppQuit() { log.Add("OnAppQuit"); }
+		void OnResume() { log.Add("OnResume"); }
+	}
+
+	/// <summary>Counts its runs.</summary>
+	public class CountedTask : CTask
+	{
+		public int runs;
+
+		public override void Run() { ++runs; }
+	}
+
+	[Collection("Engine")]
+	public class LobbyTests
+	{
+		// The pieces of the lobby scene that the billing path shows itself with: the texts and the busy mark.
+		static void BuildLobbyServices()
+		{
+			Engine.RunDeferred(() =>
+			{
+				CLanguage language = new CLanguage();
+				language.m_Language = SystemLanguage.English;
+				language.m_SystemTable = new TextAsset("<TextList><Text tid=\"17018\" text=\"Please wait\"/></TextList>");
+				new GameObject("LocalizeManager").AddComponent<LocalizeManager>().LanguageList = new CLanguage[] { language };
+
+				UIBusyMark busyMark = new GameObject("UIBusyMark").AddComponent<UIBusyMark>();
+				busyMark.m_busyMark = new GameObject("BusyMark").AddComponent<TweenAlpha>();
+				busyMark.m_busyMarkLabel = new GameObject("BusyLabel").AddComponent<UILabel>();
+
+				UIModalControl modal = new GameObject("UIModalControl").AddComponent<UIModalControl>();
+				modal.m_goModal = new GameObject("Modal");
+				modal.m_labelText = new GameObject("Text").AddComponent<UILabel>();
+				modal.m_goButtonYes = new GameObject("Yes");
+				modal.m_goButtonNo = new GameObject("No");
+			});
+		}
+
+		// What the game server answers to a billing request: the transaction to pay in the store.
+		const string BillingAnswer = "{\"resCode\":0,\"transactionId\":\"7001\",\"applicationId\":\"quickboy\",\"productId\":\"cash_01\",\"amount\":\"1100\"}";
+
+		[Fact]
+		public void MessageYesNoAnsweredByButtonsAndBackKeyCallsTheTargetBack()
+		{
+			Engine.Reset();
+			BuildLobbyServices();
+			UIModalControl modal = UIModalControl.Instance;
+			ModalAnswerLog target = new GameObject("PluginManager").AddComponent<ModalAnswerLog>();
+
+			modal.MessageYesNo("Notice", "Quit?", target.gameObject, "OnAppQuit", target.gameObject, "OnResume", true, true, false);
+			Assert.True(modal.IsActive && modal.m_goModal.activeSelf && modal.m_goButtonYes.activeSelf);
+			Assert.Equal("Quit?", modal.m_labelText.text);
+			modal.m_goButtonYes.SendMessage("OnClick");
+			Assert.True(modal.IsYes);
+			Assert.False(modal.IsActive || modal.m_goModal.activeSelf);
+
+			modal.MessageYesNo("Notice", "Quit?", target.gameObject, "OnAppQuit", target.gameObject, "OnResume");
+			modal.OnBackButton();
+			Assert.False(modal.IsYes || modal.IsActive);
+
+			// a box that the back key may not close stays open
+			modal.MessageYesNo("Notice", "Quit?", target.gameObject, "OnAppQuit", target.gameObject, "OnResume", false, true, false);
+			modal.OnBackButton();
+			Assert.True(modal.IsActive);
+			Assert.Equal(new List<string> { "OnAppQuit", "OnResume" }, target.log);
+		}
+
+		[Fact]
+		public void StoreAnswersUnpaidAndThePurchaseReportsFailure()
+		{
+			Engine.Reset();
+			BuildLobbyServices();
+			BillingManager billing = BillingManager.Instance;
+			billing.Create();
+			Assert.True(billing.IsCreated);
+
+			billing.StartPurchase("cash_01");
+			billing.OnResultBilling(0, BillingAnswer);
+
+			Assert.True(UIModalControl.Instance.IsActive);
+			Assert.Equal("Purchase canceled", UIModalControl.Instance.m_labelText.text);
+			Assert.False(UIBusyMark.Instance.m_busyMark.gameObject.activeSelf);
+
+			// a server that refuses the request ends the purchase the same way, and a new one may start
+			UIModalControl.Instance.OnBackButton();
+			billing.StartPurchase("cash_01");
+			billing.OnResultBilling((ushort)Packet_Result.Result.BillingError, string.Empty);
+			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
+		}
+
+		[Fact]
+		public void PaidPurchaseIsNotCompleteUntilTheServerAcceptsTheReceipt()
+		{
+			Engine.Reset();
+			BuildLobbyServices();
+			BillingManager billing = BillingManager.Instance;
+			billing.Create();
+
+			AndroidRaven.Instance.PayNextPurchase("receipt", "signature");
+			billing.StartPurchase("cash_01");
+			billing.OnResultBilling(0, BillingAnswer);
+			Assert.False(UIModalControl.Instance.IsActive);
+
+			billing.OnResultVerifyBilling((ushort)Packet_Result.Result.BillingError, "purchase", string.Empty);
+			Assert.True(UIModalControl.Instance.IsActive);
+			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
+
+			// the store's paid answer was for that purchase only
+			UIModalControl.Instance.OnBackButton();
+			billing.StartPurchase("cash_01");
+			billing.OnResultBilling(0, BillingAnswer);
+			Assert.Equal("Purchase canceled", UIModalControl.Instance.m_labelText.text);
+		}
+
+		[Fact]
+		public void SoundAndMusicFollowTheOptions()
+		{
+			Engine.Reset();
+			OptionManager option = Singleton<OptionManager>.GetInstance();
+			AudioSource bgm = BGMManager.Instance.GetComponent<AudioSource>();
+			AudioSource common = AudioManager.Instance.GetComponent<AudioSource>();
+
+			option.SetBGM(false);
+			BGMManager.Instance.Play(2);
+			Assert.True(bgm.isPlaying && bgm.mute);
+			option.SetBGM(true);
+			Assert.False(bgm.mute);
+			BGMManager.Instance.Stop();
+			Assert.False(bgm.isPlaying);
+
+			option.SetSound(false);
+			AudioManager.Instance.PlayCommon("Sound_UI_LockOpen");
+			Assert.False(common.isPlaying);
+			option.SetSound(true);
+			AudioManager.Instance.PlayCommon("Sound_UI_LockOpen");
+			Assert.True(common.isPlaying);
+			Assert.Equal("Sound_UI_LockOpen", common.clip.name);
+		}
+
+		[Fact]
+		public void PlatformSignInAnswersNotSignedIn()
+		{
+			List<bool> answers = new List<bool>();
+			GameCenterManager.GetInstance().m_ConnectDelegate += answers.Add;
+			GameCenterManager.GetInstance().Connect();
+			GameCenterManager.GetInstance().m_ConnectDelegate -= answers.Add;
+
+			Assert.Equal(new List<bool> { false }, answers);
+			Assert.False(GameCenterManager.GetInstance().CheckConnect());
+		}
+
+		[Fact]
+		public void SceneTasksAreFoundOnceAndRunTasksRunAtTheirScene()
+		{
+			TaskManager tasks = Singleton<TaskManager>.GetInstance();
+			tasks.Clear();
+			tasks.AddTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp);
+
+			Assert.False(tasks.ContainsTask(GameState.SCENE_TYPE.Play, eTask.AutoOpenUILevelUp, true));
+			Assert.True(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, false));
+			Assert.True(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, true));
+			Assert.False(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, true));
+
+			CountedTask task = new CountedTask();
+			tasks.AddRunTask(GameState.SCENE_TYPE.Lobby, task);
+			tasks.RunTask(GameState.SCENE_TYPE.Play);
+			tasks.RunTask(GameState.SCENE_TYPE.Lobby);
+			tasks.RunTask(GameState.SCENE_TYPE.Lobby);
+			Assert.Equal(1, task.runs);
+		}
+
+		[Fact]
+		public void LobbyNoticesShowOnceEachThenStayInTheReadList()
+		{
+			UINoticeManager notices = UINoticeManager.Instance;
+			notices.Reset();
+			notices.AddLobbyNotice("first");
+			notices.AddLobbyNotice("second");
+
+			Assert.Equal("first", notices.PopLobbyNotice());
+			Assert.Equal("second", notices.PopLobbyNotice());
+			Assert.Null(notices.PopLobbyNotice());
+			Assert.Equal(new List<string> { "second", "first" }, notices.ReadLobbyNoticeList.ConvertAll(n => n.Notice));
+		}
+
+		[Fact]
+		public void TierUpNoticeShowsOnceForASavedTierUp()
+		{
+			int tierUpdates = 0;
+			System.Action onTierUpdate = () => ++tierUpdates;
+			TierManager.Action_Update += onTierUpdate;
+			NoticeWindow_Tier_Up notice = new NoticeWindow_Tier_Up();
+			PlayerPrefs.SetInt("tier_up", 1);
+
+			Assert.True(notice.Check());
+			Assert.False(notice.Check());
+			TierManager.Action_Update -= onTierUpdate;
+			Assert.Equal(1, tierUpdates);
+		}
+	}
+}
