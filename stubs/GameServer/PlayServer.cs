@@ -123,6 +123,7 @@ namespace GameServer
 					C2P_RequestLoginVerify p = new C2P_RequestLoginVerify();
 					SNetReader.ReadPacket(packet, p);
 					session.Verified = session.Token != null && p.m_SecurityValue == session.Token;
+					m_log("play: verify " + session.UserID + " -> " + (session.Verified ? "Success" : "CertError"));
 					Send(key, new P2C_ResultLoginVerify { m_Result = (ushort)(session.Verified ? Packet_Result.Result.Success : Packet_Result.Result.CertError) });
 				}
 				return;
@@ -614,8 +615,6 @@ namespace GameServer
 				Report(key, user, Packet_C2P.ValueType.Cash, null, data.Cash);
 				return Packet_Result.Result.Success;
 			case "heart":
-				if (data.Heart + count > MaxHeart(user))
-					return Packet_Result.Result.ReadMailError_MaxHeartCount;
 				data.Heart += count;
 				Report(key, user, Packet_C2P.ValueType.Heart, null, data.Heart);
 				return Packet_Result.Result.Success;
@@ -717,7 +716,7 @@ namespace GameServer
 			{
 			case Packet_C2P.BuyType.Money:
 				// Gold bought with cash (MoneyTable: cash price, amount of gold).
-				row = m_prices.Row("MoneyTable", id);
+				row = m_prices.Row("MoneyTable", id, "Money");
 				if (row == null)
 					return Packet_Result.Result.DataError;
 				result = Pay(key, user, 0, PriceTable.Int(row, "cash"));
@@ -725,7 +724,7 @@ namespace GameServer
 					AddAsset(key, user, "money", null, PriceTable.Int(row, "amount"));
 				return result;
 			case Packet_C2P.BuyType.Char:
-				row = m_prices.Row("CharTable", id);
+				row = m_prices.Row("CharTable", id, "Char");
 				if (row == null)
 					return Packet_Result.Result.DataError;
 				if (data.GetCharData(id) != null)
@@ -735,7 +734,7 @@ namespace GameServer
 					AddAsset(key, user, "character", id, 1);
 				return result;
 			case Packet_C2P.BuyType.Equip:
-				row = m_prices.Row("EquipTable", id);
+				row = m_prices.Row("EquipTable", id, "Equip");
 				if (row == null)
 					return Packet_Result.Result.DataError;
 				if (data.GetEquipData(id) != null)
@@ -745,7 +744,7 @@ namespace GameServer
 					AddAsset(key, user, "equip", id, 1);
 				return result;
 			case Packet_C2P.BuyType.PetCard:
-				row = m_prices.Row("PetTable", id);
+				row = m_prices.Row("PetTable", id, "Pet");
 				if (row == null)
 					return Packet_Result.Result.DataError;
 				if (data.GetPetData(id) != null)
@@ -1004,10 +1003,12 @@ namespace GameServer
 			Send(key, r);
 		}
 
+		// Parts gathered in a play go to the first parts item of their kind (ItemTable's partsItem).
 		void AddParts(long key, UserState user, CGameDefine.PartsItem part, int count)
 		{
-			if (count > 0)
-				AddAsset(key, user, "parts", part.ToString(), count);
+			Dictionary<string, string> row = m_prices.Find("ItemTable", "partsItem", part.ToString(), "Item");
+			if (count > 0 && row != null)
+				AddAsset(key, user, "parts", row["tid"], count);
 		}
 
 		Packet_Result.Result ReadMail(long key, UserState user, ObjectId id)
@@ -1154,7 +1155,7 @@ namespace GameServer
 			return today.AddDays(-(((int)today.DayOfWeek - (int)start + 7) % 7));
 		}
 
-		// Last week's rank reward (RankWeekRewardTable: rank, cash, trophy), once a week.
+		// The week's rank reward (RankWeekRewardTable: a rank range, or a percent range, and its cash), once a week.
 		P2C_ResultRewardRank RewardRank(long key, UserState user)
 		{
 			P2C_ResultRewardRank r = new P2C_ResultRewardRank();
@@ -1163,25 +1164,28 @@ namespace GameServer
 				r.m_Result = (int)Packet_Result.Result.WeekRankItem_AlreadyReward;
 				return r;
 			}
-			CBaseRankInfo mine = RankList(m_users.All).Find(e => e.UserID == user.Data.UserID);
-			Dictionary<string, string> row = mine != null ? m_prices.Row("RankWeekRewardTable", mine.Rank.ToString(CultureInfo.InvariantCulture)) : null;
-			r.m_RewardCash = PriceTable.Int(row, "cash");
-			r.m_RewardTrophy = PriceTable.Int(row, "trophy");
+			CWeekRankUserInfo week = WeekInfo(user);
+			if (week.Rank > 0)
+			{
+				foreach (Dictionary<string, string> row in m_prices.Rows("RankWeekRewardTable", "Rank"))
+				{
+					bool byRank = PriceTable.Int(row, "beginRank") > 0 && week.Rank >= PriceTable.Int(row, "beginRank") && week.Rank <= PriceTable.Int(row, "endRank");
+					bool byPercent = PriceTable.Int(row, "endPercent") > 0 && week.RankPercent >= PriceTable.Int(row, "beginPercent") && week.RankPercent <= PriceTable.Int(row, "endPercent");
+					if (byRank || byPercent)
+					{
+						r.m_RewardCash = PriceTable.Int(row, "rewardCash");
+						break;
+					}
+				}
+			}
 			if (r.m_RewardCash > 0)
 				AddAsset(key, user, "cash", null, r.m_RewardCash);
-			if (r.m_RewardTrophy > 0)
-			{
-				user.Data.Trophy += r.m_RewardTrophy;
-				user.Data.TotalTrophy += r.m_RewardTrophy;
-				Report(key, user, Packet_C2P.ValueType.HaveTrophy, null, user.Data.Trophy);
-				Report(key, user, Packet_C2P.ValueType.TotalTrophy, null, user.Data.TotalTrophy);
-			}
 			user.Data.WeekRankRewardDate = DateTime.UtcNow;
 			r.m_Result = (int)Packet_Result.Result.Success;
 			return r;
 		}
 
-		// The roulette (RouletteTable rows: weight, type, id, value), once a day.
+		// The roulette (RouletteTable: its rewards, each as likely), once a day.
 		P2C_ResultRouletteEvent Roulette(long key, UserState user)
 		{
 			P2C_ResultRouletteEvent r = new P2C_ResultRouletteEvent();
@@ -1190,45 +1194,54 @@ namespace GameServer
 				r.m_Result = (ushort)Packet_Result.Result.RouletteEvent_AlreadyReward;
 				return r;
 			}
-			List<Dictionary<string, string>> rows = m_prices.Rows("RouletteTable");
+			List<Dictionary<string, string>> rows = m_prices.Rows("RouletteTable", "Reward");
 			if (rows.Count == 0)
 			{
 				r.m_Result = (ushort)Packet_Result.Result.DataError;
 				return r;
 			}
-			int total = rows.Sum(e => Math.Max(1, PriceTable.Int(e, "weight")));
-			int pick = m_random.Next(total);
-			int index = 0;
-			while (pick >= Math.Max(1, PriceTable.Int(rows[index], "weight")))
-				pick -= Math.Max(1, PriceTable.Int(rows[index++], "weight"));
-			Dictionary<string, string> won = rows[index];
-			CAssetData asset = new CAssetData { Type = won.TryGetValue("type", out string t) ? t : "", ID = won.TryGetValue("id", out string id) ? id : "", Value = won.TryGetValue("value", out string v) ? v : "0" };
+			Dictionary<string, string> won = rows[m_random.Next(rows.Count)];
+			CAssetData asset = new CAssetData { Type = PriceTable.Text(won, "itemid"), ID = string.Empty, Value = PriceTable.Text(won, "amount") };
 			AddAsset(key, user, asset.Type, asset.ID, ParseInt(asset.Value));
 			user.Data.RouletteDailyDate = DateTime.UtcNow;
 			user.Data.RouletteCount++;
 			Report(key, user, Packet_C2P.ValueType.RouletteCount, null, user.Data.RouletteCount);
 			r.m_Result = (ushort)Packet_Result.Result.Success;
 			r.m_AssetList.Add(asset);
-			r.m_RouletteIndex = index;
+			r.m_RouletteIndex = PriceTable.Int(won, "rewardid");
 			return r;
 		}
 
-		// Upgrading a jetpack or a bot: the level's price from its table row (levelmoney, or money).
+		// Upgrading a jetpack (EquipTable's Level rows: the cost by level and the jetpack's grade) or a bot (PetTable's
+		// Level rows: the gold by the bot's grade and level), paid in gold.
 		Packet_Result.Result Upgrade(long key, UserState user, bool equip, string id, bool isCash)
 		{
 			CUserData data = user.Data;
-			Dictionary<string, string> row = m_prices.Row(equip ? "EquipTable" : "PetTable", id);
 			CEquipData equipData = equip ? data.GetEquipData(id) : null;
 			CPetData petData = equip ? null : data.GetPetData(id);
-			if (row == null || (equipData == null && petData == null))
+			Dictionary<string, string> row = m_prices.Row(equip ? "EquipTable" : "PetTable", id, equip ? "Equip" : "Pet");
+			if (row == null || (equipData == null && petData == null) || isCash)
 				return Packet_Result.Result.DataError;
 			int level = equip ? equipData.Level : petData.Level;
-			if (level >= (equip ? CGameDefine.MaxEquipLevel : CGameDefine.MaxPetLevel))
-				return Packet_Result.Result.DataError;
-			int price = PriceTable.Int(row, "levelmoney") * level;
-			if (price <= 0)
-				price = PriceTable.Int(row, "money");
-			Packet_Result.Result result = isCash ? Pay(key, user, 0, PriceTable.Int(row, "cash")) : Pay(key, user, price, 0);
+			int price;
+			if (equip)
+			{
+				Dictionary<string, string> levelRow = m_prices.Find("EquipTable", "level", level.ToString(CultureInfo.InvariantCulture), "Level");
+				int costs = 0;
+				while (levelRow != null && levelRow.ContainsKey("cost_" + (costs + 1)))
+					costs++;
+				if (levelRow == null || costs == 0 || level >= CGameDefine.MaxEquipLevel)
+					return Packet_Result.Result.DataError;
+				price = PriceTable.Int(levelRow, "cost_" + (Math.Max(0, Math.Min(PriceTable.Int(row, "grade"), costs - 1)) + 1));
+			}
+			else
+			{
+				Dictionary<string, string> levelRow = m_prices.Rows("PetTable", "Level").Find(e => PriceTable.Text(e, "grade") == PriceTable.Text(row, "grade") && PriceTable.Int(e, "level") == level);
+				if (levelRow == null || level >= CGameDefine.MaxPetLevel)
+					return Packet_Result.Result.DataError;
+				price = PriceTable.Int(levelRow, "gold");
+			}
+			Packet_Result.Result result = Pay(key, user, price, 0);
 			if (result != Packet_Result.Result.Success)
 				return result;
 			if (equip)
@@ -1244,11 +1257,11 @@ namespace GameServer
 			return result;
 		}
 
-		// The team skills (TeamSkillTable rows by key: levelmoney per level, maxlevel).
+		// The team skills (TeamSkillTable's skills by key: gold plus levelmoney a level, up to maxlevel).
 		P2C_ResultTeamEnchant TeamEnchant(long key, UserState user, int skillKey)
 		{
 			P2C_ResultTeamEnchant r = new P2C_ResultTeamEnchant { m_Key = skillKey };
-			Dictionary<string, string> row = m_prices.Row("TeamSkillTable", skillKey.ToString(CultureInfo.InvariantCulture));
+			Dictionary<string, string> row = m_prices.Find("TeamSkillTable", "key", skillKey.ToString(CultureInfo.InvariantCulture), "Common");
 			CTeamData team = user.Data.TeamList.Find(e => e.Key == skillKey);
 			int level = team != null ? team.Level : 0;
 			r.m_Level = level;
@@ -1257,7 +1270,7 @@ namespace GameServer
 				r.m_Result = (ushort)Packet_Result.Result.DataError;
 				return r;
 			}
-			Packet_Result.Result result = Pay(key, user, PriceTable.Int(row, "levelmoney") * (level + 1) + PriceTable.Int(row, "gold"), PriceTable.Int(row, "cash"));
+			Packet_Result.Result result = Pay(key, user, PriceTable.Int(row, "gold") + level * PriceTable.Int(row, "levelmoney"), PriceTable.Int(row, "cash"));
 			r.m_Result = (ushort)result;
 			if (result == Packet_Result.Result.Success)
 			{
@@ -1298,9 +1311,12 @@ namespace GameServer
 				r.m_Result = (ushort)Packet_Result.Result.DataError;
 				return r;
 			}
-			Dictionary<string, string> row = m_prices.Row("QuestTable", questID.ToString(CultureInfo.InvariantCulture));
-			if (row != null && row.TryGetValue("rewardType", out string type))
-				AddAsset(key, user, type, row.TryGetValue("rewardID", out string id) ? id : "", PriceTable.Int(row, "rewardValue"));
+			// The quest's reward (QuestTable by key: gold and cash)
+			Dictionary<string, string> row = m_prices.Find("QuestTable", "key", questID.ToString(CultureInfo.InvariantCulture), "Quest");
+			if (PriceTable.Int(row, "gold") > 0)
+				AddAsset(key, user, "money", null, PriceTable.Int(row, "gold"));
+			if (PriceTable.Int(row, "cash") > 0)
+				AddAsset(key, user, "cash", null, PriceTable.Int(row, "cash"));
 			quest.State = ((int)CGameDefine.eQuestState.QuestComplete).ToString(CultureInfo.InvariantCulture);
 			r.m_Result = (ushort)Packet_Result.Result.Success;
 			r.m_Step = quest.Step;

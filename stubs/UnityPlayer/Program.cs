@@ -21,6 +21,7 @@ namespace UnityPlayer
 				else if (args[i] == "--fast")
 					fast = true;
 			}
+			Engine.SceneLoaded += (index, name) => Console.WriteLine("[player] scene " + index + " '" + name + "' loaded");
 			Start();
 			Run(seconds, fast);
 			return 0;
@@ -30,7 +31,6 @@ namespace UnityPlayer
 		public static void Start()
 		{
 			Engine.Reset();
-			Engine.SceneLoaded += (index, name) => Console.WriteLine("[player] scene " + index + " '" + name + "' loaded");
 			Scenes.Register();
 			Engine.LoadScene((int)GameState.SCENE_TYPE.Logo);
 		}

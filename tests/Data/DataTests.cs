@@ -208,7 +208,7 @@ namespace Tests
 
 			Assert.Equal(3, table.m_modeTable.GetData(CGameDefine.eModeType.GameWeekRanking).m_conditionTeamLevel);
 			Assert.Null(table.m_modeTable.GetData(CGameDefine.eModeType.UIDressShop));
-			Assert.Equal("flag_kr", table.m_nationTable.GetNationData(82).m_iconName);
+			Assert.Equal("flag_kr", table.m_nationTable.GetNationData(1001).m_iconName);
 			Assert.Null(table.m_nationTable.GetNationData(7));
 			Assert.Equal(new List<int> { 500 }, table.m_QuestTable.GetData(2).m_valueList);
 			Assert.Equal(500, table.m_UserExpTable.GetAssetData(3).m_Exp);

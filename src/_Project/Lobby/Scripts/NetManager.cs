@@ -392,7 +392,8 @@ public class NetManager : MonoBehaviour
 
 		if (UserData.Nation == 0 || AssetTable.Instance.m_nationTable.GetNationData(UserData.Nation) == null)
 		{
-			UIStart_NationSelect_Helper nationHelper = FindObjectOfType(typeof(UIStart_NationSelect_Helper)) as UIStart_NationSelect_Helper;
+			DerivedPanel panel = PanelManager.GetInstance().GetPanel(PanelManager.PanelType.Lobby_NationSelect);
+			UIStart_NationSelect_Helper nationHelper = (panel != null) ? panel.GetComponent<UIStart_NationSelect_Helper>() : null;
 			if (nationHelper != null)
 			{
 				nationHelper.Open();
@@ -457,6 +458,7 @@ public class NetManager : MonoBehaviour
 				UserData = p.m_UserData;
 				m_IsWithdrawal = UserData.Deleted;
 				PlayerDataBase.Instance.UserLevel = UserData.Level;
+				SkillManager.GetInstance().SetSkillList(UserData.TeamList);
 
 				C2P_RequestGetMailList mail = new C2P_RequestGetMailList();
 				m_PlayClient.Send(mail.GetProtocol(), mail.GetCrypt(), mail);
@@ -647,6 +649,17 @@ public class NetManager : MonoBehaviour
 				if (p.m_Result == (ushort)Packet_Result.Result.Success)
 				{
 					UserData.TutorialKey = p.m_TutorialKey;
+				}
+			}
+			break;
+		case Packet_C2P.Protocol.P2C_ResultUseItem:
+			{
+				P2C_ResultUseItem p = new P2C_ResultUseItem();
+				SNetReader.ReadPacket(Packet, p);
+				UINewLobby_LobbyItemControl lobbyItems = FindObjectOfType(typeof(UINewLobby_LobbyItemControl)) as UINewLobby_LobbyItemControl;
+				if (p.m_Result == (ushort)Packet_Result.Result.Success && lobbyItems != null)
+				{
+					lobbyItems.RefreshLobbyItemByNet(p.m_ID);
 				}
 			}
 			break;
@@ -1155,6 +1168,11 @@ public class NetManager : MonoBehaviour
 				{
 					itemControl.RefreshItemCountByNet(item.Count);
 				}
+				UINewLobby_LobbyItemControl lobbyItems = FindObjectOfType(typeof(UINewLobby_LobbyItemControl)) as UINewLobby_LobbyItemControl;
+				if (lobbyItems != null && item != null)
+				{
+					lobbyItems.RefreshLobbyItemCountByNet(ID, item.Count);
+				}
 			}
 			break;
 		}
@@ -1262,6 +1280,17 @@ public class NetManager : MonoBehaviour
 		{
 			levelUp.SetDataGear(ItemID);
 			levelUp.m_GearHelper.m_LevelUpAniHelper.Play();
+
+			UINewLobby_Ready_Selector readySelector = FindObjectOfType(typeof(UINewLobby_Ready_Selector)) as UINewLobby_Ready_Selector;
+			if (readySelector != null)
+			{
+				readySelector.UpdateLevelZetpack(ItemID);
+			}
+			UINewLobby_Selector_Helper selector = FindObjectOfType(typeof(UINewLobby_Selector_Helper)) as UINewLobby_Selector_Helper;
+			if (selector != null)
+			{
+				selector.UpdateJetpackLevel();
+			}
 		}
 		else
 		{
@@ -1296,6 +1325,10 @@ public class NetManager : MonoBehaviour
 		if (present != null)
 		{
 			present.RefreshFriendListState(FriendID);
+		}
+		if (UILobbyManager.Instance.m_uiFriendGrid != null)
+		{
+			UILobbyManager.Instance.m_uiFriendGrid.RefreshRequsetState(FriendID);
 		}
 		UILobbyManager.Instance.m_uiMailHelper.m_gridMailSlot.RefreshSendMailButtonState(FriendID);
 	}
