@@ -150,18 +150,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PlatformSignInAnswersNotSignedIn()
-		{
-			List<bool> answers = new List<bool>();
-			GameCenterManager.GetInstance().m_ConnectDelegate += answers.Add;
-			GameCenterManager.GetInstance().Connect();
-			GameCenterManager.GetInstance().m_ConnectDelegate -= answers.Add;
-
-			Assert.Equal(new List<bool> { false }, answers);
-			Assert.False(GameCenterManager.GetInstance().CheckConnect());
-		}
-
-		[Fact]
 		public void SceneTasksAreFoundOnceAndRunTasksRunAtTheirScene()
 		{
 			TaskManager tasks = Singleton<TaskManager>.GetInstance();

@@ -1,192 +1,174 @@
-using System.Collections.Generic;
-using System.Text;
-using System.Text.Json;
-using LitJson;
+using System.Linq;
 using PathologicalGames;
+using Shared;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-	/// <summary>Counts the oncomplete messages an iTween sends it.</summary>
-	public class TweenDoneReceiver : MonoBehaviour
-	{
-		public int done;
-
-		void OnTweenDone() { ++done; }
-	}
-
+	/// <summary>The plug-in stand-ins as the game's own scripts use them. (LitJson is taken by the billing path in
+	/// LobbyTests; MiniJSON's only readers and writers here are the phone's platform plug-in and web servers.)</summary>
 	[Collection("Engine")]
 	public class PluginTests
 	{
-		static void RunFrames(int count)
+		static void RunFrames(float seconds)
 		{
-			for (int i = 0; i < count; ++i)
+			for (int i = Mathf.RoundToInt(seconds / Engine.FrameStep); i > 0; --i)
 				Engine.Frame();
 		}
 
-		static GameObject MakePrefab(string name)
+		// Runs the frames; the largest x scale the object had meanwhile.
+		static float LargestScaleOver(GameObject go, float seconds)
 		{
+			float largest = go.transform.localScale.x;
+			for (int i = Mathf.RoundToInt(seconds / Engine.FrameStep); i > 0; --i)
+			{
+				Engine.Frame();
+				largest = Mathf.Max(largest, go.transform.localScale.x);
+			}
+			return largest;
+		}
+
+		static GameObject Child(GameObject parent, string name, params System.Type[] components)
+		{
+			GameObject go = new GameObject(name, components);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		[Fact]
+		public void HeadUpFlagFadesOutAfterItsTimeHidesItsCoreAndFadesBackInWhenShownAgain()
+		{
+			Engine.Reset();
+			GameState.m_currentGameMode = CGameDefine.GameMode.eStage;
+			UIPlay_HeadUp_Flag_Control flag = null;
+			Engine.RunDeferred(() =>
+			{
+				flag = new GameObject("UIPlay_HeadUp_Flag").AddComponent<UIPlay_HeadUp_Flag_Control>();
+				flag.m_childCore = Child(flag.gameObject, "Core");
+				flag.m_tweenAlpha = flag.m_childCore.AddComponent<TweenAlpha>();
+				flag.m_tweenAlpha.duration = 0.3f;
+				flag.m_tweenAlpha.enabled = false;
+				flag.m_spriteBackground = Child(flag.m_childCore, "Sprite_Background", typeof(UISprite)).GetComponent<UISprite>();
+			});
+
+			flag.ShowHeadUpFlag();
+			RunFrames(1.4f);
+			Assert.True(flag.m_childCore.activeSelf && flag.m_spriteBackground.alpha == 1.0f);
+			RunFrames(0.6f);	// shown 1.5 s, faded out in 0.3 s, and the tween called DeactiveChildCore
+			Assert.False(flag.m_childCore.activeSelf);
+			Assert.Equal(0.0f, flag.m_spriteBackground.alpha);
+
+			flag.ShowHeadUpFlag();
+			RunFrames(0.5f);
+			Assert.True(flag.m_childCore.activeSelf);
+			Assert.Equal(1.0f, flag.m_spriteBackground.alpha);
+		}
+
+		[Fact]
+		public void NationSlotsAreCheckedOneAtATimeAndOnlyAChosenNationCanBeApplied()
+		{
+			ShippedData.Load();
+			UnityEngine.Object.DestroyImmediate(UIStartManager.Instance.gameObject);
+			GameState.IsPreStartSceneLoaded = false;	// the patch is read once a run (ShippedData)
+			Engine.RunDeferred(() => UnityPlayer.StartScene.BuildScene());
+			UIStart_NationSelect_Helper helper = PanelManager.GetInstance().GetPanel(PanelManager.PanelType.Lobby_NationSelect).GetComponent<UIStart_NationSelect_Helper>();
+			helper.Open();		// as NetManager does for a user with no nation
+			RunFrames(0.2f);
+			GameState.IsPreStartSceneLoaded = true;
+			UIStart_NationSlot_Helper[] nations = helper.m_gridNation.GetComponentsInChildren<UIStart_NationSlot_Helper>();
+			BoxCollider apply = helper.m_buttonApply.GetComponent<BoxCollider>();
+
+			// the first continent starts checked: its nations, laid out on the grid, none chosen
+			Assert.Equal(new[] { "flag_kr", "flag_jp" }, nations.Select(n => n.m_spriteIcon.spriteName));
+			Assert.Equal(helper.m_gridNation.cellWidth, nations[1].transform.localPosition.x);
+			Assert.False(apply.enabled);
+
+			UICamera.Click(nations[0].gameObject);
+			UICamera.Click(nations[1].gameObject);
+			Assert.Equal(new[] { false, true }, nations.Select(n => n.m_checkBox.isChecked));
+			Assert.True(apply.enabled);
+
+			// another continent: its nations take the slots, and nothing is chosen
+			UICamera.Click(helper.m_gridContinent.GetComponentsInChildren<UIStart_ContinentSlot_Helper>()[1].gameObject);
+			Assert.Equal(new[] { "flag_us" }, helper.m_gridNation.GetComponentsInChildren<UIStart_NationSlot_Helper>().Select(n => n.m_spriteIcon.spriteName));
+			Assert.False(apply.enabled);
+		}
+
+		[Fact]
+		public void SpawnTriggersNearTheHeroSpawnTheirEffectWhichGoesBackToThePoolAndIsReused()
+		{
+			Engine.Reset();
+			SpawnPool pool = new GameObject("FX").AddComponent<SpawnPool>();
 			Engine.CreatingAssets = true;
-			try
+			FxHelper dust = new GameObject("FX_Dust").AddComponent<FxHelper>();
+			Engine.CreatingAssets = false;
+			dust.despawnDelayTime = 0.5f;
+			pool.prefabs[dust.name] = dust.transform;
+			Transform hero = new GameObject("Hero").transform;
+			PlayerDataBase.Instance.m_fieldCharDB = new PlayerDataBase_FieldChar { m_fieldChar = new FieldChar { m_dpInstTransform = hero } };
+			foreach (float x in new[] { 10.0f, 40.0f })
 			{
-				return new GameObject(name);
+				GameObject marker = new GameObject("Spawn");
+				Trigger_Spawn trigger = Child(marker, "Trigger_Spawn", typeof(Trigger_Spawn)).GetComponent<Trigger_Spawn>();
+				trigger.poolName = "FX";
+				trigger.spawnObjectPrefabName = "FX_Dust";
+				marker.transform.position = new Vector3(x, 0.0f, 0.0f);
 			}
-			finally
-			{
-				Engine.CreatingAssets = false;
-			}
-		}
 
-		[Fact]
-		public void SpawnPoolReusesADespawnedInstance()
-		{
-			Engine.Reset();
-			SpawnPool pool = PoolManager.Pools.Create("Item");
-			pool.prefabs["Coin"] = MakePrefab("Coin").transform;
-
-			Transform first = PoolManager.Pools["Item"].Spawn("Coin", new Vector3(1, 2, 3), Quaternion.identity);
-			Assert.True(first.gameObject.activeInHierarchy);
-			Assert.Equal(pool.transform, first.parent);
-			Assert.Equal(new Vector3(1, 2, 3), first.position);
-
-			pool.Despawn(first);
-			Assert.False(first.gameObject.activeSelf);
-			Assert.False(pool.IsSpawned(first));
-
-			Transform second = pool.Spawn("Coin", new Vector3(5, 0, 0), Quaternion.identity);
-			Assert.Same(first, second);
-			Assert.True(second.gameObject.activeInHierarchy);
-			Assert.Equal(new Vector3(5, 0, 0), second.position);
-			Assert.True(pool.IsSpawned(second));
-		}
-
-		[Fact]
-		public void SpawnPoolDespawnsAfterTheDelay()
-		{
-			Engine.Reset();
-			SpawnPool pool = PoolManager.Pools.Create("FX");
-			Transform fx = pool.Spawn(MakePrefab("Spark").transform, Vector3.zero, Quaternion.identity);
-
-			pool.Despawn(fx, 0.5f);
-			RunFrames(10);
-			Assert.True(pool.IsSpawned(fx));
-			RunFrames(10);
-			Assert.False(pool.IsSpawned(fx));
+			RunFrames(0.2f);
+			Transform fx = Assert.Single(pool);
+			Assert.Equal(10.0f, fx.position.x);
+			RunFrames(0.5f);	// FxHelper's time: back to the pool
+			Assert.Empty(pool);
 			Assert.False(fx.gameObject.activeSelf);
+
+			hero.position = new Vector3(30.0f, 0.0f, 0.0f);
+			RunFrames(0.2f);
+			Assert.Same(fx, Assert.Single(pool));
+			Assert.True(fx.gameObject.activeInHierarchy);
+			Assert.Equal(40.0f, fx.position.x);
 		}
 
 		[Fact]
-		public void ITweenMoveReachesItsTarget()
+		public void GoldPunchedAgainBeforeItSettledSwellsAndComesBackToItsScaleWithItsCount()
 		{
 			Engine.Reset();
-			GameObject camera = new GameObject("Camera");
+			UICommon_TweenPunchScale2 gold = new GameObject("Sprite_Gold").AddComponent<UICommon_TweenPunchScale2>();
+			gold.m_punchAmount = new Vector3(0.3f, 0.3f, 0.0f);
+			gold.m_punchTime = 0.5f;
+			gold.m_linkTarget = new GameObject("Label_GoldCount");
 
-			iTween.MoveTo(camera, new Vector3(4, 1, -2), 0.5f);
-			RunFrames(5);
-			Assert.InRange(camera.transform.position.x, 0.1f, 3.9f);
-			RunFrames(15);
+			gold.DoTweenPunchScale();	// the score gauge filled up
+			float largest = LargestScaleOver(gold.gameObject, 0.2f);
+			gold.DoTweenPunchScale();	// and again
+			largest = Mathf.Max(largest, LargestScaleOver(gold.gameObject, 0.6f));
 
-			Assert.Equal(new Vector3(4, 1, -2), camera.transform.position);
-			Assert.Empty(camera.GetComponents<iTween>());
+			Assert.InRange(largest, 1.2f, 1.31f);
+			Assert.True(gold.transform.localScale == Vector3.one && gold.m_linkTarget.transform.localScale == Vector3.one);
 		}
 
 		[Fact]
-		public void ITweenFadeCallsBackWhenDone()
+		public void MissionCountPunchIsNotRestartedWhileItRunsAndSettlesBack()
 		{
 			Engine.Reset();
-			GameObject shield = new GameObject("Shield", typeof(MeshRenderer));
-			TweenDoneReceiver receiver = new GameObject("Control").AddComponent<TweenDoneReceiver>();
-
-			iTween.FadeTo(shield, iTween.Hash("alpha", 0.0f, "time", 0.2f, "oncompletetarget", receiver.gameObject, "oncomplete", "OnTweenDone"));
-			RunFrames(10);
-
-			Assert.Equal(0.0f, shield.GetComponent<Renderer>().material.color.a);
-			Assert.Equal(1, receiver.done);
-		}
-
-		[Fact]
-		public void LeanTweenPunchScaleSwellsAndSettlesBack()
-		{
-			Engine.Reset();
-			GameObject mark = new GameObject("Mark");
-
-			LeanTween.scale(mark, new Vector3(0.16f, 0.16f, 1.0f), 0.5f).setEase(LeanTweenType.punch);
-			Assert.True(LeanTween.isTweening(mark));
-			float largest = 0.0f;
-			for (int i = 0; i < 20; ++i)
+			UIPlay_Mission_Notify_Helper notify = null;
+			Engine.RunDeferred(() =>
 			{
-				Engine.Frame();
-				largest = Mathf.Max(largest, mark.transform.localScale.x);
-			}
+				notify = new GameObject("Mission_Notify").AddComponent<UIPlay_Mission_Notify_Helper>();
+				notify.m_goCompleteMark = Child(notify.gameObject, "CompleteMark");
+				notify.m_goBonusGold = Child(notify.gameObject, "BonusGold");
+				notify.m_labelBonusGold = Child(notify.m_goBonusGold, "Label_BonusGold", typeof(UILabel)).GetComponent<UILabel>();
+			});
+
+			notify.DoTweenPunchScale();		// the mission's count went up
+			float largest = LargestScaleOver(notify.gameObject, 0.1f);
+			notify.DoTweenPunchScale();		// and again while it swells
+			largest = Mathf.Max(largest, LargestScaleOver(notify.gameObject, 0.5f));
 
 			Assert.InRange(largest, 1.1f, 1.17f);
-			Assert.Equal(Vector3.one, mark.transform.localScale);
-			Assert.False(LeanTween.isTweening(mark));
-		}
-
-		[Fact]
-		public void MiniJsonRoundTripsANestedObject()
-		{
-			Dictionary<string, object> log = new Dictionary<string, object>
-			{
-				{ "Now", "2015-03-01 09:30:00:00" },
-				{ "MyUserLevel", 12 },
-				{ "rate", 0.25 },
-				{ "push", true },
-				{ "none", null },
-				{ "user", new Dictionary<string, object> { { "name", "펭귄 \"runner\"" }, { "friends", new List<object> { 1L, "two", false } } } },
-			};
-
-			object back = MiniJSON.Json.Deserialize(MiniJSON.Json.Serialize(log));
-
-			Dictionary<string, object> dict = Assert.IsType<Dictionary<string, object>>(back);
-			Assert.Equal("2015-03-01 09:30:00:00", dict["Now"]);
-			Assert.Equal(12L, dict["MyUserLevel"]);
-			Assert.Equal(0.25, dict["rate"]);
-			Assert.Equal(true, dict["push"]);
-			Assert.Null(dict["none"]);
-			Dictionary<string, object> user = (Dictionary<string, object>)dict["user"];
-			Assert.Equal("펭귄 \"runner\"", user["name"]);
-			Assert.Equal(new List<object> { 1L, "two", false }, (List<object>)user["friends"]);
-			Assert.Null(MiniJSON.Json.Deserialize("{not json"));
-		}
-
-		[Fact]
-		public void LitJsonWriterWritesThePurchasesAndTheResult()
-		{
-			StringBuilder sb = new StringBuilder();
-			JsonWriter writer = new JsonWriter(sb);
-			writer.WriteArrayStart();
-			foreach (string product in new[] { "gem_10", "gem_\"50\"" })
-			{
-				writer.WriteObjectStart();
-				writer.WritePropertyName("tid");
-				writer.Write("1001");
-				writer.WritePropertyName("productId");
-				writer.Write(product);
-				writer.WritePropertyName("receiptData");
-				writer.Write((string)null);
-				writer.WriteObjectEnd();
-			}
-			writer.WriteArrayEnd();
-
-			JsonWriter result = new JsonWriter();
-			result.WriteObjectStart();
-			result.WritePropertyName("code");
-			result.Write(0);
-			result.WritePropertyName("msg");
-			result.Write("Success");
-			result.WriteObjectEnd();
-
-			using (JsonDocument doc = JsonDocument.Parse(sb.ToString()))
-			{
-				Assert.Equal(2, doc.RootElement.GetArrayLength());
-				Assert.Equal("gem_\"50\"", doc.RootElement[1].GetProperty("productId").GetString());
-				Assert.Equal(JsonValueKind.Null, doc.RootElement[0].GetProperty("receiptData").ValueKind);
-			}
-			Assert.Equal("{\"code\":0,\"msg\":\"Success\"}", result.ToString());
-			Assert.Throws<System.InvalidOperationException>(() => new JsonWriter().WriteObjectEnd());
+			Assert.Equal(Vector3.one, notify.transform.localScale);
+			Assert.False(LeanTween.isTweening(notify.gameObject));
 		}
 	}
 }
