@@ -1,2 +1,17 @@
 // The engine stand-in keeps one world (static state), as a Unity player does: the tests take turns.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	static class TestRun
+	{
+		// Each run keeps its PlayerPrefs and saved files in a folder of its own, as a freshly installed game.
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void FreshInstall()
+		{
+			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quickboy-tests-" + System.Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(path);
+			UnityEngine.Application.persistentDataPath = path;
+		}
+	}
+}

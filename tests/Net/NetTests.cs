@@ -178,6 +178,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OnlyAnOwnedCharacterCanBeSelectedAsTheMainOne()
+		{
+			NetManager net = Login("hank");
+
+			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
+			PlayStage(net, 6000, 1, true);
+			Assert.Equal("char_tommy", net.UserData.MainCharID);
+
+			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
+			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
+			Until(() => net.UserData.MainCharID == "char_sally");
+		}
+
+		[Fact]
 		public void ReadingAHeartMailAddsTheHeart()
 		{
 			Login("erin");
