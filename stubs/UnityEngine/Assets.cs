@@ -34,25 +34,17 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-
 	public class Texture : Object
 	{
 		public virtual int width { get; set; } = 1;
 		public virtual int height { get; set; } = 1;
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
 
-		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 		public byte[] data { get; private set; } = new byte[0];
 
 		public bool LoadImage(byte[] bytes)
@@ -62,15 +54,6 @@ namespace UnityEngine
 		}
 
 		public byte[] EncodeToPNG() { return data; }
-		public void Apply() { }
-		public void SetPixel(int x, int y, Color color) { }
-		public Color GetPixel(int x, int y) { return Color.white; }
-		public void Resize(int w, int h) { width = w; height = h; }
-	}
-
-	public class RenderTexture : Texture
-	{
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 	}
 
 	public sealed class Shader : Object
@@ -81,7 +64,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
 
 		public Material(Shader shader) { this.shader = shader; }
@@ -90,13 +72,11 @@ namespace UnityEngine
 			shader = source.shader;
 			name = source.name;
 			foreach (KeyValuePair<string, Color> kv in source.m_colors) m_colors[kv.Key] = kv.Value;
-			foreach (KeyValuePair<string, float> kv in source.m_floats) m_floats[kv.Key] = kv.Value;
 			foreach (KeyValuePair<string, Texture> kv in source.m_textures) m_textures[kv.Key] = kv.Value;
 		}
 		public Material() { }
 
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; } = 2000;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get; set; }
@@ -104,12 +84,8 @@ namespace UnityEngine
 
 		public void SetColor(string propertyName, Color value) { m_colors[propertyName] = value; }
 		public Color GetColor(string propertyName) { return m_colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
-		public void SetFloat(string propertyName, float value) { m_floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { return m_floats.TryGetValue(propertyName, out float f) ? f : 0.0f; }
 		public void SetTexture(string propertyName, Texture value) { m_textures[propertyName] = value; }
 		public Texture GetTexture(string propertyName) { return m_textures.TryGetValue(propertyName, out Texture t) ? t : null; }
-		public bool HasProperty(string propertyName) { return true; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { mainTextureOffset = offset; }
 	}
 
 	public sealed class AudioClip : Object
@@ -117,16 +93,7 @@ namespace UnityEngine
 		public float length { get; set; }
 	}
 
-	public class Font : Object
-	{
-		public Material material { get; set; }
-	}
-
-	public class Mesh : Object
-	{
-		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Bounds bounds { get; set; }
-	}
+	public class Mesh : Object { }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -137,7 +104,6 @@ namespace UnityEngine
 		public bool isDone { get { return m_isDone; } }
 		public float progress { get { return m_progress; } }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	public static class Resources
@@ -201,18 +167,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			List<Object> list = new List<Object>();
-			string dir = Path.Combine(RootPath, path);
-			if (Directory.Exists(dir) && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-				foreach (string file in Directory.GetFiles(dir))
-					list.Add(TextAsset.FromBytes(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file)));
-			return list.ToArray();
-		}
-
 		public static Object LoadAssetAtPath(string assetPath, Type type) { return null; }
 
 		public static Object[] FindObjectsOfTypeAll(Type type)
@@ -229,8 +183,6 @@ namespace UnityEngine
 		}
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_isDone = true, m_progress = 1.0f }; }
-
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
 	/// <summary>An asset bundle read from this machine: a folder holding its assets as files named after them (text
@@ -279,8 +231,6 @@ namespace UnityEngine
 			return typeof(TextAsset).IsAssignableFrom(type) ? null : Resources.Placeholder(name, type);
 		}
 
-		public T LoadAsset<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
-		public Object LoadAsset(string name, Type type) { return Load(name, type); }
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
@@ -293,9 +243,6 @@ namespace UnityEngine
 		static List<KeyValuePair<string, string>> s_map;
 
 		public static string FilePath { get { return Path.Combine(Application.dataPath, "UrlMap.txt"); } }
-
-		/// <summary>Forgets the map read, so that it is read again from the file.</summary>
-		public static void Reload() { s_map = null; }
 
 		static List<KeyValuePair<string, string>> Map
 		{
@@ -346,24 +293,18 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			m_task = Fetch(url, null);
-		}
-
-		public WWW(string url, WWWForm form)
-		{
-			this.url = url;
-			m_task = Fetch(url, form);
+			m_task = Fetch(url);
 		}
 
 		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
-			m_task = Fetch(url, new WWWForm { m_raw = postData });
+			m_task = Fetch(url);
 		}
 
 		public WWW(string url, byte[] postData, System.Collections.Generic.Dictionary<string, string> headers) : this(url, postData) { }
 
-		static async Task<byte[]> Fetch(string url, WWWForm form)
+		static async Task<byte[]> Fetch(string url)
 		{
 			string mapped = UrlMap.Resolve(url);
 			if (mapped != null)
@@ -423,28 +364,6 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-
 		public void Dispose() { }
-	}
-
-	public class WWWForm
-	{
-		readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
-		internal byte[] m_raw;
-
-		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-		public byte[] data
-		{
-			get
-			{
-				if (m_raw != null)
-					return m_raw;
-				List<string> parts = m_fields.ConvertAll(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value));
-				return Encoding.UTF8.GetBytes(string.Join("&", parts));
-			}
-		}
 	}
 }

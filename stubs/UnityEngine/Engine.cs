@@ -54,12 +54,6 @@ namespace UnityEngine
 			s_scenes.Add(new SceneInfo { index = index, name = name, build = build });
 		}
 
-		public static string SceneName(int index)
-		{
-			SceneInfo info = s_scenes.Find(s => s.index == index);
-			return info == null ? "" : info.name;
-		}
-
 		internal static int SceneIndex(string name)
 		{
 			SceneInfo info = s_scenes.Find(s => s.name == name);
@@ -81,7 +75,6 @@ namespace UnityEngine
 			s_scenes.Clear();
 			s_pendingLevel = -1;
 			Time.Reset();
-			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 		}
 
@@ -97,7 +90,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray())
 				if (go.transform.parent == null && !go.m_dontDestroyOnLoad && !go.m_destroyed)
 					DestroyNow(go);
-			Application.loadedLevel = info.index;
 			Application.loadedLevelName = info.name;
 			Time.OnLevelLoaded();
 			RunDeferred(info.build);
@@ -259,17 +251,6 @@ namespace UnityEngine
 					StartCoroutine(mb, routine, methodName);
 			}
 			return received;
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name);
-				if (t != null)
-					return t;
-			}
-			return null;
 		}
 
 		// ----- the objects -----

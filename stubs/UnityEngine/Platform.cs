@@ -12,9 +12,6 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Debug.Log("AndroidJavaObject " + ClassName + "." + methodName + " (no Java VM here)"); }
 		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
-		public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
-		public T Get<T>(string fieldName) { return default(T); }
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public void Dispose() { }
 	}
@@ -22,7 +19,6 @@ namespace UnityEngine
 	public static class AndroidJNI
 	{
 		public static int AttachCurrentThread() { return 0; }
-		public static int DetachCurrentThread() { return 0; }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -30,17 +26,11 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum FullScreenMovieControlMode { CancelOnInput = 2, Hidden = 3 }
 
 	public static class Handheld
 	{
 		public static bool PlayFullScreenMovie(string path) { Debug.Log("Handheld.PlayFullScreenMovie " + path + " (no screen here)"); return true; }
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return PlayFullScreenMovie(path); }
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return PlayFullScreenMovie(path); }
-		public static void Vibrate() { }
-		public static void SetActivityIndicatorStyle(int style) { }
-		public static void StartActivityIndicator() { }
-		public static void StopActivityIndicator() { }
 	}
 }

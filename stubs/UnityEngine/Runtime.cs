@@ -16,13 +16,10 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1.0f;
 		public static int frameCount { get; private set; }
 		public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
-		public static float fixedTime { get { return time; } }
 
 		internal static void Advance(float step)
 		{
@@ -43,10 +40,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16
-	}
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage
 	{
@@ -56,9 +50,7 @@ namespace UnityEngine
 		ChineseSimplified, ChineseTraditional, Unknown, Hungarian = Hugarian
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Application
 	{
@@ -67,22 +59,14 @@ namespace UnityEngine
 		static string s_persistentDataPath;
 		internal static LogCallback s_logCallback;
 
-		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isLoadingLevel { get { return false; } }
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Korean;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string unityVersion { get { return "4.6.0f3"; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		/// <summary>The folder of the game's data: the folder beside the program holding its shipped data files.</summary>
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
-
-		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
 		/// <summary>Where PlayerPrefs and saved files go: the setting UNITY_PERSISTENT_DATA_PATH, else a folder in the user's home.</summary>
 		public static string persistentDataPath
@@ -112,7 +96,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void LoadLevel(int index) { Engine.RequestLevel(index); }
 		public static void LoadLevel(string name) { Engine.RequestLevel(Engine.SceneIndex(name)); }
 
 		public static AsyncOperation LoadLevelAsync(int index)
@@ -124,14 +107,10 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Engine.SceneIndex(name)); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return LoadLevelAsync(name); }
-		public static AsyncOperation LoadLevelAdditiveAsync(int index) { return LoadLevelAsync(index); }
-
-		public static event Action<string> UrlOpened;
 
 		public static void OpenURL(string url)
 		{
 			Debug.Log("Application.OpenURL: " + url);
-			UrlOpened?.Invoke(url);
 		}
 
 		public static bool quitRequested { get; private set; }
@@ -168,12 +147,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Write(LogType.Error, message); }
 		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-		public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 
 	public static class PlayerPrefs
@@ -221,9 +194,6 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		/// <summary>Forgets the values read, so that they are read again from the file (a new run of the program).</summary>
-		public static void Reload() { s_values = null; }
-
 		public static void Save()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -264,12 +234,6 @@ namespace UnityEngine
 			if (Values.Remove(key))
 				Save();
 		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 	}
 
 	public static class SleepTimeout
@@ -278,78 +242,27 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
-
 	public static class Screen
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get { return 160.0f; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool fullScreen { get; set; }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		Menu = 319, Mouse0 = 323, Mouse1 = 324
-	}
+	public enum KeyCode { Escape = 27, Space = 32, B = 98, UpArrow = 273, DownArrow = 274, RightArrow = 275 }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-	}
-
-	/// <summary>No keyboard, mouse or touch: every key is up. The player or a test may press keys for a frame.</summary>
+	/// <summary>No keyboard, mouse or touch: every key and button is up.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-
-		public static Vector3 mousePosition { get; set; }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
-		public static bool multiTouchEnabled { get; set; }
-
-		public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKey(string name) { return false; }
-		public static bool GetKeyDown(string name) { return false; }
-		public static bool GetButton(string name) { return false; }
 		public static bool GetButtonDown(string name) { return false; }
-		public static bool GetButtonUp(string name) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static float GetAxis(string name) { return 0.0f; }
-
-		public static void PressKey(KeyCode key) { s_down.Add(key); }
-		public static void ReleaseKeys() { s_down.Clear(); }
 	}
-
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-		public static string deviceModel { get { return "UnityPlayer stand-in"; } }
-		public static string deviceName { get { return Environment.MachineName; } }
-		public static DeviceType deviceType { get { return DeviceType.Desktop; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static int systemMemorySize { get { return 2048; } }
-		public static int graphicsMemorySize { get { return 512; } }
-		public static int processorCount { get { return Environment.ProcessorCount; } }
 	}
 
 	public static class Profiler
@@ -366,10 +279,5 @@ namespace UnityEngine
 	{
 		public static bool ready { get { return true; } }
 		public static bool CleanCache() { return true; }
-	}
-
-	public static class QualitySettings
-	{
-		public static int vSyncCount { get; set; }
 	}
 }

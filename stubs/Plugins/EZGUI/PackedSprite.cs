@@ -1,5 +1,5 @@
 // Stand-in for Above and Beyond Software's EZ GUI / SpriteManager 2 PackedSprite: a sprite that plays frame
-// animations from a packed atlas. Written from the scripts' calls: DoAnim and PlayAnim (by index or name), StopAnim,
+// animations from a packed atlas. Written from the scripts' calls: DoAnim (by index or name), PlayAnim (by index), StopAnim,
 // Hide, defaultAnim and the renderer. It keeps which animation plays and whether the sprite is hidden (its renderer
 // is switched off and on to match). The atlases and frames are not here, so an animation has no length: it plays
 // until stopped or another one starts. What it does not do: draw, build meshes or step through frames.
@@ -23,8 +23,6 @@ public class PackedSprite : MonoBehaviour
 	public void DoAnim(string name) { Play(-1, name ?? ""); }
 
 	public void PlayAnim(int index) { Play(index, ""); }
-
-	public void PlayAnim(string name) { Play(-1, name ?? ""); }
 
 	public void StopAnim() { m_playing = false; }
 

@@ -21,8 +21,6 @@ public class UIPanel : MonoBehaviour
 	/// <summary>The clip region in the panel's local space: centre x, y and size z (width), w (height); zero size for no clipping.</summary>
 	public Vector4 clipRange;
 
-	public Vector2 clipSoftness = new Vector2(40.0f, 40.0f);
-
 	/// <summary>Nothing to prepare here (there are no draw calls); derived panels call it from their own Awake.</summary>
 	public virtual void Awake()
 	{
@@ -107,22 +105,11 @@ public class UIRoot : MonoBehaviour
 		foreach (UIRoot root in FindObjectsOfType<UIRoot>())
 			root.gameObject.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
 	}
-
-	public static void Broadcast(string funcName, object param)
-	{
-		foreach (UIRoot root in FindObjectsOfType<UIRoot>())
-			root.gameObject.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
-	}
 }
 
 /// <summary>Anchors a widget to a side of the screen. Here it only keeps its settings: there is no screen to follow.</summary>
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-
-	public Camera uiCamera;
-	public Side side = Side.Center;
-	public bool halfPixelOffset = true;
 	public Vector2 relativeOffset = Vector2.zero;
 }
 
@@ -225,10 +212,7 @@ public class SpringPanel : MonoBehaviour
 [RequireComponent(typeof(UIPanel))]
 public class UIDraggablePanel : MonoBehaviour
 {
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
-
 	public bool restrictWithinPanel = true;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	/// <summary>Which axes the contents scroll along (x for horizontal, y for vertical).</summary>
 	public Vector3 scale = new Vector3(1.0f, 0.0f, 0.0f);
 	/// <summary>The drag amount ResetPosition goes to (0, 0: the left and top of the contents).</summary>
@@ -324,10 +308,6 @@ public class UICenterOnChild : MonoBehaviour
 	public float springStrength = 8.0f;
 	public SpringPanel.OnFinished onFinished;
 
-	GameObject m_centered;
-
-	public GameObject centeredObject { get { return m_centered; } }
-
 	void OnEnable()
 	{
 		Recenter();
@@ -356,7 +336,6 @@ public class UICenterOnChild : MonoBehaviour
 		}
 		if (closest == null)
 			return;
-		m_centered = closest.gameObject;
 		Vector3 offset = p.transform.InverseTransformPoint(closest.position) - new Vector3(cr.x, cr.y, 0.0f);
 		if (drag.scale.x == 0.0f)
 			offset.x = 0.0f;

@@ -1,6 +1,6 @@
 // Stand-in for NGUI (the Unity UI plug-in): the helpers BetterList<T> (a growable list with its buffer and size in
-// the open), NGUITools (making children and sprites, activating, finding components up the hierarchy, colliders for
-// widgets, hierarchy paths; PlaySound plays nothing) and NGUIMath (the bounds of widgets in another transform's space).
+// the open), NGUITools (making children and sprites, finding components up the hierarchy) and NGUIMath (the bounds of
+// widgets in another transform's space).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,8 +9,6 @@ using UnityEngine;
 /// <summary>A list whose array (buffer) and count (size) can be used directly.</summary>
 public class BetterList<T> : IEnumerable<T>
 {
-	public delegate int CompareFunc(T left, T right);
-
 	/// <summary>The items, size of them in use; longer than size, and null when nothing was ever added.</summary>
 	public T[] buffer;
 	public int size;
@@ -45,70 +43,11 @@ public class BetterList<T> : IEnumerable<T>
 		size = 0;
 	}
 
-	/// <summary>Empties the list and lets its buffer go.</summary>
-	public void Release()
-	{
-		size = 0;
-		buffer = null;
-	}
-
 	public void Add(T item)
 	{
 		if (buffer == null || size == buffer.Length)
 			Grow();
 		buffer[size++] = item;
-	}
-
-	public void Insert(int index, T item)
-	{
-		if (index < 0 || index > size)
-			throw new ArgumentOutOfRangeException(nameof(index));
-		if (buffer == null || size == buffer.Length)
-			Grow();
-		Array.Copy(buffer, index, buffer, index + 1, size - index);
-		buffer[index] = item;
-		++size;
-	}
-
-	public int IndexOf(T item)
-	{
-		if (buffer == null)
-			return -1;
-		EqualityComparer<T> eq = EqualityComparer<T>.Default;
-		for (int i = 0; i < size; ++i)
-			if (eq.Equals(buffer[i], item))
-				return i;
-		return -1;
-	}
-
-	public bool Contains(T item) { return IndexOf(item) >= 0; }
-
-	public bool Remove(T item)
-	{
-		int index = IndexOf(item);
-		if (index < 0)
-			return false;
-		RemoveAt(index);
-		return true;
-	}
-
-	public void RemoveAt(int index)
-	{
-		if (index < 0 || index >= size)
-			throw new ArgumentOutOfRangeException(nameof(index));
-		--size;
-		Array.Copy(buffer, index + 1, buffer, index, size - index);
-		buffer[size] = default(T);
-	}
-
-	/// <summary>Removes and returns the last item (the default value when empty).</summary>
-	public T Pop()
-	{
-		if (size == 0)
-			return default(T);
-		T item = buffer[--size];
-		buffer[size] = default(T);
-		return item;
 	}
 
 	public T[] ToArray()
@@ -118,21 +57,6 @@ public class BetterList<T> : IEnumerable<T>
 			Array.Copy(buffer, array, size);
 		return array;
 	}
-
-	/// <summary>Sorts the items in use (a stable sort, so equal items keep their order).</summary>
-	public void Sort(CompareFunc comparer)
-	{
-		List<KeyValuePair<int, T>> items = new List<KeyValuePair<int, T>>(size);
-		for (int i = 0; i < size; ++i)
-			items.Add(new KeyValuePair<int, T>(i, buffer[i]));
-		items.Sort((a, b) =>
-		{
-			int c = comparer(a.Value, b.Value);
-			return c != 0 ? c : a.Key.CompareTo(b.Key);
-		});
-		for (int i = 0; i < size; ++i)
-			buffer[i] = items[i].Value;
-	}
 }
 
 public static class NGUITools
@@ -140,25 +64,11 @@ public static class NGUITools
 	/// <summary>The volume NGUI's sounds would play at (none are played).</summary>
 	public static float soundVolume = 1.0f;
 
-	/// <summary>Plays nothing: there is no sound. Returns null, as NGUI does when it plays nothing.</summary>
-	public static AudioSource PlaySound(AudioClip clip) { return null; }
-	public static AudioSource PlaySound(AudioClip clip, float volume) { return null; }
-	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch) { return null; }
-
 	/// <summary>Makes an empty child of the parent, at the parent's origin, on its layer.</summary>
 	public static GameObject AddChild(GameObject parent)
 	{
 		GameObject go = new GameObject();
 		if (parent != null)
-			Attach(go, parent);
-		return go;
-	}
-
-	/// <summary>Makes a copy of the prefab as a child of the parent, at the parent's origin, on its layer.</summary>
-	public static GameObject AddChild(GameObject parent, GameObject prefab)
-	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-		if (go != null && parent != null)
 			Attach(go, parent);
 		return go;
 	}
@@ -202,22 +112,6 @@ public static class NGUITools
 		return sprite;
 	}
 
-	/// <summary>Activates or deactivates the object.</summary>
-	public static void SetActive(GameObject go, bool state)
-	{
-		if (go != null)
-			go.SetActive(state);
-	}
-
-	/// <summary>Activates or deactivates the object's children, not the object itself.</summary>
-	public static void SetActiveChildren(GameObject go, bool state)
-	{
-		foreach (Transform child in go.transform)
-			child.gameObject.SetActive(state);
-	}
-
-	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-
 	/// <summary>The component of the type on the object or the nearest object above it.</summary>
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
@@ -230,31 +124,6 @@ public static class NGUITools
 				return comp;
 		}
 		return null;
-	}
-
-	/// <summary>Gives the object a box collider (or resizes its own) covering its widgets.</summary>
-	public static BoxCollider AddWidgetCollider(GameObject go)
-	{
-		if (go == null)
-			return null;
-		BoxCollider box = go.GetComponent<BoxCollider>();
-		if (box == null)
-			box = go.AddComponent<BoxCollider>();
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(go.transform, go.transform);
-		box.center = b.center;
-		box.size = new Vector3(b.size.x, b.size.y, 0.0f);
-		return box;
-	}
-
-	/// <summary>The object's path from its root, "Root/Child/Object".</summary>
-	public static string GetHierarchy(GameObject go)
-	{
-		if (go == null)
-			return "";
-		string path = go.name;
-		for (Transform t = go.transform.parent; t != null; t = t.parent)
-			path = t.name + "/" + path;
-		return path;
 	}
 }
 

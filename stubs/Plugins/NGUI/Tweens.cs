@@ -1,6 +1,6 @@
 // Stand-in for NGUI (the Unity UI plug-in): the tweens UITweener, TweenAlpha, TweenPosition, TweenScale, TweenColor and
 // TweenRotation. A tween runs in the frame loop (Update) from its `from` to its `to` over `duration` seconds after
-// `delay`, eased by its method, once, looping or ping-ponging; Play/Toggle/Reset and the static Begin drive it; it writes
+// `delay`, eased by its method, once, looping or ping-ponging; Play/Reset and the static Begin drive it; it writes
 // its value to the widget, panel or transform every frame, and when a one-shot tween ends it disables itself, calls its
 // onFinished delegate and sends callWhenFinished to its eventReceiver. By default a tween ignores Time.timeScale (it
 // uses the unscaled frame time), as NGUI's do, so that UI keeps moving while the game is paused. Nothing is drawn.
@@ -19,7 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1.0f;
-	public int tweenGroup;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 	public OnFinished onFinished;
@@ -28,12 +27,6 @@ public abstract class UITweener : MonoBehaviour
 	float m_sign = 1.0f;
 	bool m_started;
 	float m_delayLeft;
-
-	/// <summary>How far the tween has run, 0 (from) .. 1 (to).</summary>
-	public float tweenFactor { get { return m_factor; } }
-
-	/// <summary>True while the tween runs from `from` towards `to`.</summary>
-	public bool isForward { get { return m_sign > 0.0f; } }
 
 	void Update()
 	{
@@ -147,12 +140,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		m_sign = forward ? 1.0f : -1.0f;
 		enabled = true;
-	}
-
-	/// <summary>Turns the tween round and runs it.</summary>
-	public void Toggle()
-	{
-		Play(m_sign < 0.0f);
 	}
 
 	/// <summary>Puts the tween back at its start for its direction (from when forward), applies that value, and restarts its delay.</summary>
@@ -316,15 +303,6 @@ public class TweenRotation : UITweener
 	{
 		rotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
 	}
-
-	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation comp = Begin<TweenRotation>(go, duration);
-		comp.from = comp.rotation.eulerAngles;
-		comp.to = rot.eulerAngles;
-		comp.FinishIfInstant();
-		return comp;
-	}
 }
 
 /// <summary>Tweens the colour of the widget on (or else below) its object, else of its renderer's material, else of its light.</summary>
@@ -369,14 +347,5 @@ public class TweenColor : UITweener
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
 		color = Color.Lerp(from, to, factor);
-	}
-
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor comp = Begin<TweenColor>(go, duration);
-		comp.from = comp.color;
-		comp.to = color;
-		comp.FinishIfInstant();
-		return comp;
 	}
 }

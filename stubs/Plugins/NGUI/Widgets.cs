@@ -35,12 +35,6 @@ public class UIWidget : MonoBehaviour
 		set { m_depth = value; }
 	}
 
-	public Pivot pivot
-	{
-		get { return m_pivot; }
-		set { m_pivot = value; }
-	}
-
 	public virtual Material material
 	{
 		get { return m_material; }
@@ -49,29 +43,8 @@ public class UIWidget : MonoBehaviour
 
 	public Transform cachedTransform { get { return transform; } }
 
-	public GameObject cachedGameObject { get { return gameObject; } }
-
-	/// <summary>The panel that this widget belongs to: the nearest UIPanel up the hierarchy.</summary>
-	public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(gameObject); } }
-
 	/// <summary>The widget's size in its own (relative) units; the transform's scale turns it into pixels.</summary>
 	public virtual Vector2 relativeSize { get { return Vector2.one; } }
-
-	/// <summary>The alpha the widget would be drawn with: its own times that of every panel above it.</summary>
-	internal float finalAlpha
-	{
-		get
-		{
-			float a = m_color.a;
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				UIPanel p = t.GetComponent<UIPanel>();
-				if (p != null)
-					a *= p.alpha;
-			}
-			return a;
-		}
-	}
 
 	/// <summary>Where the pivot lies in the widget's rectangle, 0..1 from the left and from the bottom.</summary>
 	internal Vector2 pivotFactor
@@ -120,7 +93,6 @@ public class UIWidget : MonoBehaviour
 public class UIFont : MonoBehaviour
 {
 	public int size = 20;
-	public UIAtlas atlas;
 }
 
 /// <summary>An NGUI sprite atlas. It holds no sprites here: sprites are known by name only.</summary>

@@ -35,15 +35,6 @@ namespace PathologicalGames
 			}
 		}
 
-		/// <summary>Makes a GameObject carrying a new SpawnPool of that name.</summary>
-		public SpawnPool Create(string poolName)
-		{
-			GameObject go = new GameObject(poolName + "Pool");
-			SpawnPool pool = go.AddComponent<SpawnPool>();
-			pool.poolName = poolName;
-			return pool;
-		}
-
 		internal void Add(SpawnPool pool)
 		{
 			SpawnPool other;
