@@ -130,13 +130,10 @@ namespace UnityEngine
 			}
 			if (type.IsValueType)
 			{
-				object boxed = value;
+				// a fresh box (GetValue and the enumerators box anew): its references are cloned in place
 				if (!type.Namespace?.StartsWith("System") ?? true)
-				{
-					boxed = CopyStruct(value);
-					CopyPlainFields(value, boxed, map, script);
-				}
-				return boxed;
+					CopyPlainFields(value, value, map, script);
+				return value;
 			}
 			if (type.IsSerializable || !script)
 			{
@@ -149,8 +146,6 @@ namespace UnityEngine
 			}
 			return value;
 		}
-
-		static object CopyStruct(object boxedStruct) { return boxedStruct.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(boxedStruct, null); }
 
 		static void CopyPlainFields(object from, object to, Dictionary<object, object> map, bool script)
 		{

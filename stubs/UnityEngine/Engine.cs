@@ -33,7 +33,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<SceneInfo> s_scenes = new List<SceneInfo>();
-		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<string, List<MethodInfo>> s_methods = new Dictionary<string, List<MethodInfo>>();
 		static readonly List<AsyncOperation> s_loads = new List<AsyncOperation>();
 		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 		static List<MonoBehaviour> s_deferred;
@@ -183,42 +183,48 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static MethodInfo FindMethod(Type type, string name)
+		// The instance methods of that name taking at most one argument, the most derived type's first: looked up once a type.
+		static List<MethodInfo> Candidates(Type type, string name)
 		{
 			string key = type.FullName + "::" + name;
 			lock (s_methods)
 			{
-				if (s_methods.TryGetValue(key, out MethodInfo cached))
+				if (s_methods.TryGetValue(key, out List<MethodInfo> cached))
 					return cached;
-				MethodInfo found = null;
-				for (Type t = type; t != null && found == null; t = t.BaseType)
-				{
+				List<MethodInfo> found = new List<MethodInfo>();
+				for (Type t = type; t != null; t = t.BaseType)
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						if (m.Name != name || m.IsGenericMethodDefinition || m.GetParameters().Length > 1)
-							continue;
-						if (found == null || m.GetParameters().Length < found.GetParameters().Length)
-							found = m;
-					}
-				}
+						if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1)
+							found.Add(m);
 				s_methods[key] = found;
 				return found;
 			}
 		}
 
+		// The method a message calls: of the most derived type declaring one, the one with the fewest arguments.
+		public static MethodInfo FindMethod(Type type, string name)
+		{
+			MethodInfo found = null;
+			foreach (MethodInfo m in Candidates(type, name))
+			{
+				if (found != null && m.DeclaringType != found.DeclaringType)
+					break;
+				if (found == null || m.GetParameters().Length < found.GetParameters().Length)
+					found = m;
+			}
+			return found;
+		}
+
 		// A method of the name taking no argument, or one argument that the value (when given) can be passed as.
 		static MethodInfo FindMethod(Type type, string name, bool withArgument, object value = null)
 		{
-			for (Type t = type; t != null; t = t.BaseType)
+			foreach (MethodInfo m in Candidates(type, name))
 			{
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (m.Name != name || m.IsGenericMethodDefinition || m.GetParameters().Length != (withArgument ? 1 : 0))
-						continue;
-					if (withArgument && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
-						continue;
-					return m;
-				}
+				if (m.GetParameters().Length != (withArgument ? 1 : 0))
+					continue;
+				if (withArgument && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+					continue;
+				return m;
 			}
 			return null;
 		}
