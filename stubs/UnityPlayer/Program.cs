@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: the program's start. It registers the game's scenes, loads the Logo scene and runs
 // the frame loop, printing each scene it loads and every Debug.Log line, until the game quits or the time given
-// with --seconds (game seconds) has passed. Frames keep pace with the clock unless --fast is given.
+// with --seconds (game seconds) has passed. Frames keep pace with the clock unless --fast is given. The lines of its
+// standard input are the screen's commands (Commands: tap, hold, screen, wait).
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -22,8 +23,17 @@ namespace UnityPlayer
 					fast = true;
 			}
 			Engine.SceneLoaded += (index, name) => Console.WriteLine("[player] scene " + index + " '" + name + "' loaded");
+			Commands commands = new Commands();
+			Thread input = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null)
+					commands.Add(line);
+			});
+			input.IsBackground = true;
+			input.Start();
 			Start();
-			Run(seconds, fast);
+			Run(seconds, fast, commands);
 			return 0;
 		}
 
@@ -36,12 +46,13 @@ namespace UnityPlayer
 		}
 
 		/// <summary>Runs frames until the game quits or the given game time has passed.</summary>
-		public static void Run(float seconds, bool fast)
+		public static void Run(float seconds, bool fast, Commands commands)
 		{
 			Stopwatch clock = Stopwatch.StartNew();
 			float end = Time.unscaledTime + seconds;
 			while (!Application.quitRequested && Time.unscaledTime < end)
 			{
+				commands.Step();
 				Engine.Frame();
 				if (!fast)
 				{

@@ -10,6 +10,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using static UnityPlayer.SceneParts;
 
 namespace UnityPlayer
 {
@@ -173,52 +174,6 @@ namespace UnityPlayer
 			UIBusyMark busyMark = new GameObject("UIBusyMark").AddComponent<UIBusyMark>();
 			busyMark.m_busyMark = Child(busyMark.gameObject, "BusyMark").AddComponent<TweenAlpha>();
 			busyMark.m_busyMarkLabel = Label(busyMark.m_busyMark.gameObject, "Label", "");
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
-		}
-
-		static UILabel Label(GameObject parent, string name, string text)
-		{
-			UILabel label = Child(parent, name).AddComponent<UILabel>();
-			label.text = text;
-			return label;
-		}
-
-		// An input field on its label; what it submits goes to the receiver's function.
-		static UIInput Input(GameObject parent, string name, string text, GameObject receiver, string function)
-		{
-			UILabel label = Label(parent, name, text);
-			label.gameObject.AddComponent<BoxCollider>();
-			UIInput input = label.gameObject.AddComponent<UIInput>();
-			input.label = label;
-			input.defaultText = text;
-			if (receiver != null)
-			{
-				input.eventReceiver = receiver;
-				input.functionName = function;
-			}
-			return input;
-		}
-
-		// A button: a collider to touch, a sprite and a label, and the message its click sends.
-		static GameObject Button(GameObject parent, string name, GameObject target, string function)
-		{
-			GameObject button = Child(parent, name);
-			button.AddComponent<BoxCollider>();
-			Child(button, "Background").AddComponent<UISprite>();
-			Label(button, "Label", "");
-			if (function != null)
-			{
-				UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-				message.target = target;
-				message.functionName = function;
-			}
-			return button;
 		}
 	}
 }
