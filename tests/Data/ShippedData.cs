@@ -10,7 +10,7 @@ namespace Tests
 	/// Data/UrlMap.txt), then the string table and the lookup tables.</summary>
 	static class ShippedData
 	{
-		static bool s_patched;
+		static PatchManager s_patched;	// the patch manager that has read the bundles (a new process has a new one)
 
 		/// <summary>What the Start scene gives: the localizer with the English tables, the start screen's progress
 		/// widgets and its AssetTable (with the stage xml parts Unity's serializer makes).</summary>
@@ -44,13 +44,13 @@ namespace Tests
 		public static AssetTable Load()
 		{
 			AssetTable table = BuildStartScene();
-			if (!s_patched)
+			PatchManager patch = Singleton<PatchManager>.GetInstance();
+			if (s_patched != patch)
 			{
-				PatchManager patch = Singleton<PatchManager>.GetInstance();
 				Run(patch.Start());
 				for (PatchManager.BundleType type = PatchManager.BundleType.Tables; type < PatchManager.BundleType.MAX; ++type)
 					Run(patch.LoadData(type));
-				s_patched = true;
+				s_patched = patch;
 			}
 			LocalizeManager.Instance.LoadTable();
 			table.Init();
