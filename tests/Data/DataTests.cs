@@ -226,7 +226,7 @@ namespace Tests
 			LoadingTutorialTable tutorial = LoadingTutorialTable.Instance;
 			Assert.Equal("tutorial_slide", tutorial.GetTutorialImageFileName(1, 1));
 			Assert.Equal(string.Empty, tutorial.GetTutorialImageFileName(3, 0));
-			Assert.Equal(Asset_Common.Define.InvalidID, tutorial.GetCountLevelImages(3));
+			Assert.Equal(Asset_Common.InvalidID, tutorial.GetCountLevelImages(3));
 
 			Assert.Equal(("TSF10101", 5), (SkillManager.GetInstance().GetSkill(10101).ID, SkillManager.GetInstance().GetSkill(10101).MaxLevel));
 			Assert.Equal(3, WorldChallengeManager.GetInstance().GetList().Count);

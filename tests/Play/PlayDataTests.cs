@@ -12,9 +12,9 @@ namespace Tests
 		{
 			Engine.Reset();
 			DB_PlayScene db = DB_PlayScene.Instance;
-			db.PlayLog(DB_PlayScene.LogKind.eFlagScore, 500);
-			db.PlayLog(DB_PlayScene.LogKind.eFlagScore, 250);
-			db.PlayLog(EN_GAME_TIMER_KEY.eGTK_MISSION_REWARD, 200);
+			db.PlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag, 500);
+			db.PlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag, 250);
+			db.PlayLog((int)DB_PlayLog.Type.eLog_GetRewardCoin_MissionClear, 200);
 			Assert.Equal(750, db.m_PlayLogDB.GetPlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag));
 			Assert.Equal(200, db.m_PlayLogDB.GetPlayLog((int)DB_PlayLog.Type.eLog_GetRewardCoin_MissionClear));
 			Assert.Same(db, DB_PlayScene.Instance);
@@ -33,15 +33,15 @@ namespace Tests
 		{
 			Engine.Reset();
 			Enchant.SState state = DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState;
-			state.Set(Enchant.Effect.X1Life);
-			state.Set(DB_EnchantCommonInfo.EnchantId.BOOST);
-			state.ClearOnce(Enchant.Effect.X1Life);
-			Assert.True(state.IsOn(Enchant.Effect.X1Life) && !state.IsOnOnce(Enchant.Effect.X1Life));
-			Assert.True(state.IsOnOnce(DB_EnchantCommonInfo.EnchantId.BOOST));
+			state.Set(Asset_Common.EnchantState_Adrenalin);
+			state.Set(Asset_Common.EnchantState_InjuryFightingSpirit);
+			state.ClearOnce(Asset_Common.EnchantState_Adrenalin);
+			Assert.True(state.IsOn(Asset_Common.EnchantState_Adrenalin) && !state.IsOnOnce(Asset_Common.EnchantState_Adrenalin));
+			Assert.True(state.IsOnOnce(Asset_Common.EnchantState_InjuryFightingSpirit));
 
-			state.Clear(Enchant.Effect.X1Life);
-			Assert.False(state.IsOn(Enchant.Effect.X1Life) || state.IsOn(DB_EnchantCommonInfo.EnchantId.STRENGTH));
-			Assert.True(state.IsOn(DB_EnchantCommonInfo.EnchantId.BOOST));
+			state.Clear(Asset_Common.EnchantState_Adrenalin);
+			Assert.False(state.IsOn(Asset_Common.EnchantState_Adrenalin) || state.IsOn(Asset_Common.EnchantState_RunningOfFury));
+			Assert.True(state.IsOn(Asset_Common.EnchantState_InjuryFightingSpirit));
 		}
 
 		[Fact]

@@ -461,13 +461,13 @@ public class ScoreManager : MonoBehaviour {
 		// エンチャント共通情報制御を取得
 	    DB_EnchantCommonInfo EnchantState = DB_PlayScene.Instance.m_EnchantCommonDB;
 		// 2013/07/19追加 新エンチャント：ブースト
-		if(	EnchantState.EnchantState.IsOn(DB_EnchantCommonInfo.EnchantId.BOOST) ){
+		if(	EnchantState.EnchantState.IsOn(Asset_Common.EnchantState_InjuryFightingSpirit) ){
 			percent = skillManager.GetValue(1002);
 			m_inchantAddScorePercentList.Add( percent );
 		}		
 		
 		// 2013/07/19追加 新エンチャント：力の解放
-		if(	EnchantState.EnchantState.IsOn(DB_EnchantCommonInfo.EnchantId.STRENGTH) ){
+		if(	EnchantState.EnchantState.IsOn(Asset_Common.EnchantState_RunningOfFury) ){
 			float	strength = skillManager.GetValue(1003);
 			if( strength > 0 ){
 				int lostLifeCount = LifeManager.Instance.GetLostLifeCount();
@@ -715,7 +715,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 
 		// ログ保存
-		DB_PlayScene.Instance.m_PlayLogDB.PlayLog(DB_PlayLogInfo.Param_34, rewardValue);
+		DB_PlayScene.Instance.m_PlayLogDB.PlayLog((int)DB_PlayLog.Type.eLog_GetScoreRewardCoinInWeekRankMode, rewardValue);
 	}
 	#endregion score
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class UIDirectNoticeFlag : MonoBehaviour {
 	
@@ -11,7 +12,7 @@ public class UIDirectNoticeFlag : MonoBehaviour {
 	public eDirect m_direct;
 	
 	// 表示するモード：Scene名から取得用
-	public eModeType m_mode = eModeType.Max;
+	public eModeType m_mode = (eModeType.UIMail + 1);
 	
 	void Start()
 	{

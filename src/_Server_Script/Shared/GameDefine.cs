@@ -123,14 +123,6 @@ namespace Shared
             maxitemtype
         };
 
-        // 상점 슬롯의 구매 종류 (C2P_RequestBuy 의 type, Packet_C2P.BuyType 의 값)
-        public enum SHOPITEM
-        {
-            GOLD = 0,                   // 돈 구매
-            HEART_SLOT = 7,             // 하트 최대 증가
-            REFILL_HEART_SLOT = 8,      // 하트 최대 충전
-        };
-
         public const int FLAG_ON = 1;   // 켜짐 표시 (IncreaseMaxHeartFlag 등)
 
         public enum MailType

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Shared;
 using UnityEngine;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class UINewLobby_Tutorial_Skill_Enchant : MonoBehaviour
 {

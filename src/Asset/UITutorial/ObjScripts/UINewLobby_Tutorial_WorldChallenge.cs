@@ -1,6 +1,7 @@
 using System.Collections;
 using Shared;
 using UnityEngine;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class UINewLobby_Tutorial_WorldChallenge : MonoBehaviour
 {

@@ -512,7 +512,6 @@ public class Asset_Common
 	public enum StageType
 	{
 		Stage_Normal = 0,
-		eNormal = Stage_Normal,
 		Stage_Bonus,
 		Stage_Gateway
 	}
@@ -570,8 +569,6 @@ public class Asset_Common
 		eDollar			= 3,
 		eWon			= 4,
 		eMax,
-		eBot,					// 봇 구매 (C2P_RequestBuy)
-		eMoney			= eGold,
 	}
 
 	public enum BotSkillType
@@ -1270,43 +1267,6 @@ public class Asset_Common
 		}
 
 		return strSpriteName;
-	}
-
-	public class Define
-	{
-		public const int InvalidID = Asset_Common.InvalidID;
-	}
-
-	// 강화 상태 (DB_EnchantCommonInfo.EnchantState 의 비트)
-	public enum EnchantStateType
-	{
-		Common_InjuryFightingSpirit	= EnchantState_InjuryFightingSpirit,
-		Common_RunningOfFury		= EnchantState_RunningOfFury,
-		Common_Adrenalin			= EnchantState_Adrenalin,
-	}
-
-	// 플레이 로그 (DB_PlayScene.PlayLog(종류, 값))
-	public enum GameLogType
-	{
-		ePlayInfo = (int)DB_PlayLog.Type.eLog_CountConsumeLife,
-	}
-
-	public enum GameLogTypeDetail_PlayInfo
-	{
-		eComponent_LifeConsume = 1,
-	}
-
-	public class LogDataKey
-	{
-		public const int SPAWN_ZOMBIE = (int)DB_PlayLog.Type.eLog_CountSpawnZombie;
-		public const int SPWN_ZOM_DEF = 1;
-	}
-
-	// 로비에서 사는 하트 상품 (C2P_RequestBuy, Packet_C2P.BuyType 의 값)
-	public enum LobbyItemID
-	{
-		IncreaseMaxHeart = 7,
-		RefillMaxHeart = 8,
 	}
 
 	// 문자열 테이블 ID

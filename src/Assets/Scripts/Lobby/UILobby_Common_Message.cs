@@ -211,11 +211,11 @@ public class UILobby_Common_Message : MonoBehaviour
 	{		
 		if( m_itemType == Asset_Common.LobbyItemType.eCharacter )
 		{
-			NetManager.Instance.C2P_RequestBuy((int)BuyType.BT_Character, m_Buytid, 0);
+			NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, m_Buytid, 0);
 		}
 		else if( m_itemType == Asset_Common.LobbyItemType.eJetpack )
 		{
-			NetManager.Instance.C2P_RequestBuy((int)BuyType.BT_Pet, m_Buytid, 0);
+			NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.Equip, m_Buytid, 0);
 		}
 		else if( m_itemType == Asset_Common.LobbyItemType.eBot )
 		{
@@ -225,19 +225,19 @@ public class UILobby_Common_Message : MonoBehaviour
 		}
 		else if( m_itemType == Asset_Common.LobbyItemType.eGold )
 		{
-			NetManager.Instance.C2P_RequestBuy((int)BuyType.BT_Gold, m_Buytid, 0);
+			NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.Money, m_Buytid, 0);
 		}
 		else if( m_itemType == Asset_Common.LobbyItemType.eGateOpen )
 		{
-			NetManager.Instance.C2P_RequestBuy((int)BuyType.BT_Stage, m_Buytid, m_bundleIndex);
+			NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.GateWay, m_Buytid, m_bundleIndex);
 		}
 		else if( m_itemType == Asset_Common.LobbyItemType.eItem )
 		{
-			NetManager.Instance.C2P_RequestBuy((int)BuyType.BT_Item, m_Buytid, m_bundleIndex);
+			NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.Item, m_Buytid, m_bundleIndex);
 		}
 		else if( m_itemType == Asset_Common.LobbyItemType.ePetCard )
 		{
-			NetManager.Instance.C2P_RequestBuy((int)BuyType.BT_Petcard, m_Buytid, m_bundleIndex);
+			NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.PetCard, m_Buytid, m_bundleIndex);
 		}
 	}
 	

@@ -160,7 +160,7 @@ public class UINewLobby_Heart_SlotHelper : MonoBehaviour
 		UILobbyManager.Instance.m_MainShopHelper.RefreshHeartButton(m_slotBuyType);
 		
 		int price = m_slotBuyPrice;
-		if (m_slotBuyType == (byte)Shared.CGameDefine.SHOPITEM.HEART_SLOT)
+		if (m_slotBuyType == (byte)Packet_C2P.BuyType.IncreaseMaxHeart)
 		{
 			price = EventManager.GetInstance().GetEventDiscount(m_slotBuyPrice);
 		}
@@ -199,7 +199,7 @@ public class UINewLobby_Heart_SlotHelper : MonoBehaviour
 
 	public bool CheckIncreaseMaxHeart()
 	{
-		if (m_slotBuyType == (byte)Shared.CGameDefine.SHOPITEM.HEART_SLOT)
+		if (m_slotBuyType == (byte)Packet_C2P.BuyType.IncreaseMaxHeart)
 		{
 			Shared.CUserData pUserData = NetManager.Instance.UserData;
 			if (pUserData != null && pUserData.IncreaseMaxHeartFlag == (int)Shared.CGameDefine.FLAG_ON)
@@ -233,11 +233,11 @@ public class UINewLobby_Heart_SlotHelper : MonoBehaviour
 
 	public void OnRefillMaxHeart()
 	{
-		NetManager.Instance.C2P_RequestBuy((byte) Shared.CGameDefine.SHOPITEM.REFILL_HEART_SLOT, string.Empty, 0);
+		NetManager.Instance.C2P_RequestBuy((byte) Packet_C2P.BuyType.RefillMaxHeart, string.Empty, 0);
 	}
 
 	public void OnIncreaseMaxHeart()
 	{
-		NetManager.Instance.C2P_RequestBuy((byte) Shared.CGameDefine.SHOPITEM.HEART_SLOT, string.Empty, 0);
+		NetManager.Instance.C2P_RequestBuy((byte) Packet_C2P.BuyType.IncreaseMaxHeart, string.Empty, 0);
 	}
 }

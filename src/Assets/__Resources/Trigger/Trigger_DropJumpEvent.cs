@@ -54,7 +54,7 @@ public class Trigger_DropJumpEvent : MonoBehaviour
     if (fieldChar.m_myController == null) { return; }
     if (fieldChar.m_myController.IsJumping() == true) { return; }
 
-    if (fieldChar.m_myController.outerDeathState == Player_Outer_Death_State.ALIVE)
+    if (fieldChar.m_myController.outerDeathState == CommonEnum.DEATH_STATE.eNone)
     {
       //success
       fieldChar.m_myAnimControl.DoDropJump(verticalSpeedRatio, verticalSpeedReturnTime);

@@ -125,7 +125,7 @@ public class LifeManager : MonoBehaviour
 		// 특정 적중에 따른 체력 소진 방지
 		else
 		{
-			if( DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.IsOn( (byte)Asset_Common.EnchantStateType.Common_Adrenalin ) )
+			if( DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.IsOn( (byte)Asset_Common.EnchantState_Adrenalin ) )
 			{
 				return true;
 			}
@@ -168,7 +168,7 @@ public class LifeManager : MonoBehaviour
 
 		// 표시
 		UIPlayManager.Instance.m_uiLife.RemoveLife( basicLife / 2 );
-		DB_PlayScene.Instance.PlayLog( (int)Asset_Common.GameLogType.ePlayInfo, (int)Asset_Common.GameLogTypeDetail_PlayInfo.eComponent_LifeConsume );
+		DB_PlayScene.Instance.PlayLog( (int)DB_PlayLog.Type.eLog_CountConsumeLife, 1 );
 		// ------------------------------------
 
 		if( basicLife <= 0 )
@@ -544,9 +544,9 @@ public class LifeManager : MonoBehaviour
 		
 		// buffs
 		DB_EnchantCommonInfo enchantDB = DB_PlayScene.Instance.m_EnchantCommonDB;
-		enchantDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_InjuryFightingSpirit );	// 1
-		enchantDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_RunningOfFury );	// 2
-		enchantDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_Adrenalin );					
+		enchantDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_InjuryFightingSpirit );	// 1
+		enchantDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_RunningOfFury );	// 2
+		enchantDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_Adrenalin );					
 	}
 
 	// ------------------------------------
@@ -578,11 +578,11 @@ public class LifeManager : MonoBehaviour
 	{
 		float time = SkillManager.GetInstance().GetSkill( 1002 ).KeepTime;
 		
-		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set( (byte)Asset_Common.EnchantStateType.Common_InjuryFightingSpirit ); // 초기화 없음
+		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set( (byte)Asset_Common.EnchantState_InjuryFightingSpirit ); // 초기화 없음
 
 		yield return new WaitForSeconds( time );
 
-		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_InjuryFightingSpirit );
+		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_InjuryFightingSpirit );
 	}
 
 	// ------------------------------------
@@ -597,7 +597,7 @@ public class LifeManager : MonoBehaviour
 		}
 
 		// buffs
-		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_RunningOfFury );				
+		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_RunningOfFury );				
 	}
 
 	// 질주본능 강화
@@ -611,7 +611,7 @@ public class LifeManager : MonoBehaviour
 			if( 2 < basicLife ) 
 			{	
 				// buffs
-				DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_RunningOfFury );
+				DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_RunningOfFury );
 				
 				return;
 			}
@@ -619,7 +619,7 @@ public class LifeManager : MonoBehaviour
 			if( 2 == basicLife ) 
 			{	
 				// buffs
-				DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set( (byte)Asset_Common.EnchantStateType.Common_RunningOfFury );
+				DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set( (byte)Asset_Common.EnchantState_RunningOfFury );
 			}
 		}
 	}
@@ -641,11 +641,11 @@ public class LifeManager : MonoBehaviour
 	{
 		Skill skill = SkillManager.GetInstance().GetSkill( 1004 );
 		
-		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set( (byte)Asset_Common.EnchantStateType.Common_Adrenalin );  // 초기화 없음
+		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set( (byte)Asset_Common.EnchantState_Adrenalin );  // 초기화 없음
 		
 		yield return new WaitForSeconds( skill.KeepTime );
 		
-		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantStateType.Common_Adrenalin );
+		DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear( (byte)Asset_Common.EnchantState_Adrenalin );
 	}
 
 	// ------------------------------------

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Shared;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class UILobbyManager : MonoBehaviour
 {
@@ -52,7 +53,7 @@ public class UILobbyManager : MonoBehaviour
 	public GameObject				m_modeUISelect					 = null;
 	public GameObject				m_modeGameStage					 = null;
 
-	private eModeType				m_currState						 = eModeType.GameMode;
+	private eModeType				m_currState						 = eModeType.SelectMode;
 
 	private Vector3 				m_boxCenterSelectMode			 = Vector3.zero;
 	private Vector3					m_boxSizeSelectMode				 = Vector3.zero;
@@ -60,11 +61,11 @@ public class UILobbyManager : MonoBehaviour
 	private Vector3 				m_boxCenterGameStage			 = Vector3.zero;
 	private Vector3					m_boxSizeGameStage				 = Vector3.zero;
 
-	private GameObject[]			m_mode							 = new GameObject[(int)eModeType.Max];
-	public UIActivateNoticeIcon[]	m_noticeIcon					 = new UIActivateNoticeIcon[(int)eModeType.Max];
+	private GameObject[]			m_mode							 = new GameObject[(int)(eModeType.UIMail + 1)];
+	public UIActivateNoticeIcon[]	m_noticeIcon					 = new UIActivateNoticeIcon[(int)(eModeType.UIMail + 1)];
 
-    private delegateMode[]			FunOpenMode						 = new delegateMode[(int)eModeType.Max];
-    private delegateMode[]			FunCloseMode					 = new delegateMode[(int)eModeType.Max];
+    private delegateMode[]			FunOpenMode						 = new delegateMode[(int)(eModeType.UIMail + 1)];
+    private delegateMode[]			FunCloseMode					 = new delegateMode[(int)(eModeType.UIMail + 1)];
 
     private int                     m_currentIdex                    = 0;
     private int                     m_updateStage                    = 0;
@@ -224,12 +225,12 @@ public class UILobbyManager : MonoBehaviour
 		//Select모드
 		if(m_modeUISelect != null)
 		{
-			m_mode[(int)eModeType.GameMode]	= m_modeUISelect;
+			m_mode[(int)eModeType.SelectMode]	= m_modeUISelect;
 			m_modeUISelect.SetActive(true);
 
 			if(m_dragPanelSelectMode != null)
 			{
-				m_boxCenterSelectMode	= m_mode[(int)eModeType.GameMode].transform.localPosition;
+				m_boxCenterSelectMode	= m_mode[(int)eModeType.SelectMode].transform.localPosition;
 
 				panelClipRange			= m_dragPanelSelectMode.panel.clipRange;
 				panelScale				= (Vector3.right * panelClipRange.z) + (Vector3.up * panelClipRange.w) + (Vector3.zero);
@@ -284,8 +285,8 @@ public class UILobbyManager : MonoBehaviour
 		}
 
 		//FunOpenMode, FunCloseMode Open/Close 시 실행된다.
-		FunOpenMode[(int)eModeType.GameMode]			= OpenModeSelectMode;				// Game Mode UI 선택
-		FunCloseMode[(int)eModeType.GameMode]			= CloseModeSelectMode;				// Game Mode UI 선택 해제
+		FunOpenMode[(int)eModeType.SelectMode]			= OpenModeSelectMode;				// Game Mode UI 선택
+		FunCloseMode[(int)eModeType.SelectMode]			= CloseModeSelectMode;				// Game Mode UI 선택 해제
 		// 				
 		FunOpenMode[(int)eModeType.GameStage]			= OpenModeGameStage;				// Game Stage Mode UI 선택
 		FunCloseMode[(int)eModeType.GameStage]			= CloseModeGameStage;				// Game Stage Mode UI 선택 해제
@@ -302,20 +303,20 @@ public class UILobbyManager : MonoBehaviour
 		FunOpenMode[(int)eModeType.UIEnchant]		 	= OpenUIEnchant;						// Select Enhant UI 선택
         FunCloseMode[(int)eModeType.UIEnchant]		    = CloseUIEnchant;     					// Select Enhant UI 선택 해제
 
-		FunOpenMode[(int)eModeType.DailyQuest]			= OpenUIDailyQuest;						// Select Daily Quest UI 선택
-        FunCloseMode[(int)eModeType.DailyQuest]			= CloseUIDailyQuest;       				// Select Daily Quest UI 선택 해제
+		FunOpenMode[(int)eModeType.UIDailyQuest]			= OpenUIDailyQuest;						// Select Daily Quest UI 선택
+        FunCloseMode[(int)eModeType.UIDailyQuest]			= CloseUIDailyQuest;       				// Select Daily Quest UI 선택 해제
 
-		FunOpenMode[(int)eModeType.Roulette]			= OpenUIRoulette;						// Select Roulette UI 선택
-        FunCloseMode[(int)eModeType.Roulette]			= CloseUIRoulette;      				// Select Roulette UI 선택 해제
+		FunOpenMode[(int)eModeType.UIRoulette]			= OpenUIRoulette;						// Select Roulette UI 선택
+        FunCloseMode[(int)eModeType.UIRoulette]			= CloseUIRoulette;      				// Select Roulette UI 선택 해제
 
-		FunOpenMode[(int)eModeType.Mail]		    	= OpenUIMail;      						// Select Inbox UI 선택
-        FunCloseMode[(int)eModeType.Mail]				= CloseUIMail;         					// Select Inbox UI 선택 해제
+		FunOpenMode[(int)eModeType.UIMail]		    	= OpenUIMail;      						// Select Inbox UI 선택
+        FunCloseMode[(int)eModeType.UIMail]				= CloseUIMail;         					// Select Inbox UI 선택 해제
 		
 		//<Notice Icon>
 		//Notice GameMode
-		if(m_noticeIcon[(int)eModeType.GameMode] != null)
+		if(m_noticeIcon[(int)eModeType.SelectMode] != null)
 		{
-			m_noticeIcon[(int)eModeType.GameMode].FunCheckState = CheckNoticeSelectMode;
+			m_noticeIcon[(int)eModeType.SelectMode].FunCheckState = CheckNoticeSelectMode;
 		}
 
 		//Notice Stage Mode
@@ -349,21 +350,21 @@ public class UILobbyManager : MonoBehaviour
 		}
 
 		//Notice Daily Quest
-		if(m_noticeIcon[(int)eModeType.DailyQuest] != null)
+		if(m_noticeIcon[(int)eModeType.UIDailyQuest] != null)
 		{
-			m_noticeIcon[(int)eModeType.DailyQuest].FunCheckState = CheckNoticeUIDailyQuest;
+			m_noticeIcon[(int)eModeType.UIDailyQuest].FunCheckState = CheckNoticeUIDailyQuest;
 		}
 
 		//Notice Roulette
-		if(m_noticeIcon[(int)eModeType.Roulette] != null)
+		if(m_noticeIcon[(int)eModeType.UIRoulette] != null)
 		{
-			m_noticeIcon[(int)eModeType.Roulette].FunCheckState = CheckNoticeUIRoulette;
+			m_noticeIcon[(int)eModeType.UIRoulette].FunCheckState = CheckNoticeUIRoulette;
 		}
 
 		//Notice Mail
-		if(m_noticeIcon[(int)eModeType.Mail] != null)
+		if(m_noticeIcon[(int)eModeType.UIMail] != null)
 		{
-			m_noticeIcon[(int)eModeType.Mail].FunCheckState = CheckNoticeUIMail;
+			m_noticeIcon[(int)eModeType.UIMail].FunCheckState = CheckNoticeUIMail;
 		}
 		
 		InitOpenMode();
@@ -372,7 +373,7 @@ public class UILobbyManager : MonoBehaviour
 	//첫 시작시 초기 타입 설정
 	private void InitOpenMode()
 	{
-        m_mode[(int)eModeType.GameMode].SetActive(true);
+        m_mode[(int)eModeType.SelectMode].SetActive(true);
 		SetDragPanel(m_dragPanelSelectMode);
 		ActivateMainCameraDragBoxCollider(m_boxCenterSelectMode, m_boxSizeSelectMode);
 
@@ -386,8 +387,8 @@ public class UILobbyManager : MonoBehaviour
 
 	public bool IsCheckChange(eModeType mode)
 	{
-		if( mode == eModeType.GameMode ||
-			mode == eModeType.Max || 
+		if( mode == eModeType.SelectMode ||
+			mode == (eModeType.UIMail + 1) || 
 			mode == eModeType.GameWeekRanking )
 			return true;
 
@@ -416,7 +417,7 @@ public class UILobbyManager : MonoBehaviour
 
         if(IsOpenNetworkChange(mode)) return;
 
-		if(mode == eModeType.Max ||  
+		if(mode == (eModeType.UIMail + 1) ||  
 			FunCloseMode[(int)m_currState] == null || 
             FunOpenMode[(int)mode] == null)
 		{
@@ -718,12 +719,12 @@ public class UILobbyManager : MonoBehaviour
 
 	private void OpenModeSelectMode()
 	{
-		if(m_mode[(int)eModeType.GameMode] == null)
+		if(m_mode[(int)eModeType.SelectMode] == null)
 			return;
 
 		GameState.m_currentGameMode = Shared.CGameDefine.GameMode.eNone;
 
-		m_mode[(int)eModeType.GameMode].SetActive(true);
+		m_mode[(int)eModeType.SelectMode].SetActive(true);
 		SetDragPanel(m_dragPanelSelectMode);
 		ActivateMainCameraDragBoxCollider(m_boxCenterSelectMode, m_boxSizeSelectMode);
 		StartUpdateTimeRoulette();
@@ -737,7 +738,7 @@ public class UILobbyManager : MonoBehaviour
 	private void OpenModeGameStage()
 	{
 		if(m_mode[(int)eModeType.GameStage] == null ||
-		   m_mode[(int)eModeType.GameMode] == null)
+		   m_mode[(int)eModeType.SelectMode] == null)
 			return;
 
 		GameState.m_currentGameMode		= Shared.CGameDefine.GameMode.eStage;
@@ -796,7 +797,7 @@ public class UILobbyManager : MonoBehaviour
 	private void OpenModeGameWeekRanking()
 	{
 		if(m_WorldChallenge == null ||
-		   m_mode[(int)eModeType.GameMode] == null)
+		   m_mode[(int)eModeType.SelectMode] == null)
 			return;
 		
         // 네트워크로 데이터를 받는다.
@@ -1910,7 +1911,7 @@ public class UILobbyManager : MonoBehaviour
 
 			if(direct == eDirect.Left)
 			{
-				position = m_noticeIcon[(int)eModeType.Roulette].transform.parent.localPosition - Vector3.right * 50f;
+				position = m_noticeIcon[(int)eModeType.UIRoulette].transform.parent.localPosition - Vector3.right * 50f;
 			}
 			else
 			if(direct == eDirect.Right)

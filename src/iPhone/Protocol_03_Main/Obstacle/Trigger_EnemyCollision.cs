@@ -122,7 +122,7 @@ public class Trigger_EnemyCollision : MonoBehaviour
 
     private bool ExplodeLifeBackByActionShield()
     {
-        if (DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.IsOn(Enchant.Effect.X1Life))
+        if (DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.IsOn(Asset_Common.EnchantState_Adrenalin))
         {
             ExplodeLifeBack();
             return true;

@@ -1433,11 +1433,11 @@ public class Player_GearControl : MonoBehaviour
 		foundSkill.KeepTime = time;
 		if (start)
 		{
-			DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set(Skill.State.ALWAYS_FEVER );
+			DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Set(Asset_Common.EnchantState_TechniqueOfStatorLineFlight );
 		}
 		else
 		{
-			DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear(Skill.State.ALWAYS_FEVER);
+			DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState.Clear(Asset_Common.EnchantState_TechniqueOfStatorLineFlight);
 		}
 	}
 }

@@ -369,7 +369,7 @@ public class UINewLobby_Jetpack_SlotHelper : MonoBehaviour
 					m_buttonCash.gameObject.SetActive( true );
 				}
 			}
-			else if( m_buttonPayment == Asset_Common.PaymentType.eMoney )
+			else if( m_buttonPayment == Asset_Common.PaymentType.eGold )
 			{
 				//마니버튼
 				if( m_buttonMoney != null )
@@ -392,7 +392,7 @@ public class UINewLobby_Jetpack_SlotHelper : MonoBehaviour
 					m_buttonCash.gameObject.SetActive( false );
 				}
 			}
-			else if( m_buttonPayment == Asset_Common.PaymentType.eMoney )
+			else if( m_buttonPayment == Asset_Common.PaymentType.eGold )
 			{
 				//마니버튼
 				if( m_buttonMoney != null )
@@ -412,7 +412,7 @@ public class UINewLobby_Jetpack_SlotHelper : MonoBehaviour
 		if( go == m_buttonUse )
 		{
 			//적용버튼.
-			NetManager.Instance.C2P_RequestSelect( (int)Defines.eEquipType.eJetpack, m_jetpackTID );
+			NetManager.Instance.C2P_RequestSelect( (int)Packet_C2P.SelectType.MainEquip, m_jetpackTID );
 
 			m_buttonUse.SetActive(false);
 		}
@@ -437,7 +437,7 @@ public class UINewLobby_Jetpack_SlotHelper : MonoBehaviour
 	{
 		SelectSlot();
 
-		NetManager.Instance.C2P_RequestBuy( (int)Defines.ePurchaseType.eEquip,m_jetpackTID ,0);
+		NetManager.Instance.C2P_RequestBuy( (int)Packet_C2P.BuyType.Equip,m_jetpackTID ,0);
 	}   
 
 	private void ButtonMoney()

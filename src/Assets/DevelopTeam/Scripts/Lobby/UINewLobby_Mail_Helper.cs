@@ -1,6 +1,7 @@
 using UnityEngine;
 using Shared;
 using System;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class UINewLobby_Mail_Helper : MonoBehaviour
 {

@@ -10,7 +10,7 @@ using Random = UnityEngine.Random;
 public class TutorialImage
 {
     public string m_tutorialfileName = null;
-    public int m_tid = Asset_Common.Define.InvalidID;
+    public int m_tid = Asset_Common.InvalidID;
 }
 
 [Serializable]
@@ -120,7 +120,7 @@ public class LoadingTutorialTable : MonoBehaviour
         TutorialLevel levelData = GetValue(level);
         if (levelData == null)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         return levelData.m_tutorialImages.Count;

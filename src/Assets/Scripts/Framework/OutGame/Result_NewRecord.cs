@@ -73,7 +73,7 @@ public class Result_NewRecord : Result
 		{
 			// 인공지능 미션 클리어 못한 경우
 			Shared.CStageData currStageData = NetManager.Instance.UserData.GetStageData(PlayerDataBase.Instance.m_fieldStageDB.m_fieldStage.DpStageDBKey);
-			if(currStageData == null || currStageData.MissionState != (int)Shared.EMissionState.eClear)
+			if(currStageData == null || currStageData.MissionState != (int)Shared.CGameDefine.MissionState.Mission_Clear)
 				return false;
 			
 			// 미션이 종료되지 않았다.

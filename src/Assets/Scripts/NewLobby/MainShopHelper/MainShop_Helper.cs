@@ -154,11 +154,11 @@ public class MainShop_Helper : MonoBehaviour {
     }
 
     public void OnRefillMaxHeart() {
-        NetManager.Instance.C2P_RequestBuy((int)Asset_Common.LobbyItemID.RefillMaxHeart, string.Empty);
+        NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.RefillMaxHeart, string.Empty);
     }
 
     public void OnIncreaseMaxHeart() {
-        NetManager.Instance.C2P_RequestBuy((int)Asset_Common.LobbyItemID.IncreaseMaxHeart, string.Empty);
+        NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.IncreaseMaxHeart, string.Empty);
     }
 
     public void UpdateShopBase() {

@@ -342,7 +342,7 @@ public class UINewLobby_Bot_Slot_LockHelper : MonoBehaviour
             return;
         }
 
-        NetManager.Instance.C2P_RequestBuy((int)Asset_Common.PaymentType.eBot, m_strBotTid);
+        NetManager.Instance.C2P_RequestBuy((int)Packet_C2P.BuyType.PetCard, m_strBotTid);
     }
 
     /// <summary>

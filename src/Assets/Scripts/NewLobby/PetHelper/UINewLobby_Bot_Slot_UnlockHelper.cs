@@ -204,11 +204,11 @@ public class UINewLobby_Bot_Slot_UnlockHelper : MonoBehaviour
         }
         else if (m_strBotTid == kUserMaster.MainPetID1)
         {
-            NetManager.Instance.C2P_RequestSelect((int)BotSelectType.Off_Main1, string.Empty);
+            NetManager.Instance.C2P_RequestSelect((int)Packet_C2P.SelectType.MainPet1, string.Empty);
         }
         else if (m_strBotTid == kUserMaster.MainPetID2)
         {
-            NetManager.Instance.C2P_RequestSelect((int)BotSelectType.Off_Main2, string.Empty);
+            NetManager.Instance.C2P_RequestSelect((int)Packet_C2P.SelectType.MainPet2, string.Empty);
         }
     }
 

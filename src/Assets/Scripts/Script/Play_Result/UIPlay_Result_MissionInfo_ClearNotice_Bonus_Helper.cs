@@ -268,7 +268,7 @@ public class UIPlay_Result_MissionInfo_ClearNotice_Bonus_Helper : MonoBehaviour
 		int			oldFinalScore = resultData.m_myTotalScore;
 		int			newBonusScore = Mathf.CeilToInt( bonusScore );
 		resultData.m_myTotalScore += newBonusScore;
-		DB_PlayScene.Instance.PlayLog( DB_PlayScene.LogType.eScoreBonus, newBonusScore );
+		DB_PlayScene.Instance.PlayLog( (int)DB_PlayLog.Type.eLog_ScoreBonus, newBonusScore );
 		
 		float   	total = bonusScore;
 		float   	time = addScoreDeltaTime * Time.timeScale;

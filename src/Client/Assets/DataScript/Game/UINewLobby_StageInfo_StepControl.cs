@@ -88,7 +88,7 @@ public class StageSpotName
 
 public class UINewLobby_StageInfo_StepControl : MonoBehaviour
 {
-	public Asset_Common.StageType m_stageType = Asset_Common.StageType.eNormal;
+	public Asset_Common.StageType m_stageType = Asset_Common.StageType.Stage_Normal;
 	
 	[System.NonSerialized]
 	public float m_eventSetpOnStartDelayTime        = 1.0f;
@@ -225,14 +225,14 @@ public class UINewLobby_StageInfo_StepControl : MonoBehaviour
 			yield return new WaitForSeconds(m_eventStepOnIntervalTime);
 		}
 		
-		if( m_stageType == Asset_Common.StageType.eNormal )
+		if( m_stageType == Asset_Common.StageType.Stage_Normal )
 		{
 			int to   = m_stageDBKey;
 			int from = (m_stageDBKey - 1);
 			StageMapData mapData = AssetTable.Instance.m_StageTable.m_stageMapXml.GetStageMapData((short)from);
 			if( mapData != null )
 			{
-				if( mapData.m_stageType != Asset_Common.StageType.eNormal )
+				if( mapData.m_stageType != Asset_Common.StageType.Stage_Normal )
 					from --;
 				
 				UILobbyManager.Instance.m_uiMyInfo.TweenMyPosition(from, to);

@@ -179,7 +179,7 @@ public class UINewLobby_Gold_SlotHelper : MonoBehaviour
 		if (m_buttonState == Asset_Common.ButtonState.eBuy)
 		{
 			//구입에 대한 요청
-			NetManager.Instance.C2P_RequestBuy(type: (byte) Shared.CGameDefine.SHOPITEM.GOLD, uid: m_goldTid, menu_pos: 0);
+			NetManager.Instance.C2P_RequestBuy(type: (byte) Packet_C2P.BuyType.Money, uid: m_goldTid, menu_pos: 0);
 		}
 	}
 

@@ -121,7 +121,7 @@ public class Trigger_SpawnZombie : MonoBehaviour
 		if(zombieHelper)
 			zombieHelper.Reused();
 
-		DB_PlayScene.Instance.PlayLog(Asset_Common.LogDataKey.SPAWN_ZOMBIE, Asset_Common.LogDataKey.SPWN_ZOM_DEF);
+		DB_PlayScene.Instance.PlayLog((int)DB_PlayLog.Type.eLog_CountSpawnZombie, 1);
 	}
 
 

@@ -15,7 +15,6 @@ public class LocalizeManager : MonoBehaviour
             return m_instance;
         }
     }
-    public static LocalizeManager GetInstance() { return Instance; }
 
     public CLanguage[] LanguageList;
 

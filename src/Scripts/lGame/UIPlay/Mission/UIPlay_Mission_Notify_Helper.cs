@@ -157,7 +157,7 @@ public class UIPlay_Mission_Notify_Helper : MonoBehaviour
         scoreMgr.CountingGold(addAmountGold, false);
 
         ///--- 게임 통계 ---///
-        DB_PlayScene.Instance.PlayLog(EN_GAME_TIMER_KEY.eGTK_MISSION_REWARD, addAmountGold);
+        DB_PlayScene.Instance.PlayLog((int)DB_PlayLog.Type.eLog_GetRewardCoin_MissionClear, addAmountGold);
         ///------///
     }
 }

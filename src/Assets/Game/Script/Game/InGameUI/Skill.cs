@@ -35,12 +35,6 @@ public class Skill
 		public const int ALWAYS_FEVER = 803;	// 기어 달리기 중 점수
 	}
 
-	// 강화 상태 비트 (DB_EnchantCommonInfo.EnchantState)
-	public static class State
-	{
-		public const int ALWAYS_FEVER = 16;
-	}
-
 	#region Methods
 
 	public float GetValue()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using Shared;
 using Spine.Unity;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class UINewLobby_QuestSlot_Helper : MonoBehaviour
 {

@@ -11,13 +11,6 @@ public class DB_EnchantCommonInfo
 	
 	public string[] m_enchantFxNameList = null;
 
-	// 강화 상태 비트 (EnchantState)
-	public static class EnchantId
-	{
-		public const int BOOST		= 1;	// 1002
-		public const int STRENGTH	= 2;	// 1003
-	}
-
 	public DB_EnchantCommonInfo()
 	{
 

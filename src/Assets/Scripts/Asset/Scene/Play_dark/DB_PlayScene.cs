@@ -16,28 +16,6 @@ public class DB_PlayScene : MonoBehaviour
 		public bool sliding;
 	}
 
-	// 로그 종류 (DB_PlayLog.Type)
-	public static class LogType
-	{
-		public const int eScoreBonus = (int)DB_PlayLog.Type.eLog_ScoreBonus;
-	}
-
-	public static class LogKind
-	{
-		public const int eFlagScore = (int)DB_PlayLog.Type.eLog_ScoreFlag;
-	}
-
-	public static class PARAM_LOG
-	{
-		public const int eResult_EarningGoldCount = (int)DB_PlayLog.Type.eLog_GetTotalFieldCoin;
-	}
-
-	// 로그 종류 (DB_PlayLog.TypeInt) : 체력을 걸고 지나가는 장애물
-	public static class LogIntKind
-	{
-		public const int eReg_LifeTriggerPass = (int)DB_PlayLog.TypeInt.eLog_Obstacle_CrashDistance;
-	}
-
 	public static KeyState keyState = new KeyState();
 
 	// 테스트용 : 필드 오브젝트 스폰 막기

@@ -83,12 +83,12 @@ public class FriendManager : Singleton<FriendManager>
       input.UserKey = findData.UserKey;
       input.NickName = findData.Nickname;
       input.ImageURL = findData.ProfileImageUrl;
-			input.ClearStage = (data.StageData.MissionState == (int)Shared.EMissionState.eClear) ? data.StageData.Stage : data.StageData.Stage - 1;
+			input.ClearStage = (data.StageData.MissionState == (int)Shared.CGameDefine.MissionState.Mission_Clear) ? data.StageData.Stage : data.StageData.Stage - 1;
 			//. MAX보다 크거나 최소보다 작을 수 있다.
-			input.CurrentStage = (data.StageData.MissionState == (int)Shared.EMissionState.eClear) ? data.StageData.Stage + 1 : data.StageData.Stage;
+			input.CurrentStage = (data.StageData.MissionState == (int)Shared.CGameDefine.MissionState.Mission_Clear) ? data.StageData.Stage + 1 : data.StageData.Stage;
 			input.CurrentStage = input.CurrentStage > 73 ? 73 : input.CurrentStage;
 			input.CurrentStage = input.CurrentStage <= 0 ? 1 : input.CurrentStage;
-			input.Score = (data.StageData.MissionState == (int)Shared.EMissionState.eClear) ? 0 : data.StageData.Score;
+			input.Score = (data.StageData.MissionState == (int)Shared.CGameDefine.MissionState.Mission_Clear) ? 0 : data.StageData.Score;
 			input.MessageOff = data.MessageOff;
 			
 			

@@ -80,7 +80,7 @@ public class ItemTable
             m_itemTable.Add(model.tid, model);
 
             // 동적 아이템 일 경우 확률 풀에서 사용할 PID를 키 값으로 item model을 가진 딕셔너리를 별도로 유지
-            if (model.pid != Asset_Common.Define.InvalidID)
+            if (model.pid != Asset_Common.InvalidID)
             {
                 m_itemProbTable.Add(model.pid, model);
             }
@@ -289,7 +289,7 @@ public class ItemTable
 
                 // 동적 아이템 일 경우 확률 풀에서 사용할 PID를 키 값으로 item model을 가진 딕셔너리를 별도로 유지
                 // 정적 아이템 일 경우 상점 혹은 키 값을 이용하여 Tid로 데이터 요청
-                if (model.pid != Asset_Common.Define.InvalidID)
+                if (model.pid != Asset_Common.InvalidID)
                 {
                     m_itemProbTable.Add(model.pid, model);
                 }
@@ -373,13 +373,13 @@ public class ItemTable
         int poolCount = poolList.Count;
         if (poolCount == 0)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         int random = 0;
 
         // 첫 번째 동전통 이후 중복되는 확률 풀 아이템 탐색
-        if (exceptPID == Asset_Common.Define.InvalidID)
+        if (exceptPID == Asset_Common.InvalidID)
         {
             random = UnityEngine.Random.Range(0, poolCount);
             return poolList[random];
@@ -400,7 +400,7 @@ public class ItemTable
         poolCount = m_tempItemProbabilityPool.Count;
         if (poolCount == 0)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         random = UnityEngine.Random.Range(0, poolCount);
@@ -422,13 +422,13 @@ public class ItemTable
         int poolCount = m_dynamicItemProbabilityPool.Count;
         if (poolCount == 0)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         int random = 0;
 
         // 첫 번째 동전통은 확률 풀을 순서대로 순환
-        if (exceptPID == Asset_Common.Define.InvalidID)
+        if (exceptPID == Asset_Common.InvalidID)
         {
             int index = m_itorDynamicItem %= poolCount;
             m_itorDynamicItem++;
@@ -453,7 +453,7 @@ public class ItemTable
         poolCount = m_tempItemProbabilityPool.Count;
         if (poolCount == 0)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         random = UnityEngine.Random.Range(0, poolCount);
@@ -466,7 +466,7 @@ public class ItemTable
         int poolCount = m_staticItemProbabilityPool.Count;
         if (poolCount == 0)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         int index = m_itorStaticItem %= poolCount;
@@ -538,12 +538,12 @@ public class ItemTable
     {
         if (string.IsNullOrEmpty(tid) == true)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         if (m_itemTable.ContainsKey(tid) == false)
         {
-            return Asset_Common.Define.InvalidID;
+            return Asset_Common.InvalidID;
         }
 
         return m_itemTable[tid].pid;

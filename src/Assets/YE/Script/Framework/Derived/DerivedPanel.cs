@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using eModeType = Shared.CGameDefine.eModeType;
 
 public class DerivedPanel : UIPanel
 {

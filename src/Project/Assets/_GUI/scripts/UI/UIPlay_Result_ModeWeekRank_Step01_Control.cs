@@ -213,7 +213,7 @@ public class UIPlay_Result_ModeWeekRank_Step01_Control : MonoBehaviour
 		// Gold
 		int myRewardGoldCount			= (int)resultGameData.m_myRewardGoldCount;
 		int myEarningGoldCount			= (int)resultGameData.m_myEarningGoldCount;
-		DB_PlayScene.Instance.PlayLog(DB_PlayScene.PARAM_LOG.eResult_EarningGoldCount, myEarningGoldCount);
+		DB_PlayScene.Instance.PlayLog((int)DB_PlayLog.Type.eLog_GetTotalFieldCoin, myEarningGoldCount);
 
 
 		float gold10up					= SkillManager.GetInstance().GetValue(10101);

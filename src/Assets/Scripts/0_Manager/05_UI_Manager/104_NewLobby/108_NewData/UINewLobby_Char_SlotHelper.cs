@@ -344,7 +344,7 @@ public class UINewLobby_Char_SlotHelper : MonoBehaviour
 				}
 			}
 			// 버튼의 결제 타입이 현금 방식 일 때
-			else if(m_buttonPayment == Asset_Common.PaymentType.eMoney)
+			else if(m_buttonPayment == Asset_Common.PaymentType.eGold)
 			{
 				if(m_buttonMoney != null)
 				{
@@ -369,7 +369,7 @@ public class UINewLobby_Char_SlotHelper : MonoBehaviour
 				}
 			}
 			// 버튼의 결제 타입이 현금 방식 일 때
-			else if(m_buttonPayment == Asset_Common.PaymentType.eMoney)
+			else if(m_buttonPayment == Asset_Common.PaymentType.eGold)
 			{
 				if(m_buttonMoney != null)
 				{

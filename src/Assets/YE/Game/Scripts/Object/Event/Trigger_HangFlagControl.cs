@@ -89,7 +89,7 @@ public class Trigger_HangFlagControl : MonoBehaviour
 
 			score	= ScoreManager.Instance.m_totalAddScore;
 
-			DB_PlayScene.Instance.PlayLog( DB_PlayScene.LogKind.eFlagScore, score );
+			DB_PlayScene.Instance.PlayLog( (int)DB_PlayLog.Type.eLog_ScoreFlag, score );
 		}
 
 		PlayerDataBase_FieldMission playerMissionDB	= PlayerDataBase.Instance.m_fieldMissionDB;

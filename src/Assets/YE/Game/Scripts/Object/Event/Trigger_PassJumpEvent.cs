@@ -75,7 +75,7 @@ public class Trigger_PassJumpEvent : MonoBehaviour
 
 	bool CheckLife()
 	{
-		DB_PlayScene.Instance.PlayLogInt( DB_PlayScene.LogIntKind.eReg_LifeTriggerPass, 0 );
+		DB_PlayScene.Instance.PlayLogInt( (int)DB_PlayLog.TypeInt.eLog_Obstacle_CrashDistance, 0 );
 
 		return LifeManager.Instance.CheckLife( storeLifeCount, Asset_Common.ObjectType.eObstacle );
 	}

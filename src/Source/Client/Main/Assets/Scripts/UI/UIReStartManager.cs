@@ -167,7 +167,7 @@ public class UIReStartManager : MonoBehaviour {
 			TweenAlpha.Begin(m_panelStarter.gameObject, 0.1f, 1f).method = UITweener.Method.EaseOut;
 		}
 		else {
-			PluginManager.Instance.StatusLog(LocalizeManager.GetInstance().GetText(17018), 0.2f);
+			PluginManager.Instance.StatusLog(LocalizeManager.Instance.GetText(17018), 0.2f);
 			TweenAlpha.Begin(m_panelStarter.gameObject, 0.1f, 0f).method = UITweener.Method.EaseIn;
 		}
 	}

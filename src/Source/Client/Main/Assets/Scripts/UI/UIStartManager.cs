@@ -101,7 +101,7 @@ public class UIStartManager : MonoBehaviour {
 			var logData = pluginMgr.JsonLogData;
 			logData.Clear();
 			logData.Add("Now", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss:ff"));
-			logData.Add("LanguageCD", LocalizeManager.GetInstance().GetCurrentSystemLanguage().ToString());
+			logData.Add("LanguageCD", LocalizeManager.Instance.GetCurrentSystemLanguage().ToString());
 			logData.Add("OS", (Application.platform == RuntimePlatform.Android)?1:0);
 			logData.Add("PatchCount", PlayerPrefs.GetInt("patchCount", 0)+1);		// it will be added when patch complete.
 			
@@ -338,7 +338,7 @@ public class UIStartManager : MonoBehaviour {
 			}
 		}
 		else {
-			PluginManager.Instance.StatusLog(LocalizeManager.GetInstance().GetText(17018), 0.2f);
+			PluginManager.Instance.StatusLog(LocalizeManager.Instance.GetText(17018), 0.2f);
 			TweenAlpha.Begin(m_panelStarter.gameObject, 0.1f, 0f);
 		}
 	}

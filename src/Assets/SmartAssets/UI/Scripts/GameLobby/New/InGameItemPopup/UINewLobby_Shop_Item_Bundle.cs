@@ -74,7 +74,7 @@ public class UINewLobby_Shop_Item_Bundle : MonoBehaviour
 				m_textMoney.transform.parent.gameObject.SetActive(false);
 			}
 		}
-		else if( Asset_Common.PaymentType.eMoney == m_buttonPayment ) {
+		else if( Asset_Common.PaymentType.eGold == m_buttonPayment ) {
 			if( m_textMoney != null ) {
 				m_textMoney.text = string.Format("{0:n0}", bundle.m_price);
 				m_textMoney.transform.parent.gameObject.SetActive(true);
@@ -182,7 +182,7 @@ public class UINewLobby_Shop_Item_Bundle : MonoBehaviour
 					m_buttonCash.gameObject.SetActive(true);
 				}
 			}
-			else if( Asset_Common.PaymentType.eMoney == m_buttonPayment ) {
+			else if( Asset_Common.PaymentType.eGold == m_buttonPayment ) {
 				if( m_buttonMoney != null ) {
 					// Swap.
 					m_buttonMoney.gameObject.SetActive(true);
@@ -198,7 +198,7 @@ public class UINewLobby_Shop_Item_Bundle : MonoBehaviour
 					m_buttonCash.gameObject.SetActive(false);
 				}
 			}
-			else if( Asset_Common.PaymentType.eMoney == m_buttonPayment ) {
+			else if( Asset_Common.PaymentType.eGold == m_buttonPayment ) {
 				if( m_buttonMoney != null ) {
 					// Swap.
 					m_buttonMoney.gameObject.SetActive(false);
