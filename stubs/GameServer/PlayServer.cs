@@ -2,11 +2,12 @@
 // C2P_RequestLoginVerify with the token it gave, then C2P_RequestUserData) and answers every request the client sends
 // from the request and the user's state in the UserStore: changes of the user's values are reported with
 // P2C_ReportValue before the result packet, as the client expects. Prices come from the game's own tables
-// (PriceTable); what costs real money (billing) is never granted here.
+// (PriceTable); what costs real money (billing) is granted only for a store receipt of an order this server made.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text.Json;
 using MongoDB.Bson;
 using SNetwork;
 using Shared;
@@ -39,6 +40,8 @@ namespace GameServer
 		readonly Dictionary<long, Session> m_sessions = new Dictionary<long, Session>();
 		readonly Random m_random = new Random();
 		long m_transactionID = DateTime.UtcNow.Ticks;
+		// The billing orders this server made that no receipt has used yet: transaction -> user and product.
+		readonly Dictionary<long, KeyValuePair<string, string>> m_orders = new Dictionary<long, KeyValuePair<string, string>>();
 
 		public PlayServer(SNetServer server, UserStore users, PriceTable prices, Action<string> log)
 		{
@@ -316,10 +319,9 @@ namespace GameServer
 				break;
 			case Packet_C2P.Protocol.C2P_RequestVerifyBillingFenreto:
 				{
-					// No store receipt can be checked from this machine: nothing bought with real money is granted.
 					C2P_RequestVerifyBillingFenreto p = new C2P_RequestVerifyBillingFenreto();
 					SNetReader.ReadPacket(packet, p);
-					Send(key, new P2C_ResultVerifyBillingFenreto { m_Result = (ushort)Packet_Result.Result.BillingError, m_VerifyType = p.m_VerifyType, m_Response = string.Empty });
+					Send(key, new P2C_ResultVerifyBillingFenreto { m_Result = (ushort)VerifyBilling(key, user, p.m_Purchases), m_VerifyType = p.m_VerifyType, m_Response = string.Empty });
 				}
 				break;
 			case Packet_C2P.Protocol.C2P_RequestRouletteEvent:
@@ -1344,10 +1346,44 @@ namespace GameServer
 			Dictionary<string, string> row = m_prices.Row("CashTable", itemID);
 			if (row == null)
 				return new P2C_ResultBillingFenreto { m_Result = (ushort)Packet_Result.Result.BillingError, m_Response = string.Empty };
-			string response = "{\"resCode\":0,\"transactionId\":" + (++m_transactionID).ToString(CultureInfo.InvariantCulture)
+			m_orders[++m_transactionID] = new KeyValuePair<string, string>(user.Data.UserID, itemID);
+			string response = "{\"resCode\":0,\"transactionId\":" + m_transactionID.ToString(CultureInfo.InvariantCulture)
 				+ ",\"applicationId\":\"" + CGameDefine.FenretoApplicationID + "\",\"productId\":\"" + itemID
 				+ "\",\"amount\":" + PriceTable.Int(row, "won").ToString(CultureInfo.InvariantCulture) + "}";
 			return new P2C_ResultBillingFenreto { m_Result = (ushort)Packet_Result.Result.Success, m_Response = response };
+		}
+
+		// The store's receipts (a JSON array of the game's Purchase): each must be for an order this server made for this
+		// user and product and that no receipt has used yet; then each product's cash (CashTable) goes to the user.
+		Packet_Result.Result VerifyBilling(long key, UserState user, string purchases)
+		{
+			List<long> used = new List<long>();
+			try
+			{
+				using (JsonDocument doc = JsonDocument.Parse(purchases))
+				{
+					foreach (JsonElement element in doc.RootElement.EnumerateArray())
+					{
+						DraveLio.IAP.Purchase purchase = new DraveLio.IAP.Purchase(element.GetRawText());
+						if (used.Contains(purchase.getTransactionId()) || !m_orders.TryGetValue(purchase.getTransactionId(), out KeyValuePair<string, string> order)
+							|| order.Key != user.Data.UserID || order.Value != purchase.getProductId())
+							return Packet_Result.Result.BillingError;
+						used.Add(purchase.getTransactionId());
+					}
+				}
+			}
+			catch (Exception e) when (e is JsonException || e is InvalidOperationException)
+			{
+				return Packet_Result.Result.BillingError;
+			}
+			if (used.Count == 0)
+				return Packet_Result.Result.BillingError;
+			foreach (long transaction in used)
+			{
+				AddAsset(key, user, "cash", null, PriceTable.Int(m_prices.Row("CashTable", m_orders[transaction].Value), "cash"));
+				m_orders.Remove(transaction);
+			}
+			return Packet_Result.Result.Success;
 		}
 	}
 }

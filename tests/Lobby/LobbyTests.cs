@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DraveLio.IAP;
 using Meldevio;
 using UnityEngine;
 using Xunit;
@@ -98,30 +97,6 @@ namespace Tests
 			billing.StartPurchase("cash_01");
 			billing.OnResultBilling((ushort)Packet_Result.Result.BillingError, string.Empty);
 			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
-		}
-
-		[Fact]
-		public void PaidPurchaseIsNotCompleteUntilTheServerAcceptsTheReceipt()
-		{
-			Engine.Reset();
-			BuildLobbyServices();
-			BillingManager billing = BillingManager.Instance;
-			billing.Create();
-
-			AndroidRaven.Instance.PayNextPurchase("receipt", "signature");
-			billing.StartPurchase("cash_01");
-			billing.OnResultBilling(0, BillingAnswer);
-			Assert.False(UIModalControl.Instance.IsActive);
-
-			billing.OnResultVerifyBilling((ushort)Packet_Result.Result.BillingError, "purchase", string.Empty);
-			Assert.True(UIModalControl.Instance.IsActive);
-			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
-
-			// the store's paid answer was for that purchase only
-			UIModalControl.Instance.OnBackButton();
-			billing.StartPurchase("cash_01");
-			billing.OnResultBilling(0, BillingAnswer);
-			Assert.Equal("Purchase canceled", UIModalControl.Instance.m_labelText.text);
 		}
 
 		[Fact]

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using DraveLio.IAP;
 using GameServer;
 using Shared;
 using UnityEngine;
@@ -189,6 +190,26 @@ namespace Tests
 			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
 			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
 			Until(() => net.UserData.MainCharID == "char_sally");
+		}
+
+		[Fact]
+		public void APaidPurchaseEndsInTheUsersCashAndAReceiptForNoOrderOfTheServerIsRefused()
+		{
+			NetManager net = Login("ivy");
+			BillingManager billing = BillingManager.Instance;
+			billing.Create();
+
+			// cash_010 gives 10 cash (CashTable); the store pays it only on this test's call
+			AndroidRaven.Instance.PayNextPurchase("receipt", "signature");
+			billing.StartPurchase("cash_010");
+			Until(() => net.UserData.Cash == 10);
+			Assert.False(UIModalControl.Instance.IsActive);
+
+			Purchase forged = new Purchase("GooglePlay", CGameDefine.FenretoApplicationID, 1, "cash_010", "market.1", string.Empty, "receipt", "signature", string.Empty, string.Empty, "127.0.0.1", "N");
+			net.C2P_RequestVerifyBillingFenreto("purchase", "GooglePlay", "fenreto", "[" + forged.toJSONString() + "]");
+			Until(() => UIModalControl.Instance.IsActive);
+			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
+			Assert.Equal(10, net.UserData.Cash);
 		}
 
 		[Fact]
