@@ -40,6 +40,8 @@ namespace GameServer
 		readonly Dictionary<long, Session> m_sessions = new Dictionary<long, Session>();
 		readonly Random m_random = new Random();
 		long m_transactionID = DateTime.UtcNow.Ticks;
+		/// <summary>The server's notice (settings), sent to each user after their data (P2C_ReportServerNotice); none when empty.</summary>
+		public string Notice;
 		// The billing orders this server made that no receipt has used yet: transaction -> user and product.
 		readonly Dictionary<long, KeyValuePair<string, string>> m_orders = new Dictionary<long, KeyValuePair<string, string>>();
 
@@ -148,6 +150,8 @@ namespace GameServer
 				user.Data.LoginDate = DateTime.UtcNow;
 				user.Data.SumLogin++;
 				Send(key, new P2C_ResultUserData { m_UserData = user.Data });
+				if (!string.IsNullOrEmpty(Notice))
+					Send(key, new P2C_ReportServerNotice { m_Notice = Notice });
 				break;
 			case Packet_C2P.Protocol.C2P_RequestGetMailList:
 				SendMailList(key, user);

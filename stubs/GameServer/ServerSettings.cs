@@ -13,6 +13,7 @@ namespace GameServer
 		public int PlayPort = 0;
 		public string Tables = "";
 		public string Save = "";
+		public string Notice = "";
 
 		public static ServerSettings Load(string path)
 		{
@@ -42,6 +43,7 @@ namespace GameServer
 			settings.PlayPort = int.Parse(get("PlayPort", "0"));
 			settings.Tables = Resolve(dir, get("Tables", ""));
 			settings.Save = Resolve(dir, get("Save", ""));
+			settings.Notice = get("Notice", "");
 			return settings;
 		}
 

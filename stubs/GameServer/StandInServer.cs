@@ -26,7 +26,7 @@ namespace GameServer
 		{
 			m_settings = settings;
 			m_users = new UserStore(settings.Save);
-			m_playServer = new PlayServer(m_play, m_users, new PriceTable(settings.Tables), line => { if (Log != null) Log(line); });
+			m_playServer = new PlayServer(m_play, m_users, new PriceTable(settings.Tables), line => { if (Log != null) Log(line); }) { Notice = settings.Notice };
 			m_gate.m_AcceptDelegate = key => { };
 			m_gate.m_RecvDelegate = OnRecvGate;
 			m_play.m_AcceptDelegate = m_playServer.OnAccept;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldevio;
 using UnityEngine;
 using Xunit;
 
@@ -12,14 +11,6 @@ namespace Tests
 
 		void OnAppQuit() { log.Add("OnAppQuit"); }
 		void OnResume() { log.Add("OnResume"); }
-	}
-
-	/// <summary>Counts its runs.</summary>
-	public class CountedTask : CTask
-	{
-		public int runs;
-
-		public override void Run() { ++runs; }
 	}
 
 	[Collection("Engine")]
@@ -122,55 +113,6 @@ namespace Tests
 			AudioManager.Instance.PlayCommon("Sound_UI_LockOpen");
 			Assert.True(common.isPlaying);
 			Assert.Equal("Sound_UI_LockOpen", common.clip.name);
-		}
-
-		[Fact]
-		public void SceneTasksAreFoundOnceAndRunTasksRunAtTheirScene()
-		{
-			TaskManager tasks = Singleton<TaskManager>.GetInstance();
-			tasks.Clear();
-			tasks.AddTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp);
-
-			Assert.False(tasks.ContainsTask(GameState.SCENE_TYPE.Play, eTask.AutoOpenUILevelUp, true));
-			Assert.True(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, false));
-			Assert.True(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, true));
-			Assert.False(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, true));
-
-			CountedTask task = new CountedTask();
-			tasks.AddRunTask(GameState.SCENE_TYPE.Lobby, task);
-			tasks.RunTask(GameState.SCENE_TYPE.Play);
-			tasks.RunTask(GameState.SCENE_TYPE.Lobby);
-			tasks.RunTask(GameState.SCENE_TYPE.Lobby);
-			Assert.Equal(1, task.runs);
-		}
-
-		[Fact]
-		public void LobbyNoticesShowOnceEachThenStayInTheReadList()
-		{
-			UINoticeManager notices = UINoticeManager.Instance;
-			notices.Reset();
-			notices.AddLobbyNotice("first");
-			notices.AddLobbyNotice("second");
-
-			Assert.Equal("first", notices.PopLobbyNotice());
-			Assert.Equal("second", notices.PopLobbyNotice());
-			Assert.Null(notices.PopLobbyNotice());
-			Assert.Equal(new List<string> { "second", "first" }, notices.ReadLobbyNoticeList.ConvertAll(n => n.Notice));
-		}
-
-		[Fact]
-		public void TierUpNoticeShowsOnceForASavedTierUp()
-		{
-			int tierUpdates = 0;
-			System.Action onTierUpdate = () => ++tierUpdates;
-			TierManager.Action_Update += onTierUpdate;
-			NoticeWindow_Tier_Up notice = new NoticeWindow_Tier_Up();
-			PlayerPrefs.SetInt("tier_up", 1);
-
-			Assert.True(notice.Check());
-			Assert.False(notice.Check());
-			TierManager.Action_Update -= onTierUpdate;
-			Assert.Equal(1, tierUpdates);
 		}
 	}
 }

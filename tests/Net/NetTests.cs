@@ -19,10 +19,11 @@ namespace Tests
 	{
 		readonly StandInServer m_server;
 		readonly ConcurrentQueue<string> m_log = new ConcurrentQueue<string>();
+		const string ServerNotice = "Server check at 6";
 
 		public NetTests()
 		{
-			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d") };
+			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d"), Notice = ServerNotice };
 			m_server = new StandInServer(settings) { Log = line => m_log.Enqueue(line) };
 			Assert.True(m_server.Start());
 		}
@@ -127,6 +128,34 @@ namespace Tests
 			Assert.True(PanelManager.GetInstance().CheckActive(PanelManager.PanelType.Lobby_TeamName));
 			// The login exchange: gate server, login, its verification, the user's data, the mailbox.
 			Assert.Equal(new[] { "gate: alice -> Success", "play: login alice -> Success", "play: verify alice -> Success", "play: alice C2P_RequestUserData", "play: alice C2P_RequestGetMailList" }, m_log.Take(5));
+		}
+
+		[Fact]
+		public void TheServersNoticeGoesToTheLobbysNoticeBar()
+		{
+			UINoticeManager.Instance.Reset();
+			Login("kate");
+			string notice = null;
+			Until(() => (notice = UINoticeManager.Instance.PopLobbyNotice()) != null);
+			Assert.Equal(ServerNotice, notice);
+			Assert.False(UIModalControl.Instance.IsActive);
+		}
+
+		[Fact]
+		public void AGameThatLevelsTheUserUpLeavesTheLobbyItsLevelUpWindow()
+		{
+			NetManager net = Login("liam");
+			TaskManager tasks = Singleton<TaskManager>.GetInstance();
+			tasks.Clear();
+
+			// a cleared stage of 500 m gives 550 exp; level 2 takes 2200
+			for (int play = 1; play <= 3; ++play)
+				PlayStage(net, play, 0, true);
+			Until(() => tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUIRanking, true));
+			Assert.False(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, false));
+			PlayStage(net, 4, 0, true);
+			Until(() => tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, true));
+			Assert.Equal(2, net.UserData.Level);
 		}
 
 		[Fact]

@@ -415,7 +415,7 @@ public class NetManager : MonoBehaviour
 			{
 				P2C_ReportServerNotice p = new P2C_ReportServerNotice();
 				SNetReader.ReadPacket(Packet, p);
-				UIModalControl.Instance.MessageOK("Notice", p.m_Notice);
+				UINoticeManager.Instance.AddLobbyNotice(p.m_Notice);
 			}
 			break;
 		case Packet_C2P.Protocol.P2C_ResultLogin:
@@ -508,6 +508,14 @@ public class NetManager : MonoBehaviour
 			{
 				P2C_ResultEndGame p = new P2C_ResultEndGame();
 				SNetReader.ReadPacket(Packet, p);
+				if (p.m_Result == (ushort)Packet_Result.Result.Success && p.m_AddLevel > 0)
+				{
+					Singleton<TaskManager>.GetInstance().AddTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp);
+				}
+				if (p.m_Result == (ushort)Packet_Result.Result.Success && GameState.m_currentGameMode == CGameDefine.GameMode.eStage)
+				{
+					Singleton<TaskManager>.GetInstance().AddTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUIRanking);
+				}
 				if (p.m_Result == (ushort)Packet_Result.Result.Success && GameState.IsPlayScene())
 				{
 					UIPlay_Result_Control.Instance.FadeOff();
@@ -820,6 +828,7 @@ public class NetManager : MonoBehaviour
 				if (p.m_Result == (ushort)Packet_Result.Result.Success)
 				{
 					UserData.DailyEventCount = p.m_DailyEventKey;
+					Singleton<TaskManager>.GetInstance().AddTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUIDailyEvent);
 				}
 			}
 			break;
@@ -891,6 +900,7 @@ public class NetManager : MonoBehaviour
 				if (p.m_Result == (ushort)Packet_Result.Result.Success)
 				{
 					UserData.NewDailyEventCount = p.m_NewDailyEventKey;
+					Singleton<TaskManager>.GetInstance().AddTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUINewDailyEvent);
 				}
 			}
 			break;
@@ -976,7 +986,18 @@ public class NetManager : MonoBehaviour
 		case Packet_C2P.ValueType.TotalTrophy:			UserData.TotalTrophy = int.Parse(Value);	break;
 		case Packet_C2P.ValueType.RankFreeCount:		UserData.RankFreeCount = byte.Parse(Value);	break;
 		case Packet_C2P.ValueType.SeasonNumber:			UserData.SeasonNumber = int.Parse(Value);	break;
-		case Packet_C2P.ValueType.SeasonRankRate:		UserData.SeasonRankRate = float.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);		break;
+		case Packet_C2P.ValueType.SeasonRankRate:
+			{
+				// 티어가 바뀌면 로비의 알림 창이 띄운다 (NoticeWindow_Tier_Up / NoticeWindow_Tier_Down)
+				Tier_Detail before = Singleton<TierManager>.GetInstance().GetTier(true);
+				UserData.SeasonRankRate = float.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);
+				Tier_Detail after = Singleton<TierManager>.GetInstance().GetTier(true);
+				if (before != null && after != null && after.Rate != before.Rate)
+				{
+					CommonUtility.SaveCache<int>(after.Rate < before.Rate ? "tier_up" : "tier_down", 1);
+				}
+			}
+			break;
 		case Packet_C2P.ValueType.LastSeasonRankRate:	UserData.LastSeasonRankRate = float.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);	break;
 		case Packet_C2P.ValueType.Vip:					UserData.VipEndDate = Convert.ToDateTime(Value);	break;
 		case Packet_C2P.ValueType.StageClearEventDate:	UserData.StageEventDate = Convert.ToDateTime(Value);	break;
