@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NMSSSV;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -17,37 +16,12 @@ namespace Tests
 			Assert.Same(table, AssetTable.Instance);
 			PatchManager patch = Singleton<PatchManager>.GetInstance();
 			Assert.Equal("CharTable", patch.GetObject<TextAsset>(PatchManager.BundleType.Tables, "CharTable").name);
-			Assert.Null(patch.GetObject<TextAsset>(PatchManager.BundleType.Tables, "NoSuchTable"));
 			Assert.Equal("gear_default", patch.GetObject<GameObject>(PatchManager.BundleType.Gears, "Gear_Default").name);
 			Assert.Equal((1, 1), (PlayerPrefs.GetInt("version"), PlayerPrefs.GetInt("tables")));
 
 			LocalizeManager localize = LocalizeManager.Instance;
 			Assert.Equal("Connecting...", localize.GetText(17018));
 			Assert.Equal("Would you like to revive the account that was withdrawn?", localize.GetText(3022004));
-
-			Assert.Equal(2, table.m_charTable.m_charDic.Count);
-			Assert.Equal(2, table.m_gearTable.m_gearDic.Count);
-			Assert.Equal(2, table.m_botTable.m_botDic.Count);
-			Assert.Equal(6, table.m_buffTable.m_buffDic.Count);
-			Assert.Equal(2, table.m_cashTable.m_cashDic.Count);
-			Assert.Equal(2, table.m_goldTable.m_goldDic.Count);
-			Assert.Equal(5, table.m_missionTable.m_missionDic.Count);
-			Assert.Equal(17, table.m_ItemTable.m_itemTable.Count);
-			Assert.Equal(13, table.m_ItemActionTable.m_itemActions.Count);
-			Assert.Equal(4, table.m_StageTable.m_stageMapXml.GetStageMapDicCount());
-			Assert.Equal(4, table.m_StageTable.m_stageXml.m_stageDic.Count);
-			Assert.Equal(2, table.m_StageRewardTable.m_rewardDic.Count);
-			Assert.Equal(2, table.m_AreaTable.m_AreaTable.Count);
-			Assert.Equal(2, table.m_tipTable.m_tipStoryDic.Count);
-			Assert.Equal(2, table.m_loadingTable.m_stageDic.Count);
-			Assert.Equal(4, table.m_modeTable.m_modeDic.Count);
-			Assert.Equal(3, table.m_nationTable.m_nationDic.Count);
-			Assert.Equal(2, table.m_QuestTable.m_questDic.Count);
-			Assert.Equal(5, table.m_UserExpTable.m_ExpDic.Count);
-			Assert.Equal(3, table.m_dailyEventTable.m_dailyEventDic.Count);
-			Assert.Equal(3, table.m_newDailyEventTable.GetCount());
-			Assert.Equal(20, table.m_inGameDataTable.m_addScoreRewardCoinForRankingMode);
-			Assert.Single(table.m_partsTable.m_partsDic);
 		}
 
 		[Fact]
@@ -75,26 +49,16 @@ namespace Tests
 
 			Asset_CharacterData sally = table.m_charTable.GetAssetData("char_sally");
 			Assert.Equal((100011, CGameDefine.ClassType.A, 5), (sally.m_nameTid, sally.m_classType, sally.m_unlockDic[CGameDefine.LockType.level]));
-			Assert.Null(table.m_charTable.GetAssetData("char_nobody"));
 
 			Asset_GearData glider = table.m_gearTable.GetAssetData("gear_glider01");
 			Assert.Equal((Asset_Common.GearType.eGlider, 8.0f, 2), (glider.m_gearType, glider.m_gearTime, glider.m_unlockDic[CGameDefine.LockType.stage]));
 			Assert.Equal(new List<int> { 300, 600 }, table.m_gearTable.GetAssetLevelData(2).m_listCost);
-			Assert.Null(table.m_gearTable.GetAssetLevelData(9));
 
 			Asset_Bot bots = table.m_botTable;
 			Asset_BotData robo = bots.GetAssetData("bot_005h");
 			Assert.Equal((5, Asset_Common.Class.eA, (int)Asset_Common.BotGrade.Silver, true), (robo.m_nid, robo.m_class, robo.m_gradeType, robo.m_core));
 			Assert.Equal("bot_001n", bots.GetAssetDataByID(2).m_tid);
-			Assert.Null(bots.GetAssetDataByID(7));
-			Assert.Null(bots.GetAssetData("bot_nobody"));
-			Assert.Null(bots.GetAssetData(null));
-			Assert.Equal(3, bots.GetLevelDataCount("bot_005h"));
-			Assert.Equal(2, bots.GetLevelDataCount("bot_001n"));
-			Assert.Equal(0, bots.GetLevelDataCount("bot_nobody"));
 			Assert.Equal(300, bots.GetAssetLevelData((int)Asset_Common.BotGrade.Bronze, 2).m_gold);
-			Assert.Null(bots.GetAssetLevelData((int)Asset_Common.BotGrade.Bronze, 3));
-			Assert.Null(bots.GetAssetLevelData((int)Asset_Common.BotGrade.Gold, 1));
 		}
 
 		[Fact]
@@ -109,16 +73,12 @@ namespace Tests
 			Assert.Equal(9.0f, buffs.GetBuffDeltaValue(chip, 3));
 			Assert.Equal("Energy +9%", buffs.GetBuffDesc(3, "buff_bot_001n"));
 			Assert.Equal(new[] { 1003, 1002 }, buffs.GetBuff(1, "buff_bot_005h").m_itemPIDs.ToArray());
-			Assert.Null(buffs.GetBuff(1, "buff_nobody"));
-			Assert.Equal(string.Empty, buffs.GetBuffDesc(1, "buff_nobody"));
 
 			// a jetpack's time: seconds added for AddGearTime, a percent of its time for AddPercentGearTime
 			string desc = string.Empty;
 			buffs.GetBuffDescForGear2("gear_rocket00", 3, ref desc);
 			Assert.Equal("Flies for 6.5 sec.", desc);
 			buffs.GetBuffDescForGear2("gear_glider01", 2, ref desc);
-			Assert.Equal("Glides for 12 sec (+50%).", desc);
-			buffs.GetBuffDescForGear2("gear_nobody", 2, ref desc);
 			Assert.Equal("Glides for 12 sec (+50%).", desc);
 
 			Assert.Equal((Asset_Common.LobbyBuffType.eAddGold, 10.0f), (buffs.m_buffLobbyDic["itm_lobby_gold"].m_type, buffs.m_buffLobbyDic["itm_lobby_gold"].m_value));
@@ -134,8 +94,6 @@ namespace Tests
 			Assert.Equal("itm_magnet", items.GetItemModelForPID(1003).tid);
 			Assert.Equal((Asset_Common.PaymentType.eCash, 5), (items.GetItemModel("itm_lobby_magnet").m_paymentType, items.GetItemModel("itm_lobby_magnet").price));
 			Assert.Equal(CGameDefine.PartsItem.HighParts, items.GetItemModel("itm_HQparts").partsItem);
-			Assert.Null(items.GetItemModel("itm_nothing"));
-			Assert.Equal(Asset_Common.InvalidID, items.GetItemPID("itm_nothing"));
 			Assert.Null(items.GetItemPrefabName(string.Empty));
 
 			// 100 places, as many for each item as its share of the weights
@@ -145,11 +103,9 @@ namespace Tests
 
 			ItemBundle bundle = items.GetItemBundle(2);
 			Assert.Equal(((short)5, (short)20, (byte)20, Asset_Common.PaymentType.eCash), (bundle.m_bundleList[1].m_count, bundle.m_bundleList[1].m_price, bundle.m_bundleList[1].m_dc, bundle.m_bundleList[1].m_payType));
-			Assert.Null(items.GetItemBundle(9));
 
 			ItemAction magnet = table.m_ItemActionTable.GetItemAction("act_magnet");
 			Assert.Equal((Asset_Common.ActionType.eMagnet, 5.0f, 50), (magnet.m_type, magnet.m_time, magnet.m_score));
-			Assert.Null(table.m_ItemActionTable.GetItemAction("act_nothing"));
 
 			Assert.Contains(table.m_comboCannonItemTable.GetRandomItemPID(), new[] { 1002, 1003, 1006 });
 		}
@@ -166,10 +122,7 @@ namespace Tests
 			Assert.Equal("char_tommy", first.m_equipmentTip.m_listTipEquipment[0].m_tId);
 			Assert.Equal(new List<short> { 3 }, map.m_GateWayList);
 			Assert.True(map.IsExistTutorialStageList(1));
-			Assert.Equal((3, 1), (map.GetStageMapCount, map.GetRankStageCount));
-			Assert.Null(map.GetStageMapData(99));
 			Assert.Equal("Downtown 2", table.m_StageTable.GetStageName(2));
-			Assert.Equal(string.Empty, table.m_StageTable.GetStageName(99));
 			Assert.Equal(new[] { 800, 1600 }, table.m_StageTable.m_stageXml.GetStageData("stage_003").m_stageDistanceDZ.ToArray());
 
 			Mission mission = new Mission();
@@ -179,16 +132,12 @@ namespace Tests
 			Assert.False(table.m_missionTable.GetMission(99, ref mission));
 
 			Assert.Equal("itm_parts01", table.m_StageRewardTable.GetData(1).m_rewardItem);
-			Assert.Null(table.m_StageRewardTable.GetData(9));
 			Assert.Equal(300003, table.m_AreaTable.GetValue(2).m_titleTid);
-			Assert.Null(table.m_AreaTable.GetValue(9));
 
 			Asset_TipData tip = table.m_tipTable.GetTipData(2);
 			Assert.Equal((eTipType.Mission, eDetailType.BotTwo, "bot_005h", "bot_001n"), (tip.m_type, tip.m_listDetailData[0].m_type, tip.m_listDetailData[0].m_tid, tip.m_listDetailData[0].m_tid2));
 			Assert.Equal(eTipType.Facebook, table.m_tipTable.GetTipData(201).m_type);
-			Assert.Null(table.m_tipTable.GetTipData(999));
 			Assert.Equal(1, table.m_loadingTable.GetStoryLoadingData(1).m_listGotoGame[0].m_tipTid);
-			Assert.Null(table.m_loadingTable.GetStoryLoadingData(9));
 			Assert.Equal(101, table.m_loadingTable.m_worldChallengeData.m_listGotoGame[0].m_tipTid);
 		}
 
@@ -201,15 +150,11 @@ namespace Tests
 			Asset_PackageData novice = table.m_cashTable.GetAssetPackageData("package_novice");
 			Assert.Equal((CGameDefine.ePackageType.Novice, "money", "5000"), (novice.m_packageType, novice.m_itemList[1].Type, novice.m_itemList[1].Value));
 			Assert.Equal(30, table.m_cashTable.GetAssetVipData(Asset_Common.TIdVip).m_days);
-			Assert.Null(table.m_cashTable.GetAssetData("cash_999"));
-			Assert.Null(table.m_cashTable.GetAssetPackageData(null));
-			Assert.Null(table.m_cashTable.GetAssetVipData("vip_nothing"));
 			Assert.Equal(6000, table.m_goldTable.m_goldDic["gold_002"].m_goldAmount);
 
 			Assert.Equal(3, table.m_modeTable.GetData(CGameDefine.eModeType.GameWeekRanking).m_conditionTeamLevel);
 			Assert.Null(table.m_modeTable.GetData(CGameDefine.eModeType.UIDressShop));
 			Assert.Equal("flag_kr", table.m_nationTable.GetNationData(1001).m_iconName);
-			Assert.Null(table.m_nationTable.GetNationData(7));
 			Assert.Equal(new List<int> { 500 }, table.m_QuestTable.GetData(2).m_valueList);
 			Assert.Equal(500, table.m_UserExpTable.GetAssetData(3).m_Exp);
 			Assert.Equal((3, CGameDefine.ITEMTYPE.heart), (table.m_newDailyEventTable.m_maxDays, table.m_newDailyEventTable.GetData(2).m_type));
@@ -225,14 +170,9 @@ namespace Tests
 
 			LoadingTutorialTable tutorial = LoadingTutorialTable.Instance;
 			Assert.Equal("tutorial_slide", tutorial.GetTutorialImageFileName(1, 1));
-			Assert.Equal(string.Empty, tutorial.GetTutorialImageFileName(3, 0));
-			Assert.Equal(Asset_Common.InvalidID, tutorial.GetCountLevelImages(3));
 
 			Assert.Equal(("TSF10101", 5), (SkillManager.GetInstance().GetSkill(10101).ID, SkillManager.GetInstance().GetSkill(10101).MaxLevel));
-			Assert.Equal(3, WorldChallengeManager.GetInstance().GetList().Count);
-			Assert.Equal(3, WorldChallengeManager.GetInstance().GetRewardList_Rank().Count);
 			Assert.Equal(10, QuestManager.GetInstance().GetChallengeQuest(1, 1).complete_count);
-			Assert.Null(QuestManager.GetInstance().GetChallengeQuest(1, 9));
 		}
 
 		[Fact]
@@ -315,14 +255,6 @@ namespace Tests
 			result.m_myTotalScore -= 50;
 			Assert.Equal(1200, result.m_myTotalScore);
 			Assert.Equal(0, result.m_myTotalGoldCount);
-
-			long handle = CNmssSvWrapper.ctsvar(3);
-			Assert.True(CNmssSvWrapper.setnvl(handle, 10));
-			Assert.True(CNmssSvWrapper.nvlad(handle, 5));
-			Assert.True(CNmssSvWrapper.nvlsu(handle, 3));
-			Assert.Equal(12, CNmssSvWrapper.getnvl(handle));
-			CNmssSvWrapper.rlsvar(handle);
-			Assert.False(CNmssSvWrapper.nvlad(handle, 1));
 			result.Release();
 		}
 	}

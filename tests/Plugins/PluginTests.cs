@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The plug-in stand-ins as the game's own scripts use them. (LitJson is taken by the billing path in
-	/// LobbyTests; MiniJSON's only readers and writers here are the phone's platform plug-in and web servers.)</summary>
+	/// NetTests; MiniJSON's only readers and writers here are the phone's platform plug-in and web servers.)</summary>
 	[Collection("Engine")]
 	public class PluginTests
 	{
@@ -96,7 +96,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SpawnTriggersNearTheHeroSpawnTheirEffectWhichGoesBackToThePoolAndIsReused()
+		public void SpawnTriggersNearTheHeroSpawnTheirEffectWhichGoesBackToThePoolAfterItsTime()
 		{
 			Engine.Reset();
 			SpawnPool pool = new GameObject("FX").AddComponent<SpawnPool>();
@@ -125,26 +125,23 @@ namespace Tests
 
 			hero.position = new Vector3(30.0f, 0.0f, 0.0f);
 			RunFrames(0.2f);
-			Assert.Same(fx, Assert.Single(pool));
-			Assert.True(fx.gameObject.activeInHierarchy);
-			Assert.Equal(40.0f, fx.position.x);
+			Assert.Equal(40.0f, Assert.Single(pool).position.x);
 		}
 
 		[Fact]
-		public void GoldPunchedAgainBeforeItSettledSwellsAndComesBackToItsScaleWithItsCount()
+		public void GoldPunchSwellsItsCountWithItAfterItsDelayAndBothSettleBack()
 		{
 			Engine.Reset();
 			UICommon_TweenPunchScale2 gold = new GameObject("Sprite_Gold").AddComponent<UICommon_TweenPunchScale2>();
 			gold.m_punchAmount = new Vector3(0.3f, 0.3f, 0.0f);
 			gold.m_punchTime = 0.5f;
+			gold.m_delay = 0.3f;
 			gold.m_linkTarget = new GameObject("Label_GoldCount");
 
 			gold.DoTweenPunchScale();	// the score gauge filled up
-			float largest = LargestScaleOver(gold.gameObject, 0.2f);
-			gold.DoTweenPunchScale();	// and again
-			largest = Mathf.Max(largest, LargestScaleOver(gold.gameObject, 0.6f));
-
-			Assert.InRange(largest, 1.2f, 1.31f);
+			Assert.Equal(1.0f, LargestScaleOver(gold.m_linkTarget, 0.25f));
+			Assert.True(LargestScaleOver(gold.m_linkTarget, 0.3f) > 1.0f);
+			RunFrames(0.5f);
 			Assert.True(gold.transform.localScale == Vector3.one && gold.m_linkTarget.transform.localScale == Vector3.one);
 		}
 

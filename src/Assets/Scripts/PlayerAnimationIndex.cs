@@ -4,8 +4,6 @@
 [System.Serializable]
 public class PlayerAnimationIndex
 {
-	public string m_playerName;
-
 	// PlayerAnimationNameController.m_playerAnimationFileNameList 의 번호
 	public int[] m_aminNameIndexList = new int[0];
 

@@ -5,7 +5,6 @@ public class TouchLockManager
 {
 	private static TouchLockManager m_Instance = null;
 
-	private bool	m_bLock = false;
 	private string	m_PrevLockPacketName = string.Empty;	// 마지막으로 잠근 패킷
 
 	public static TouchLockManager GetInstance()
@@ -17,20 +16,9 @@ public class TouchLockManager
 		return m_Instance;
 	}
 
-	public bool IsLock
-	{
-		get { return m_bLock; }
-	}
-
 	public void Lock(string _PacketName)
 	{
-		m_bLock = true;
 		m_PrevLockPacketName = _PacketName;
-	}
-
-	public void Unlock()
-	{
-		m_bLock = false;
 	}
 
 	public bool SamePrevLockPacketName(string _PacketName)

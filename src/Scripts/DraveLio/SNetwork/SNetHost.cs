@@ -13,7 +13,6 @@ namespace SNetwork
 		public RecvSessionDelegate		m_RecvDelegate;
 		public CloseSessionDelegate		m_CloseDelegate;
 		public ExceptionSessionDelegate	m_ExceptionDelegate;
-		public UpdateDelegate			m_UpdateDelegate;		// called at the end of every Update()
 		public int						m_Timeout	= 0;		// ms without data before a session closes with TIMEOUT; 0: never
 
 		private ConcurrentQueue<SNetEvent>		m_Events	= new ConcurrentQueue<SNetEvent>();
@@ -26,8 +25,6 @@ namespace SNetwork
 			{
 				Dispatch(e);
 			}
-
-			if (m_UpdateDelegate != null) m_UpdateDelegate();
 		}
 
 		protected virtual void Dispatch(SNetEvent e)

@@ -14,7 +14,6 @@ public class AssetTable : MonoBehaviour
 	public Asset_Cash					m_cashTable				= new Asset_Cash();
 	public Asset_Gold					m_goldTable				= new Asset_Gold();
 	public Asset_Mission				m_missionTable			= new Asset_Mission();
-	public Asset_Parts					m_partsTable			= new Asset_Parts();
 	public AssetTable_Mode				m_modeTable				= new AssetTable_Mode();
 	public AssetTable_Tip				m_tipTable				= new AssetTable_Tip();
 	public AssetTable_Loading			m_loadingTable			= new AssetTable_Loading();
@@ -23,7 +22,6 @@ public class AssetTable : MonoBehaviour
 	public AssetTable_UserExp			m_UserExpTable			= new AssetTable_UserExp();
 	public AssetTable_DailyEvent		m_dailyEventTable		= new AssetTable_DailyEvent();
 	public AssetTable_NewDailyEvent		m_newDailyEventTable	= new AssetTable_NewDailyEvent();
-	public AssetTable_InGameData		m_inGameDataTable		= new AssetTable_InGameData();
 	public AssetTable_ProhibitText		m_prohibitTextTable		= new AssetTable_ProhibitText();
 	public StageRewardTable				m_StageRewardTable		= new StageRewardTable();
 	public AreaTable					m_AreaTable				= new AreaTable();
@@ -76,7 +74,6 @@ public class AssetTable : MonoBehaviour
 		m_cashTable.InitField();
 		m_goldTable.InitField();
 		m_missionTable.InitField();
-		m_partsTable.InitField();
 		m_modeTable.InitField();
 		m_tipTable.InitField();
 		m_loadingTable.InitField();
@@ -85,7 +82,6 @@ public class AssetTable : MonoBehaviour
 		m_UserExpTable.InitField();
 		m_dailyEventTable.InitField();
 		m_newDailyEventTable.InitField();
-		m_inGameDataTable.InitField();
 		m_prohibitTextTable.InitField();
 		m_StageRewardTable.InitField();
 		m_AreaTable.InitField();
