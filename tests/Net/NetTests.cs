@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using DraveLio.IAP;
 using GameServer;
 using Shared;
 using UnityEngine;
@@ -18,10 +19,11 @@ namespace Tests
 	{
 		readonly StandInServer m_server;
 		readonly ConcurrentQueue<string> m_log = new ConcurrentQueue<string>();
+		const string ServerNotice = "Server check at 6";
 
 		public NetTests()
 		{
-			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d") };
+			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d"), Notice = ServerNotice };
 			m_server = new StandInServer(settings) { Log = line => m_log.Enqueue(line) };
 			Assert.True(m_server.Start());
 		}
@@ -129,6 +131,34 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheServersNoticeGoesToTheLobbysNoticeBar()
+		{
+			UINoticeManager.Instance.Reset();
+			Login("kate");
+			string notice = null;
+			Until(() => (notice = UINoticeManager.Instance.PopLobbyNotice()) != null);
+			Assert.Equal(ServerNotice, notice);
+			Assert.False(UIModalControl.Instance.IsActive);
+		}
+
+		[Fact]
+		public void AGameThatLevelsTheUserUpLeavesTheLobbyItsLevelUpWindow()
+		{
+			NetManager net = Login("liam");
+			TaskManager tasks = Singleton<TaskManager>.GetInstance();
+			tasks.Clear();
+
+			// a cleared stage of 500 m gives 550 exp; level 2 takes 2200
+			for (int play = 1; play <= 3; ++play)
+				PlayStage(net, play, 0, true);
+			Until(() => tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUIRanking, true));
+			Assert.False(tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, false));
+			PlayStage(net, 4, 0, true);
+			Until(() => tasks.ContainsTask(GameState.SCENE_TYPE.Lobby, eTask.AutoOpenUILevelUp, true));
+			Assert.Equal(2, net.UserData.Level);
+		}
+
+		[Fact]
 		public void AnEmptyAccountNameIsRefusedWithTheGamesMessage()
 		{
 			UIStartManager start = StartScene();
@@ -189,6 +219,26 @@ namespace Tests
 			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
 			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
 			Until(() => net.UserData.MainCharID == "char_sally");
+		}
+
+		[Fact]
+		public void APaidPurchaseEndsInTheUsersCashAndAReceiptForNoOrderOfTheServerIsRefused()
+		{
+			NetManager net = Login("ivy");
+			BillingManager billing = BillingManager.Instance;
+			billing.Create();
+
+			// cash_010 gives 10 cash (CashTable); the store pays it only on this test's call
+			AndroidRaven.Instance.PayNextPurchase("receipt", "signature");
+			billing.StartPurchase("cash_010");
+			Until(() => net.UserData.Cash == 10);
+			Assert.False(UIModalControl.Instance.IsActive);
+
+			Purchase forged = new Purchase("GooglePlay", CGameDefine.FenretoApplicationID, 1, "cash_010", "market.1", string.Empty, "receipt", "signature", string.Empty, string.Empty, "127.0.0.1", "N");
+			net.C2P_RequestVerifyBillingFenreto("purchase", "GooglePlay", "fenreto", "[" + forged.toJSONString() + "]");
+			Until(() => UIModalControl.Instance.IsActive);
+			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
+			Assert.Equal(10, net.UserData.Cash);
 		}
 
 		[Fact]
