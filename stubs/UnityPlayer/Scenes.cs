@@ -13,7 +13,7 @@ namespace UnityPlayer
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Logo, "Logo", BuildLogo);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Start, "Start", StartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", () => Root<UIReStartManager>("UIReStartManager"));
-			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", BuildLobby);
+			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", LobbyScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Play, "Play", () => Root<UIPlayManager>("UIPlayManager"));
 		}
 
@@ -24,14 +24,6 @@ namespace UnityPlayer
 			T component = go.AddComponent<T>();
 			SceneFiller.Fill(go);
 			return component;
-		}
-
-		static void BuildLobby()
-		{
-			Root<UILobbyManager>("UILobbyManager");
-			Shared.CUserData user = NetManager.Instance.UserData;
-			if (user != null)
-				Console.WriteLine("[player] lobby: team '" + user.TeamName + "', level " + user.Level + ", gold " + user.Money + ", cash " + user.Cash + ", hearts " + user.Heart);
 		}
 
 		// The Logo scene: the company and publisher logos shown one after the other by GameLogoControl, and the
