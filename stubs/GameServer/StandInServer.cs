@@ -37,6 +37,9 @@ namespace GameServer
 		public int GatePort { get { return m_gate.Port; } }
 		public int PlayPort { get { return m_play.Port; } }
 
+		/// <summary>The users the server keeps (a test sets up a user's state through it).</summary>
+		public UserStore Users { get { return m_users; } }
+
 		/// <summary>Listens on the settings' address and ports and starts the server thread; false if it cannot listen.</summary>
 		public bool Start()
 		{

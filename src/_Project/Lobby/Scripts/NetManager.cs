@@ -587,6 +587,7 @@ public class NetManager : MonoBehaviour
 					if (ranking != null)
 					{
 						ranking.SetListRanker(p.m_StageInfoList);
+						ranking.RefreshTopRank();
 					}
 				}
 			}
