@@ -1039,7 +1039,8 @@ namespace UnityPlayer
 			gateway.m_imgStar = Add<UISprite>(go, "Sprite_Star");
 			gateway.m_spriteArea = Add<UISprite>(go, "Sprite_Area");
 			gateway.m_buttonOpen = Touch(go, "Button_Open");
-			gateway.m_buttonFacebook = Touch(go, "Button_Facebook");
+			// Telling friends on Facebook as the gate opens (its row is shown to a Facebook user only).
+			gateway.m_buttonFacebook = Touch(Child(go, "Facebook"), "Button_Facebook");
 			gateway.m_ImgCheck = Child(gateway.m_buttonFacebook, "ImgCheck");
 			gateway.m_button = Child(go, "Tween");
 			gateway.m_button.AddComponent<TweenScale>().enabled = false;

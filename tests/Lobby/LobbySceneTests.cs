@@ -30,6 +30,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ALockedAreasGatewayIsBoughtWithCashAndOpens()
+		{
+			using (GameRun run = new GameRun("lobby_gate"))
+			{
+				// A user who has cleared the stages before the gateway and has the cash it costs, back in the Lobby.
+				Shared.CUserData server = run.Server.Users.Find("lobby_gate").Data;
+				foreach (Shared.CUserData user in new[] { server, NetManager.Instance.UserData })
+				{
+					user.Cash = Shared.CGameDefine.DefaultGateOpenCharge + 5;
+					for (int stage = 1; stage <= 2; ++stage)
+						user.StageList.Add(new Shared.CStageData { Stage = stage, MissionState = 2, AchieveStar = 1 });
+				}
+				UILobbyManager before = UILobbyManager.Instance;
+				Application.LoadLevel("Lobby");
+				run.Until(() => UnityEngine.Object.FindObjectOfType<UILobbyManager>() != before);
+				run.Frames(30);
+
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_3/Spot/Step_Spot/Button_Spot", "wait 1");
+				Assert.Contains("Label_StarCount: 2 / 4", run.Screen());
+				run.Do("tap " + Lobby + "Panel_Gateway/Tween/Button_Cash", "tap " + Lobby + "Panel_Gateway/Tween/Button_Buy");
+				run.Until(() => NetManager.Instance.UserData.Cash == 5);
+				Assert.Contains(3, server.GatewayList);
+			}
+		}
+
+		[Fact]
 		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
 		{
 			using (GameRun run = new GameRun("lobby_noheart"))
