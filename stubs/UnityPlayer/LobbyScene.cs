@@ -516,7 +516,7 @@ namespace UnityPlayer
 				slot.AddComponent<UIPanel>();
 				UINewLobby_Mail_GM_SlotHelper helper = slot.AddComponent<UINewLobby_Mail_GM_SlotHelper>();
 				helper.m_boxCollider = slot.AddComponent<BoxCollider>();
-				slot.AddComponent<UIButtonMessage>().functionName = "onFold";
+				slot.AddComponent<UIButtonMessage>().functionName = "ButtonOK";
 				helper.m_labelTitle = Label(slot, "Label_Title", "");
 				helper.m_labelTime = Label(slot, "Label_Time", "");
 				helper.m_goFold = Child(slot, "Fold");
@@ -527,6 +527,7 @@ namespace UnityPlayer
 				helper.m_labelReward = Label(helper.m_goReward, "Label_Reward", "");
 				helper.m_goButtonGet = Button(slot, "Button_Get", slot, "ButtonGet");
 				helper.m_goButtonClose = Button(slot, "Button_Close", slot, "ButtonClose");
+				Button(helper.m_goUnFold, "Button_Fold", slot, "onFold");
 				helper.m_goButtonRemove = Button(slot, "Button_Remove", slot, "ButtonRemove");
 			}).transform;
 		}

@@ -14,6 +14,31 @@ namespace Tests
 		const string Stage1 = Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Step_Spot/Button_Spot";
 
 		[Fact]
+		public void TheTopBarShowsTheTeamsValuesAndTheHeartTimerAndTheExpTipOpensOnItsBar()
+		{
+			using (GameRun run = new GameRun("lobby_top", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_top", "char_tommy").Data;
+				user.Money = 1234;
+				user.Cash = 56;
+				user.Heart = 2;
+				user.HeartRefillTime = DateTime.UtcNow.AddMinutes(10);
+			}))
+			{
+				string top = run.Screen();
+				Assert.Contains("Label_TeamName: QuickTeam", top);
+				Assert.Contains("Label_UserLevel: Lv. 1", top);
+				Assert.Contains("Label_GoldCount: 1,234", top);
+				Assert.Contains("Label_CashCount: 56", top);
+				Assert.Contains("Label_HeartCount: 2", top);
+				Assert.Matches("Label_HeartChargeTime: 0?9:[0-5][0-9]", top);
+
+				run.Do("tap " + Lobby + "Top/TopBarLevel/Button_Exp", "wait 0.3");
+				Assert.Contains("Label_Exp: ( 0 / 250 )", run.Screen());
+			}
+		}
+
+		[Fact]
 		public void AStageSpotShowsItsInfoAndStartTakesAHeartOnTheWayToPlay()
 		{
 			using (GameRun run = new GameRun("lobby_stage"))
@@ -52,6 +77,41 @@ namespace Tests
 				run.Do("tap " + Lobby + "Panel_Gateway/Tween/Button_Cash", "tap " + Lobby + "Panel_Gateway/Tween/Button_Buy");
 				run.Until(() => NetManager.Instance.UserData.Cash == 5);
 				Assert.Contains(3, server.GatewayList);
+			}
+		}
+
+		// A mail of the game's operators: a gift of the asset.
+		static Shared.CMailData GMGift(string userID, string type, int count)
+		{
+			Shared.CMailData mail = new Shared.CMailData { _id = MongoDB.Bson.ObjectId.GenerateNewId(), UserID = userID, SendID = "GM", Type = Shared.CGameDefine.MailType.GMGift.ToString(), Title = string.Empty, Message = type, Date = DateTime.UtcNow, ExpireDate = DateTime.UtcNow.AddDays(7) };
+			mail.AssetList.Add(new Shared.CAssetData { Type = type, ID = string.Empty, Value = count.ToString() });
+			return mail;
+		}
+
+		[Fact]
+		public void MailsAreListedAndReadOneByOneOrAllTogether()
+		{
+			using (GameRun run = new GameRun("lobby_mail", users =>
+			{
+				GameServer.UserState user = users.Create("lobby_mail", "char_tommy");
+				user.Data.Heart = 3;
+				user.Data.HeartRefillTime = DateTime.UtcNow.AddHours(1);
+				user.Mails.Add(GMGift("lobby_mail", "heart", 1));
+				user.Mails.Add(GMGift("lobby_mail", "money", 100));
+				user.Mails.Add(GMGift("lobby_mail", "cash", 5));
+			}))
+			{
+				run.Do("tap " + Modes + "Button_Mail", "tap " + Lobby + "Panel_Mail/Button_GM", "wait 1");
+				string list = run.Screen();
+				Assert.Contains("Label_FoldMessage: You received Gold x100.", list);
+				Assert.Contains("Label_FoldMessage: You received Crystals x5.", list);
+
+				// The heart's mail, then the rest together: each reward comes from the server and shows on the top bar.
+				run.Do("tap " + Lobby + "Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_GM(Clone)#1/Button_Get");
+				run.Until(() => run.Screen().Contains("Label_HeartCount: 4"));
+				run.Do("tap " + Lobby + "Panel_Mail/Button_RewardMailAll");
+				run.Until(() => run.Screen().Contains("Label_GoldCount: 100") && run.Screen().Contains("Label_CashCount: 5"));
+				Assert.DoesNotContain("Slot_GM", run.Screen());
 			}
 		}
 

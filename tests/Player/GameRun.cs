@@ -23,11 +23,18 @@ namespace Tests
 		public readonly ConcurrentQueue<string> ServerLog = new ConcurrentQueue<string>();
 		public readonly Commands Commands = new Commands();
 
-		public GameRun(string account)
+		public GameRun(string account) : this(account, null)
+		{
+		}
+
+		/// <summary>As GameRun(account), the server's users first set up by arrange (users that exist before this run).</summary>
+		public GameRun(string account, Action<UserStore> arrange)
 		{
 			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d") };
 			Server = new StandInServer(settings) { Log = line => ServerLog.Enqueue(line) };
 			Assert.True(Server.Start());
+			if (arrange != null)
+				arrange(Server.Users);
 			Settings.Set("GateIP", "127.0.0.1");
 			Settings.Set("GatePort", Server.GatePort.ToString());
 			Settings.Set("Account", account);

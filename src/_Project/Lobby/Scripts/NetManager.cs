@@ -481,6 +481,10 @@ public class NetManager : MonoBehaviour
 				P2C_ReportValue p = new P2C_ReportValue();
 				SNetReader.ReadPacket(Packet, p);
 				ApplyValue((Packet_C2P.ValueType)p.m_Type, p.m_ID, p.m_Value);
+				if (GameState.IsLobbyScene() && UILobbyManager.Instance.m_uiTop != null)
+				{
+					UILobbyManager.Instance.m_uiTop.SetupTop();
+				}
 			}
 			break;
 		case Packet_C2P.Protocol.P2C_ResultBuy:
