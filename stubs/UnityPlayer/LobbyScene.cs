@@ -247,7 +247,22 @@ namespace UnityPlayer
 			stageFriends.m_Prefab = Prefab("StageFriends", go =>
 			{
 				StageFriends slot = go.AddComponent<StageFriends>();
-				slot.m_Prefab = Prefab("StageFriend", friend => friend.AddComponent<UISprite>());
+				slot.m_LimitSlotCount = 3;
+				slot.m_Position = new Vector3(0.0f, 60.0f, 0.0f);
+				// A friend's avatar: a tap opens the present panel for the friend (the slots' row first when there are more).
+				slot.m_Prefab = Prefab("StageFriend", friend =>
+				{
+					friend.AddComponent<BoxCollider>();
+					friend.AddComponent<UIButtonMessage>().functionName = "Activate";
+					StageFriend avatar = friend.AddComponent<StageFriend>();
+					avatar.m_Interval = new Vector3(40.0f, 0.0f, 0.0f);
+					avatar.m_Background = Add<UISprite>(friend, "Sprite_Background");
+					avatar.m_Icon = Add<UISprite>(friend, "Sprite_Icon");
+					avatar.m_TweenPosition = friend.AddComponent<TweenPosition>();
+					avatar.m_TweenPosition.enabled = false;
+					avatar.m_Texture = Child(friend, "Texture");
+					friend.AddComponent<SNSTexture>().m_Texture = avatar.m_Texture.AddComponent<UITexture>();
+				});
 			});
 		}
 

@@ -116,6 +116,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AFriendWhoPlaysIsShownAtTheStageTheFriendIsOn()
+		{
+			// The player's friends are the buddies of the account (DummyUser01's are DummyUser02 and on).
+			using (GameRun run = new GameRun("DummyUser01", users =>
+			{
+				Shared.CUserData friend = users.Create("DummyUser02", "char_tommy").Data;
+				friend.StageList.Add(new Shared.CStageData { Stage = 1, MissionState = 2, AchieveStar = 3, Score = 9000 });
+			}))
+			{
+				run.Do("tap " + Modes + "Button_GameStage", "wait 0.5");
+				Assert.Contains("tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_2/Spot/StageFriends(Clone)/StageFriend(Clone)", run.Screen());
+				Assert.Equal(2, Singleton<FriendManager>.GetInstance().GetFriendInfo("DummyUser02").CurrentStage);
+			}
+		}
+
+		[Fact]
 		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
 		{
 			using (GameRun run = new GameRun("lobby_noheart"))
