@@ -627,9 +627,9 @@ namespace UnityPlayer
 			GameObject go = Panel(root, "Panel_Shop", PanelType.Lobby_Shop);
 			MainShop_Helper shop = go.AddComponent<MainShop_Helper>();
 			manager.m_MainShopHelper = shop;
-			shop.CashTextID = 3019;
-			shop.GoldTextID = 3020;
-			shop.HeartTextID = 3021;
+			shop.CashTextID = 3004;
+			shop.GoldTextID = 3031011;
+			shop.HeartTextID = 3022016;
 			shop.ShopTip = Label(go, "Label_ShopTip", "");
 			shop.ButtonOnGold = Child(ShopButton(go, "Button_Gold", Asset_Common.LobbyItemType.eGold), "On");
 			shop.ButtonOnCash = Child(ShopButton(go, "Button_Cash", Asset_Common.LobbyItemType.eCash), "On");
@@ -1146,40 +1146,41 @@ namespace UnityPlayer
 			selector.m_startButtonForTutorialStage = Button(go, "Button_StartTutorial", start, "CheckHeartCount");
 			selector.m_startButtonForWeekRankingFree = Button(go, "Button_StartFree", start, "CheckHeartCount");
 
-			// The lobby items: one per item used at the start of a play (ItemTable's usage condition).
+			// The lobby items: one per ItemTable lobby item, used at the start of a play, and the info of the one
+			// selected (its name and text, and its purchase and use buttons, each in a row of its own).
 			GameObject items = Child(go, "LobbyItems");
 			UINewLobby_LobbyItemControl control = items.AddComponent<UINewLobby_LobbyItemControl>();
 			ready.m_LobbyItemControl = control;
+			GameObject infoObject = Child(go, "LobbyItemInfo");
+			UINewLobby_LobbyItemInfo info = infoObject.AddComponent<UINewLobby_LobbyItemInfo>();
+			info.m_ObjTip = Label(infoObject, "Label_Tip", "").gameObject;
+			info.m_ObjSelected = Child(infoObject, "Selected");
+			info.m_labelItemName = Label(infoObject, "Label_ItemName", "");
+			info.m_ObjItemNameLine = Child(infoObject, "ItemNameLine");
+			info.m_labelItemDesc = Label(infoObject, "Label_ItemDesc", "");
+			info.m_btnMsgPurchase = Button(Child(infoObject, "Purchase"), "Button_Purchase", null, "").GetComponent<UIButtonMessage>();
+			GameObject use = Button(Child(infoObject, "Use"), "Button_Use", null, "");
+			info.m_btnMsgUse = use.GetComponent<UIButtonMessage>();
+			info.m_imageButtonUse = use.AddComponent<UIImageButton>();
+			info.m_spriteUse = use.GetComponentInChildren<UISprite>();
+			info.m_labelUse = use.GetComponentInChildren<UILabel>();
 			List<UINewLobby_LobbyItem> list = new List<UINewLobby_LobbyItem>();
-			foreach (ItemModel model in AssetTable.Instance.m_ItemTable.m_itemTable.Values)
+			foreach (string tid in AssetTable.Instance.m_ItemTable.m_lobbyItemTidList)
 			{
-				if (model.m_usageCondition == Asset_Common.ItemUsageCondition.eNone)
-					continue;
-				GameObject slot = Button(items, "Item_" + model.tid, null, "OnSelectLobbyItem");
+				GameObject slot = Button(items, "Item_" + tid, null, "OnSelectLobbyItem");
 				UINewLobby_LobbyItem item = slot.AddComponent<UINewLobby_LobbyItem>();
-				item.m_tid = model.tid;
-				item.m_usageCondition = model.m_usageCondition;
+				item.m_tid = tid;
+				item.m_usageCondition = Asset_Common.ItemUsageCondition.eStartPlay;
 				item.m_goLock = Child(slot, "Lock");
 				item.m_itemCommon = slot.AddComponent<UINewLobby_LobbyItemCommon>();
 				item.m_labelItemName = Label(slot, "Label_ItemName", "");
-				item.m_labelItemCount = Label(slot, "Label_ItemCount", "");
 				item.m_goItemCountMark = Child(slot, "CountMark");
+				item.m_labelItemCount = Label(item.m_goItemCountMark, "Label_ItemCount", "");
 				item.m_goItemSelectMark = Child(slot, "SelectMark");
 				item.m_goItemUseMark = Child(slot, "UseMark");
 				item.m_goComingSoon = Child(slot, "ComingSoon");
-				item.m_goItemInfo = Child(slot, "ItemInfo");
-				UINewLobby_LobbyItemInfo info = item.m_goItemInfo.AddComponent<UINewLobby_LobbyItemInfo>();
+				item.m_goItemInfo = infoObject;
 				item.m_itemInfo = info;
-				info.m_ObjTip = Child(item.m_goItemInfo, "Tip");
-				info.m_ObjSelected = Child(item.m_goItemInfo, "Selected");
-				info.m_labelItemName = Label(item.m_goItemInfo, "Label_ItemName", "");
-				info.m_labelItemDesc = Label(item.m_goItemInfo, "Label_ItemDesc", "");
-				info.m_btnMsgPurchase = Button(item.m_goItemInfo, "Button_Purchase", slot, "").GetComponent<UIButtonMessage>();
-				GameObject use = Button(item.m_goItemInfo, "Button_Use", slot, "");
-				info.m_btnMsgUse = use.GetComponent<UIButtonMessage>();
-				info.m_imageButtonUse = use.AddComponent<UIImageButton>();
-				info.m_spriteUse = use.GetComponentInChildren<UISprite>();
-				info.m_labelUse = use.GetComponentInChildren<UILabel>();
 				list.Add(item);
 			}
 			control.m_lobbyItemList = list.ToArray();

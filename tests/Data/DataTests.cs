@@ -32,7 +32,7 @@ namespace Tests
 			Assert.Equal(2, table.m_cashTable.m_cashDic.Count);
 			Assert.Equal(2, table.m_goldTable.m_goldDic.Count);
 			Assert.Equal(5, table.m_missionTable.m_missionDic.Count);
-			Assert.Equal(17, table.m_ItemTable.m_itemTable.Count);
+			Assert.Equal(19, table.m_ItemTable.m_itemTable.Count);
 			Assert.Equal(13, table.m_ItemActionTable.m_itemActions.Count);
 			Assert.Equal(4, table.m_StageTable.m_stageMapXml.GetStageMapDicCount());
 			Assert.Equal(4, table.m_StageTable.m_stageXml.m_stageDic.Count);

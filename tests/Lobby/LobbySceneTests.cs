@@ -132,6 +132,33 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheShopSellsGoldAndHeartsForTheTablesCashPriceAndTheStoreLeavesRealMoneyUnpaid()
+		{
+			using (GameRun run = new GameRun("lobby_shop", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_shop", "char_tommy").Data;
+				user.Cash = 100;
+				user.Heart = 2;
+				user.HeartRefillTime = DateTime.UtcNow.AddHours(1);
+			}))
+			{
+				const string Shop = Lobby + "Panel_Shop/";
+				run.Do("tap " + Lobby + "Top/Button_Gold", "tap " + Shop + "Gold/Slot_gold_001/Tween/Button_Price", "tap " + Shop + "Gold/Slot_gold_001/Tween/Button_Buy");
+				run.Until(() => run.Screen().Contains("Label_GoldCount: 1,000"));
+				Assert.Contains("Label_CashCount: 90", run.Screen());
+
+				run.Do("tap " + Shop + "Button_Heart", "tap " + Shop + "Heart/Slot_RefillMaxHeart/Tween/Button_Price", "tap " + Shop + "Heart/Slot_RefillMaxHeart/Tween/Button_Buy");
+				run.Until(() => run.Screen().Contains("Label_HeartCount: 5"));
+				Assert.Contains("Label_CashCount: 85", run.Screen());
+
+				run.Do("tap " + Shop + "Button_Cash", "tap " + Shop + "Cash/Slot_cash_010/Tween/Button_Price", "tap " + Shop + "Cash/Slot_cash_010/Tween/Button_Buy");
+				run.Until(() => UIModalControl.Instance.IsActive);
+				Assert.Contains("Label_Text: Purchase canceled", run.Screen());
+				Assert.Contains("Label_CashCount: 85", run.Screen());
+			}
+		}
+
+		[Fact]
 		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
 		{
 			using (GameRun run = new GameRun("lobby_noheart"))
