@@ -159,6 +159,40 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheSelectorBuysAndSelectsCharactersJetpacksAndBotsAndLevelsUpAJetpack()
+		{
+			using (GameRun run = new GameRun("lobby_select", users => users.Create("lobby_select", "char_tommy").Data.Money = 20000))
+			{
+				const string Lists = Lobby + "Selector/";
+				const string Select = Lobby + "Panel_StageReadySelect/";
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Selector/Button_Character");
+				foreach (string slot in new[] { Lists + "Panel_Char/DragPanel_Char/Grid_Char/Slot_Char(Clone)#2/", Lists + "Panel_Jetpack/DragPanel_Jetpack/Grid_Jetpack/Slot_Jetpack(Clone)#2/" })
+				{
+					if (slot.Contains("Jetpack"))
+						run.Do("tap " + Select + "Tab_Jetpack");
+					int money = NetManager.Instance.UserData.Money;
+					run.Do("tap " + slot + "Tween/Button_Cash", "tap " + slot + "Tween/Button_Buy");
+					run.Until(() => NetManager.Instance.UserData.Money < money);
+					run.Do("wait 0.3", "tap " + slot + "Button_OwnIcon", "tap " + slot + "Button_Use", "wait 0.5");
+				}
+				string ready = run.Screen();
+				Assert.Contains("Label_Name: Sally", ready);
+				Assert.Contains("Label_Name: Glider", ready);
+				Assert.Equal(12000, NetManager.Instance.UserData.Money);
+
+				// The jetpack's "+" opens its level up; the level up takes its gold (EquipTable) and shows the new level.
+				run.Do("tap " + Select + "JetInfo/SelectInfo/JetLevel/Button_Up", "tap " + Lobby + "Panel_LevelUp/Gear/Button_LevelUp");
+				run.Until(() => NetManager.Instance.UserData.GetEquipData("gear_glider01").Level == 2);
+				Assert.Equal(11800, NetManager.Instance.UserData.Money);
+
+				const string Bot = Lists + "Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#1/";
+				run.Do("tap " + Lobby + "Panel_LevelUp/Button_Close", "tap " + Select + "Tab_Bot", "tap " + Bot + "Lock/Tween/Button_Money", "tap " + Bot + "Lock/Tween/Button_Buy");
+				run.Do("tap " + Bot + "UnLock/Button_Select");
+				run.Until(() => NetManager.Instance.UserData.MainPetID1 == "bot_005h");
+			}
+		}
+
+		[Fact]
 		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
 		{
 			using (GameRun run = new GameRun("lobby_noheart"))

@@ -1157,6 +1157,15 @@ public class NetManager : MonoBehaviour
 		case Packet_C2P.BuyType.Money:
 			lobby.m_MainShopHelper.RefreshBuyGoldByNet();
 			break;
+		case Packet_C2P.BuyType.Char:
+			lobby.m_uiNewSelectorChar.m_charGrid.RefreshCharData();
+			break;
+		case Packet_C2P.BuyType.Equip:
+			lobby.m_uiNewSelectorJetpack.m_jetGrid.RefreshJetpackData();
+			break;
+		case Packet_C2P.BuyType.PetCard:
+			lobby.m_uiNewSelectorBot.m_botGrid.RefreshBotData();
+			break;
 		case Packet_C2P.BuyType.GateWay:
 			UILobby_Common_Message.Instance.ShowCenterPopup_GateOpen();
 			UINewLobby_Gateway_Helper gateway = FindObjectOfType(typeof(UINewLobby_Gateway_Helper)) as UINewLobby_Gateway_Helper;
@@ -1198,6 +1207,42 @@ public class NetManager : MonoBehaviour
 		case Packet_C2P.SelectType.MainEquip:	UserData.MainEquipID = ID;	break;
 		case Packet_C2P.SelectType.MainPet1:	UserData.MainPetID1 = ID;	break;
 		case Packet_C2P.SelectType.MainPet2:	UserData.MainPetID2 = ID;	break;
+		}
+
+		if (GameState.IsLobbyScene() == false)
+		{
+			return;
+		}
+
+		// 로비 : 선택창, 준비창, 상단의 캐릭터를 새로 고친다
+		UILobbyManager lobby = UILobbyManager.Instance;
+		UINewLobby_Ready_Selector ready = lobby.m_StageReadyHelper.m_Selector;
+		switch (Type)
+		{
+		case Packet_C2P.SelectType.MainChar:
+			lobby.m_uiNewSelectorChar.m_charGrid.SelectedSlot(ID);
+			ready.SetCharacter(ID);
+			lobby.m_uiTop.SetupTop();
+			lobby.m_uiMainButtonBL.UpdateSelectPlayer();
+			break;
+		case Packet_C2P.SelectType.MainEquip:
+			lobby.m_uiNewSelectorJetpack.m_jetGrid.SelectedSlot(ID);
+			lobby.m_SelectorHelper.SetJetpackDetailInfo(ID);
+			ready.SetJetpakc(ID);
+			break;
+		case Packet_C2P.SelectType.MainPet1:
+		case Packet_C2P.SelectType.MainPet2:
+			if (Type == Packet_C2P.SelectType.MainPet1)
+			{
+				ready.SetFstBot(ID);
+			}
+			else
+			{
+				ready.SetSndBot(ID);
+			}
+			lobby.m_uiNewSelectorBot.m_botHelper.RefreshSelectSlot();
+			lobby.m_uiNewSelectorBot.m_botGrid.RefreshBotData();
+			break;
 		}
 	}
 

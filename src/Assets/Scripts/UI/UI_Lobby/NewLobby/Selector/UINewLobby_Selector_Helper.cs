@@ -235,6 +235,7 @@ public class UINewLobby_Selector_Helper : MonoBehaviour
 				// 메뉴 On
 				m_buttonDetailChar.SetActive(false);
 				m_buttonDetailJet.SetActive(false);
+				m_SelectorBot.m_botHelper.m_selectBotSlotType = _Type;
 
 				m_SelectorCharacter.Close();
 				m_SelectorJetpack.Close();
