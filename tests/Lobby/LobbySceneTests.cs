@@ -193,6 +193,40 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATeamSkillLevelIsBoughtWithItsGoldAndItsDetailShown()
+		{
+			using (GameRun run = new GameRun("lobby_skill", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_skill", "char_tommy").Data;
+				user.Money = 1000;
+				user.Level = 5;
+				for (int stage = 1; stage <= 3; ++stage)
+					user.StageList.Add(new Shared.CStageData { Stage = stage, MissionState = 2, AchieveStar = 1 });
+			}))
+			{
+				const string Skill = Lobby + "Panel_TeamSkill/DragPanel_Skill/Grid_Skill/SkillGroup4(Clone)#1/Skill1/";
+				run.Do("tap " + Modes + "Button_UIEnchant", "tap " + Skill + "Price/Tween/Button_Price", "tap " + Skill + "Price/Tween/Button_Buy");
+				run.Until(() => SkillManager.GetInstance().GetSkill(101).CurrentLevel == 1);
+				run.Do("wait 0.3");
+				Assert.Contains("Label_GoldCount: 900", run.Screen());
+
+				run.Do("tap " + Skill + "Button_Detail", "wait 0.3");
+				Assert.Contains("panel UILobbyManager/Panel_TeamSkillDetailInfo (Lobby_TeamSkillDetailInfo)", run.Screen());
+			}
+		}
+
+		[Fact]
+		public void TheTeamSkillsStayLockedBelowTheirLevelWithTheGamesMessage()
+		{
+			using (GameRun run = new GameRun("lobby_skilllock"))
+			{
+				run.Do("tap " + Modes + "Button_UIEnchant", "wait 0.3");
+				Assert.Contains("Label_CenterPopupMessage: Reach team level 5 first.", run.Screen());
+				Assert.DoesNotContain("Lobby_TeamSkill", run.Screen());
+			}
+		}
+
+		[Fact]
 		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
 		{
 			using (GameRun run = new GameRun("lobby_noheart"))
