@@ -32,6 +32,11 @@ namespace GameServer
 		const string SendHeart = "SendHeart";
 		const string AskHeart = "AskHeart";
 
+		/// <summary>The attendance event (DailyEventTable) the server runs, from its first day to the end of its last day
+		/// (settings' DailyEvent); none when the end is not after the start.</summary>
+		public DateTime DailyEventStart;
+		public DateTime DailyEventEnd;
+
 		readonly SNetServer m_server;
 		readonly UserStore m_users;
 		readonly PriceTable m_prices;
@@ -343,8 +348,9 @@ namespace GameServer
 				{
 					C2P_ReportPushMessage p = new C2P_ReportPushMessage();
 					SNetReader.ReadPacket(packet, p);
-					user.Data.MessageOff = !p.m_PushMessage;
-					Send(key, new P2C_ResultPushMessage { m_Result = (ushort)Packet_Result.Result.Success, m_PushMessage = p.m_PushMessage });
+					// The option reports what it shows (PanelOption.ToggleHeart); the answer is the turned-over state.
+					user.Data.MessageOff = p.m_PushMessage;
+					Send(key, new P2C_ResultPushMessage { m_Result = (ushort)Packet_Result.Result.Success, m_PushMessage = !p.m_PushMessage });
 				}
 				break;
 			case Packet_C2P.Protocol.C2P_ReportAchievement:
@@ -386,6 +392,7 @@ namespace GameServer
 					r.m_TotalWeekRankList.AddRange(ranks.Take(CGameDefine.UpdateRankingNumber));
 					r.m_MyWeekRankList.AddRange(ranks.Where(e => e.UserID == user.Data.UserID));
 					r.m_WeekRankRewardFlag = user.Data.WeekRankRewardDate >= WeekStart();
+					r.m_RewardCash = WeekRewardCash(user);
 					Send(key, r);
 				}
 				break;
@@ -467,11 +474,7 @@ namespace GameServer
 				{
 					C2P_RequestChallengeQuestReward p = new C2P_RequestChallengeQuestReward();
 					SNetReader.ReadPacket(packet, p);
-					CChallengeQuestData quest = user.Data.ChallengeQuestList.Find(e => e.TypeID == p.m_TypeID && e.QuestID == p.m_QuestID);
-					bool done = quest != null && quest.Complete;
-					if (done)
-						user.Data.ChallengeQuestList.Remove(quest);
-					Send(key, new P2C_ResultChallengeQuestReward { m_Result = (ushort)(done ? Packet_Result.Result.Success : Packet_Result.Result.DataError), m_TypeID = p.m_TypeID, m_QuestID = p.m_QuestID });
+					Send(key, new P2C_ResultChallengeQuestReward { m_Result = (ushort)ChallengeQuestReward(key, user, p.m_TypeID, p.m_QuestID), m_TypeID = p.m_TypeID, m_QuestID = p.m_QuestID });
 				}
 				break;
 			case Packet_C2P.Protocol.C2P_RequestTeamName:
@@ -509,12 +512,18 @@ namespace GameServer
 				}
 				break;
 			case Packet_C2P.Protocol.C2P_ResultCheat:
-				// The client's cheat console: the stand-in keeps no cheats and leaves the user as it is.
+				{
+					C2P_ResultCheat p = new C2P_ResultCheat();
+					SNetReader.ReadPacket(packet, p);
+					Cheat(key, user, p.m_Cheat);
+				}
 				break;
 			default:
 				m_log("play: " + protocol + " has no answer");
 				break;
 			}
+			if (protocol == Packet_C2P.Protocol.C2P_RequestUserData)
+				Attend(key, user);
 
 			m_users.Changed();
 		}
@@ -964,6 +973,7 @@ namespace GameServer
 				week.PlayCount++;
 				week.Score = Math.Max(week.Score, score);
 				week.AchieveDate = DateTime.UtcNow;
+				ChallengeQuestRun(key, user);
 			}
 			else
 			{
@@ -1164,20 +1174,7 @@ namespace GameServer
 				r.m_Result = (int)Packet_Result.Result.WeekRankItem_AlreadyReward;
 				return r;
 			}
-			CWeekRankUserInfo week = WeekInfo(user);
-			if (week.Rank > 0)
-			{
-				foreach (Dictionary<string, string> row in m_prices.Rows("RankWeekRewardTable", "Rank"))
-				{
-					bool byRank = PriceTable.Int(row, "beginRank") > 0 && week.Rank >= PriceTable.Int(row, "beginRank") && week.Rank <= PriceTable.Int(row, "endRank");
-					bool byPercent = PriceTable.Int(row, "endPercent") > 0 && week.RankPercent >= PriceTable.Int(row, "beginPercent") && week.RankPercent <= PriceTable.Int(row, "endPercent");
-					if (byRank || byPercent)
-					{
-						r.m_RewardCash = PriceTable.Int(row, "rewardCash");
-						break;
-					}
-				}
-			}
+			r.m_RewardCash = WeekRewardCash(user);
 			if (r.m_RewardCash > 0)
 				AddAsset(key, user, "cash", null, r.m_RewardCash);
 			user.Data.WeekRankRewardDate = DateTime.UtcNow;
@@ -1185,11 +1182,28 @@ namespace GameServer
 			return r;
 		}
 
-		// The roulette (RouletteTable: its rewards, each as likely), once a day.
+		// The cash of the week's rank (RankWeekRewardTable: a rank range, or a percent range); none once taken this week.
+		int WeekRewardCash(UserState user)
+		{
+			CWeekRankUserInfo week = WeekInfo(user);
+			if (week.Rank <= 0 || user.Data.WeekRankRewardDate >= WeekStart())
+				return 0;
+			foreach (Dictionary<string, string> row in m_prices.Rows("RankWeekRewardTable", "Rank"))
+			{
+				bool byRank = PriceTable.Int(row, "beginRank") > 0 && week.Rank >= PriceTable.Int(row, "beginRank") && week.Rank <= PriceTable.Int(row, "endRank");
+				bool byPercent = PriceTable.Int(row, "endPercent") > 0 && week.RankPercent >= PriceTable.Int(row, "beginPercent") && week.RankPercent <= PriceTable.Int(row, "endPercent");
+				if (byRank || byPercent)
+					return PriceTable.Int(row, "rewardCash");
+			}
+			return 0;
+		}
+
+		// The roulette (RouletteTable: its rewards, each as likely): a spin takes one of the user's count (RouletteCount,
+		// what the roulette shows; a spin comes each day).
 		P2C_ResultRouletteEvent Roulette(long key, UserState user)
 		{
 			P2C_ResultRouletteEvent r = new P2C_ResultRouletteEvent();
-			if (user.Data.RouletteDailyDate.Date == DateTime.UtcNow.Date)
+			if (user.Data.RouletteCount <= 0)
 			{
 				r.m_Result = (ushort)Packet_Result.Result.RouletteEvent_AlreadyReward;
 				return r;
@@ -1203,8 +1217,7 @@ namespace GameServer
 			Dictionary<string, string> won = rows[m_random.Next(rows.Count)];
 			CAssetData asset = new CAssetData { Type = PriceTable.Text(won, "itemid"), ID = string.Empty, Value = PriceTable.Text(won, "amount") };
 			AddAsset(key, user, asset.Type, asset.ID, ParseInt(asset.Value));
-			user.Data.RouletteDailyDate = DateTime.UtcNow;
-			user.Data.RouletteCount++;
+			user.Data.RouletteCount--;
 			Report(key, user, Packet_C2P.ValueType.RouletteCount, null, user.Data.RouletteCount);
 			r.m_Result = (ushort)Packet_Result.Result.Success;
 			r.m_AssetList.Add(asset);
@@ -1285,16 +1298,36 @@ namespace GameServer
 			return r;
 		}
 
-		static P2C_ResultQuestUpdate QuestUpdate(UserState user, int questID, int value)
+		// A quest's state as the client reads it: the name of CGameDefine.eQuestState.
+		static string QuestState(CGameDefine.eQuestState state)
+		{
+			return state.ToString();
+		}
+
+		// A quest's goal at its step (QuestTable: value_1, value_2, ...).
+		int QuestGoal(CQuestData quest)
+		{
+			Dictionary<string, string> row = m_prices.Find("QuestTable", "key", quest.QuestID.ToString(CultureInfo.InvariantCulture), "Quest");
+			return PriceTable.Int(row, "value_" + (quest.Step + 1).ToString(CultureInfo.InvariantCulture));
+		}
+
+		// A play's progress on an issued quest; reaching the goal makes its reward ready.
+		P2C_ResultQuestUpdate QuestUpdate(UserState user, int questID, int value)
 		{
 			P2C_ResultQuestUpdate r = new P2C_ResultQuestUpdate { m_QuestID = questID, m_State = string.Empty };
 			CQuestData quest = user.Data.QuestList.Find(e => e.QuestID == questID);
-			if (quest == null || quest.State != ((int)CGameDefine.eQuestState.QuestIssue).ToString(CultureInfo.InvariantCulture))
+			if (quest == null || quest.State != QuestState(CGameDefine.eQuestState.QuestIssue))
 			{
 				r.m_Result = (ushort)Packet_Result.Result.DataError;
 				return r;
 			}
 			quest.Value += Math.Max(0, value);
+			int goal = QuestGoal(quest);
+			if (goal > 0 && quest.Value >= goal)
+			{
+				quest.Value = goal;
+				quest.State = QuestState(CGameDefine.eQuestState.QuestReward);
+			}
 			r.m_Result = (ushort)Packet_Result.Result.Success;
 			r.m_Step = quest.Step;
 			r.m_Value = quest.Value;
@@ -1302,27 +1335,221 @@ namespace GameServer
 			return r;
 		}
 
+		// The reward of a quest whose goal is reached, as its slot shows it (QuestTable by key: exp, cash, and gold plus
+		// levelreward a step, raised by the team skill 10102's percent), then the quest is complete.
 		P2C_ResultQuestUpdate QuestReward(long key, UserState user, int questID)
 		{
 			P2C_ResultQuestUpdate r = new P2C_ResultQuestUpdate { m_QuestID = questID, m_State = string.Empty };
 			CQuestData quest = user.Data.QuestList.Find(e => e.QuestID == questID);
-			if (quest == null || quest.State != ((int)CGameDefine.eQuestState.QuestReward).ToString(CultureInfo.InvariantCulture))
+			if (quest == null || quest.State != QuestState(CGameDefine.eQuestState.QuestReward))
 			{
 				r.m_Result = (ushort)Packet_Result.Result.DataError;
 				return r;
 			}
-			// The quest's reward (QuestTable by key: gold and cash)
 			Dictionary<string, string> row = m_prices.Find("QuestTable", "key", questID.ToString(CultureInfo.InvariantCulture), "Quest");
-			if (PriceTable.Int(row, "gold") > 0)
-				AddAsset(key, user, "money", null, PriceTable.Int(row, "gold"));
+			int gold = PriceTable.Int(row, "gold");
+			if (gold > 0)
+			{
+				gold += PriceTable.Int(row, "levelreward") * quest.Step;
+				gold += (int)Math.Ceiling(gold * TeamSkillValue(user, 10102) * 0.01f);
+				AddAsset(key, user, "money", null, gold);
+			}
 			if (PriceTable.Int(row, "cash") > 0)
 				AddAsset(key, user, "cash", null, PriceTable.Int(row, "cash"));
-			quest.State = ((int)CGameDefine.eQuestState.QuestComplete).ToString(CultureInfo.InvariantCulture);
+			AddExp(key, user, PriceTable.Int(row, "exp"));
+			quest.State = QuestState(CGameDefine.eQuestState.QuestComplete);
 			r.m_Result = (ushort)Packet_Result.Result.Success;
 			r.m_Step = quest.Step;
 			r.m_Value = quest.Value;
 			r.m_State = quest.State;
 			return r;
+		}
+
+		// A team skill's value: its level times the levelvalue of the Client element after its Common one.
+		float TeamSkillValue(UserState user, int skillKey)
+		{
+			CTeamData team = user.Data.TeamList.Find(e => e.Key == skillKey);
+			List<Dictionary<string, string>> rows = m_prices.Rows("TeamSkillTable");
+			int index = rows.FindIndex(e => e["#element"] == "Common" && PriceTable.Int(e, "key") == skillKey);
+			if (team == null || index < 0 || index + 1 >= rows.Count || rows[index + 1]["#element"] != "Client")
+				return 0.0f;
+			float.TryParse(PriceTable.Text(rows[index + 1], "levelvalue"), NumberStyles.Float, CultureInfo.InvariantCulture, out float value);
+			return team.Level * value;
+		}
+
+		void AddExp(long key, UserState user, int exp)
+		{
+			if (exp <= 0)
+				return;
+			CUserData data = user.Data;
+			byte level = data.Level;
+			int userExp = data.Exp + exp;
+			CGameDefine.GetLevelExp(ref level, ref userExp);
+			data.Exp = userExp;
+			Report(key, user, Packet_C2P.ValueType.UserExp, null, data.Exp);
+			if (level != data.Level)
+			{
+				data.Level = level;
+				Report(key, user, Packet_C2P.ValueType.UserLevel, null, data.Level);
+			}
+		}
+
+		// ----- what the day brings, after the user's data at login -----
+
+		// The day's quests (P2C_ReportQuestList), the day's free roulette spin, the attendance of the server's daily
+		// event (P2C_ReportEventList, P2C_ResultDailyEvent) and of a new user's daily event (P2C_ResultNewDailyEvent),
+		// and the world challenge's quest (P2C_ReportChallengeQuest).
+		void Attend(long key, UserState user)
+		{
+			CUserData data = user.Data;
+			DateTime now = DateTime.UtcNow;
+
+			// Quests: every fixed quest of QuestTable and up to MaxTodayRandomQuest others, issued anew each day.
+			if (!data.QuestList.Exists(e => e.IssueDate.Date == now.Date))
+			{
+				data.QuestList.Clear();
+				List<Dictionary<string, string>> rows = m_prices.Rows("QuestTable", "Quest");
+				List<Dictionary<string, string>> others = rows.Where(e => PriceTable.Text(e, "questtype") != CGameDefine.eQuestType.QuestEvent_Fix.ToString()).OrderBy(e => m_random.Next()).Take(CGameDefine.MaxTodayRandomQuest).ToList();
+				foreach (Dictionary<string, string> row in rows.Where(e => others.Contains(e) || PriceTable.Text(e, "questtype") == CGameDefine.eQuestType.QuestEvent_Fix.ToString()))
+					data.QuestList.Add(new CQuestData { QuestID = PriceTable.Int(row, "key"), State = QuestState(CGameDefine.eQuestState.QuestIssue), IssueDate = now });
+			}
+			if (data.QuestList.Count > 0)
+			{
+				P2C_ReportQuestList quests = new P2C_ReportQuestList();
+				quests.m_QuestList.AddRange(data.QuestList);
+				Send(key, quests);
+			}
+
+			// Roulette: a spin a day.
+			if (data.RouletteDailyDate.Date != now.Date)
+			{
+				data.RouletteDailyDate = now;
+				data.RouletteCount++;
+				Report(key, user, Packet_C2P.ValueType.RouletteCount, null, data.RouletteCount);
+			}
+
+			// The daily event: a day's reward of DailyEventTable for each day the user comes while it runs.
+			List<Dictionary<string, string>> days = m_prices.Rows("DailyEventTable", "DailyEvent");
+			if (DailyEventStart < DailyEventEnd && now >= DailyEventStart && now < DailyEventEnd && days.Count > 0)
+			{
+				P2C_ReportEventList events = new P2C_ReportEventList();
+				events.m_EventList.Add(new CEventData { Type = (byte)CGameDefine.EventType.Daily, StartTime = DailyEventStart, EndTime = DailyEventEnd, CreateTime = DailyEventStart, EventItemID = string.Empty });
+				Send(key, events);
+				if (data.DailyEventDate < DailyEventStart)
+					data.DailyEventCount = 0;
+				if (data.DailyEventDate.Date != now.Date && data.DailyEventCount < days.Count)
+				{
+					data.DailyEventCount++;
+					data.DailyEventDate = now;
+					Dictionary<string, string> day = days.Find(e => PriceTable.Int(e, "days") == data.DailyEventCount);
+					foreach (string type in new[] { "cash", "gold", "heart" })
+						if (PriceTable.Int(day, type) > 0)
+							AddAsset(key, user, type == "gold" ? "money" : type, null, PriceTable.Int(day, type));
+					Send(key, new P2C_ResultDailyEvent { m_Result = (ushort)Packet_Result.Result.Success, m_DailyEventKey = data.DailyEventCount });
+				}
+			}
+
+			// The new users' daily event (NewDailyEventTable): a day's reward for each day they come in their first Maxday
+			// days (the login event's date).
+			List<Dictionary<string, string>> rewards = m_prices.Rows("NewDailyEventTable", "Reward");
+			int maxDays = PriceTable.Int(m_prices.Rows("NewDailyEventTable", "Maxday").FirstOrDefault(), "day");
+			if (now < data.CreateDate.AddDays(maxDays) && data.LoginEventDate.Date != now.Date && data.NewDailyEventCount < rewards.Count)
+			{
+				data.NewDailyEventCount++;
+				data.LoginEventDate = now;
+				Dictionary<string, string> reward = rewards.Find(e => PriceTable.Int(e, "days") == data.NewDailyEventCount);
+				if (reward != null)
+					AddAsset(key, user, PriceTable.Text(reward, "type"), PriceTable.Text(reward, "itemid"), PriceTable.Int(reward, "amount"));
+				Send(key, new P2C_ResultNewDailyEvent { m_Result = (ushort)Packet_Result.Result.Success, m_NewDailyEventKey = data.NewDailyEventCount });
+			}
+
+			// The world challenge's quest: the first of ChallengeQuestTable for a user who has none.
+			if (data.ChallengeQuestList.Count == 0)
+			{
+				Dictionary<string, string> first = m_prices.Rows("ChallengeQuestTable", "Quest").FirstOrDefault();
+				Dictionary<string, string> type = m_prices.Rows("ChallengeQuestTable", "QuestType").FirstOrDefault();
+				if (first != null && type != null)
+					data.ChallengeQuestList.Add(new CChallengeQuestData { TypeID = PriceTable.Int(type, "id"), QuestID = PriceTable.Int(first, "id") });
+			}
+			foreach (CChallengeQuestData quest in data.ChallengeQuestList)
+				Send(key, new P2C_ReportChallengeQuest { m_Quest = quest });
+		}
+
+		// The world challenge's quest of a type (ChallengeQuestTable): a run in the world challenge counts one.
+		void ChallengeQuestRun(long key, UserState user)
+		{
+			foreach (CChallengeQuestData quest in user.Data.ChallengeQuestList)
+			{
+				Dictionary<string, string> row = ChallengeQuestRow(quest.TypeID, quest.QuestID);
+				if (row == null || quest.Complete || quest.Value >= PriceTable.Int(row, "complete_count"))
+					continue;
+				quest.Value++;
+				Send(key, new P2C_ReportChallengeQuest { m_Quest = quest });
+			}
+		}
+
+		// A quest of ChallengeQuestTable: the Quest element of that id under the QuestType element of that id.
+		Dictionary<string, string> ChallengeQuestRow(int typeID, int questID)
+		{
+			Dictionary<string, string> found = null;
+			bool inType = false;
+			foreach (Dictionary<string, string> row in m_prices.Rows("ChallengeQuestTable"))
+			{
+				if (row["#element"] == "QuestType")
+					inType = PriceTable.Int(row, "id") == typeID;
+				else if (inType && found == null && PriceTable.Int(row, "id") == questID)
+					found = row;
+			}
+			return found;
+		}
+
+		// The reward of a world challenge quest whose count is reached (reward_id, reward_value); then the next quest of
+		// its type, or, after the last, the type is complete.
+		Packet_Result.Result ChallengeQuestReward(long key, UserState user, int typeID, int questID)
+		{
+			CChallengeQuestData quest = user.Data.ChallengeQuestList.Find(e => e.TypeID == typeID && e.QuestID == questID);
+			Dictionary<string, string> row = ChallengeQuestRow(typeID, questID);
+			if (quest == null || row == null || quest.Complete || quest.Value < PriceTable.Int(row, "complete_count"))
+				return Packet_Result.Result.DataError;
+			AddAsset(key, user, PriceTable.Text(row, "reward_id"), null, PriceTable.Int(row, "reward_value"));
+			if (ChallengeQuestRow(typeID, questID + 1) != null)
+			{
+				quest.QuestID = questID + 1;
+				quest.Value = 0;
+			}
+			else
+				quest.Complete = true;
+			Send(key, new P2C_ReportChallengeQuest { m_Quest = quest });
+			return Packet_Result.Result.Success;
+		}
+
+		// The developers' cheat (the Start scene's cheat panel): "NAME VALUE" sets the user's value of that
+		// Packet_C2P.ValueType (Money, Cash, Heart, UserExp, UserLevel, RouletteCount) and reports it.
+		void Cheat(long key, UserState user, string cheat)
+		{
+			string[] parts = (cheat ?? string.Empty).Split(new[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
+			Packet_C2P.ValueType type;
+			int value;
+			if (parts.Length != 2 || !Enum.TryParse(parts[0], true, out type) || !int.TryParse(parts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) || value < 0)
+			{
+				m_log("play: cheat '" + cheat + "' is not NAME VALUE");
+				return;
+			}
+			CUserData data = user.Data;
+			switch (type)
+			{
+			case Packet_C2P.ValueType.Money: data.Money = value; break;
+			case Packet_C2P.ValueType.Cash: data.Cash = value; break;
+			case Packet_C2P.ValueType.Heart: data.Heart = value; break;
+			case Packet_C2P.ValueType.UserExp: data.Exp = value; break;
+			case Packet_C2P.ValueType.UserLevel: data.Level = (byte)Math.Max(1, Math.Min(value, CGameDefine.MaxLevel)); value = data.Level; break;
+			case Packet_C2P.ValueType.RouletteCount: data.RouletteCount = value; break;
+			default:
+				m_log("play: cheat " + type + " is not a value the cheat sets");
+				return;
+			}
+			m_log("play: cheat " + type + " = " + value);
+			Report(key, user, type, null, value);
 		}
 
 		Packet_Result.Result CheckTeamName(UserState user, string name)

@@ -2,6 +2,7 @@
 // (key = value); an environment variable GAMESERVER_<key> overrides a value.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace GameServer
@@ -11,6 +12,9 @@ namespace GameServer
 		public string Host = "127.0.0.1";
 		public int GatePort = 0;
 		public int PlayPort = 0;
+		// The attendance event the server runs: its first and last day (UTC); none when not set.
+		public DateTime DailyEventStart;
+		public DateTime DailyEventEnd;
 		public string Tables = "";
 		public string Save = "";
 
@@ -40,6 +44,12 @@ namespace GameServer
 			settings.Host = get("Host", settings.Host);
 			settings.GatePort = int.Parse(get("GatePort", "0"));
 			settings.PlayPort = int.Parse(get("PlayPort", "0"));
+			string[] daily = get("DailyEvent", "").Split(new[] { ' ', '/' }, StringSplitOptions.RemoveEmptyEntries);
+			if (daily.Length == 2)
+			{
+				settings.DailyEventStart = DateTime.Parse(daily[0], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal).Date;
+				settings.DailyEventEnd = DateTime.Parse(daily[1], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal).Date.AddDays(1);
+			}
 			settings.Tables = Resolve(dir, get("Tables", ""));
 			settings.Save = Resolve(dir, get("Save", ""));
 			return settings;

@@ -32,6 +32,8 @@ namespace GameServer
 			m_play.m_AcceptDelegate = m_playServer.OnAccept;
 			m_play.m_RecvDelegate = m_playServer.OnRecv;
 			m_play.m_CloseDelegate = m_playServer.OnClose;
+			m_playServer.DailyEventStart = settings.DailyEventStart;
+			m_playServer.DailyEventEnd = settings.DailyEventEnd;
 		}
 
 		public int GatePort { get { return m_gate.Port; } }
