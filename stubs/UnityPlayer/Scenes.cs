@@ -12,7 +12,7 @@ namespace UnityPlayer
 		{
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Logo, "Logo", BuildLogo);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Start, "Start", StartScene.Build);
-			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", () => Root<UIReStartManager>("UIReStartManager"));
+			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", RestartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", BuildLobby);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Play, "Play", () => Root<UIPlayManager>("UIPlayManager"));
 		}
