@@ -6,6 +6,7 @@
 //                       meanwhile, so two pads can be held together
 //   screen              prints each shown panel with the text of the labels under it, and the paths a tap reaches
 //   wait SECONDS        lets game time pass before the next command
+//   type TEXT           the phone's keyboard: types TEXT into the input field that the last tap selected
 // A path is the names from the root down, separated by '/'; where siblings share a name, "name#2" is the second.
 using System;
 using System.Collections.Concurrent;
@@ -73,6 +74,12 @@ namespace UnityPlayer
 				return true;
 			case "wait":
 				return waited >= Seconds(rest);
+			case "type":
+				if (UICamera.selectedObject != null && UICamera.selectedObject.GetComponent<UIInput>() != null)
+					UICamera.Notify(UICamera.selectedObject, "OnInput", rest);
+				else
+					Console.WriteLine("[player] no input field is selected to type into");
+				return true;
 			case "tap":
 			case "hold":
 				{
@@ -105,7 +112,7 @@ namespace UnityPlayer
 					return true;
 				}
 			default:
-				Console.WriteLine("[player] unknown command '" + line + "' (tap PATH, hold PATH SECONDS, screen, wait SECONDS)");
+				Console.WriteLine("[player] unknown command '" + line + "' (tap PATH, hold PATH SECONDS, screen, wait SECONDS, type TEXT)");
 				return true;
 			}
 		}

@@ -2,8 +2,9 @@
 // login panel (UIStart_Login; the ip / port / account input fields whose labels the scene gives m_uiIP / m_uiPort /
 // m_uiAccount; the login button sending NetLoginButtonMessage), the patch progress, the "touch to start" panel
 // (OnTouchStarterClick), the team-name panel (UIStart_TeamName_Helper) and the nation panel
-// (UIStart_NationSelect_Helper with its continent and nation slots), the message window (UIModalControl), the busy
-// mark (UIBusyMark) and, when the start command runs, the driver that plays the user (LoginDriver).
+// (UIStart_NationSelect_Helper with its continent and nation slots), the developers' cheat panel (UIStart_Cheat, opened
+// by the start screen's OpenCheatUI button), the message window (UIModalControl), the busy mark (UIBusyMark) and, when
+// the start command runs, the driver that plays the user (LoginDriver).
 // The player runs the game as the Unity build (GameConfig.m_isUnityBuild): the login panel takes the account name.
 // The gate server's address is the login config file that GameConfig reads (LoginConfig.txt: ip, port, account),
 // written here from the player's settings GateIP / GatePort.
@@ -68,10 +69,12 @@ namespace UnityPlayer
 			starter.AddComponent<UIButtonMessage>().target = root;
 			starter.GetComponent<UIButtonMessage>().functionName = "OnTouchStarterClick";
 			manager.m_LabelStarter = Label(starter, "Label_Starter", "");
+			Button(starter, "Button_Cheat", root, "OpenCheatUI");
 			GameObject nextLoading = Child(root, "Panel_NextLoading");
 			manager.m_panelNextLoading = nextLoading.AddComponent<UIPanel>();
 			manager.m_panelNextLoading.alpha = 0.0f;
 
+			BuildCheat(root);
 			BuildTeamName(root);
 			BuildNationSelect(root);
 			BuildModal();
@@ -94,6 +97,20 @@ namespace UnityPlayer
 			}
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllLines(path, new[] { Settings.Get("GateIP", "127.0.0.1"), Settings.Get("GatePort", "12020"), account });
+		}
+
+		// The developers' cheat panel (PanelManager's Start_Edit), opened from the start screen's cheat button outside the
+		// real zone: the text typed into its field goes to the server (UIStart_Cheat.ButtonCheat).
+		static void BuildCheat(GameObject root)
+		{
+			GameObject panel = Child(root, "Panel_Cheat");
+			panel.AddComponent<DerivedPanel>().type = PanelManager.PanelType.Start_Edit;
+			UIStart_Cheat cheat = panel.AddComponent<UIStart_Cheat>();
+			cheat.m_input = Input(panel, "Input_Cheat", "", null, null);
+			Button(panel, "Button_Send", panel, "ButtonCheat");
+			DerivedPanelMessage close = Button(panel, "Button_Close", null, null).AddComponent<DerivedPanelMessage>();
+			close.m_PanelType = PanelManager.PanelType.Start_Edit;
+			close.m_MessageType = DerivedPanelMessage.MessageType.Close;
 		}
 
 		// The team-name panel (PanelManager's Lobby_TeamName).
@@ -169,7 +186,7 @@ namespace UnityPlayer
 		}
 
 		// The "please wait" mark shown while the game waits for the server.
-		static void BuildBusyMark()
+		public static void BuildBusyMark()
 		{
 			UIBusyMark busyMark = new GameObject("UIBusyMark").AddComponent<UIBusyMark>();
 			busyMark.m_busyMark = Child(busyMark.gameObject, "BusyMark").AddComponent<TweenAlpha>();
