@@ -1428,7 +1428,7 @@ namespace GameServer
 				Report(key, user, Packet_C2P.ValueType.RouletteCount, null, data.RouletteCount);
 			}
 
-			// The daily event: a day's reward of DailyEventTable for each day the user comes while it runs.
+			// The daily event: a day's reward of DailyEventTable, by mail, for each day the user comes while it runs.
 			List<Dictionary<string, string>> days = m_prices.Rows("DailyEventTable", "DailyEvent");
 			if (DailyEventStart < DailyEventEnd && now >= DailyEventStart && now < DailyEventEnd && days.Count > 0)
 			{
@@ -1444,13 +1444,13 @@ namespace GameServer
 					Dictionary<string, string> day = days.Find(e => PriceTable.Int(e, "days") == data.DailyEventCount);
 					foreach (string type in new[] { "cash", "gold", "heart" })
 						if (PriceTable.Int(day, type) > 0)
-							AddAsset(key, user, type == "gold" ? "money" : type, null, PriceTable.Int(day, type));
+							EventMail(user, CGameDefine.MailType.DailyEvent, data.DailyEventCount, type == "gold" ? "money" : type, null, PriceTable.Int(day, type));
 					Send(key, new P2C_ResultDailyEvent { m_Result = (ushort)Packet_Result.Result.Success, m_DailyEventKey = data.DailyEventCount });
 				}
 			}
 
-			// The new users' daily event (NewDailyEventTable): a day's reward for each day they come in their first Maxday
-			// days (the login event's date).
+			// The new users' daily event (NewDailyEventTable): a day's reward, by mail, for each day they come in their first
+			// Maxday days (the login event's date).
 			List<Dictionary<string, string>> rewards = m_prices.Rows("NewDailyEventTable", "Reward");
 			int maxDays = PriceTable.Int(m_prices.Rows("NewDailyEventTable", "Maxday").FirstOrDefault(), "day");
 			if (now < data.CreateDate.AddDays(maxDays) && data.LoginEventDate.Date != now.Date && data.NewDailyEventCount < rewards.Count)
@@ -1459,7 +1459,7 @@ namespace GameServer
 				data.LoginEventDate = now;
 				Dictionary<string, string> reward = rewards.Find(e => PriceTable.Int(e, "days") == data.NewDailyEventCount);
 				if (reward != null)
-					AddAsset(key, user, PriceTable.Text(reward, "type"), PriceTable.Text(reward, "itemid"), PriceTable.Int(reward, "amount"));
+					EventMail(user, CGameDefine.MailType.NewDailyEvent, data.NewDailyEventCount, PriceTable.Text(reward, "type"), PriceTable.Text(reward, "itemid"), PriceTable.Int(reward, "amount"));
 				Send(key, new P2C_ResultNewDailyEvent { m_Result = (ushort)Packet_Result.Result.Success, m_NewDailyEventKey = data.NewDailyEventCount });
 			}
 
@@ -1473,6 +1473,15 @@ namespace GameServer
 			}
 			foreach (CChallengeQuestData quest in data.ChallengeQuestList)
 				Send(key, new P2C_ReportChallengeQuest { m_Quest = quest });
+		}
+
+		// An event's reward goes to the mailbox (the mail's title: the event's day), where the user takes it.
+		static void EventMail(UserState user, CGameDefine.MailType type, int day, string assetType, string id, int amount)
+		{
+			DateTime now = DateTime.UtcNow;
+			CMailData mail = new CMailData { _id = ObjectId.GenerateNewId(), UserID = user.Data.UserID, SendID = string.Empty, Type = type.ToString(), Title = day.ToString(CultureInfo.InvariantCulture), Message = string.Empty, Date = now, ExpireDate = now.AddHours(CGameDefine.MailExpireTime) };
+			mail.AssetList.Add(new CAssetData { Type = assetType, ID = id ?? string.Empty, Value = amount.ToString(CultureInfo.InvariantCulture) });
+			user.Mails.Add(mail);
 		}
 
 		// The world challenge's quest of a type (ChallengeQuestTable): a run in the world challenge counts one.

@@ -200,12 +200,12 @@ namespace Tests
 			Until(() => net.UserData.SendHeartList.Exists(e => e.FriendID == "erin"));
 
 			net = Login("erin");
-			Until(() => net.MailboxData.MailList.Count == 1);
+			Until(() => net.MailboxData.MailList.Values.Any(e => e.SendID == "frank"));
 			PlayStage(net, 0, 0, false);
-			CMailData mail = net.MailboxData.MailList.Values.First();
-			Assert.Equal("frank", mail.SendID);
+			CMailData mail = net.MailboxData.MailList.Values.First(e => e.SendID == "frank");
+			Assert.Equal(CGameDefine.MailType.HeartGet.ToString(), mail.Type);
 			net.C2P_RequestReadMail(mail._id);
-			Until(() => net.MailboxData.MailList.Count == 0);
+			Until(() => !net.MailboxData.MailList.Values.Contains(mail));
 			Assert.Equal(CGameDefine.DefaultHeart, net.UserData.Heart);
 		}
 

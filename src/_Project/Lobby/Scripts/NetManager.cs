@@ -712,6 +712,17 @@ public class NetManager : MonoBehaviour
 					worldChallenge.SetList(0, p.m_TotalWeekRankList);
 					worldChallenge.UpdateSlot(0, false);
 					worldChallenge.SetReward(p.m_RewardCash, p.m_RewardTrophy);
+
+					// 순위를 받으면 월드 챌린지 창을 연다 (지난 시즌은 그 창을)
+					if (p.m_Type == 0)
+					{
+						PanelManager.GetInstance().Active(PanelManager.PanelType.Lobby_LatestWorldChallenge, true);
+						UILobbyManager.Instance.CheckOpenWeekRanking();
+					}
+					else
+					{
+						PanelManager.GetInstance().Active(PanelManager.PanelType.Lobby_PastWorldChallenge, true);
+					}
 				}
 			}
 			break;
@@ -793,6 +804,10 @@ public class NetManager : MonoBehaviour
 					quest.Value = p.m_Value;
 					quest.State = p.m_State;
 					UpdateQuest(quest);
+					if (GameState.IsLobbyScene() && UILobbyManager.Instance.m_uiQuestHelper != null)
+					{
+						UILobbyManager.Instance.m_uiQuestHelper.UpdateSlotData(p.m_QuestID);
+					}
 				}
 			}
 			break;
@@ -880,6 +895,11 @@ public class NetManager : MonoBehaviour
 				SNetReader.ReadPacket(Packet, p);
 				if (p.m_Result == (ushort)Packet_Result.Result.Success && GameState.IsLobbyScene())
 				{
+					CChallengeQuestData quest = UserData.ChallengeQuestList.Find(e => e.TypeID == p.m_TypeID);
+					if (quest != null && UILobbyManager.Instance.m_WorldChallenge_Quest_Helper != null)
+					{
+						UILobbyManager.Instance.m_WorldChallenge_Quest_Helper.SetInfo(quest);
+					}
 					UILobby_Common_Message.Instance.ShowCenterPopup_GetReward();
 				}
 			}
