@@ -187,11 +187,20 @@ namespace UnityEngine
 
 	/// <summary>An asset bundle read from this machine: a folder holding its assets as files named after them (text
 	/// files become TextAssets, names matched without case as Unity does), or a single file holding the bundle's main
-	/// asset as text (an empty file: a bundle of art only). Assets not shipped come back as blank placeholders.</summary>
+	/// asset as text (an empty file: a bundle of art only). The prefabs a bundle holds are the ones the player registers
+	/// for it (RegisterAsset). Assets not shipped come back as blank placeholders.</summary>
 	public sealed class AssetBundle : Object
 	{
+		static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+
 		string m_folder;
 		TextAsset m_main;
+
+		/// <summary>Registers an asset (a prefab made as an asset) that the bundle of that name holds under that name.</summary>
+		public static void RegisterAsset(string bundleName, string assetName, Object asset)
+		{
+			s_registered[bundleName + "/" + assetName] = asset;
+		}
 
 		public Object mainAsset { get; internal set; }
 
@@ -225,6 +234,8 @@ namespace UnityEngine
 
 		public Object Load(string name, Type type)
 		{
+			if (s_registered.TryGetValue(this.name + "/" + name, out Object registered) && type.IsInstanceOfType(registered))
+				return registered;
 			TextAsset text = type.IsAssignableFrom(typeof(TextAsset)) ? FindText(name) : null;
 			if (text != null)
 				return text;

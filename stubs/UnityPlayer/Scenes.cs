@@ -15,6 +15,7 @@ namespace UnityPlayer
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", RestartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", BuildLobby);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Play, "Play", () => Root<UIPlayManager>("UIPlayManager"));
+			DialogBundle.Register();
 		}
 
 		/// <summary>A root object of the scene carrying the component, its empty serialized fields filled.</summary>
