@@ -1533,12 +1533,19 @@ namespace GameServer
 		}
 
 		// The developers' cheat (the Start scene's cheat panel): "NAME VALUE" sets the user's value of that
-		// Packet_C2P.ValueType (Money, Cash, Heart, UserExp, UserLevel, RouletteCount) and reports it.
+		// Packet_C2P.ValueType (Money, Cash, Heart, UserExp, UserLevel, RouletteCount) and reports it; "Quest KEY VALUE"
+		// counts VALUE on the quest KEY, as a play's result does.
 		void Cheat(long key, UserState user, string cheat)
 		{
 			string[] parts = (cheat ?? string.Empty).Split(new[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
 			Packet_C2P.ValueType type;
 			int value;
+			if (parts.Length == 3 && string.Compare(parts[0], "Quest", true) == 0 && int.TryParse(parts[1], out int questID) && int.TryParse(parts[2], out value))
+			{
+				m_log("play: cheat quest " + questID + " + " + value);
+				Send(key, QuestUpdate(user, questID, value));
+				return;
+			}
 			if (parts.Length != 2 || !Enum.TryParse(parts[0], true, out type) || !int.TryParse(parts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) || value < 0)
 			{
 				m_log("play: cheat '" + cheat + "' is not NAME VALUE");

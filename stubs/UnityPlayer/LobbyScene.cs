@@ -1697,27 +1697,37 @@ namespace UnityPlayer
 			GameObject grid = Grid(go, "Quest", out quest.m_draggablePanel);
 			quest.m_DragPanel = quest.m_draggablePanel.gameObject;
 			quest.m_grid = grid.GetComponent<UIGrid>();
+			// A quest's slot: its picture, title, goal and count, its rewards (exp, cash and gold, by
+			// UINewLobby_QuestSlot_Helper.eRewardType), the stamp of a done quest, and the button to which the quest's
+			// state gives its message (BtnIssue: go and play it; BtnReward: take the reward).
 			quest.m_questSlot = Prefab("Slot_Quest", slot =>
 			{
 				UINewLobby_QuestSlot_Helper helper = slot.AddComponent<UINewLobby_QuestSlot_Helper>();
+				helper.m_spriteBg = Add<UISprite>(slot, "Sprite_Bg");
+				helper.m_spriteIconBg = Add<UISprite>(slot, "Sprite_IconBg");
+				helper.m_spriteIcon = Add<UISprite>(slot, "Sprite_Icon");
 				helper.m_labelTitle = Label(slot, "Label_Title", "");
 				helper.m_labelDetail = Label(slot, "Label_Detail", "");
 				helper.m_labelCount = Label(slot, "Label_Count", "");
-				helper.m_button = Button(slot, "Button_Reward", null, "");
+				helper.m_labelVip = Label(slot, "Label_Vip", "");
+				helper.m_quest = Child(slot, "Quest");
+				helper.m_button = Button(helper.m_quest, "Button_Quest", slot, "");
 				helper.m_messageButton = helper.m_button.GetComponent<UIButtonMessage>();
-				helper.m_labelButton = helper.m_button.GetComponentInChildren<UILabel>();
+				helper.m_spriteButton = helper.m_button.transform.Find("Background").GetComponent<UISprite>();
+				helper.m_labelButton = helper.m_button.transform.Find("Label").GetComponent<UILabel>();
 				helper.m_labelReward = Label(slot, "Label_Reward", "");
-				helper.m_reward = Objects(slot, "Reward", 2);
-				helper.m_spriteReward = new UISprite[2];
-				helper.m_labelRewardValue = new UILabel[2];
-				for (int i = 0; i < 2; ++i)
+				int rewards = (int)UINewLobby_QuestSlot_Helper.eRewardType.Max;
+				helper.m_reward = new GameObject[rewards];
+				helper.m_spriteReward = new UISprite[rewards];
+				helper.m_labelRewardValue = new UILabel[rewards];
+				for (int i = 0; i < rewards; ++i)
 				{
+					helper.m_reward[i] = Child(slot, "Reward_" + (UINewLobby_QuestSlot_Helper.eRewardType)i);
 					helper.m_spriteReward[i] = Add<UISprite>(helper.m_reward[i], "Sprite_Reward");
 					helper.m_labelRewardValue[i] = Label(helper.m_reward[i], "Label_Value", "");
 				}
-				helper.m_quest = Child(slot, "Quest");
 				helper.m_complete = Add<UISprite>(slot, "Sprite_Complete");
-				helper.m_complete.gameObject.AddComponent<UICommon_TweenPunchScale2>();
+				helper.m_complete.gameObject.SetActive(false);
 			}).transform;
 		}
 
@@ -1750,12 +1760,24 @@ namespace UnityPlayer
 			const int days = 7;
 			daily.m_reward = Objects(go, "Reward", days);
 			daily.m_rewardGet = Objects(go, "RewardGet", days);
+			// Each day's reward and its stamped copy hold the day, the count and the icon, found by their names.
+			for (int i = 0; i < days; ++i)
+			{
+				foreach (GameObject reward in new[] { daily.m_reward[i], daily.m_rewardGet[i] })
+				{
+					Label(reward, "2 Label Local IC Day", "");
+					Label(reward, "2 Label Local IC Count", "");
+					Add<UISprite>(reward, "1 Sprite Icon");
+				}
+			}
 			foreach (GameObject get in daily.m_rewardGet)
 			{
 				get.AddComponent<UIPanel>();
 				get.AddComponent<TweenAlpha>().enabled = false;
 				get.AddComponent<UICommon_TweenPunchScale2>();
 			}
+			daily.m_spriteAtlasLobby = Add<UISprite>(go, "Sprite_AtlasLobby");
+			daily.m_spriteAtlasBot = Add<UISprite>(go, "Sprite_AtlasBot");
 			daily.m_labelRemainTime = Label(go, "Label_RemainTime", "");
 			daily.m_buttonOk = Button(go, "Button_Ok", go, "Close");
 		}
@@ -1769,20 +1791,28 @@ namespace UnityPlayer
 			roulette.m_Target = new Transform[8];
 			for (int i = 0; i < roulette.m_Target.Length; ++i)
 				roulette.m_Target[i] = Child(roulette.m_PanTransform.gameObject, "Target" + i).transform;
+			// The dart falls on the won reward's target at the end of its throw (Attach).
 			GameObject dart = Child(go, "Dart");
 			roulette.m_Dart = dart.transform;
 			roulette.m_DartOrignalParent = go.transform;
 			roulette.m_DartSprite = dart.AddComponent<UISprite>();
-			dart.AddComponent<TweenPosition>().enabled = false;
+			TweenPosition throwDart = dart.AddComponent<TweenPosition>();
+			throwDart.enabled = false;
+			throwDart.duration = 1.0f;
+			throwDart.eventReceiver = go;
+			throwDart.callWhenFinished = "Attach";
 			dart.AddComponent<TweenScale>().enabled = false;
-			roulette.m_TextCount = Label(go, "Label_Count", "");
+			dart.SetActive(false);
+			// The spins left, shown on their own mark (hidden with it when none is left).
+			roulette.m_TextCount = Label(Child(go, "Count"), "Label_Count", "");
 			roulette.m_Button = Button(go, "Button_Begin", go, "Begin").transform;
 			roulette.m_AudioList = Components<AudioSource>(go, "Audio", 3);
 			roulette.m_SoundList = new string[3];
 			roulette.m_ButtonClose = Button(go, "Button_Close", null, null);
 			roulette.m_ButtonClose.AddComponent<SelectMode>().m_mode = eModeType.SelectMode;
-			roulette.m_LoginButton = Child(go, "Login");
-			roulette.m_InviteButton = Child(go, "Invite");
+			roulette.m_LoginButton = Button(go, "Button_Login", null, null);
+			roulette.m_LoginButton.AddComponent<DerivedPanelMessage>().m_PanelType = PanelType.Lobby_Facebook;
+			roulette.m_InviteButton = Button(go, "Button_Invite", root, "OnInviteButtonClicked");
 		}
 
 		// ----- i: the ranking change, the world challenge (latest and past season) -----
@@ -1793,6 +1823,29 @@ namespace UnityPlayer
 			UINewLobby_RankingChange_Helper ranking = go.AddComponent<UINewLobby_RankingChange_Helper>();
 			manager.m_uiRankingChangeHelper = ranking;
 			ranking.m_ImgCheck = Child(Button(go, "Button_Facebook", go, "BtnFacebook"), "ImgCheck");
+			ranking.m_stRankingUp = RankingUI(go, "RankingUp");
+			ranking.m_stRankingDown = RankingUI(go, "RankingDown");
+			Button(go, "Button_Close", go, "BtnClose");
+		}
+
+		// One side of the ranking change: the user who passed (up) or the friend passed (down).
+		static stRankingUI RankingUI(GameObject parent, string name)
+		{
+			UIPanel panel = Add<UIPanel>(parent, name);
+			panel.alpha = 0.0f;
+			GameObject go = panel.gameObject;
+			stRankingUI ui = new stRankingUI { m_panel = panel };
+			ui.m_textRanking = Label(go, "Label_Ranking", "");
+			ui.m_imgPhoto = Add<UISprite>(go, "Sprite_Photo");
+			ui.m_textName = Label(go, "Label_Name", "");
+			ui.m_ObjTween = Child(go, "Tween");
+			ui.m_ObjTween.AddComponent<TweenPosition>().enabled = false;
+			ui.m_ObjArrow = Child(go, "Arrow");
+			ui.m_ObjArrow.SetActive(false);
+			ui.m_ObjEffect = Child(go, "Effect");
+			ui.m_ObjEffect.SetActive(false);
+			ui.m_snsTexture = Add<SNSTexture>(go, "Texture_Photo");
+			return ui;
 		}
 
 		static void BuildWorldChallenge(GameObject root, UILobbyManager manager)
@@ -1802,6 +1855,8 @@ namespace UnityPlayer
 			Button(go, "Button_Close", null, null).AddComponent<SelectMode>().m_mode = eModeType.SelectMode;
 			Button(go, "Button_PastRankList", go, "RequestPastRankList");
 
+			// The rewards: the ranks' rewards (RankWeekRewardTable, a line each), the challenge rewards, the special
+			// rewards and the grades, a tab each.
 			GameObject achievement = Child(go, "Achievement");
 			WorldChallenge_Achievement_Helper helper = achievement.AddComponent<WorldChallenge_Achievement_Helper>();
 			manager.m_worldChallenge_Achievement = helper;
@@ -1813,11 +1868,30 @@ namespace UnityPlayer
 				helper.m_AchievementSet[i].Button = Child(button, "On");
 				helper.m_AchievementSet[i].RewardType = Child(achievement, "Reward_" + selects[i].Substring(7));
 			}
+			GameObject rankRewards = helper.m_AchievementSet[0].RewardType;
+			WorldChallenge_RankReward_Helper rankReward = rankRewards.AddComponent<WorldChallenge_RankReward_Helper>();
+			int rewardLines = WorldChallengeManager.GetInstance().GetRewardList_Rank().Count;
+			rankReward.m_LabelRank = new UILabel[rewardLines];
+			rankReward.m_LabelReward = new UILabel[rewardLines];
+			for (int i = 0; i < rewardLines; ++i)
+			{
+				GameObject line = Child(rankRewards, "Line" + (i + 1));
+				rankReward.m_LabelRank[i] = Label(line, "Label_Rank", "");
+				rankReward.m_LabelReward[i] = Label(line, "Label_Reward", "");
+			}
 
+			// The world challenge's quest: its progress, its reward and the button to take it.
 			GameObject quest = Child(go, "ChallengeQuest");
 			WorldChallenge_Quest_Helper questHelper = quest.AddComponent<WorldChallenge_Quest_Helper>();
 			manager.m_WorldChallenge_Quest_Helper = questHelper;
-			questHelper.m_ButtonReward = Button(quest, "Button_Reward", quest, "Request_Reward");
+			questHelper.m_GameobjectComplete = Child(quest, "Complete");
+			questHelper.m_GameobjectProgress = Child(quest, "Progress");
+			questHelper.m_LabelProgress = Label(questHelper.m_GameobjectProgress, "Label_Progress", "");
+			questHelper.m_LabelContent = Label(questHelper.m_GameobjectProgress, "Label_Content", "");
+			questHelper.m_SpriteReward = Add<UISprite>(questHelper.m_GameobjectProgress, "Sprite_Reward");
+			questHelper.m_LabelReward = Label(questHelper.m_GameobjectProgress, "Label_Reward", "");
+			questHelper.m_ButtonReward = Button(questHelper.m_GameobjectProgress, "Button_Reward", quest, "Request_Reward");
+			questHelper.m_GameObjecRewardEffect = Child(questHelper.m_GameobjectProgress, "RewardEffect");
 		}
 
 		static void BuildPastWorldChallenge(GameObject root, UILobbyManager manager)
@@ -1827,7 +1901,8 @@ namespace UnityPlayer
 			Button(go, "Button_Close", go, "OnBackButton");
 		}
 
-		// A world challenge panel: the total and friends rank lists (a tab and a list each), my record and a ranker's detail.
+		// A world challenge panel: the total and friends rank lists (a tab and a list each), my record and a ranker's
+		// detail (base info, season and week, equipment, the season's tier), the week's reward and the button to take it.
 		static WorldChallenge WorldChallengePanel(GameObject go, bool past)
 		{
 			WorldChallenge challenge = go.AddComponent<WorldChallenge>();
@@ -1844,9 +1919,14 @@ namespace UnityPlayer
 				control.m_Grid = grid.GetComponent<UIGrid>();
 				control.m_PrefabRankSlot = RankSlotPrefab("Slot_Rank");
 				control.m_PrefabCurtailSlot = Prefab("Slot_Curtail", slot => slot.AddComponent<UIPanel>());
-				control.m_PrefabFacebookLogin = Prefab("Slot_FacebookLogin", slot => slot.AddComponent<UIPanel>());
+				control.m_PrefabFacebookLogin = Prefab("Slot_FacebookLogin", slot =>
+				{
+					slot.AddComponent<UIPanel>();
+					Button(slot, "Button_FacebookLogin", null, null).AddComponent<DerivedPanelMessage>().m_PanelType = PanelType.Lobby_Facebook;
+				});
 				control.m_PrefabFacebookInvite = Prefab("Slot_FacebookInvite", slot => slot.AddComponent<UIPanel>());
 				control.m_MyRankSlot = RankSlot(drag.gameObject, "MyRankSlot");
+				control.m_MyRankSlot.gameObject.SetActive(false);
 				challenge.m_RankSet[i].SlotControl = control;
 			}
 
@@ -1856,11 +1936,47 @@ namespace UnityPlayer
 			challenge.m_Record.m_WeekRank = Label(record, "Label_WeekRank", "");
 			challenge.m_Record.m_WeekScore = Label(record, "Label_WeekScore", "");
 			challenge.m_Record.m_WeekDistance = Label(record, "Label_WeekDistance", "");
+
 			GameObject detail = Child(go, "Detail");
-			challenge.m_Detail = detail.AddComponent<WorldChallenge_Detail>();
-			challenge.m_Detail.m_panelSeasonInfo = Add<UIPanel>(detail, "Panel_SeasonInfo");
-			challenge.m_Detail.m_SeasonInfoHelper = challenge.m_Detail.m_panelSeasonInfo.gameObject.AddComponent<WorldChallenge_Season_Helper>();
-			Button(detail, "Button_SeasonInfo", detail, "ShowSeasonInfo");
+			WorldChallenge_Detail info = detail.AddComponent<WorldChallenge_Detail>();
+			challenge.m_Detail = info;
+			info.m_LabelName = Label(detail, "Label_Name", "");
+			info.m_LabelLevel = Label(detail, "Label_Level", "");
+			info.m_LabelFlagName = Label(detail, "Label_FlagName", "");
+			info.m_SeasonRank = Label(detail, "Label_SeasonRank", "");
+			info.m_SeasonScore = Label(detail, "Label_SeasonScore", "");
+			info.m_SeasonDistance = Label(detail, "Label_SeasonDistance", "");
+			info.m_WeekRank = Label(detail, "Label_WeekRank", "");
+			info.m_WeekScore = Label(detail, "Label_WeekScore", "");
+			info.m_WeekDistance = Label(detail, "Label_WeekDistance", "");
+			// The ranker's equipment: the character, the jetpack and the two bots, each opening its detail.
+			info.m_SpriteCharacter = Add<UISprite>(Button(detail, "Button_OpenCharacterDetail", detail, "OpenCharacterDetail"), "Sprite_Character");
+			info.m_GameObjectJetpack = Button(detail, "Button_OpenJetpackDetail", detail, "OpenJetpackDetail");
+			info.m_SpriteJetpack = Add<UISprite>(info.m_GameObjectJetpack, "Sprite_Jetpack");
+			info.m_LabelLevelJetpack = Label(info.m_GameObjectJetpack, "Label_LevelJetpack", "");
+			info.m_GameObjectBot1 = Button(detail, "Button_OpenBotDetail1", detail, "OpenBotDetail1");
+			info.m_SpriteBot1 = Add<UISprite>(info.m_GameObjectBot1, "Sprite_Bot1");
+			info.m_LabelLevelBot1 = Label(info.m_GameObjectBot1, "Label_LevelBot1", "");
+			info.m_GameObjectBot2 = Button(detail, "Button_OpenBotDetail2", detail, "OpenBotDetail2");
+			info.m_SpriteBot2 = Add<UISprite>(info.m_GameObjectBot2, "Sprite_Bot2");
+			info.m_LabelLevelBot2 = Label(info.m_GameObjectBot2, "Label_LevelBot2", "");
+			// The season's info: its number, rank and trophies, and the tier's emblem (a scale per tier group).
+			Button(detail, "Button_ShowSeasonInfo", detail, "ShowSeasonInfo");
+			info.m_panelSeasonInfo = Add<UIPanel>(detail, "Panel_SeasonInfo");
+			info.m_panelSeasonInfo.alpha = 0.0f;
+			GameObject seasonInfo = info.m_panelSeasonInfo.gameObject;
+			WorldChallenge_Season_Helper season = seasonInfo.AddComponent<WorldChallenge_Season_Helper>();
+			info.m_SeasonInfoHelper = season;
+			season.m_LabelSeason = Label(seasonInfo, "Label_Season", "");
+			season.m_LabelSeasonRank = Label(seasonInfo, "Label_SeasonRank", "");
+			season.m_LabelSeasonRank_Percent = Label(seasonInfo, "Label_SeasonRank_Percent", "");
+			season.m_LabelTrophy = Label(seasonInfo, "Label_Trophy", "");
+			season.m_SpriteEmblem = Add<UISprite>(seasonInfo, "Sprite_Emblem");
+			season.m_LabelNumber = Label(seasonInfo, "Label_Number", "");
+			season.m_SpriteScale = new Vector3[5];
+			for (int i = 0; i < season.m_SpriteScale.Length; ++i)
+				season.m_SpriteScale[i] = Vector3.one;
+			Button(seasonInfo, "Button_HideSeasonInfo", detail, "HideSeasonInfo");
 
 			challenge.m_GameObjectReward = Child(go, "Reward");
 			challenge.m_LabelCash = Label(challenge.m_GameObjectReward, "Label_Cash", "");
@@ -1883,18 +1999,29 @@ namespace UnityPlayer
 			return RankSlotParts(slot);
 		}
 
+		// A ranker's slot: rank, name, score, medal, flag (or a friend's picture); a tap asks for the ranker's detail.
 		static WorldChallenge_RankSlot RankSlotParts(GameObject slot)
 		{
 			slot.AddComponent<UIPanel>();
 			WorldChallenge_RankSlot helper = slot.AddComponent<WorldChallenge_RankSlot>();
-			helper.m_Collider = slot.AddComponent<BoxCollider>();
+			slot.AddComponent<BoxCollider>();
+			UIButtonMessage select = slot.AddComponent<UIButtonMessage>();
+			select.target = slot;
+			select.functionName = "OnSelectRankInfo";
 			helper.m_LabelRank = Label(slot, "Label_Rank", "");
 			helper.m_LabelName = Label(slot, "Label_Name", "");
 			helper.m_LabelScore = Label(slot, "Label_Score", "");
 			helper.m_SpriteMedal = Add<UISprite>(slot, "Sprite_Medal");
+			helper.m_SpriteMedal.gameObject.SetActive(false);
 			helper.m_SpriteSlot = Add<UISprite>(slot, "Sprite_Slot");
 			helper.m_SpriteFlag = Add<UISprite>(slot, "Sprite_Flag");
+			helper.m_SpriteFlag.gameObject.SetActive(false);
+			helper.m_Texture = Add<SNSTexture>(slot, "Texture_Friend");
+			helper.m_Texture.gameObject.SetActive(false);
 			helper.m_Button = Add<UISprite>(slot, "Sprite_Button");
+			// Over the flag, on only on the user's own slot.
+			helper.m_Collider = Child(slot, "Cover").AddComponent<BoxCollider>();
+			helper.m_Collider.enabled = false;
 			return helper;
 		}
 
@@ -1905,10 +2032,10 @@ namespace UnityPlayer
 			GameObject go = Panel(root, "Panel_Option", PanelType.Lobby_Option);
 			PanelOption option = go.AddComponent<PanelOption>();
 			manager.m_PanelOption = option;
-			option.m_BgmState = OnOff(Button(go, "Button_ToggleBGM", go, "ToggleBGM"));
-			option.m_SoundState = OnOff(Button(go, "Button_ToggleSound", go, "ToggleSound"));
+			option.m_BgmState = OnOff(Button(go, "Button_ToggleBGM", go, "ToggleBGM"), "Music");
+			option.m_SoundState = OnOff(Button(go, "Button_ToggleSound", go, "ToggleSound"), "Sound");
 			option.m_Heart = Button(go, "Button_ToggleHeart", go, "ToggleHeart");
-			option.m_HeartState = OnOff(option.m_Heart);
+			option.m_HeartState = OnOff(option.m_Heart, "Push");
 			option.m_GoogleLogin = Button(go, "Button_GoogleLogin", go, "OnGameCenterSignInClick");
 			option.m_GoogleLogout = Button(go, "Button_GoogleLogout", go, "OnGameCenterSignInClick");
 			option.m_AppleLogin = Button(go, "Button_AppleLogin", go, "OnGameCenterSignInClick");
@@ -1921,18 +2048,41 @@ namespace UnityPlayer
 			option.m_UserID = Label(go, "Label_UserID", "");
 			foreach (string handler in new[] { "OnButtonCSClick", "OnButtonPolicyClick", "OnButtonTermsClick", "OnButtonNoticeClick", "OnButtonCommunity", "OnButtonCafe", "ShowIntro", "ShowNick", "OnButtonCopy", "OnButtonGuide", "OnButtonWithdrawal" })
 				Button(go, "Button_" + handler, go, handler);
-			Button(go, "Button_Close", null, null).AddComponent<DerivedPanelMessage>().m_MessageType = DerivedPanelMessage.MessageType.Close;
-			go.transform.Find("Button_Close").GetComponent<DerivedPanelMessage>().m_PanelType = PanelType.Lobby_Option;
+			Button(go, "Button_Language", null, null).AddComponent<DerivedPanelMessage>().m_PanelType = PanelType.Lobby_Language;
+			ClosePanelButton(go, PanelType.Lobby_Option);
 
+			// The languages the game's texts come in (LocalizeManager's list), a button each.
+			GameObject language = Panel(root, "Panel_Language", PanelType.Lobby_Language);
+			language.AddComponent<PanelLanguage>();
+			Transform select = Child(language, "Select").transform;
+			foreach (CLanguage text in LocalizeManager.Instance.LanguageList)
+			{
+				LanguageButton button = Button(language, "Button_" + text.m_Language, language, "SelectLanguage").AddComponent<LanguageButton>();
+				button.Language = text.m_Language;
+				button.m_Select = select;
+			}
+			ClosePanelButton(language, PanelType.Lobby_Language);
+
+			// The Facebook sign-in (the plug-in is not on this machine: nothing signs in).
 			GameObject facebook = Panel(root, "Panel_Facebook", PanelType.Lobby_Facebook);
-			Button(facebook, "Button_Close", null, null).AddComponent<DerivedPanelMessage>().m_MessageType = DerivedPanelMessage.MessageType.Close;
-			facebook.transform.Find("Button_Close").GetComponent<DerivedPanelMessage>().m_PanelType = PanelType.Lobby_Facebook;
+			facebook.AddComponent<PanelFacebook>();
+			Button(facebook, "Button_FaceBookLogin", facebook, "FaceBookLogin");
+			Button(facebook, "Button_FacebookInvite", facebook, "FacebookInvite");
+			ClosePanelButton(facebook, PanelType.Lobby_Facebook);
 		}
 
 		// A toggle's two states: [0] shown while off, [1] while on.
-		static GameObject[] OnOff(GameObject button)
+		static GameObject[] OnOff(GameObject button, string name)
 		{
-			return new[] { Child(button, "Off"), Child(button, "On") };
+			return new[] { Label(button, "Off", name + " off").gameObject, Label(button, "On", name + " on").gameObject };
+		}
+
+		// A button closing its panel (DerivedPanelMessage).
+		static void ClosePanelButton(GameObject panel, PanelType type)
+		{
+			DerivedPanelMessage close = Button(panel, "Button_Close", null, null).AddComponent<DerivedPanelMessage>();
+			close.m_PanelType = type;
+			close.m_MessageType = DerivedPanelMessage.MessageType.Close;
 		}
 
 		// ----- the notice window (new characters, jetpacks, bots, enchant and world challenge openings, seasons, tiers) -----
