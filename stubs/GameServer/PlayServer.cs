@@ -1533,8 +1533,9 @@ namespace GameServer
 		}
 
 		// The developers' cheat (the Start scene's cheat panel): "NAME VALUE" sets the user's value of that
-		// Packet_C2P.ValueType (Money, Cash, Heart, UserExp, UserLevel, RouletteCount) and reports it; "Quest KEY VALUE"
-		// counts VALUE on the quest KEY, as a play's result does.
+		// Packet_C2P.ValueType (Money, Cash, Heart, UserExp, UserLevel, RouletteCount) and reports it; "WeekScore VALUE"
+		// sets the user's score of the week's world challenge; "Quest KEY VALUE" counts VALUE on the quest KEY, as a play's
+		// result does.
 		void Cheat(long key, UserState user, string cheat)
 		{
 			string[] parts = (cheat ?? string.Empty).Split(new[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
@@ -1546,12 +1547,24 @@ namespace GameServer
 				Send(key, QuestUpdate(user, questID, value));
 				return;
 			}
-			if (parts.Length != 2 || !Enum.TryParse(parts[0], true, out type) || !int.TryParse(parts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) || value < 0)
+			if (parts.Length != 2 || !(Enum.TryParse(parts[0], true, out type) || string.Compare(parts[0], "WeekScore", true) == 0) || !int.TryParse(parts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) || value < 0)
 			{
 				m_log("play: cheat '" + cheat + "' is not NAME VALUE");
 				return;
 			}
 			CUserData data = user.Data;
+			if (parts.Length == 2 && string.Compare(parts[0], "WeekScore", true) == 0 && int.TryParse(parts[1], out value))
+			{
+				CStageData week = data.GetRankStageData(CGameDefine.WeekRankStage);
+				if (week == null)
+				{
+					week = new CStageData { Stage = CGameDefine.WeekRankStage, AchieveDate = DateTime.UtcNow };
+					data.RankStageList.Add(week);
+				}
+				week.Score = value;
+				m_log("play: cheat week score = " + value);
+				return;
+			}
 			switch (type)
 			{
 			case Packet_C2P.ValueType.Money: data.Money = value; break;

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using GameServer;
+using Shared;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
@@ -13,6 +15,96 @@ namespace Tests
 	[Collection("Engine")]
 	public class LobbyEventTests
 	{
+		const string Modes = "tap UILobbyManager/Mode_Select/DragPanel_SelectMode/";
+
+		// The lobby of a new account on a phone that has played the prologue; the presents window it opens with (the new
+		// users' daily event's mail) closed.
+		static GameRun Lobby(string account)
+		{
+			PlayerPrefs.SetInt("Key_IsPlayPrologue", 1);
+			GameRun run = new GameRun(account);
+			run.Do("tap UILobbyManager/Panel_Reward/Button_Close");
+			return run;
+		}
+
+		[Fact]
+		public void AQuestsRewardTheNewUsersDailyEventAndTheDaysRouletteSpinPayTheUser()
+		{
+			using (GameRun run = Lobby("quester"))
+			{
+				CUserData user = NetManager.Instance.UserData;
+				NetManager.Instance.C2P_RequestQuestUpdate(1, 3);	// a play's result: stage 3 cleared
+				run.Until(() => QuestManager.GetInstance().IsQuestStateReward());
+				run.Do(Modes + "Button_DailyQuest", "tap UILobbyManager/Panel_Quest/DragPanel_Quest/Grid_Quest/Slot_Quest(Clone)#1/Quest/Button_Quest");
+				run.Until(() => user.Money == 500 && user.Exp == 50);
+				Assert.Contains("Label_Count: 3/3", run.Screen());
+				Assert.Equal(1, Regex.Matches(run.Screen(), "Label: Receive").Count);
+
+				run.Do("tap UILobbyManager/Main_Button_TL/Button_NewDaily");
+				Assert.Contains("2 Label Local IC Day: DAY 1", run.Screen());
+				Assert.Contains(NetManager.Instance.MailboxData.MailList.Values, e => e.Type == "NewDailyEvent" && e.Title == "1");
+
+				run.Do("tap UILobbyManager/Panel_NewDailyEvent/Button_Ok", Modes + "Button_Roulette", "tap UILobbyManager/Panel_Roulette/Button_Begin", "wait 6");
+				Assert.Equal(0, user.RouletteCount);
+				Assert.True(user.Money == 1000 || user.Heart == 8 || user.Cash == 5);
+			}
+		}
+
+		[Fact]
+		public void TheWorldChallengeShowsTheRanksARankersSeasonAndEquipmentAndPaysTheWeeksReward()
+		{
+			using (GameRun run = Lobby("ranker"))
+			{
+				CUserData user = NetManager.Instance.UserData;
+				NetManager.Instance.C2P_ResultCheat("WeekScore 1234");	// as the Start scene's cheat panel sends it
+				run.Do(Modes + "Button_GameWeekRanking", "tap UILobbyManager/Panel_LatestWorldChallenge/DragPanel_TotalRank/Grid_TotalRank/Slot_Rank(Clone)");
+				run.Until(() => run.Screen().Contains("Label_Season: SEASON 1"));
+				string screen = run.Screen();
+				Assert.Contains("Label_Score: 1,234", screen);
+				Assert.Contains("Label_Name: QuickTeam", screen);
+				Assert.Contains("Label_SeasonRank: Rank 1 (top 100%)", screen);
+				Assert.Contains("Label_Level: Lv. 1", screen);
+				Assert.Contains("Label_Progress: 0/10", screen);
+				Assert.Contains("Label_Cash: 50", screen);
+
+				run.Do("tap UILobbyManager/Panel_LatestWorldChallenge/Button_Reward");
+				run.Until(() => user.Cash == 50);
+				run.Do("tap UILobbyManager/Panel_LatestWorldChallenge/Button_PastRankList");
+				run.Until(() => PanelManager.GetInstance().CheckActive(PanelManager.PanelType.Lobby_PastWorldChallenge));
+			}
+		}
+
+		[Fact]
+		public void OptionsTurnThePushOverAndAWithdrawnAccountLogsInAgainAndIsRevived()
+		{
+			using (GameRun run = Lobby("leaver"))
+			{
+				run.Do("tap UILobbyManager/Main_Button_BR/Button_Main", "tap UILobbyManager/Main_Button_BR/Slide/Button_Option", "tap UILobbyManager/Panel_Option/Button_ToggleHeart");
+				run.Until(() => NetManager.Instance.UserData.MessageOff);
+				Assert.Contains("Off: Push off", run.Screen());
+
+				run.Do("tap UILobbyManager/Panel_Option/Button_OnButtonWithdrawal", "tap UILobbyManager/Message/Panel_Message/ButtonYesNo/Button_Yes", "tap UIReStartManager/Panel_Starter");
+				Assert.Equal("Restart", Application.loadedLevelName);
+				Assert.True(NetManager.Instance.IsWithdrawal);
+				Assert.Equal("Would you like to revive the account that was withdrawn?", UIModalControl.Instance.m_labelText.text);
+				run.Do("tap UIModalControl/Modal/Button_Yes");
+				run.Until(() => Application.loadedLevelName == "Lobby" && !NetManager.Instance.UserData.Deleted);
+			}
+		}
+
+		[Fact]
+		public void ANewUsersLobbyPlaysThePrologueAndAsksForItsPlay()
+		{
+			PlayerPrefs.DeleteKey("Key_IsPlayPrologue");
+			using (GameRun run = new GameRun("newcomer"))
+			{
+				run.Until(() => PlayerPrefs.GetInt("Key_IsPlayPrologue") == 1 && GameState.m_NextScene == GameState.SCENE_TYPE.Play);
+				Assert.Contains("play: newcomer C2P_RequestStartGame", run.ServerLog);
+				Assert.Equal(Shared.CGameDefine.DefaultHeart - Shared.CGameDefine.GameHeartCount, NetManager.Instance.UserData.Heart);
+				Assert.Equal(1, PlayerDataBase.Instance.m_fieldStageDB.m_fieldStage.DpStageDBKey);
+			}
+		}
+
 		[Fact]
 		public void TheStartScenesCheatPanelSendsTheTypedTextToTheServer()
 		{
