@@ -2118,31 +2118,114 @@ namespace UnityPlayer
 
 		static void BuildTutorial(GameObject root, UILobbyManager manager)
 		{
+			// The tutorials' layer over the lobby (shown while one runs): the talk at the bottom, the next button, the
+			// pointer, and the object the pointed-at parts are moved under while they are shown.
 			GameObject go = Child(root, "Tutorial");
+			go.AddComponent<UIPanel>();
 			UINewLobby_Tutorial tutorial = manager.m_uiLobbyTutorial;
 			tutorial.m_Tutorial = go;
-			tutorial.m_helper = Add<UINewLobby_Tutorial_Helper>(go, "Helper");
-			tutorial.m_helper.m_buttonNext = Button(tutorial.m_helper.gameObject, "Button_Next", null, null);
-			tutorial.m_jetPackTutorial = Add<UINewLobby_Tutorial_Jetpack>(go, "Jetpack");
-			tutorial.m_botTutorial = Add<UINewLobby_Tutorial_Bot>(go, "Bot");
-			tutorial.m_botUpgradeTutorial = Add<UINewLobby_Tutorial_Bot_Upgrade>(go, "BotUpgrade");
-			tutorial.m_sndBotTutorial = Add<UINewLobby_Tutorial_SndBot>(go, "SndBot");
-			tutorial.m_skillEnchantTutorial = Add<UINewLobby_Tutorial_Skill_Enchant>(go, "SkillEnchant");
-			tutorial.m_worldChallengeTutorial = Add<UINewLobby_Tutorial_WorldChallenge>(go, "WorldChallenge");
-			// The lists the tutorials hold still while they point at a slot.
-			UIDraggablePanel jetpacks = manager.m_uiNewSelectorJetpack.m_jetGrid.transform.parent.GetComponent<UIDraggablePanel>();
+			UINewLobby_Tutorial_Helper helper = Add<UINewLobby_Tutorial_Helper>(go, "Helper");
+			tutorial.m_helper = helper;
+			GameObject talk = helper.gameObject;
+			helper.m_tutorialBackground = Child(talk, "Background");
+			helper.m_spriteTalkNpc = Add<UISprite>(talk, "Sprite_TalkNpc");
+			helper.m_talkBottom = Child(talk, "TalkBottom");
+			helper.m_labelTalkBottom = Label(helper.m_talkBottom, "Label_Talk", "");
+			helper.m_labelNextBottom = Child(helper.m_talkBottom, "Next");
+			helper.m_talkBottom.SetActive(false);
+			helper.m_buttonNext = Touch(talk, "Button_Next");
+			helper.m_buttonNext.SetActive(false);
+			helper.m_MoveObject = Child(talk, "MoveObject").transform;
+			helper.m_pointIcon = Child(talk, "PointIcon");
+			helper.m_pointIcon.SetActive(false);
+			helper.m_pointEffect = Child(talk, "PointEffect");
+			helper.m_pointEffect.SetActive(false);
+
+			// The tutorials, each with the lobby's parts it points at. Their keys (LobbyTutorialOrderBuffer): the jetpack 1,
+			// the bot 2, the bot's level up 3, the second bot slot 4.
+			UINewLobby_Selector_Helper selector = manager.m_SelectorHelper;
+			GameObject selectorClose = selector.transform.Find("Button_Close").gameObject;
+			GameObject tabJetpack = selector.m_onTabJetpack.transform.parent.gameObject;
+			GameObject tabBot = selector.m_onTabeBot.transform.parent.gameObject;
+			UINewLobby_LevelUpHelper levelUp = manager.m_uiLevelUpHelper;
+			// The main character's picture at the bottom left opens the selector at its character tab.
+			GameObject player = manager.m_uiMainButtonBL.m_imgSelectPlayer.gameObject;
+			player.AddComponent<BoxCollider>();
+			player.AddComponent<SelectorTabMessage>().m_type = Asset_Common.SelectItem.eCharacter;
+
+			UINewLobby_Tutorial_Jetpack jetpack = Add<UINewLobby_Tutorial_Jetpack>(go, "Jetpack");
+			tutorial.m_jetPackTutorial = jetpack;
+			jetpack.m_TutorialKey = 1;
+			jetpack.m_ObjBtnPlayer = player;
+			jetpack.m_ObjTabJetpack = tabJetpack;
+			jetpack.m_imgTabJetpack = tabJetpack.GetComponentInChildren<UISprite>();
+			jetpack.m_TextTabJetpack = tabJetpack.GetComponentInChildren<UILabel>();
+			jetpack.m_ObjSelectJetpackIcon = selector.m_JetSelectInfoObj;
+			jetpack.m_ObjSelectJetpackName = selector.m_JetNameObj;
+			jetpack.m_ObjSelectJetpackLevel = selector.m_JetLevelUpHelper.gameObject;
+			jetpack.m_bttonSelectorClose = selectorClose;
+			jetpack.m_buttonLevelUp = selector.m_buttonDetailJet;
+			jetpack.m_buttonLevelupClose = levelUp.m_ObjClose;
+			jetpack.m_buttonLevelUp2 = levelUp.m_GearHelper.m_ButtonLevelUp;
+			jetpack.m_NextBuff = levelUp.m_ObjLevel_Next;
+			jetpack.m_Icon = levelUp.m_GearHelper.m_imgGear.gameObject;
+			jetpack.m_UpAni = levelUp.m_GearHelper.m_LevelUpAniHelper.gameObject;
+			jetpack.m_drgPanelJetpack = manager.m_uiNewSelectorJetpack.m_jetGrid.transform.parent.GetComponent<UIDraggablePanel>();
+			jetpack.m_drgPanelJetpackLock = Child(jetpack.gameObject, "DragPanelLock");
+			jetpack.m_drgPanelJetpackLock.SetActive(false);
+
 			UIDraggablePanel bots = manager.m_uiNewSelectorBot.m_botGrid.transform.parent.GetComponent<UIDraggablePanel>();
-			tutorial.m_jetPackTutorial.m_drgPanelJetpack = jetpacks;
-			tutorial.m_botTutorial.m_drgPanelBot = bots;
-			tutorial.m_botUpgradeTutorial.m_drgPanelBot = bots;
-			tutorial.m_skillEnchantTutorial.m_dragPanelTeamSkill = manager.m_SkillSlotContorl.m_Grid.transform.parent.GetComponent<UIDraggablePanel>();
-			tutorial.m_skillEnchantTutorial.m_dragPanelSelect = manager.m_dragPanelSelectMode;
-			tutorial.m_worldChallengeTutorial.m_dragPanelSelect = manager.m_dragPanelSelectMode;
-			tutorial.m_worldChallengeTutorial.m_uiPanel_RankList = manager.m_WorldChallenge.m_RankSet[0].SlotControl.m_dragPanel.panel;
-			tutorial.m_worldChallengeTutorial.m_goButton_WorldChallenge = manager.m_noticeIcon[(int)eModeType.GameWeekRanking].transform.parent.gameObject;
-			tutorial.m_worldChallengeTutorial.m_goButton_WorldChallenge.AddComponent<UIDragPanelContents>();
-			tutorial.m_skillEnchantTutorial.m_goButton_Enchant = manager.m_noticeIcon[(int)eModeType.UIEnchant].transform.parent.gameObject;
-			tutorial.m_skillEnchantTutorial.m_goButton_Enchant.AddComponent<UIDragPanelContents>();
+			UINewLobby_Tutorial_Bot bot = Add<UINewLobby_Tutorial_Bot>(go, "Bot");
+			tutorial.m_botTutorial = bot;
+			bot.m_TutorialKey = 2;
+			bot.m_buttonClose = selectorClose;
+			bot.m_drgPanelBot = bots;
+			bot.m_drgPanelBotLock = Child(bot.gameObject, "DragPanelLock");
+			bot.m_drgPanelBotLock.SetActive(false);
+			bot.m_ObjBtnPlayer = player;
+			bot.m_ObjTabBot = tabBot;
+			bot.m_imgTabBot = tabBot.GetComponentInChildren<UISprite>();
+			bot.m_TextTabBot = tabBot.GetComponentInChildren<UILabel>();
+
+			UINewLobby_Tutorial_Bot_Upgrade botUpgrade = Add<UINewLobby_Tutorial_Bot_Upgrade>(go, "BotUpgrade");
+			tutorial.m_botUpgradeTutorial = botUpgrade;
+			botUpgrade.m_TutorialKey = 3;
+			botUpgrade.m_buttonClose = levelUp.m_ObjClose;
+			botUpgrade.m_drgPanelBot = bots;
+			botUpgrade.m_drgPanelBotLock = bot.m_drgPanelBotLock;
+			botUpgrade.m_NextBuff = levelUp.m_ObjLevel_Next;
+			botUpgrade.m_Icon = levelUp.m_BotHelper.m_imgBot.gameObject;
+			botUpgrade.m_UpAni = levelUp.m_BotHelper.m_LevelUpAniHelper.gameObject;
+			botUpgrade.m_ButtonLevelUp = levelUp.m_BotHelper.m_ButtonLevelUp;
+
+			UINewLobby_Tutorial_SndBot sndBot = Add<UINewLobby_Tutorial_SndBot>(go, "SndBot");
+			tutorial.m_sndBotTutorial = sndBot;
+			sndBot.m_TutorialKey = 4;
+			sndBot.m_goButton_SndSlot = manager.m_uiNewSelectorBot.m_botHelper.m_buttonSnd;
+			sndBot.m_boxColl_SndSlot = sndBot.m_goButton_SndSlot.GetComponent<BoxCollider>();
+
+			UINewLobby_Tutorial_Skill_Enchant enchant = Add<UINewLobby_Tutorial_Skill_Enchant>(go, "SkillEnchant");
+			tutorial.m_skillEnchantTutorial = enchant;
+			enchant.m_camera = manager.m_Camera.transform;
+			enchant.m_dragPanelTeamSkill = manager.m_SkillSlotContorl.m_Grid.transform.parent.GetComponent<UIDraggablePanel>();
+			enchant.m_dragPanelSelect = manager.m_dragPanelSelectMode;
+			enchant.m_goButton_Enchant = manager.m_noticeIcon[(int)eModeType.UIEnchant].transform.parent.gameObject;
+			enchant.m_goButton_Enchant.AddComponent<UIDragPanelContents>();
+
+			UINewLobby_Tutorial_WorldChallenge challenge = Add<UINewLobby_Tutorial_WorldChallenge>(go, "WorldChallenge");
+			tutorial.m_worldChallengeTutorial = challenge;
+			challenge.m_camera = manager.m_Camera.transform;
+			challenge.m_dragPanelSelect = manager.m_dragPanelSelectMode;
+			challenge.m_uiPanel_RankList = manager.m_WorldChallenge.m_RankSet[0].SlotControl.m_dragPanel.panel;
+			challenge.m_goRankList = challenge.m_uiPanel_RankList.gameObject;
+			challenge.m_goButton_WorldChallenge = manager.m_noticeIcon[(int)eModeType.GameWeekRanking].transform.parent.gameObject;
+			challenge.m_goButton_WorldChallenge.AddComponent<UIDragPanelContents>();
+			challenge.m_goButton_Reward = manager.m_WorldChallenge.m_RewardButton;
+			challenge.m_goUI_Reward = manager.m_worldChallenge_Achievement.gameObject;
+			challenge.m_goTab_Reward_Rank = manager.m_worldChallenge_Achievement.m_AchievementSet[0].Button.transform.parent.gameObject;
+			challenge.m_goTab_Reward_Challenge = manager.m_worldChallenge_Achievement.m_AchievementSet[1].Button.transform.parent.gameObject;
+			challenge.m_goTab_Reward_Special = manager.m_worldChallenge_Achievement.m_AchievementSet[2].Button.transform.parent.gameObject;
+			go.SetActive(false);
 		}
 
 		// ----- the team name, nation and account panels (a user without a team name or a nation) -----

@@ -1214,6 +1214,20 @@ public class NetManager : MonoBehaviour
 		case Packet_C2P.SelectType.MainPet1:	UserData.MainPetID1 = ID;	break;
 		case Packet_C2P.SelectType.MainPet2:	UserData.MainPetID2 = ID;	break;
 		}
+
+		// 튜토리얼이 누른 선택이면 다음 단계로
+		if (GameState.IsLobbyScene())
+		{
+			UINewLobby_Tutorial tutorial = UILobbyManager.Instance.m_uiLobbyTutorial;
+			if (Type == Packet_C2P.SelectType.MainEquip && tutorial.m_jetPackTutorial != null)
+			{
+				tutorial.m_jetPackTutorial.JetpackUse();
+			}
+			else if (Type == Packet_C2P.SelectType.MainPet1 && tutorial.m_botTutorial != null && tutorial.m_botTutorial.m_bSendPacket)
+			{
+				tutorial.m_botTutorial.Step5();
+			}
+		}
 	}
 
 	private void OnResultStartGame(P2C_ResultStartGame Packet)
@@ -1296,10 +1310,15 @@ public class NetManager : MonoBehaviour
 			return;
 		}
 
+		UINewLobby_Tutorial tutorial = UILobbyManager.Instance.m_uiLobbyTutorial;
 		if (IsEquip)
 		{
 			levelUp.SetDataGear(ItemID);
 			levelUp.m_GearHelper.m_LevelUpAniHelper.Play();
+			if (tutorial.m_jetPackTutorial != null)
+			{
+				tutorial.m_jetPackTutorial.JetpackUpgrade();	// 튜토리얼이 누른 강화면 다음 단계로
+			}
 
 			UINewLobby_Ready_Selector readySelector = FindObjectOfType(typeof(UINewLobby_Ready_Selector)) as UINewLobby_Ready_Selector;
 			if (readySelector != null)
@@ -1316,6 +1335,10 @@ public class NetManager : MonoBehaviour
 		{
 			levelUp.SetDataBot(ItemID);
 			levelUp.m_BotHelper.m_LevelUpAniHelper.Play();
+			if (tutorial.m_botUpgradeTutorial != null)
+			{
+				tutorial.m_botUpgradeTutorial.Step7();	// 튜토리얼이 누른 강화면 다음 단계로
+			}
 		}
 	}
 
