@@ -247,7 +247,22 @@ namespace UnityPlayer
 			stageFriends.m_Prefab = Prefab("StageFriends", go =>
 			{
 				StageFriends slot = go.AddComponent<StageFriends>();
-				slot.m_Prefab = Prefab("StageFriend", friend => friend.AddComponent<UISprite>());
+				slot.m_LimitSlotCount = 3;
+				slot.m_Position = new Vector3(0.0f, 60.0f, 0.0f);
+				// A friend's avatar: a tap opens the present panel for the friend (the slots' row first when there are more).
+				slot.m_Prefab = Prefab("StageFriend", friend =>
+				{
+					friend.AddComponent<BoxCollider>();
+					friend.AddComponent<UIButtonMessage>().functionName = "Activate";
+					StageFriend avatar = friend.AddComponent<StageFriend>();
+					avatar.m_Interval = new Vector3(40.0f, 0.0f, 0.0f);
+					avatar.m_Background = Add<UISprite>(friend, "Sprite_Background");
+					avatar.m_Icon = Add<UISprite>(friend, "Sprite_Icon");
+					avatar.m_TweenPosition = friend.AddComponent<TweenPosition>();
+					avatar.m_TweenPosition.enabled = false;
+					avatar.m_Texture = Child(friend, "Texture");
+					friend.AddComponent<SNSTexture>().m_Texture = avatar.m_Texture.AddComponent<UITexture>();
+				});
 			});
 		}
 
@@ -516,7 +531,7 @@ namespace UnityPlayer
 				slot.AddComponent<UIPanel>();
 				UINewLobby_Mail_GM_SlotHelper helper = slot.AddComponent<UINewLobby_Mail_GM_SlotHelper>();
 				helper.m_boxCollider = slot.AddComponent<BoxCollider>();
-				slot.AddComponent<UIButtonMessage>().functionName = "onFold";
+				slot.AddComponent<UIButtonMessage>().functionName = "ButtonOK";
 				helper.m_labelTitle = Label(slot, "Label_Title", "");
 				helper.m_labelTime = Label(slot, "Label_Time", "");
 				helper.m_goFold = Child(slot, "Fold");
@@ -527,6 +542,7 @@ namespace UnityPlayer
 				helper.m_labelReward = Label(helper.m_goReward, "Label_Reward", "");
 				helper.m_goButtonGet = Button(slot, "Button_Get", slot, "ButtonGet");
 				helper.m_goButtonClose = Button(slot, "Button_Close", slot, "ButtonClose");
+				Button(helper.m_goUnFold, "Button_Fold", slot, "onFold");
 				helper.m_goButtonRemove = Button(slot, "Button_Remove", slot, "ButtonRemove");
 			}).transform;
 		}
@@ -1039,7 +1055,8 @@ namespace UnityPlayer
 			gateway.m_imgStar = Add<UISprite>(go, "Sprite_Star");
 			gateway.m_spriteArea = Add<UISprite>(go, "Sprite_Area");
 			gateway.m_buttonOpen = Touch(go, "Button_Open");
-			gateway.m_buttonFacebook = Touch(go, "Button_Facebook");
+			// Telling friends on Facebook as the gate opens (its row is shown to a Facebook user only).
+			gateway.m_buttonFacebook = Touch(Child(go, "Facebook"), "Button_Facebook");
 			gateway.m_ImgCheck = Child(gateway.m_buttonFacebook, "ImgCheck");
 			gateway.m_button = Child(go, "Tween");
 			gateway.m_button.AddComponent<TweenScale>().enabled = false;

@@ -1,0 +1,149 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The Lobby's jobs as the player runs them: taps on the Lobby scene the player registers, through the
+	/// game's own code, against the game server stand-in.</summary>
+	[Collection("Engine")]
+	public class LobbySceneTests
+	{
+		const string Lobby = "UILobbyManager/";
+		const string Modes = Lobby + "Mode_Select/DragPanel_SelectMode/";
+		const string Stage1 = Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Step_Spot/Button_Spot";
+
+		[Fact]
+		public void TheTopBarShowsTheTeamsValuesAndTheHeartTimerAndTheExpTipOpensOnItsBar()
+		{
+			using (GameRun run = new GameRun("lobby_top", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_top", "char_tommy").Data;
+				user.Money = 1234;
+				user.Cash = 56;
+				user.Heart = 2;
+				user.HeartRefillTime = DateTime.UtcNow.AddMinutes(10);
+			}))
+			{
+				string top = run.Screen();
+				Assert.Contains("Label_TeamName: QuickTeam", top);
+				Assert.Contains("Label_UserLevel: Lv. 1", top);
+				Assert.Contains("Label_GoldCount: 1,234", top);
+				Assert.Contains("Label_CashCount: 56", top);
+				Assert.Contains("Label_HeartCount: 2", top);
+				Assert.Matches("Label_HeartChargeTime: 0?9:[0-5][0-9]", top);
+
+				run.Do("tap " + Lobby + "Top/TopBarLevel/Button_Exp", "wait 0.3");
+				Assert.Contains("Label_Exp: ( 0 / 250 )", run.Screen());
+			}
+		}
+
+		[Fact]
+		public void AStageSpotShowsItsInfoAndStartTakesAHeartOnTheWayToPlay()
+		{
+			using (GameRun run = new GameRun("lobby_stage"))
+			{
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "wait 1");
+				Assert.Contains("Label_StageNum: Stage Downtown 1", run.Screen());
+				Assert.Contains("Label_Text: Collect 100 coins", run.Screen());
+
+				run.Do("tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
+				run.Until(() => Application.loadedLevelName == "Play");
+				Assert.Equal(4, NetManager.Instance.UserData.Heart);
+				Assert.Contains("play: lobby_stage C2P_RequestStartGame", run.ServerLog);
+			}
+		}
+
+		[Fact]
+		public void ALockedAreasGatewayIsBoughtWithCashAndOpens()
+		{
+			using (GameRun run = new GameRun("lobby_gate"))
+			{
+				// A user who has cleared the stages before the gateway and has the cash it costs, back in the Lobby.
+				Shared.CUserData server = run.Server.Users.Find("lobby_gate").Data;
+				foreach (Shared.CUserData user in new[] { server, NetManager.Instance.UserData })
+				{
+					user.Cash = Shared.CGameDefine.DefaultGateOpenCharge + 5;
+					for (int stage = 1; stage <= 2; ++stage)
+						user.StageList.Add(new Shared.CStageData { Stage = stage, MissionState = 2, AchieveStar = 1 });
+				}
+				UILobbyManager before = UILobbyManager.Instance;
+				Application.LoadLevel("Lobby");
+				run.Until(() => UnityEngine.Object.FindObjectOfType<UILobbyManager>() != before);
+				run.Frames(30);
+
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_3/Spot/Step_Spot/Button_Spot", "wait 1");
+				Assert.Contains("Label_StarCount: 2 / 4", run.Screen());
+				run.Do("tap " + Lobby + "Panel_Gateway/Tween/Button_Cash", "tap " + Lobby + "Panel_Gateway/Tween/Button_Buy");
+				run.Until(() => NetManager.Instance.UserData.Cash == 5);
+				Assert.Contains(3, server.GatewayList);
+			}
+		}
+
+		// A mail of the game's operators: a gift of the asset.
+		static Shared.CMailData GMGift(string userID, string type, int count)
+		{
+			Shared.CMailData mail = new Shared.CMailData { _id = MongoDB.Bson.ObjectId.GenerateNewId(), UserID = userID, SendID = "GM", Type = Shared.CGameDefine.MailType.GMGift.ToString(), Title = string.Empty, Message = type, Date = DateTime.UtcNow, ExpireDate = DateTime.UtcNow.AddDays(7) };
+			mail.AssetList.Add(new Shared.CAssetData { Type = type, ID = string.Empty, Value = count.ToString() });
+			return mail;
+		}
+
+		[Fact]
+		public void MailsAreListedAndReadOneByOneOrAllTogether()
+		{
+			using (GameRun run = new GameRun("lobby_mail", users =>
+			{
+				GameServer.UserState user = users.Create("lobby_mail", "char_tommy");
+				user.Data.Heart = 3;
+				user.Data.HeartRefillTime = DateTime.UtcNow.AddHours(1);
+				user.Mails.Add(GMGift("lobby_mail", "heart", 1));
+				user.Mails.Add(GMGift("lobby_mail", "money", 100));
+				user.Mails.Add(GMGift("lobby_mail", "cash", 5));
+			}))
+			{
+				run.Do("tap " + Modes + "Button_Mail", "tap " + Lobby + "Panel_Mail/Button_GM", "wait 1");
+				string list = run.Screen();
+				Assert.Contains("Label_FoldMessage: You received Gold x100.", list);
+				Assert.Contains("Label_FoldMessage: You received Crystals x5.", list);
+
+				// The heart's mail, then the rest together: each reward comes from the server and shows on the top bar.
+				run.Do("tap " + Lobby + "Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_GM(Clone)#1/Button_Get");
+				run.Until(() => run.Screen().Contains("Label_HeartCount: 4"));
+				run.Do("tap " + Lobby + "Panel_Mail/Button_RewardMailAll");
+				run.Until(() => run.Screen().Contains("Label_GoldCount: 100") && run.Screen().Contains("Label_CashCount: 5"));
+				Assert.DoesNotContain("Slot_GM", run.Screen());
+			}
+		}
+
+		[Fact]
+		public void AFriendWhoPlaysIsShownAtTheStageTheFriendIsOn()
+		{
+			// The player's friends are the buddies of the account (DummyUser01's are DummyUser02 and on).
+			using (GameRun run = new GameRun("DummyUser01", users =>
+			{
+				Shared.CUserData friend = users.Create("DummyUser02", "char_tommy").Data;
+				friend.StageList.Add(new Shared.CStageData { Stage = 1, MissionState = 2, AchieveStar = 3, Score = 9000 });
+			}))
+			{
+				run.Do("tap " + Modes + "Button_GameStage", "wait 0.5");
+				Assert.Contains("tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_2/Spot/StageFriends(Clone)/StageFriend(Clone)", run.Screen());
+				Assert.Equal(2, Singleton<FriendManager>.GetInstance().GetFriendInfo("DummyUser02").CurrentStage);
+			}
+		}
+
+		[Fact]
+		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
+		{
+			using (GameRun run = new GameRun("lobby_noheart"))
+			{
+				Shared.CUserData user = run.Server.Users.Find("lobby_noheart").Data;
+				user.Heart = 0;
+				user.HeartRefillTime = DateTime.UtcNow.AddHours(1);
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
+				run.Until(() => UILobbyManager.Instance.m_uiNewMessage.m_message.m_panelMessage.alpha >= 1.0f);
+				Assert.Contains("Label_Icon: " + LocalizeManager.Instance.GetText(16015).Replace("@", "\\n"), run.Screen());
+				Assert.Equal("Lobby", Application.loadedLevelName);
+			}
+		}
+	}
+}
