@@ -12,6 +12,7 @@ namespace Tests
 			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quickboy-tests-" + System.Guid.NewGuid().ToString("N"));
 			System.IO.Directory.CreateDirectory(path);
 			UnityEngine.Application.persistentDataPath = path;
+			UnityEngine.PlayerPrefs.SetInt("Key_IsPlayPrologue", 1);	// a phone that has played the prologue (a new user's first lobby plays it)
 			GameRun.NewProcess();	// the game's static state as the process starts, before any test changes it
 		}
 	}

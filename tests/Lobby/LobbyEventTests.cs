@@ -17,11 +17,10 @@ namespace Tests
 	{
 		const string Modes = "tap UILobbyManager/Mode_Select/DragPanel_SelectMode/";
 
-		// The lobby of a new account on a phone that has played the prologue; the presents window it opens with (the new
+		// The lobby of a new account (on a phone that has played the prologue); the presents window it opens with (the new
 		// users' daily event's mail) closed.
 		static GameRun Lobby(string account)
 		{
-			PlayerPrefs.SetInt("Key_IsPlayPrologue", 1);
 			GameRun run = new GameRun(account);
 			run.Do("tap UILobbyManager/Panel_Reward/Button_Close");
 			return run;
@@ -95,13 +94,20 @@ namespace Tests
 		[Fact]
 		public void ANewUsersLobbyPlaysThePrologueAndAsksForItsPlay()
 		{
-			PlayerPrefs.DeleteKey("Key_IsPlayPrologue");
-			using (GameRun run = new GameRun("newcomer"))
+			PlayerPrefs.DeleteKey("Key_IsPlayPrologue");	// a phone that has not played it yet
+			try
 			{
-				run.Until(() => PlayerPrefs.GetInt("Key_IsPlayPrologue") == 1 && GameState.m_NextScene == GameState.SCENE_TYPE.Play);
-				Assert.Contains("play: newcomer C2P_RequestStartGame", run.ServerLog);
-				Assert.Equal(Shared.CGameDefine.DefaultHeart - Shared.CGameDefine.GameHeartCount, NetManager.Instance.UserData.Heart);
-				Assert.Equal(1, PlayerDataBase.Instance.m_fieldStageDB.m_fieldStage.DpStageDBKey);
+				using (GameRun run = new GameRun("newcomer"))
+				{
+					run.Until(() => PlayerPrefs.GetInt("Key_IsPlayPrologue") == 1 && GameState.m_NextScene == GameState.SCENE_TYPE.Play);
+					Assert.Contains("play: newcomer C2P_RequestStartGame", run.ServerLog);
+					Assert.Equal(Shared.CGameDefine.DefaultHeart - Shared.CGameDefine.GameHeartCount, NetManager.Instance.UserData.Heart);
+					Assert.Equal(1, PlayerDataBase.Instance.m_fieldStageDB.m_fieldStage.DpStageDBKey);
+				}
+			}
+			finally
+			{
+				PlayerPrefs.SetInt("Key_IsPlayPrologue", 1);
 			}
 		}
 

@@ -94,6 +94,7 @@ namespace Tests
 			using (GameRun run = new GameRun("lobby_mail", users =>
 			{
 				GameServer.UserState user = users.Create("lobby_mail", "char_tommy");
+				user.Data.CreateDate = DateTime.UtcNow.AddDays(-7);	// past the new users' daily event (its mail)
 				user.Data.Heart = 3;
 				user.Data.HeartRefillTime = DateTime.UtcNow.AddHours(1);
 				user.Mails.Add(GMGift("lobby_mail", "heart", 1));
