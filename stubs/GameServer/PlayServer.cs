@@ -387,12 +387,13 @@ namespace GameServer
 				{
 					C2P_RequestGetRankList p = new C2P_RequestGetRankList();
 					SNetReader.ReadPacket(packet, p);
-					List<CBaseRankInfo> ranks = RankList(m_users.All);
+					// Type 1 is the past season: the stand-in has played no season before this one.
+					List<CBaseRankInfo> ranks = p.m_Type == 0 ? RankList(m_users.All) : new List<CBaseRankInfo>();
 					P2C_ResultGetRankList r = new P2C_ResultGetRankList { m_Type = p.m_Type, m_TotalWeekUserCount = ranks.Count };
 					r.m_TotalWeekRankList.AddRange(ranks.Take(CGameDefine.UpdateRankingNumber));
 					r.m_MyWeekRankList.AddRange(ranks.Where(e => e.UserID == user.Data.UserID));
 					r.m_WeekRankRewardFlag = user.Data.WeekRankRewardDate >= WeekStart();
-					r.m_RewardCash = WeekRewardCash(user);
+					r.m_RewardCash = p.m_Type == 0 ? WeekRewardCash(user) : 0;
 					Send(key, r);
 				}
 				break;
@@ -402,6 +403,8 @@ namespace GameServer
 					SNetReader.ReadPacket(packet, p);
 					List<UserState> group = session.FriendIDs.Select(id => m_users.Find(id)).Where(u => u != null).ToList();
 					group.Add(user);
+					if (p.m_Type != 0)
+						group.Clear();
 					P2C_ResultGetFriendRankList r = new P2C_ResultGetFriendRankList { m_Type = p.m_Type, m_EndFlag = true };
 					r.m_WeekFriendRankList.AddRange(RankList(group));
 					Send(key, r);
