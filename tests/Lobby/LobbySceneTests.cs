@@ -160,6 +160,74 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheSelectorBuysAndSelectsCharactersJetpacksAndBotsAndLevelsUpAJetpack()
+		{
+			using (GameRun run = new GameRun("lobby_select", users => users.Create("lobby_select", "char_tommy").Data.Money = 20000))
+			{
+				const string Lists = Lobby + "Selector/";
+				const string Select = Lobby + "Panel_StageReadySelect/";
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Selector/Button_Character");
+				foreach (string slot in new[] { Lists + "Panel_Char/DragPanel_Char/Grid_Char/Slot_Char(Clone)#2/", Lists + "Panel_Jetpack/DragPanel_Jetpack/Grid_Jetpack/Slot_Jetpack(Clone)#2/" })
+				{
+					if (slot.Contains("Jetpack"))
+						run.Do("tap " + Select + "Tab_Jetpack");
+					int money = NetManager.Instance.UserData.Money;
+					run.Do("tap " + slot + "Tween/Button_Cash", "tap " + slot + "Tween/Button_Buy");
+					run.Until(() => NetManager.Instance.UserData.Money < money);
+					run.Do("wait 0.3", "tap " + slot + "Button_OwnIcon", "tap " + slot + "Button_Use", "wait 0.5");
+				}
+				string ready = run.Screen();
+				Assert.Contains("Label_Name: Sally", ready);
+				Assert.Contains("Label_Name: Glider", ready);
+				Assert.Equal(12000, NetManager.Instance.UserData.Money);
+
+				// The jetpack's "+" opens its level up; the level up takes its gold (EquipTable) and shows the new level.
+				run.Do("tap " + Select + "JetInfo/SelectInfo/JetLevel/Button_Up", "tap " + Lobby + "Panel_LevelUp/Gear/Button_LevelUp");
+				run.Until(() => NetManager.Instance.UserData.GetEquipData("gear_glider01").Level == 2);
+				Assert.Equal(11800, NetManager.Instance.UserData.Money);
+
+				const string Bot = Lists + "Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#1/";
+				run.Do("tap " + Lobby + "Panel_LevelUp/Button_Close", "tap " + Select + "Tab_Bot", "tap " + Bot + "Lock/Tween/Button_Money", "tap " + Bot + "Lock/Tween/Button_Buy");
+				run.Do("tap " + Bot + "UnLock/Button_Select");
+				run.Until(() => NetManager.Instance.UserData.MainPetID1 == "bot_005h");
+			}
+		}
+
+		[Fact]
+		public void ATeamSkillLevelIsBoughtWithItsGoldAndItsDetailShown()
+		{
+			using (GameRun run = new GameRun("lobby_skill", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_skill", "char_tommy").Data;
+				user.Money = 1000;
+				user.Level = 5;
+				for (int stage = 1; stage <= 3; ++stage)
+					user.StageList.Add(new Shared.CStageData { Stage = stage, MissionState = 2, AchieveStar = 1 });
+			}))
+			{
+				const string Skill = Lobby + "Panel_TeamSkill/DragPanel_Skill/Grid_Skill/SkillGroup4(Clone)#1/Skill1/";
+				run.Do("tap " + Modes + "Button_UIEnchant", "tap " + Skill + "Price/Tween/Button_Price", "tap " + Skill + "Price/Tween/Button_Buy");
+				run.Until(() => SkillManager.GetInstance().GetSkill(101).CurrentLevel == 1);
+				run.Do("wait 0.3");
+				Assert.Contains("Label_GoldCount: 900", run.Screen());
+
+				run.Do("tap " + Skill + "Button_Detail", "wait 0.3");
+				Assert.Contains("panel UILobbyManager/Panel_TeamSkillDetailInfo (Lobby_TeamSkillDetailInfo)", run.Screen());
+			}
+		}
+
+		[Fact]
+		public void TheTeamSkillsStayLockedBelowTheirLevelWithTheGamesMessage()
+		{
+			using (GameRun run = new GameRun("lobby_skilllock"))
+			{
+				run.Do("tap " + Modes + "Button_UIEnchant", "wait 0.3");
+				Assert.Contains("Label_CenterPopupMessage: Reach team level 5 first.", run.Screen());
+				Assert.DoesNotContain("Lobby_TeamSkill", run.Screen());
+			}
+		}
+
+		[Fact]
 		public void StartWithoutHeartsShowsTheGamesMessageAndStaysInTheLobby()
 		{
 			using (GameRun run = new GameRun("lobby_noheart"))
