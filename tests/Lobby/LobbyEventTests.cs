@@ -112,6 +112,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheBotTutorialOpensForAUserWithTheBotWalksThroughSelectingItAndReportsItsKey()
+		{
+			using (GameRun run = new GameRun("trainee", users => users.Create("trainee", "char_tommy").Data.PetList.Add(new CPetData { PetID = "bot_005h", Level = 1 })))
+			{
+				const string Tutorial = "tap UILobbyManager/Tutorial/Helper/";
+				run.Do("tap UILobbyManager/Panel_Reward/Button_Close", Tutorial + "Button_Next", Tutorial + "Button_Next", Tutorial + "MoveObject/Sprite_SelectPlayer", Tutorial + "MoveObject/Tab_Bot",
+					Tutorial + "Button_Next", Tutorial + "MoveObject/Button_Select", Tutorial + "Button_Next", Tutorial + "Button_Next", Tutorial + "MoveObject/Button_Close");
+				run.Until(() => NetManager.Instance.UserData.TutorialKey == 2);
+				Assert.Equal("bot_005h", NetManager.Instance.UserData.MainPetID1);
+				Assert.False(UILobbyManager.Instance.m_uiLobbyTutorial.IsOpenPanel());
+			}
+		}
+
+		[Fact]
 		public void TheStartScenesCheatPanelSendsTheTypedTextToTheServer()
 		{
 			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d") };
