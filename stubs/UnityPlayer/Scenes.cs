@@ -12,9 +12,10 @@ namespace UnityPlayer
 		{
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Logo, "Logo", BuildLogo);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Start, "Start", StartScene.Build);
-			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", () => Root<UIReStartManager>("UIReStartManager"));
+			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", RestartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", LobbyScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Play, "Play", () => Root<UIPlayManager>("UIPlayManager"));
+			DialogBundle.Register();
 		}
 
 		/// <summary>A root object of the scene carrying the component, its empty serialized fields filled.</summary>

@@ -725,6 +725,17 @@ public class NetManager : MonoBehaviour
 					worldChallenge.SetList(0, p.m_TotalWeekRankList);
 					worldChallenge.UpdateSlot(0, false);
 					worldChallenge.SetReward(p.m_RewardCash, p.m_RewardTrophy);
+
+					// 순위를 받으면 월드 챌린지 창을 연다 (지난 시즌은 그 창을)
+					if (p.m_Type == 0)
+					{
+						PanelManager.GetInstance().Active(PanelManager.PanelType.Lobby_LatestWorldChallenge, true);
+						UILobbyManager.Instance.CheckOpenWeekRanking();
+					}
+					else
+					{
+						PanelManager.GetInstance().Active(PanelManager.PanelType.Lobby_PastWorldChallenge, true);
+					}
 				}
 			}
 			break;
@@ -806,6 +817,10 @@ public class NetManager : MonoBehaviour
 					quest.Value = p.m_Value;
 					quest.State = p.m_State;
 					UpdateQuest(quest);
+					if (GameState.IsLobbyScene() && UILobbyManager.Instance.m_uiQuestHelper != null)
+					{
+						UILobbyManager.Instance.m_uiQuestHelper.UpdateSlotData(p.m_QuestID);
+					}
 				}
 			}
 			break;
@@ -894,6 +909,11 @@ public class NetManager : MonoBehaviour
 				SNetReader.ReadPacket(Packet, p);
 				if (p.m_Result == (ushort)Packet_Result.Result.Success && GameState.IsLobbyScene())
 				{
+					CChallengeQuestData quest = UserData.ChallengeQuestList.Find(e => e.TypeID == p.m_TypeID);
+					if (quest != null && UILobbyManager.Instance.m_WorldChallenge_Quest_Helper != null)
+					{
+						UILobbyManager.Instance.m_WorldChallenge_Quest_Helper.SetInfo(quest);
+					}
 					UILobby_Common_Message.Instance.ShowCenterPopup_GetReward();
 				}
 			}
@@ -1265,6 +1285,17 @@ public class NetManager : MonoBehaviour
 			lobby.m_uiNewSelectorBot.m_botGrid.RefreshBotData();
 			break;
 		}
+
+		// 튜토리얼이 누른 선택이면 다음 단계로
+		UINewLobby_Tutorial tutorial = lobby.m_uiLobbyTutorial;
+		if (Type == Packet_C2P.SelectType.MainEquip && tutorial.m_jetPackTutorial != null)
+		{
+			tutorial.m_jetPackTutorial.JetpackUse();
+		}
+		else if (Type == Packet_C2P.SelectType.MainPet1 && tutorial.m_botTutorial != null && tutorial.m_botTutorial.m_bSendPacket)
+		{
+			tutorial.m_botTutorial.Step5();
+		}
 	}
 
 	private void OnResultStartGame(P2C_ResultStartGame Packet)
@@ -1347,10 +1378,15 @@ public class NetManager : MonoBehaviour
 			return;
 		}
 
+		UINewLobby_Tutorial tutorial = UILobbyManager.Instance.m_uiLobbyTutorial;
 		if (IsEquip)
 		{
 			levelUp.SetDataGear(ItemID);
 			levelUp.m_GearHelper.m_LevelUpAniHelper.Play();
+			if (tutorial.m_jetPackTutorial != null)
+			{
+				tutorial.m_jetPackTutorial.JetpackUpgrade();	// 튜토리얼이 누른 강화면 다음 단계로
+			}
 
 			UINewLobby_Ready_Selector readySelector = FindObjectOfType(typeof(UINewLobby_Ready_Selector)) as UINewLobby_Ready_Selector;
 			if (readySelector != null)
@@ -1367,6 +1403,10 @@ public class NetManager : MonoBehaviour
 		{
 			levelUp.SetDataBot(ItemID);
 			levelUp.m_BotHelper.m_LevelUpAniHelper.Play();
+			if (tutorial.m_botUpgradeTutorial != null)
+			{
+				tutorial.m_botUpgradeTutorial.Step7();	// 튜토리얼이 누른 강화면 다음 단계로
+			}
 		}
 	}
 
