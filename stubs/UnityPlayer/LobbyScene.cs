@@ -15,6 +15,7 @@ using UnityEngine;
 using static UnityPlayer.SceneParts;
 using Object = UnityEngine.Object;
 using PanelType = PanelManager.PanelType;
+using eModeType = Shared.CGameDefine.eModeType;
 
 namespace UnityPlayer
 {
@@ -331,18 +332,18 @@ namespace UnityPlayer
 			panel.clipRange = new Vector4(0.0f, 0.0f, 960.0f, 640.0f);
 			GameObject modes = manager.m_dragPanelSelectMode.gameObject;
 
-			manager.m_noticeIcon = new UIActivateNoticeIcon[(int)eModeType.Max];
-			foreach (eModeType mode in new[] { eModeType.GameStage, eModeType.GameWeekRanking, eModeType.UIEnchant, eModeType.DailyQuest, eModeType.Roulette, eModeType.Mail })
+			manager.m_noticeIcon = new UIActivateNoticeIcon[(int)(eModeType.UIMail + 1)];
+			foreach (eModeType mode in new[] { eModeType.GameStage, eModeType.GameWeekRanking, eModeType.UIEnchant, eModeType.UIDailyQuest, eModeType.UIRoulette, eModeType.UIMail })
 			{
 				GameObject button = Button(modes, "Button_" + mode, null, null);
 				button.AddComponent<SelectMode>().m_mode = mode;
 				manager.m_noticeIcon[(int)mode] = Add<UIActivateNoticeIcon>(button, "NoticeIcon");
 			}
 			// The remaining time of the daily roulette, the daily quests and the week's ranking, on their buttons.
-			GameObject roulette = manager.m_noticeIcon[(int)eModeType.Roulette].transform.parent.gameObject;
+			GameObject roulette = manager.m_noticeIcon[(int)eModeType.UIRoulette].transform.parent.gameObject;
 			manager.m_timeRoulette = Child(roulette, "TimeRoulette");
 			manager.m_labelTimeRoulette = Label(manager.m_timeRoulette, "Label_TimeRoulette", "");
-			GameObject quest = manager.m_noticeIcon[(int)eModeType.DailyQuest].transform.parent.gameObject;
+			GameObject quest = manager.m_noticeIcon[(int)eModeType.UIDailyQuest].transform.parent.gameObject;
 			manager.m_timeDailyQuest = Child(quest, "TimeDailyQuest");
 			manager.m_labelTimeDailyQuest = Label(manager.m_timeDailyQuest, "Label_TimeDailyQuest", "");
 			GameObject ranking = manager.m_noticeIcon[(int)eModeType.GameWeekRanking].transform.parent.gameObject;

@@ -34,7 +34,7 @@ namespace Tests
 				CUserData user = NetManager.Instance.UserData;
 				NetManager.Instance.C2P_RequestQuestUpdate(1, 3);	// a play's result: stage 3 cleared
 				run.Until(() => QuestManager.GetInstance().IsQuestStateReward());
-				run.Do(Modes + "Button_DailyQuest", "tap UILobbyManager/Panel_Quest/DragPanel_Quest/Grid_Quest/Slot_Quest(Clone)#1/Quest/Button_Quest");
+				run.Do(Modes + "Button_UIDailyQuest", "tap UILobbyManager/Panel_Quest/DragPanel_Quest/Grid_Quest/Slot_Quest(Clone)#1/Quest/Button_Quest");
 				run.Until(() => user.Money == 500 && user.Exp == 50);
 				Assert.Contains("Label_Count: 3/3", run.Screen());
 				Assert.Equal(1, Regex.Matches(run.Screen(), "Label: Receive").Count);
@@ -43,7 +43,7 @@ namespace Tests
 				Assert.Contains("2 Label Local IC Day: DAY 1", run.Screen());
 				Assert.Contains(NetManager.Instance.MailboxData.MailList.Values, e => e.Type == "NewDailyEvent" && e.Title == "1");
 
-				run.Do("tap UILobbyManager/Panel_NewDailyEvent/Button_Ok", Modes + "Button_Roulette", "tap UILobbyManager/Panel_Roulette/Button_Begin", "wait 6");
+				run.Do("tap UILobbyManager/Panel_NewDailyEvent/Button_Ok", Modes + "Button_UIRoulette", "tap UILobbyManager/Panel_Roulette/Button_Begin", "wait 6");
 				Assert.Equal(0, user.RouletteCount);
 				Assert.True(user.Money == 1000 || user.Heart == 8 || user.Cash == 5);
 			}

@@ -102,7 +102,7 @@ namespace Tests
 				user.Mails.Add(GMGift("lobby_mail", "cash", 5));
 			}))
 			{
-				run.Do("tap " + Modes + "Button_Mail", "tap " + Lobby + "Panel_Mail/Button_GM", "wait 1");
+				run.Do("tap " + Modes + "Button_UIMail", "tap " + Lobby + "Panel_Mail/Button_GM", "wait 1");
 				string list = run.Screen();
 				Assert.Contains("Label_FoldMessage: You received Gold x100.", list);
 				Assert.Contains("Label_FoldMessage: You received Crystals x5.", list);
