@@ -98,6 +98,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal int m_level;
+		internal bool m_additive;
 		internal float m_progress;
 		internal bool m_isDone;
 
@@ -187,7 +188,8 @@ namespace UnityEngine
 
 	/// <summary>An asset bundle read from this machine: a folder holding its assets as files named after them (text
 	/// files become TextAssets, names matched without case as Unity does), or a single file holding the bundle's main
-	/// asset as text (an empty file: a bundle of art only). Assets not shipped come back as blank placeholders.</summary>
+	/// asset as text (an empty file: a bundle of art only). The prefabs a bundle was built with are registered by the
+	/// player (Engine.RegisterBundle); assets neither shipped nor registered come back as blank placeholders.</summary>
 	public sealed class AssetBundle : Object
 	{
 		string m_folder;
@@ -225,6 +227,9 @@ namespace UnityEngine
 
 		public Object Load(string name, Type type)
 		{
+			Object registered = Engine.BundleAsset(this.name, name);
+			if (registered != null && type.IsInstanceOfType(registered))
+				return registered;
 			TextAsset text = type.IsAssignableFrom(typeof(TextAsset)) ? FindText(name) : null;
 			if (text != null)
 				return text;

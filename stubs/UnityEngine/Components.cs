@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): the built-in components. They keep the state the scripts set
 // (a camera's settings, a renderer's material, an audio source's clip and whether it plays, an animation's states);
 // nothing is drawn or heard. Colliders give bounds from their transform and size, for the trigger messages that
-// the frame loop sends; CharacterController.Move moves its transform; Physics.Raycast tests those bounds.
+// the frame loop sends; CharacterController.Move moves its transform and stops on a solid collider below it;
+// Physics.Raycast tests those bounds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -278,7 +279,7 @@ namespace UnityEngine
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, CollidedAbove = 2 }
+	public enum CollisionFlags { None = 0, CollidedAbove = 2, CollidedBelow = 4 }
 
 	public class ControllerColliderHit
 	{
@@ -287,9 +288,13 @@ namespace UnityEngine
 		public Vector3 moveDirection { get; internal set; }
 	}
 
-	/// <summary>Moves its transform by what it is given. No physics: nothing stops it and it is never grounded.</summary>
+	/// <summary>Moves its transform by what it is given and stops on the top of a solid (non-trigger) collider below
+	/// it: then it is grounded, its flags say CollidedBelow and its object gets OnControllerColliderHit. Nothing else
+	/// stops it (no walls, no ceilings, no slopes).</summary>
 	public class CharacterController : Collider
 	{
+		const float SkinWidth = 0.01f;
+
 		public Vector3 center { get; set; } = Vector3.zero;
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2.0f;
@@ -300,10 +305,49 @@ namespace UnityEngine
 
 		public CollisionFlags Move(Vector3 motion)
 		{
+			float bottomBefore = bounds.min.y;
 			transform.position += motion;
 			collisionFlags = CollisionFlags.None;
 			isGrounded = false;
+			if (motion.y > 0.0f)
+				return collisionFlags;
+
+			// The highest top of a solid collider under the controller that its feet reached.
+			Bounds body = bounds;
+			Collider ground = null;
+			float top = float.NegativeInfinity;
+			foreach (Object o in Engine.FindObjects(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (c == this || !c.enabled || c.isTrigger || Within(c.transform))
+					continue;
+				Bounds b = c.bounds;
+				if (b.max.x < body.min.x || b.min.x > body.max.x || b.max.z < body.min.z || b.min.z > body.max.z)
+					continue;
+				// its top passed by the feet in this move, or inside the lower half of the body (the body grew into it)
+				bool passed = b.max.y <= bottomBefore + SkinWidth || b.max.y <= (body.min.y + body.max.y) * 0.5f;
+				if (passed && b.max.y >= body.min.y - SkinWidth && b.max.y > top)
+				{
+					top = b.max.y;
+					ground = c;
+				}
+			}
+			if (ground == null)
+				return collisionFlags;
+			transform.position += new Vector3(0.0f, top - body.min.y, 0.0f);
+			isGrounded = true;
+			collisionFlags = CollisionFlags.CollidedBelow;
+			Engine.SendMessageTo(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = ground, moveDirection = motion.normalized });
 			return collisionFlags;
+		}
+
+		// True for the controller's own object and those under it (the body's own colliders).
+		bool Within(Transform t)
+		{
+			for (; t != null; t = t.parent)
+				if (t == transform)
+					return true;
+			return false;
 		}
 	}
 

@@ -33,6 +33,8 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<SceneInfo> s_scenes = new List<SceneInfo>();
+		static readonly Dictionary<string, Func<string, Object>> s_bundles = new Dictionary<string, Func<string, Object>>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, Object> s_bundleBuilt = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, List<MethodInfo>> s_methods = new Dictionary<string, List<MethodInfo>>();
 		static readonly List<AsyncOperation> s_loads = new List<AsyncOperation>();
 		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
@@ -54,6 +56,36 @@ namespace UnityEngine
 			s_scenes.Add(new SceneInfo { index = index, name = name, build = build });
 		}
 
+		/// <summary>Registers what a bundle holds (as the bundle was built): the asset of a name, made as an asset the
+		/// first time it is loaded, or null when the bundle holds none of that name.</summary>
+		public static void RegisterBundle(string bundle, Func<string, Object> contents)
+		{
+			s_bundles[bundle] = contents;
+		}
+
+		/// <summary>The bundle's registered asset of that name, or null.</summary>
+		internal static Object BundleAsset(string bundle, string asset)
+		{
+			string key = bundle + "/" + asset;
+			if (s_bundleBuilt.TryGetValue(key, out Object built) && built)
+				return built;
+			if (bundle == null || !s_bundles.TryGetValue(bundle, out Func<string, Object> contents))
+				return null;
+			bool wasCreating = CreatingAssets;
+			CreatingAssets = true;
+			try
+			{
+				built = contents(asset);
+			}
+			finally
+			{
+				CreatingAssets = wasCreating;
+			}
+			if (built != null)
+				s_bundleBuilt[key] = built;
+			return built;
+		}
+
 		internal static int SceneIndex(string name)
 		{
 			SceneInfo info = s_scenes.Find(s => s.name == name);
@@ -73,6 +105,8 @@ namespace UnityEngine
 			s_loads.Clear();
 			s_touching.Clear();
 			s_scenes.Clear();
+			s_bundles.Clear();
+			s_bundleBuilt.Clear();
 			s_pendingLevel = -1;
 			Time.Reset();
 			Application.loadedLevelName = "";
@@ -97,6 +131,19 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (!mb.m_destroyed && mb.gameObject.activeInHierarchy)
 					SendMessageTo(mb.gameObject, "OnLevelWasLoaded", info.index, mb);
+		}
+
+		/// <summary>Adds a registered scene to the loaded one now (LoadLevelAdditive): nothing is destroyed.</summary>
+		static void AddScene(int index)
+		{
+			SceneInfo info = s_scenes.Find(s => s.index == index);
+			if (info == null)
+			{
+				Debug.LogError("Level '" + index + "' couldn't be loaded because it has not been registered by the player.");
+				return;
+			}
+			RunDeferred(info.build);
+			SceneLoaded?.Invoke(info.index, info.name);
 		}
 
 		/// <summary>Runs the action with Awake and OnEnable held back for the objects it makes, then calls them, as a scene load does.</summary>
@@ -634,7 +681,10 @@ namespace UnityEngine
 				if (op.m_progress >= 0.9f && op.allowSceneActivation)
 				{
 					s_loads.Remove(op);
-					LoadScene(op.m_level);
+					if (op.m_additive)
+						AddScene(op.m_level);
+					else
+						LoadScene(op.m_level);
 					op.m_progress = 1.0f;
 					op.m_isDone = true;
 				}

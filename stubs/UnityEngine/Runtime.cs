@@ -106,7 +106,13 @@ namespace UnityEngine
 		}
 
 		public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Engine.SceneIndex(name)); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return LoadLevelAsync(name); }
+		/// <summary>Adds the scene to the loaded one: what is loaded stays, and the loaded level's name too.</summary>
+		public static AsyncOperation LoadLevelAdditiveAsync(string name)
+		{
+			AsyncOperation op = new AsyncOperation { m_level = Engine.SceneIndex(name), m_additive = true };
+			Engine.AddLoad(op);
+			return op;
+		}
 
 		public static void OpenURL(string url)
 		{

@@ -37,10 +37,12 @@ namespace UnityPlayer
 			return 0;
 		}
 
-		/// <summary>Registers the scenes and loads the Logo scene, as the player does when the game starts.</summary>
+		/// <summary>Registers the scenes and loads the Logo scene, as the player does when the game starts. The player is
+		/// the phone: the game runs as on Android, taking touches (its touch pads), not a keyboard.</summary>
 		public static void Start()
 		{
 			Engine.Reset();
+			Application.platform = RuntimePlatform.Android;
 			Scenes.Register();
 			Engine.LoadScene((int)GameState.SCENE_TYPE.Logo);
 		}

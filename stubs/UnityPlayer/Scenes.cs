@@ -14,7 +14,7 @@ namespace UnityPlayer
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Start, "Start", StartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", () => Root<UIReStartManager>("UIReStartManager"));
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", BuildLobby);
-			Engine.RegisterScene((int)GameState.SCENE_TYPE.Play, "Play", () => Root<UIPlayManager>("UIPlayManager"));
+			PlayScene.Register();
 		}
 
 		/// <summary>A root object of the scene carrying the component, its empty serialized fields filled.</summary>

@@ -81,10 +81,11 @@ namespace UnityPlayer
 			return manager;
 		}
 
-		// GameConfig reads the gate server's ip and port (and the last account) from this file when it loads.
+		// GameConfig reads the gate server's ip and port (and the last account) from this file when it loads: on the
+		// phone from the game's persistent data.
 		static void WriteLoginConfig()
 		{
-			string path = Path.Combine(Application.dataPath, "..", "Cache", "LoginConfig.txt");
+			string path = Application.platform == RuntimePlatform.Android ? Path.Combine(Application.persistentDataPath, "LoginConfig.txt") : Path.Combine(Application.dataPath, "..", "Cache", "LoginConfig.txt");
 			string account = "Your Name";
 			if (File.Exists(path))
 			{
