@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: the phone's screen and touch. Commands typed on the player's standard input (or
-// piped in from a file), one a line, run in game time between frames:
+// piped in from a file), one a line, run in game time between frames (the player's clock: it runs on while the game
+// is paused or slowed by Time.timeScale):
 //   tap PATH            a tap (UICamera.Click) on the active object at the hierarchy path PATH, once it is active
 //                       (waits up to 30 s of game time, else says it never was); on a touch pad, a short touch
 //   hold PATH SECONDS   a finger kept on the touch pad at PATH for SECONDS of game time; the next commands go on
@@ -37,7 +38,7 @@ namespace UnityPlayer
 		{
 			for (int i = m_fingers.Count - 1; i >= 0; --i)
 			{
-				if (m_fingers[i].Key == null || Time.time >= m_fingers[i].Value)
+				if (m_fingers[i].Key == null || Time.unscaledTime >= m_fingers[i].Value)
 				{
 					if (m_fingers[i].Key != null)
 						m_fingers[i].Key.Touch(false);
@@ -50,9 +51,9 @@ namespace UnityPlayer
 				{
 					if (!m_lines.TryDequeue(out m_current))
 						return;
-					m_since = Time.time;
+					m_since = Time.unscaledTime;
 				}
-				if (!Run(m_current.Trim(), Time.time - m_since))
+				if (!Run(m_current.Trim(), Time.unscaledTime - m_since))
 					return;
 				m_current = null;
 			}
@@ -96,7 +97,7 @@ namespace UnityPlayer
 					if (pad != null)
 					{
 						pad.Touch(true);
-						m_fingers.Add(new KeyValuePair<Joystick, float>(pad, Time.time + seconds));
+						m_fingers.Add(new KeyValuePair<Joystick, float>(pad, Time.unscaledTime + seconds));
 					}
 					else if (verb == "tap")
 						UICamera.Click(go);

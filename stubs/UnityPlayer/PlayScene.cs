@@ -566,11 +566,13 @@ namespace UnityPlayer
 
 		static void BuildResult(UIPlayManager manager, GameObject root)
 		{
-			GameObject panel = Panel(root, "Panel_Result", PanelManager.PanelType.Play_Result, false);
-			GameObject resultRoot = Child(panel, "Result");
+			// The result control hides itself and its modes when the scene wakes; Show brings back the game mode's one
+			// and opens the panel (Play_Result) that they lie on.
+			GameObject resultRoot = Child(root, "Result");
 			UIPlay_Result_Control result = resultRoot.AddComponent<UIPlay_Result_Control>();
-			result.m_modeStage = BuildResultStage(resultRoot);
-			result.m_modeWeekRank = BuildResultWeekRank(resultRoot);
+			GameObject panel = Panel(resultRoot, "Panel_Result", PanelManager.PanelType.Play_Result, false);
+			result.m_modeStage = BuildResultStage(panel);
+			result.m_modeWeekRank = BuildResultWeekRank(panel);
 			manager.m_ResultControl = result;
 		}
 
