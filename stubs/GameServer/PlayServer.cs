@@ -977,6 +977,7 @@ namespace GameServer
 				stage.PlayCount++;
 				if (clear)
 				{
+					PayClearRewards(key, user, stage, p.m_AchieveStar);
 					stage.MissionState = (byte)CGameDefine.MissionState.Mission_Clear;
 					stage.AchieveStar = Math.Max(stage.AchieveStar, p.m_AchieveStar);
 					stage.AchieveDate = DateTime.UtcNow;
@@ -1001,6 +1002,28 @@ namespace GameServer
 			r.m_AddLevel = addLevel;
 			r.m_AddMoney = money;
 			Send(key, r);
+		}
+
+		// What a clear pays from the tables, before the stage's record takes it: the stage's crystals (StageMapTable's
+		// rewardCrystal, as cash) the first time it is cleared with three stars, and the stage reward (StageRewardTable)
+		// the first time it is cleared: its item (a cash product pays its cash, an item of ItemTable goes to its kind).
+		void PayClearRewards(long key, UserState user, CStageData stage, byte stars)
+		{
+			string id = stage.Stage.ToString(CultureInfo.InvariantCulture);
+			int crystals = PriceTable.Int(m_prices.Find("StageMapTable", "orderTID", id, "StageMap"), "rewardCrystal");
+			if (stars >= 3 && stage.AchieveStar < 3 && crystals > 0)
+				AddAsset(key, user, "cash", null, crystals);
+			Dictionary<string, string> reward = m_prices.Find("StageRewardTable", "stage", id, "stageReward");
+			if (reward == null || stage.MissionState == (byte)CGameDefine.MissionState.Mission_Clear)
+				return;
+			string item = reward["rewardItem"];
+			int count = PriceTable.Int(reward, "rewardCount");
+			Dictionary<string, string> cash = m_prices.Find("CashTable", "tid", item, "Cash");
+			Dictionary<string, string> row = m_prices.Find("ItemTable", "tid", item);
+			if (cash != null)
+				AddAsset(key, user, "cash", null, PriceTable.Int(cash, "cash") * count);
+			else if (row != null)
+				AddAsset(key, user, row.ContainsKey("partsItem") ? "parts" : "item", item, count);
 		}
 
 		// Parts gathered in a play go to the first parts item of their kind (ItemTable's partsItem).

@@ -96,9 +96,17 @@ namespace UnityPlayer
 			foreach (string pool in new[] { "FX", "Trigger", "Zombie", "Npc", "Item", "Combine", "Object" })
 				Child(root, pool).AddComponent<PathologicalGames.SpawnPool>();
 			PathologicalGames.SpawnPool fx = root.transform.Find("FX").GetComponent<PathologicalGames.SpawnPool>();
-			foreach (string effect in new[] { Bundles.GearJetFx, Bundles.GearChargeFx })
+			foreach (string effect in new[] { Bundles.GearJetFx, Bundles.GearChargeFx, GearMagnetFx })
 				fx.prefabs[effect] = Asset(() => new GameObject(effect).AddComponent<PackedSprite>().transform);
+
+			// The play's data hub, whose gear part names the magnet effect a running gear spawns from the FX pool.
+			DB_PlayScene db = new GameObject("DB_PlayScene").AddComponent<DB_PlayScene>();
+			db.m_GearCommonDB.m_prefabMagnetFX = fx.prefabs[GearMagnetFx].gameObject;
+			db.m_GearCommonDB.m_gearIconNameList = new[] { "UI_gear_default", "UI_gear_rocket", "UI_gear_glider", "UI_gear_propeller", "UI_gear_booster2" };
+			SceneFiller.Fill(db.gameObject);
 		}
+
+		const string GearMagnetFx = "Fx_GearMagnet";
 
 		// SetupPlay: the character's spawn point (the stage's one replaces it) and the touch pads, which lie on the
 		// left and right control panels of the play screen. Its PlayMakerFSM holds the global variables.
@@ -759,7 +767,8 @@ namespace UnityPlayer
 			return grid.AddComponent<UIPlay_Result_Rank_Grid>();
 		}
 
-		// Week-rank result: its Step01 shows the score, the rewards, exp, gold and parts, and the Home button.
+		// Week-rank result: its Step01 (awake with the mode, it hides its parts until Show) shows the score, the
+		// rewards, exp, gold and parts, and the Home button.
 		static UIPlay_Result_ModeWeekRank_Control BuildResultWeekRank(GameObject parent)
 		{
 			GameObject mode = Child(parent, "ModeWeekRank");
@@ -790,7 +799,9 @@ namespace UnityPlayer
 			step.m_labelPartsCount = new[] { Label(step.m_goIn_Parts, "Label_LowParts", ""), Label(step.m_goIn_Parts, "Label_HighParts", ""), Label(step.m_goIn_Parts, "Label_BestParts", "") };
 			step.m_PartsEvent = Child(step.m_goIn_Parts, "PartsEvent");
 			Button(step.m_goScore, "Button_Home", stepObject, "ButtonMessage_Home");
-			stepObject.SetActive(false);
+			GameObject newRecord = Panel(stepObject, "Panel_NewRecord", PanelManager.PanelType.Play_Result_NewRecord, false);
+			step.m_NewRecord = newRecord.AddComponent<UIPlay_Result_Rank_RankScore>();
+			step.m_NewRecord.m_SlotPanel = newRecord.GetComponent<UIPanel>();
 			week.m_goStep01 = stepObject;
 			return week;
 		}
@@ -881,7 +892,7 @@ namespace UnityPlayer
 			return Asset(() =>
 			{
 				GameObject go = new GameObject("FullChargeFx");
-				go.AddComponent<UIPlay_Gear_FullChargeFx>();
+				go.AddComponent<UIPlay_Gear_FullChargeFx>().m_panel = go.AddComponent<UIPanel>();
 				SceneFiller.Fill(go);
 				return go;
 			});
