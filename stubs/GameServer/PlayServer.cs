@@ -144,6 +144,7 @@ namespace GameServer
 			case Packet_C2P.Protocol.C2P_RequestUserData:
 				user.Data.LoginDate = DateTime.UtcNow;
 				user.Data.SumLogin++;
+				RefillRankFreeCount(user.Data);
 				Send(key, new P2C_ResultUserData { m_UserData = user.Data });
 				break;
 			case Packet_C2P.Protocol.C2P_RequestGetMailList:
@@ -859,6 +860,8 @@ namespace GameServer
 			P2C_ResultStartGame r = new P2C_ResultStartGame { m_Result = (ushort)Packet_Result.Result.Success };
 
 			bool rank = p.m_GameModeType == (byte)CGameDefine.GameMode.eWeekRanking;
+			if (rank)
+				RefillRankFreeCount(data);
 			if (!rank)
 			{
 				// A stage opens when the one before it is cleared.
@@ -896,6 +899,15 @@ namespace GameServer
 			}
 			r.m_MyHeart = data.Heart;
 			Send(key, r);
+		}
+
+		// The rank mode's free plays: CGameDefine.MaxRankFreeCount a day, given back on the first login or rank start of a day.
+		static void RefillRankFreeCount(CUserData data)
+		{
+			if (data.RankFreeCountDate.Date >= DateTime.UtcNow.Date)
+				return;
+			data.RankFreeCount = CGameDefine.MaxRankFreeCount;
+			data.RankFreeCountDate = DateTime.UtcNow;
 		}
 
 		void EndGame(long key, Session session, UserState user, C2P_RequestEndGame p)

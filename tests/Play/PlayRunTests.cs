@@ -1,0 +1,217 @@
+using Shared;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Runs of a stage as the player plays them: from the Lobby's start through the Play scene (the touch pads,
+	/// the pause menu, the results) back to the Lobby, against the game server stand-in.</summary>
+	[Collection("Engine")]
+	public class PlayRunTests
+	{
+		const string Jump = "UIPlayManager/Panel_ControlLeft/TouchPad_Jump";
+		const string Slide = "UIPlayManager/Panel_ControlRight/TouchPad_Slide";
+		const string Pause = "UIPlayManager/PauseMenu/Panel_PauseMenu/";
+		const string Result = "UIPlayManager/Result/Panel_Result/";
+
+		static PlayerDataBase Data { get { return PlayerDataBase.Instance; } }
+		static Player_Controller Player { get { return Data.m_fieldCharDB.m_fieldChar.m_components.m_myController; } }
+
+		// The Lobby's start of a stage, as it leaves the game for the Play scene: the game mode, the stage and its
+		// missions, the server's start of the game, the selected character, gear and bots; then the Play scene.
+		static void StartFromLobby(GameRun run, CGameDefine.GameMode mode, int stage)
+		{
+			NetManager net = NetManager.Instance;
+			GameState.m_currentGameMode = mode;
+			Data.m_fieldStageDB.SetFieldStageInfo(stage);
+			StageMapData map = Data.m_fieldStageDB.m_fieldStage.m_currStageMapData;
+			if (map.m_missionList != null)
+				Data.m_fieldMissionDB.SetupMissions(map.m_missionList);
+			int hearts = net.UserData.Heart, free = net.UserData.RankFreeCount;
+			net.C2P_RequestStartGame(false, stage);
+			run.Until(() => net.UserData.Heart != hearts || net.UserData.RankFreeCount != free);
+			GameDataBase.Instance.Reset_StartPlay();
+			Data.Reset_StartPlay();
+			AssetTable.Instance.m_ItemTable.Reset_StartPlay();
+			CUserData user = net.UserData;
+			Data.m_fieldCharDB.SetFieldChar(user, user.MainCharID);
+			Data.m_fieldGearDB.SetFieldGear(user, user.MainEquipID);
+			Data.m_fieldBotDB.SetFieldBot(user, user.MainPetID1, user.MainPetID2);
+			GameState.Instance.LoadLevelAsync(GameState.SCENE_TYPE.Play, 0f, true);
+			run.Until(() => Application.loadedLevelName == "Play");
+		}
+
+		// The start panel's button of the game mode, then the run.
+		static void TapStart(GameRun run, string starter)
+		{
+			run.Do("tap UIPlayManager/Panel_Start/" + starter + "/Button_Start");
+			run.Until(() => Player != null && Player.isAutoRun && Player.canControl);
+		}
+
+		[Fact]
+		public void StoryRunGoesFromTheStartThroughTheTimeOverAndBothResultStepsBackToTheLobby()
+		{
+			using (GameRun run = new GameRun("story"))
+			{
+				NetManager net = NetManager.Instance;
+				int hearts = net.UserData.Heart;
+				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				Assert.Contains("Label_StageName: STAGE Downtown 1", run.Screen());
+				TapStart(run, "StageMode");
+
+				Transform body = Data.m_fieldCharDB.m_fieldChar.m_dpInstTransform;
+				run.Do("wait 1");
+				Assert.True(body.position.x > 5.0f, "runs: " + body.position);
+				Assert.InRange(body.position.y, -0.01f, 0.01f);
+				run.Do("tap " + Jump, "wait 0.3");
+				Assert.True(Player.IsJumping() && body.position.y > 1.0f);
+				run.Do("wait 1", "hold " + Slide + " 1", "wait 0.5");
+				Assert.Equal(Asset_Common.SlidingState.eLoop, DB_PlayScene.Instance.m_SlidingCommonDB.slidingAniState);
+
+				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "wait 1");
+				float x = body.position.x;
+				Assert.Contains("Label_Stage: Stage Downtown 1", run.Screen());
+				run.Do("wait 1");
+				Assert.Equal(x, body.position.x);
+				run.Do("tap " + Pause + "ModeStage/Button_Resume", "wait 1");
+				Assert.True(body.position.x > x);
+				Assert.Contains("Label_TimeTotal: 02:00", run.Screen());
+
+				run.Until(() => run.Screen().Contains("Label_Result: Time Over"));
+				run.Do("tap " + Result + "ModeStage/Step01/Button_Next", "wait 2");
+				string step02 = run.Screen();
+				Assert.Contains("Label_Fail: Fail", step02);
+				Assert.Contains("Label_Exp: ", step02);
+				run.Do("tap " + Result + "ModeStage/Step02/Home2/Button_Home");
+				run.Until(() => Application.loadedLevelName == "Lobby");
+
+				Assert.Equal(hearts - CGameDefine.GameHeartCount, net.UserData.Heart);
+				Assert.True(net.UserData.Exp > 0);
+				Assert.Equal((byte)CGameDefine.MissionState.Mission_Fail, net.UserData.GetStageData(1).MissionState);
+			}
+		}
+
+		[Fact]
+		public void RankRunEndsFromThePauseMenusQuitOnAFreePlayAndRecordsTheWeekScore()
+		{
+			using (GameRun run = new GameRun("ranker"))
+			{
+				NetManager net = NetManager.Instance;
+				int hearts = net.UserData.Heart;
+				StartFromLobby(run, CGameDefine.GameMode.eWeekRanking, CGameDefine.WeekRankStage);
+				Assert.Equal(CGameDefine.MaxRankFreeCount - 1, net.UserData.RankFreeCount);
+				TapStart(run, "WeekRankMode");
+				run.Do("wait 3");
+				Assert.DoesNotContain("Label_TimeCount", run.Screen());
+				Assert.Contains("Label_Distance: ", run.Screen());
+
+				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap " + Pause + "ModeRank/Button_Quit", "wait 2");
+				Assert.Equal(CGameDefine.MissionFailCause.eOut, Data.m_fieldMissionDB.CauseMissionFail);
+				Assert.Contains("Label_Exp: ", run.Screen());
+				run.Do("tap " + Result + "ModeWeekRank/Step01/Score/Button_Home");
+				run.Until(() => Application.loadedLevelName == "Lobby");
+
+				Assert.Equal(hearts, net.UserData.Heart);
+				Assert.Contains(run.ServerLog, line => line == "play: ranker C2P_RequestEndGame");
+			}
+		}
+
+		[Fact]
+		public void JumpsFromTheGroundAndOnceMoreInTheAirOnly()
+		{
+			using (GameRun run = new GameRun("jumper"))
+			{
+				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				TapStart(run, "StageMode");
+				Player_ControllerJumping jump = Player.jump;
+
+				run.Do("tap " + Jump, "wait 0.2");
+				Assert.Equal(CommonEnum.JUMP_TYPE.eNormalJump, jump.jumpType);
+				run.Do("tap " + Jump, "wait 0.2");
+				Assert.Equal(CommonEnum.JUMP_TYPE.eDivingJump, jump.jumpType);
+				float second = jump.lastTime;
+				run.Do("tap " + Jump, "wait 0.2");
+				Assert.Equal(second, jump.lastTime);
+
+				run.Until(() => !Player.IsJumping());
+				Assert.InRange(Data.m_fieldCharDB.m_fieldChar.m_dpInstTransform.position.y, -0.01f, 0.01f);
+				run.Do("wait 0.5", "tap " + Jump, "wait 0.2");
+				Assert.Equal(CommonEnum.JUMP_TYPE.eNormalJump, jump.jumpType);
+			}
+		}
+
+		[Fact]
+		public void GearFliesOnAChargedPackForItsTimeAndNotWithoutOne()
+		{
+			using (GameRun run = new GameRun("flyer"))
+			{
+				NetManager net = NetManager.Instance;
+				net.C2P_RequestBuy((int)Packet_C2P.BuyType.Equip, "gear_rocket00");
+				net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainEquip, "gear_rocket00");
+				run.Until(() => net.UserData.MainEquipID == "gear_rocket00");
+				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				TapStart(run, "StageMode");
+				Player_GearControl gear = Data.m_fieldCharDB.m_fieldChar.m_components.m_myGearControl;
+				Gear_EnergyTank_Gauge tank = UIPlayManager.Instance.m_uiGearEnergy.m_gearEnergyTankControl.m_energyTankGauge;
+
+				run.Do("hold " + Jump + " 1", "hold " + Slide + " 1", "wait 0.5");
+				Assert.False(gear.IsGearHoldTime);
+				run.Do("wait 2");
+
+				// A battery's charge (the item's action): every pack full.
+				UIPlayManager.Instance.IncreaseAllChargePack();
+				Assert.Contains("Label_TankPercent: 100%", run.Screen());
+				run.Do("hold " + Jump + " 2", "hold " + Slide + " 2", "wait 0.5");
+				Assert.True(gear.IsGearActiveState && Player.IsJumping());
+				Assert.Equal(tank.m_chargePackCapacity - 1, tank.m_chargePackCount);
+				run.Do("wait 2");
+				Assert.True(gear.IsGearHoldTime && !gear.IsGearActiveState);
+				run.Do("wait " + (gear.m_dpGearTime + 1.0f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+				Assert.False(gear.IsGearHoldTime);
+			}
+		}
+
+		[Fact]
+		public void StoryStartCostsAHeartAndRankStartsTakeTheDaysFreePlaysBeforeHearts()
+		{
+			using (GameRun run = new GameRun("payer"))
+			{
+				NetManager net = NetManager.Instance;
+				int hearts = net.UserData.Heart;
+				GameState.m_currentGameMode = CGameDefine.GameMode.eStage;
+				net.C2P_RequestStartGame(false, 1);
+				run.Until(() => net.UserData.Heart == hearts - CGameDefine.GameHeartCount);
+
+				GameState.m_currentGameMode = CGameDefine.GameMode.eWeekRanking;
+				for (int free = CGameDefine.MaxRankFreeCount - 1; free >= 0; --free)
+				{
+					net.C2P_RequestStartGame(false, CGameDefine.WeekRankStage);
+					run.Until(() => net.UserData.RankFreeCount == free);
+				}
+				hearts = net.UserData.Heart;
+				net.C2P_RequestStartGame(false, CGameDefine.WeekRankStage);
+				run.Until(() => net.UserData.Heart == hearts - CGameDefine.RankGameHeartCount);
+			}
+		}
+
+		[Fact]
+		public void TimeAttackEndsTheRunAtTheStagesMissionTimeAsAClearWhenTheMissionsAreDone()
+		{
+			using (GameRun run = new GameRun("timer"))
+			{
+				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				TapStart(run, "StageMode");
+				float end = Time.time + Data.m_fieldStageDB.m_fieldStage.m_currStageMapData.m_missionTime;
+				foreach (FieldMission mission in Data.m_fieldMissionDB.MissionList)
+					Data.m_fieldMissionDB.CheckMission(mission.m_mission.m_type, mission.m_mission.m_count, true);
+
+				run.Until(() => Time.time > end - 1.0f);
+				Assert.False(UIPlayManager.Instance.m_ResultControl.gameObject.activeSelf);
+				run.Until(() => UIPlayManager.Instance.m_ResultControl.gameObject.activeSelf);
+				Assert.True(Time.time >= end - 0.5f);
+				Assert.Equal(0.1f, Time.timeScale);
+				Assert.Contains("Label_Result: Mission Clear", run.Screen());
+			}
+		}
+	}
+}
