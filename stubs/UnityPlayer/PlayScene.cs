@@ -504,11 +504,13 @@ namespace UnityPlayer
 			return screen;
 		}
 
-		// The operator: a talk balloon pointing at what it explains, closed by its Next button.
+		// The operator: a talk balloon pointing at what it explains, closed by its Next button. The control wakes with
+		// the scene (it listens to Next from then on); its panel (Play_Operator) opens when it shows.
 		static void BuildOperator(UIPlayManager manager, GameObject root)
 		{
-			GameObject panel = Panel(root, "Panel_Operator", PanelManager.PanelType.Play_Operator, false);
-			UIPlay_Operator_Control control = panel.AddComponent<UIPlay_Operator_Control>();
+			GameObject operatorObject = Child(root, "Operator");
+			UIPlay_Operator_Control control = operatorObject.AddComponent<UIPlay_Operator_Control>();
+			GameObject panel = Panel(operatorObject, "Panel_Operator", PanelManager.PanelType.Play_Operator, false);
 			control.m_indicator = Child(panel, "Indicator").transform;
 			control.m_labelComment = Label(panel, "Label_Comment", "");
 			control.m_buttonNext = Button(panel, "Button_Next", null, null);
