@@ -762,11 +762,39 @@ namespace UnityPlayer
 			return root;
 		}
 
-		// The stage's ranking on the result: the friends' slots and the user's.
+		// The stage's ranking on the result: a slot per ranker (the user, friends or, for a guest, the characters at
+		// the star scores) in a grid under a draggable panel, and the slot that invites friends.
 		static UIPlay_Result_Rank_Grid RankGrid(GameObject parent)
 		{
-			GameObject grid = Child(parent, "RankGrid");
-			return grid.AddComponent<UIPlay_Result_Rank_Grid>();
+			GameObject drag = Child(parent, "DragPanel_Rank");
+			drag.AddComponent<UIPanel>();
+			GameObject gridObject = Child(drag, "Grid_Rank");
+			UIPlay_Result_Rank_Grid grid = gridObject.AddComponent<UIPlay_Result_Rank_Grid>();
+			grid.m_uiDragPanel = drag.AddComponent<UIDraggablePanel>();
+			grid.m_uiGrid = gridObject.AddComponent<UIGrid>();
+			grid.m_prefabRankSlot = Asset(() =>
+			{
+				GameObject slot = new GameObject("RankSlot");
+				UIPlay_Result_Rank_Slot helper = slot.AddComponent<UIPlay_Result_Rank_Slot>();
+				helper.m_labelRank = Label(slot, "Label_Rank", "");
+				helper.m_labelScore = Label(slot, "Label_Score", "");
+				helper.m_labelUserName = Label(slot, "Label_UserName", "");
+				helper.m_texUserPhoto = Child(slot, "Texture_UserPhoto").AddComponent<UITexture>();
+				helper.m_SNSTexture = helper.m_texUserPhoto.gameObject.AddComponent<SNSTexture>();
+				helper.m_sprCharPhoto = Child(slot, "Sprite_CharPhoto").AddComponent<UISprite>();
+				helper.m_sprBackground = Child(slot, "Sprite_Background").AddComponent<UISprite>();
+				helper.m_goMedalMarkArray = new[] { Child(slot, "Medal_Gold"), Child(slot, "Medal_Silver"), Child(slot, "Medal_Bronze") };
+				SceneFiller.Fill(slot);
+				return slot;
+			});
+			grid.m_prefabRankSlot_Invitation = Asset(() =>
+			{
+				GameObject slot = new GameObject("RankSlot_Invitation");
+				slot.AddComponent<UIPanel>();
+				Label(slot, "Label_Invite", "");
+				return slot;
+			});
+			return grid;
 		}
 
 		// Week-rank result: its Step01 (awake with the mode, it hides its parts until Show) shows the score, the
