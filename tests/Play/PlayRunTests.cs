@@ -17,18 +17,24 @@ namespace Tests
 		static PlayerDataBase Data { get { return PlayerDataBase.Instance; } }
 		static Player_Controller Player { get { return Data.m_fieldCharDB.m_fieldChar.m_components.m_myController; } }
 
-		// The Lobby's start of a stage, as it leaves the game for the Play scene: the game mode, the stage and its
-		// missions, the server's start of the game, the selected character, gear and bots; then the Play scene.
-		static void StartFromLobby(GameRun run, CGameDefine.GameMode mode, int stage)
+		// Stage 1 from the Lobby: the stage mode, the stage's spot, Ready and Start, then the Play scene.
+		static void StartStage1(GameRun run)
+		{
+			const string Lobby = "UILobbyManager/";
+			run.Do("tap " + Lobby + "Mode_Select/DragPanel_SelectMode/Button_GameStage", "tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Step_Spot/Button_Spot",
+				"tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
+			run.Until(() => Application.loadedLevelName == "Play" && UIPlayManager.Instance.StartControl != null);
+		}
+
+		// The rank stage, as the Lobby leaves the game for the Play scene: the game mode, the rank stage, the server's
+		// start of the game, the selected character, gear and bots; then the Play scene.
+		static void StartRankStage(GameRun run)
 		{
 			NetManager net = NetManager.Instance;
-			GameState.m_currentGameMode = mode;
-			Data.m_fieldStageDB.SetFieldStageInfo(stage);
-			StageMapData map = Data.m_fieldStageDB.m_fieldStage.m_currStageMapData;
-			if (map.m_missionList != null)
-				Data.m_fieldMissionDB.SetupMissions(map.m_missionList);
+			GameState.m_currentGameMode = CGameDefine.GameMode.eWeekRanking;
+			Data.m_fieldStageDB.SetFieldStageInfo(CGameDefine.WeekRankStage);
 			int hearts = net.UserData.Heart, free = net.UserData.RankFreeCount;
-			net.C2P_RequestStartGame(false, stage);
+			net.C2P_RequestStartGame(false, CGameDefine.WeekRankStage);
 			run.Until(() => net.UserData.Heart != hearts || net.UserData.RankFreeCount != free);
 			GameDataBase.Instance.Reset_StartPlay();
 			Data.Reset_StartPlay();
@@ -55,7 +61,7 @@ namespace Tests
 			{
 				NetManager net = NetManager.Instance;
 				int hearts = net.UserData.Heart;
-				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				StartStage1(run);
 				Assert.Contains("Label_StageName: STAGE Downtown 1", run.Screen());
 				TapStart(run, "StageMode");
 
@@ -82,12 +88,24 @@ namespace Tests
 				string step02 = run.Screen();
 				Assert.Contains("Label_Fail: Fail", step02);
 				Assert.Contains("Label_Exp: ", step02);
-				run.Do("tap " + Result + "ModeStage/Step02/Home2/Button_Home");
+				run.Do("tap " + Result + "ModeStage/Step02/Again2/Button_Again");
 				run.Until(() => Application.loadedLevelName == "Lobby");
-
 				Assert.Equal(hearts - CGameDefine.GameHeartCount, net.UserData.Heart);
-				Assert.True(net.UserData.Exp > 0);
 				Assert.Equal((byte)CGameDefine.MissionState.Mission_Fail, net.UserData.GetStageData(1).MissionState);
+				int exp = net.UserData.Exp;
+				Assert.True(exp > 0);
+
+				// Again: the same stage, a heart more; a tutorial stage played before starts with the operator.
+				StartStage1(run);
+				Assert.Equal(hearts - 2 * CGameDefine.GameHeartCount, net.UserData.Heart);
+				run.Do("tap UIPlayManager/Panel_Start/StageMode/Button_Start", "tap UIPlayManager/Operator/Panel_Operator/Button_Next");
+				run.Until(() => Player.isAutoRun);
+				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap " + Pause + "ModeStage/Button_Quit", "tap " + Result + "ModeStage/Step01/Button_Next",
+					"tap " + Result + "ModeStage/Step02/Home2/Button_Home");
+				run.Until(() => Application.loadedLevelName == "Lobby");
+				run.Do("wait 1");
+				Assert.Contains("Label_HeartCount: " + (hearts - 2 * CGameDefine.GameHeartCount), run.Screen());
+				Assert.True(net.UserData.Level > 1 || net.UserData.Exp > exp);
 			}
 		}
 
@@ -98,7 +116,7 @@ namespace Tests
 			{
 				NetManager net = NetManager.Instance;
 				int hearts = net.UserData.Heart;
-				StartFromLobby(run, CGameDefine.GameMode.eWeekRanking, CGameDefine.WeekRankStage);
+				StartRankStage(run);
 				Assert.Equal(CGameDefine.MaxRankFreeCount - 1, net.UserData.RankFreeCount);
 				TapStart(run, "WeekRankMode");
 				run.Do("wait 3");
@@ -121,7 +139,7 @@ namespace Tests
 		{
 			using (GameRun run = new GameRun("jumper"))
 			{
-				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				StartStage1(run);
 				TapStart(run, "StageMode");
 				Player_ControllerJumping jump = Player.jump;
 
@@ -149,7 +167,7 @@ namespace Tests
 				net.C2P_RequestBuy((int)Packet_C2P.BuyType.Equip, "gear_rocket00");
 				net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainEquip, "gear_rocket00");
 				run.Until(() => net.UserData.MainEquipID == "gear_rocket00");
-				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				StartStage1(run);
 				TapStart(run, "StageMode");
 				Player_GearControl gear = Data.m_fieldCharDB.m_fieldChar.m_components.m_myGearControl;
 				Gear_EnergyTank_Gauge tank = UIPlayManager.Instance.m_uiGearEnergy.m_gearEnergyTankControl.m_energyTankGauge;
@@ -199,7 +217,7 @@ namespace Tests
 		{
 			using (GameRun run = new GameRun("timer"))
 			{
-				StartFromLobby(run, CGameDefine.GameMode.eStage, 1);
+				StartStage1(run);
 				TapStart(run, "StageMode");
 				float end = Time.time + Data.m_fieldStageDB.m_fieldStage.m_currStageMapData.m_missionTime;
 				foreach (FieldMission mission in Data.m_fieldMissionDB.MissionList)
