@@ -247,7 +247,22 @@ namespace UnityPlayer
 			stageFriends.m_Prefab = Prefab("StageFriends", go =>
 			{
 				StageFriends slot = go.AddComponent<StageFriends>();
-				slot.m_Prefab = Prefab("StageFriend", friend => friend.AddComponent<UISprite>());
+				slot.m_LimitSlotCount = 3;
+				slot.m_Position = new Vector3(0.0f, 60.0f, 0.0f);
+				// A friend's avatar: a tap opens the present panel for the friend (the slots' row first when there are more).
+				slot.m_Prefab = Prefab("StageFriend", friend =>
+				{
+					friend.AddComponent<BoxCollider>();
+					friend.AddComponent<UIButtonMessage>().functionName = "Activate";
+					StageFriend avatar = friend.AddComponent<StageFriend>();
+					avatar.m_Interval = new Vector3(40.0f, 0.0f, 0.0f);
+					avatar.m_Background = Add<UISprite>(friend, "Sprite_Background");
+					avatar.m_Icon = Add<UISprite>(friend, "Sprite_Icon");
+					avatar.m_TweenPosition = friend.AddComponent<TweenPosition>();
+					avatar.m_TweenPosition.enabled = false;
+					avatar.m_Texture = Child(friend, "Texture");
+					friend.AddComponent<SNSTexture>().m_Texture = avatar.m_Texture.AddComponent<UITexture>();
+				});
 			});
 		}
 
@@ -516,7 +531,7 @@ namespace UnityPlayer
 				slot.AddComponent<UIPanel>();
 				UINewLobby_Mail_GM_SlotHelper helper = slot.AddComponent<UINewLobby_Mail_GM_SlotHelper>();
 				helper.m_boxCollider = slot.AddComponent<BoxCollider>();
-				slot.AddComponent<UIButtonMessage>().functionName = "onFold";
+				slot.AddComponent<UIButtonMessage>().functionName = "ButtonOK";
 				helper.m_labelTitle = Label(slot, "Label_Title", "");
 				helper.m_labelTime = Label(slot, "Label_Time", "");
 				helper.m_goFold = Child(slot, "Fold");
@@ -527,6 +542,7 @@ namespace UnityPlayer
 				helper.m_labelReward = Label(helper.m_goReward, "Label_Reward", "");
 				helper.m_goButtonGet = Button(slot, "Button_Get", slot, "ButtonGet");
 				helper.m_goButtonClose = Button(slot, "Button_Close", slot, "ButtonClose");
+				Button(helper.m_goUnFold, "Button_Fold", slot, "onFold");
 				helper.m_goButtonRemove = Button(slot, "Button_Remove", slot, "ButtonRemove");
 			}).transform;
 		}
@@ -611,9 +627,9 @@ namespace UnityPlayer
 			GameObject go = Panel(root, "Panel_Shop", PanelType.Lobby_Shop);
 			MainShop_Helper shop = go.AddComponent<MainShop_Helper>();
 			manager.m_MainShopHelper = shop;
-			shop.CashTextID = 3019;
-			shop.GoldTextID = 3020;
-			shop.HeartTextID = 3021;
+			shop.CashTextID = 3004;
+			shop.GoldTextID = 3031011;
+			shop.HeartTextID = 3022016;
 			shop.ShopTip = Label(go, "Label_ShopTip", "");
 			shop.ButtonOnGold = Child(ShopButton(go, "Button_Gold", Asset_Common.LobbyItemType.eGold), "On");
 			shop.ButtonOnCash = Child(ShopButton(go, "Button_Cash", Asset_Common.LobbyItemType.eCash), "On");
@@ -1039,7 +1055,8 @@ namespace UnityPlayer
 			gateway.m_imgStar = Add<UISprite>(go, "Sprite_Star");
 			gateway.m_spriteArea = Add<UISprite>(go, "Sprite_Area");
 			gateway.m_buttonOpen = Touch(go, "Button_Open");
-			gateway.m_buttonFacebook = Touch(go, "Button_Facebook");
+			// Telling friends on Facebook as the gate opens (its row is shown to a Facebook user only).
+			gateway.m_buttonFacebook = Touch(Child(go, "Facebook"), "Button_Facebook");
 			gateway.m_ImgCheck = Child(gateway.m_buttonFacebook, "ImgCheck");
 			gateway.m_button = Child(go, "Tween");
 			gateway.m_button.AddComponent<TweenScale>().enabled = false;
@@ -1129,40 +1146,41 @@ namespace UnityPlayer
 			selector.m_startButtonForTutorialStage = Button(go, "Button_StartTutorial", start, "CheckHeartCount");
 			selector.m_startButtonForWeekRankingFree = Button(go, "Button_StartFree", start, "CheckHeartCount");
 
-			// The lobby items: one per item used at the start of a play (ItemTable's usage condition).
+			// The lobby items: one per ItemTable lobby item, used at the start of a play, and the info of the one
+			// selected (its name and text, and its purchase and use buttons, each in a row of its own).
 			GameObject items = Child(go, "LobbyItems");
 			UINewLobby_LobbyItemControl control = items.AddComponent<UINewLobby_LobbyItemControl>();
 			ready.m_LobbyItemControl = control;
+			GameObject infoObject = Child(go, "LobbyItemInfo");
+			UINewLobby_LobbyItemInfo info = infoObject.AddComponent<UINewLobby_LobbyItemInfo>();
+			info.m_ObjTip = Label(infoObject, "Label_Tip", "").gameObject;
+			info.m_ObjSelected = Child(infoObject, "Selected");
+			info.m_labelItemName = Label(infoObject, "Label_ItemName", "");
+			info.m_ObjItemNameLine = Child(infoObject, "ItemNameLine");
+			info.m_labelItemDesc = Label(infoObject, "Label_ItemDesc", "");
+			info.m_btnMsgPurchase = Button(Child(infoObject, "Purchase"), "Button_Purchase", null, "").GetComponent<UIButtonMessage>();
+			GameObject use = Button(Child(infoObject, "Use"), "Button_Use", null, "");
+			info.m_btnMsgUse = use.GetComponent<UIButtonMessage>();
+			info.m_imageButtonUse = use.AddComponent<UIImageButton>();
+			info.m_spriteUse = use.GetComponentInChildren<UISprite>();
+			info.m_labelUse = use.GetComponentInChildren<UILabel>();
 			List<UINewLobby_LobbyItem> list = new List<UINewLobby_LobbyItem>();
-			foreach (ItemModel model in AssetTable.Instance.m_ItemTable.m_itemTable.Values)
+			foreach (string tid in AssetTable.Instance.m_ItemTable.m_lobbyItemTidList)
 			{
-				if (model.m_usageCondition == Asset_Common.ItemUsageCondition.eNone)
-					continue;
-				GameObject slot = Button(items, "Item_" + model.tid, null, "OnSelectLobbyItem");
+				GameObject slot = Button(items, "Item_" + tid, null, "OnSelectLobbyItem");
 				UINewLobby_LobbyItem item = slot.AddComponent<UINewLobby_LobbyItem>();
-				item.m_tid = model.tid;
-				item.m_usageCondition = model.m_usageCondition;
+				item.m_tid = tid;
+				item.m_usageCondition = Asset_Common.ItemUsageCondition.eStartPlay;
 				item.m_goLock = Child(slot, "Lock");
 				item.m_itemCommon = slot.AddComponent<UINewLobby_LobbyItemCommon>();
 				item.m_labelItemName = Label(slot, "Label_ItemName", "");
-				item.m_labelItemCount = Label(slot, "Label_ItemCount", "");
 				item.m_goItemCountMark = Child(slot, "CountMark");
+				item.m_labelItemCount = Label(item.m_goItemCountMark, "Label_ItemCount", "");
 				item.m_goItemSelectMark = Child(slot, "SelectMark");
 				item.m_goItemUseMark = Child(slot, "UseMark");
 				item.m_goComingSoon = Child(slot, "ComingSoon");
-				item.m_goItemInfo = Child(slot, "ItemInfo");
-				UINewLobby_LobbyItemInfo info = item.m_goItemInfo.AddComponent<UINewLobby_LobbyItemInfo>();
+				item.m_goItemInfo = infoObject;
 				item.m_itemInfo = info;
-				info.m_ObjTip = Child(item.m_goItemInfo, "Tip");
-				info.m_ObjSelected = Child(item.m_goItemInfo, "Selected");
-				info.m_labelItemName = Label(item.m_goItemInfo, "Label_ItemName", "");
-				info.m_labelItemDesc = Label(item.m_goItemInfo, "Label_ItemDesc", "");
-				info.m_btnMsgPurchase = Button(item.m_goItemInfo, "Button_Purchase", slot, "").GetComponent<UIButtonMessage>();
-				GameObject use = Button(item.m_goItemInfo, "Button_Use", slot, "");
-				info.m_btnMsgUse = use.GetComponent<UIButtonMessage>();
-				info.m_imageButtonUse = use.AddComponent<UIImageButton>();
-				info.m_spriteUse = use.GetComponentInChildren<UISprite>();
-				info.m_labelUse = use.GetComponentInChildren<UILabel>();
 				list.Add(item);
 			}
 			control.m_lobbyItemList = list.ToArray();
