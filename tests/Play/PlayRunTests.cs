@@ -161,12 +161,13 @@ namespace Tests
 		[Fact]
 		public void GearFliesOnAChargedPackForItsTimeAndNotWithoutOne()
 		{
-			using (GameRun run = new GameRun("flyer"))
+			using (GameRun run = new GameRun("flyer", users =>
 			{
-				NetManager net = NetManager.Instance;
-				net.C2P_RequestBuy((int)Packet_C2P.BuyType.Equip, "gear_rocket00");
-				net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainEquip, "gear_rocket00");
-				run.Until(() => net.UserData.MainEquipID == "gear_rocket00");
+				CUserData user = users.Create("flyer", "char_tommy").Data;
+				user.EquipList.Add(new CEquipData { EquipID = "gear_rocket00", Level = 1 });
+				user.MainEquipID = "gear_rocket00";
+			}))
+			{
 				StartStage1(run);
 				TapStart(run, "StageMode");
 				Player_GearControl gear = Data.m_fieldCharDB.m_fieldChar.m_components.m_myGearControl;
