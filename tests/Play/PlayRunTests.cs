@@ -91,15 +91,14 @@ namespace Tests
 				run.Do("tap " + Result + "ModeStage/Step02/Again2/Button_Again");
 				run.Until(() => Application.loadedLevelName == "Lobby");
 				Assert.Equal(hearts - CGameDefine.GameHeartCount, net.UserData.Heart);
-				Assert.Equal((byte)CGameDefine.MissionState.Mission_Fail, net.UserData.GetStageData(1).MissionState);
+				Assert.Equal((byte)CGameDefine.MissionState.Mission_Fail, run.Server.Users.Find("story").Data.GetStageData(1).MissionState);
 				int exp = net.UserData.Exp;
 				Assert.True(exp > 0);
 
-				// Again: the same stage, a heart more; a tutorial stage played before starts with the operator.
+				// Again: the same stage, a heart more.
 				StartStage1(run);
 				Assert.Equal(hearts - 2 * CGameDefine.GameHeartCount, net.UserData.Heart);
-				run.Do("tap UIPlayManager/Panel_Start/StageMode/Button_Start", "tap UIPlayManager/Operator/Panel_Operator/Button_Next");
-				run.Until(() => Player.isAutoRun);
+				TapStart(run, "StageMode");
 				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap " + Pause + "ModeStage/Button_Quit", "tap " + Result + "ModeStage/Step01/Button_Next",
 					"tap " + Result + "ModeStage/Step02/Home2/Button_Home");
 				run.Until(() => Application.loadedLevelName == "Lobby");
@@ -130,7 +129,7 @@ namespace Tests
 				run.Until(() => Application.loadedLevelName == "Lobby");
 
 				Assert.Equal(hearts, net.UserData.Heart);
-				Assert.Contains(run.ServerLog, line => line == "play: ranker C2P_RequestEndGame");
+				Assert.Equal(1, run.Server.Users.Find("ranker").Data.GetRankStageData(CGameDefine.WeekRankStage).PlayCount);
 			}
 		}
 
