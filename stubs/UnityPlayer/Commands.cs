@@ -38,11 +38,13 @@ namespace UnityPlayer
 		{
 			for (int i = m_fingers.Count - 1; i >= 0; --i)
 			{
-				if (m_fingers[i].Key == null || Time.unscaledTime >= m_fingers[i].Value)
+				Joystick pad = m_fingers[i].Key;
+				if (pad == null || Time.unscaledTime >= m_fingers[i].Value)
 				{
-					if (m_fingers[i].Key != null)
-						m_fingers[i].Key.Touch(false);
 					m_fingers.RemoveAt(i);
+					// the pad is let go when no other finger is still on it
+					if (pad != null && !m_fingers.Exists(f => f.Key == pad && Time.unscaledTime < f.Value))
+						pad.Touch(false);
 				}
 			}
 			while (true)
