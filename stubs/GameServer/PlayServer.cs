@@ -154,6 +154,7 @@ namespace GameServer
 			case Packet_C2P.Protocol.C2P_RequestUserData:
 				user.Data.LoginDate = DateTime.UtcNow;
 				user.Data.SumLogin++;
+				RefillRankFreeCount(user.Data);
 				Send(key, new P2C_ResultUserData { m_UserData = user.Data });
 				if (!string.IsNullOrEmpty(Notice))
 					Send(key, new P2C_ReportServerNotice { m_Notice = Notice });
@@ -877,6 +878,8 @@ namespace GameServer
 			P2C_ResultStartGame r = new P2C_ResultStartGame { m_Result = (ushort)Packet_Result.Result.Success };
 
 			bool rank = p.m_GameModeType == (byte)CGameDefine.GameMode.eWeekRanking;
+			if (rank)
+				RefillRankFreeCount(data);
 			if (!rank)
 			{
 				// A stage opens when the one before it is cleared.
@@ -914,6 +917,15 @@ namespace GameServer
 			}
 			r.m_MyHeart = data.Heart;
 			Send(key, r);
+		}
+
+		// The rank mode's free plays: CGameDefine.MaxRankFreeCount a day, given back on the first login or rank start of a day.
+		static void RefillRankFreeCount(CUserData data)
+		{
+			if (data.RankFreeCountDate.Date >= DateTime.UtcNow.Date)
+				return;
+			data.RankFreeCount = CGameDefine.MaxRankFreeCount;
+			data.RankFreeCountDate = DateTime.UtcNow;
 		}
 
 		void EndGame(long key, Session session, UserState user, C2P_RequestEndGame p)
@@ -996,6 +1008,7 @@ namespace GameServer
 				stage.PlayCount++;
 				if (clear)
 				{
+					PayClearRewards(key, user, stage, p.m_AchieveStar);
 					stage.MissionState = (byte)CGameDefine.MissionState.Mission_Clear;
 					stage.AchieveStar = Math.Max(stage.AchieveStar, p.m_AchieveStar);
 					stage.AchieveDate = DateTime.UtcNow;
@@ -1020,6 +1033,28 @@ namespace GameServer
 			r.m_AddLevel = addLevel;
 			r.m_AddMoney = money;
 			Send(key, r);
+		}
+
+		// What a clear pays from the tables, before the stage's record takes it: the stage's crystals (StageMapTable's
+		// rewardCrystal, as cash) the first time it is cleared with three stars, and the stage reward (StageRewardTable)
+		// the first time it is cleared: its item (a cash product pays its cash, an item of ItemTable goes to its kind).
+		void PayClearRewards(long key, UserState user, CStageData stage, byte stars)
+		{
+			string id = stage.Stage.ToString(CultureInfo.InvariantCulture);
+			int crystals = PriceTable.Int(m_prices.Find("StageMapTable", "orderTID", id, "StageMap"), "rewardCrystal");
+			if (stars >= 3 && stage.AchieveStar < 3 && crystals > 0)
+				AddAsset(key, user, "cash", null, crystals);
+			Dictionary<string, string> reward = m_prices.Find("StageRewardTable", "stage", id, "stageReward");
+			if (reward == null || stage.MissionState == (byte)CGameDefine.MissionState.Mission_Clear)
+				return;
+			string item = reward["rewardItem"];
+			int count = PriceTable.Int(reward, "rewardCount");
+			Dictionary<string, string> cash = m_prices.Find("CashTable", "tid", item, "Cash");
+			Dictionary<string, string> row = m_prices.Find("ItemTable", "tid", item);
+			if (cash != null)
+				AddAsset(key, user, "cash", null, PriceTable.Int(cash, "cash") * count);
+			else if (row != null)
+				AddAsset(key, user, row.ContainsKey("partsItem") ? "parts" : "item", item, count);
 		}
 
 		// Parts gathered in a play go to the first parts item of their kind (ItemTable's partsItem).

@@ -98,6 +98,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal int m_level;
+		internal bool m_additive;
 		internal float m_progress;
 		internal bool m_isDone;
 
@@ -187,20 +188,12 @@ namespace UnityEngine
 
 	/// <summary>An asset bundle read from this machine: a folder holding its assets as files named after them (text
 	/// files become TextAssets, names matched without case as Unity does), or a single file holding the bundle's main
-	/// asset as text (an empty file: a bundle of art only). The prefabs a bundle holds are the ones the player registers
-	/// for it (RegisterAsset). Assets not shipped come back as blank placeholders.</summary>
+	/// asset as text (an empty file: a bundle of art only). The prefabs a bundle was built with are registered by the
+	/// player (Engine.RegisterBundle); assets neither shipped nor registered come back as blank placeholders.</summary>
 	public sealed class AssetBundle : Object
 	{
-		static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
-
 		string m_folder;
 		TextAsset m_main;
-
-		/// <summary>Registers an asset (a prefab made as an asset) that the bundle of that name holds under that name.</summary>
-		public static void RegisterAsset(string bundleName, string assetName, Object asset)
-		{
-			s_registered[bundleName + "/" + assetName] = asset;
-		}
 
 		public Object mainAsset { get; internal set; }
 
@@ -234,7 +227,8 @@ namespace UnityEngine
 
 		public Object Load(string name, Type type)
 		{
-			if (s_registered.TryGetValue(this.name + "/" + name, out Object registered) && type.IsInstanceOfType(registered))
+			Object registered = Engine.BundleAsset(this.name, name);
+			if (registered != null && type.IsInstanceOfType(registered))
 				return registered;
 			TextAsset text = type.IsAssignableFrom(typeof(TextAsset)) ? FindText(name) : null;
 			if (text != null)

@@ -2,6 +2,7 @@
 // The prologue (UIDialogSceneControl.m_dialog_prologue) is a UIDialogScene; its lines are not shipped with the game's
 // data, so it holds none, and it ends as soon as it starts (then the prologue's play is asked for).
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace UnityPlayer
 {
@@ -9,18 +10,16 @@ namespace UnityPlayer
 	{
 		public static void Register()
 		{
-			bool creating = Engine.CreatingAssets;
-			Engine.CreatingAssets = true;
-			try
-			{
-				GameObject prologue = new GameObject(UIDialogSceneControl.m_dialog_prologue.ToLower());
-				prologue.AddComponent<UIDialogScene>().m_dialogList = new DialogUnit[0];
-				AssetBundle.RegisterAsset("dialog", prologue.name, prologue);
-			}
-			finally
-			{
-				Engine.CreatingAssets = creating;
-			}
+			Engine.RegisterBundle("dialog", Prefab);
+		}
+
+		static Object Prefab(string name)
+		{
+			if (!string.Equals(name, UIDialogSceneControl.m_dialog_prologue, System.StringComparison.OrdinalIgnoreCase))
+				return null;
+			GameObject prologue = new GameObject(name.ToLower());
+			prologue.AddComponent<UIDialogScene>().m_dialogList = new DialogUnit[0];
+			return prologue;
 		}
 	}
 }

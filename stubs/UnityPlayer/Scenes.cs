@@ -14,7 +14,7 @@ namespace UnityPlayer
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Start, "Start", StartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Restart, "Restart", RestartScene.Build);
 			Engine.RegisterScene((int)GameState.SCENE_TYPE.Lobby, "Lobby", LobbyScene.Build);
-			Engine.RegisterScene((int)GameState.SCENE_TYPE.Play, "Play", () => Root<UIPlayManager>("UIPlayManager"));
+			PlayScene.Register();
 			DialogBundle.Register();
 		}
 
