@@ -17,12 +17,11 @@ namespace Tests
 	{
 		const string Modes = "tap UILobbyManager/Mode_Select/DragPanel_SelectMode/";
 
-		// The lobby of a new account (on a phone that has played the prologue); the presents window it opens with (the new
-		// users' daily event's mail) closed.
+		// The lobby of a new account (on a phone that has played the prologue), the windows it opens with closed.
 		static GameRun Lobby(string account)
 		{
 			GameRun run = new GameRun(account);
-			run.Do("tap UILobbyManager/Panel_Reward/Button_Close");
+			run.CloseLobbyWindows();
 			return run;
 		}
 
@@ -117,7 +116,8 @@ namespace Tests
 			using (GameRun run = new GameRun("trainee", users => users.Create("trainee", "char_tommy").Data.PetList.Add(new CPetData { PetID = "bot_005h", Level = 1 })))
 			{
 				const string Tutorial = "tap UILobbyManager/Tutorial/Helper/";
-				run.Do("tap UILobbyManager/Panel_Reward/Button_Close", Tutorial + "Button_Next", Tutorial + "Button_Next", Tutorial + "MoveObject/Sprite_SelectPlayer", Tutorial + "MoveObject/Tab_Bot",
+				run.CloseLobbyWindows();
+				run.Do(Tutorial + "Button_Next", Tutorial + "Button_Next", Tutorial + "MoveObject/Sprite_SelectPlayer", Tutorial + "MoveObject/Tab_Bot",
 					Tutorial + "Button_Next", Tutorial + "MoveObject/Button_Select", Tutorial + "Button_Next", Tutorial + "Button_Next", Tutorial + "MoveObject/Button_Close");
 				run.Until(() => NetManager.Instance.UserData.TutorialKey == 2);
 				Assert.Equal("bot_005h", NetManager.Instance.UserData.MainPetID1);

@@ -21,6 +21,7 @@ namespace Tests
 		static void StartStage1(GameRun run)
 		{
 			const string Lobby = "UILobbyManager/";
+			run.CloseLobbyWindows();
 			run.Do("tap " + Lobby + "Mode_Select/DragPanel_SelectMode/Button_GameStage", "tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Step_Spot/Button_Spot",
 				"tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
 			run.Until(() => Application.loadedLevelName == "Play" && UIPlayManager.Instance.StartControl != null);

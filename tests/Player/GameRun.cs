@@ -95,7 +95,8 @@ namespace Tests
 			Stopwatch clock = Stopwatch.StartNew();
 			while (!done())
 			{
-				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60), "timed out");
+				if (clock.Elapsed > TimeSpan.FromSeconds(60))
+					Assert.Fail("timed out; the screen shows:\n" + Screen());
 				Frame();
 			}
 		}
@@ -119,6 +120,18 @@ namespace Tests
 			foreach (string line in lines)
 				Commands.Add(line);
 			Until(() => Commands.Idle);
+		}
+
+		/// <summary>Closes the windows the Lobby opens with when they show (a new user's daily event, then the presents in
+		/// the mailbox), as the player does before anything else.</summary>
+		public void CloseLobbyWindows()
+		{
+			foreach (string button in new[] { "UILobbyManager/Panel_NewDailyEvent/Button_Ok", "UILobbyManager/Panel_Reward/Button_Close" })
+			{
+				Frames(10);
+				if (Commands.Find(button) != null)
+					Do("tap " + button);
+			}
 		}
 
 		/// <summary>What the screen shows now (the screen command's output).</summary>
