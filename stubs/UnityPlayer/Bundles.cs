@@ -49,6 +49,7 @@ namespace UnityPlayer
 			controller.radius = 0.5f;
 
 			GameObject model = Child(root, "Model");
+			model.tag = "YE_HERO";	// the body the stage's triggers meet
 			model.AddComponent<Animation>();
 			CapsuleCollider body = model.AddComponent<CapsuleCollider>();
 			body.isTrigger = true;

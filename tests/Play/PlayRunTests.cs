@@ -15,17 +15,7 @@ namespace Tests
 		const string Result = "UIPlayManager/Result/Panel_Result/";
 
 		static PlayerDataBase Data { get { return PlayerDataBase.Instance; } }
-		static Player_Controller Player { get { return Data.m_fieldCharDB.m_fieldChar.m_components.m_myController; } }
-
-		// Stage 1 from the Lobby: the stage mode, the stage's spot, Ready and Start, then the Play scene.
-		static void StartStage1(GameRun run)
-		{
-			const string Lobby = "UILobbyManager/";
-			run.CloseLobbyWindows();
-			run.Do("tap " + Lobby + "Mode_Select/DragPanel_SelectMode/Button_GameStage", "tap " + Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Step_Spot/Button_Spot",
-				"tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
-			run.Until(() => Application.loadedLevelName == "Play" && UIPlayManager.Instance.StartControl != null);
-		}
+		static Player_Controller Player { get { return StageRun.Player; } }
 
 		// The rank stage, as the Lobby leaves the game for the Play scene: the game mode, the rank stage, the server's
 		// start of the game, the selected character, gear and bots; then the Play scene.
@@ -48,13 +38,6 @@ namespace Tests
 			run.Until(() => Application.loadedLevelName == "Play");
 		}
 
-		// The start panel's button of the game mode, then the run.
-		static void TapStart(GameRun run, string starter)
-		{
-			run.Do("tap UIPlayManager/Panel_Start/" + starter + "/Button_Start");
-			run.Until(() => Player != null && Player.isAutoRun && Player.canControl);
-		}
-
 		[Fact]
 		public void StoryRunGoesFromTheStartThroughTheTimeOverAndBothResultStepsBackToTheLobby()
 		{
@@ -62,9 +45,9 @@ namespace Tests
 			{
 				NetManager net = NetManager.Instance;
 				int hearts = net.UserData.Heart;
-				StartStage1(run);
+				StageRun.StartStage1(run);
 				Assert.Contains("Label_StageName: STAGE Downtown 1", run.Screen());
-				TapStart(run, "StageMode");
+				StageRun.TapStart(run, "StageMode");
 
 				Transform body = Data.m_fieldCharDB.m_fieldChar.m_dpInstTransform;
 				run.Do("wait 1");
@@ -97,9 +80,9 @@ namespace Tests
 				Assert.True(exp > 0);
 
 				// Again: the same stage, a heart more.
-				StartStage1(run);
+				StageRun.StartStage1(run);
 				Assert.Equal(hearts - 2 * CGameDefine.GameHeartCount, net.UserData.Heart);
-				TapStart(run, "StageMode");
+				StageRun.TapStart(run, "StageMode");
 				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap " + Pause + "ModeStage/Button_Quit", "tap " + Result + "ModeStage/Step01/Button_Next",
 					"tap " + Result + "ModeStage/Step02/Home2/Button_Home");
 				run.Until(() => Application.loadedLevelName == "Lobby");
@@ -118,7 +101,7 @@ namespace Tests
 				int hearts = net.UserData.Heart;
 				StartRankStage(run);
 				Assert.Equal(CGameDefine.MaxRankFreeCount - 1, net.UserData.RankFreeCount);
-				TapStart(run, "WeekRankMode");
+				StageRun.TapStart(run, "WeekRankMode");
 				run.Do("wait 3");
 				Assert.DoesNotContain("Label_TimeCount", run.Screen());
 				Assert.Contains("Label_Distance: ", run.Screen());
@@ -139,8 +122,8 @@ namespace Tests
 		{
 			using (GameRun run = new GameRun("jumper"))
 			{
-				StartStage1(run);
-				TapStart(run, "StageMode");
+				StageRun.StartStage1(run);
+				StageRun.TapStart(run, "StageMode");
 				Player_ControllerJumping jump = Player.jump;
 
 				run.Do("tap " + Jump, "wait 0.2");
@@ -168,8 +151,8 @@ namespace Tests
 				user.MainEquipID = "gear_rocket00";
 			}))
 			{
-				StartStage1(run);
-				TapStart(run, "StageMode");
+				StageRun.StartStage1(run);
+				StageRun.TapStart(run, "StageMode");
 				Player_GearControl gear = Data.m_fieldCharDB.m_fieldChar.m_components.m_myGearControl;
 				Gear_EnergyTank_Gauge tank = UIPlayManager.Instance.m_uiGearEnergy.m_gearEnergyTankControl.m_energyTankGauge;
 
@@ -218,8 +201,8 @@ namespace Tests
 		{
 			using (GameRun run = new GameRun("timer"))
 			{
-				StartStage1(run);
-				TapStart(run, "StageMode");
+				StageRun.StartStage1(run);
+				StageRun.TapStart(run, "StageMode");
 				float end = Time.time + Data.m_fieldStageDB.m_fieldStage.m_currStageMapData.m_missionTime;
 				foreach (FieldMission mission in Data.m_fieldMissionDB.MissionList)
 					Data.m_fieldMissionDB.CheckMission(mission.m_mission.m_type, mission.m_mission.m_count, true);
