@@ -60,6 +60,14 @@ namespace UnityPlayer
 			model.AddComponent<PlayMakerFSM>();
 			Renderer renderer = model.AddComponent<MeshRenderer>();
 
+			// The hands over the head, that grip the bars (Grip_BasicController, Trigger_CatchJumpEvent).
+			GameObject grip = Child(model, "Grip");
+			grip.tag = "YE_HERO_GRIP";
+			SphereCollider hands = grip.AddComponent<SphereCollider>();
+			hands.isTrigger = true;
+			hands.radius = 0.3f;
+			hands.center = new Vector3(0.0f, 2.2f, 0.0f);
+
 			Player_BasicControl basic = root.AddComponent<Player_BasicControl>();
 			basic.m_startSetupInner = new StartSetupPlayer_Inner { m_mainCameraLookAt = Child(root, "CameraLookAt").transform };
 			basic.m_startSetupInner.m_mainCameraLookAt.localPosition = new Vector3(0.0f, 1.0f, 0.0f);

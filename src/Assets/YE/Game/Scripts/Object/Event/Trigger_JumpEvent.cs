@@ -16,7 +16,7 @@ public class Trigger_JumpEvent : MonoBehaviour
 
 	void Start()
 	{
-		GameObject player = GameObject.Find ("Player");
+		GameObject player = GameObject.FindWithTag ("Player");
 		if (player) 
 		{
 			charController     = player.GetComponent< CharacterController > ();
