@@ -115,5 +115,43 @@ namespace Tests
 				Assert.True(X > x + 5 && Player.isAutoRun && !gear.IsBlockGear && !Player.jump.isStandJumpArea);
 			}
 		}
+
+		[Fact]
+		public void RunEventsChangeTheSpeedHoldTheSlideThroughALowPassAndStopTheInput()
+		{
+			using (GameRun run = new GameRun("runevents"))
+			{
+				StageRun.Run(run);
+				DB_SlidingCommonInfo sliding = DB_PlayScene.Instance.m_SlidingCommonDB;
+				float speed = Player.movement.runSpeed;
+				StageRun.Place<Trigger_SpeedAddEvent>("SpeedAdd", 6, Box, t => t.m_addRunSpeed = 1);
+				StageRun.Place<Trigger_RailEvent>("Rail", 14, new Vector3(6, 3, 3), null);
+				// The low pass (its box off the floor): entered sliding, the slide is held until its end.
+				Trigger_SlidingBeginEvent pass = StageRun.Place<Trigger_SlidingBeginEvent>("SlidingBegin", 31, new Vector3(8, 1.5f, 3), t => ((BoxCollider)t.collider).center = new Vector3(0, 1, 0));
+				StageRun.Place<Trigger_SlidingBeginEventPre>("SlidingBeginPre", 26, new Vector3(4, 3, 3), t => t.m_goEvent = pass.gameObject);
+				StageRun.Place<Trigger_PreventInput>("PreventInput", 45, Box, null);
+				Assert.False(pass.gameObject.activeSelf);
+
+				run.Until(() => Player.movement.runSpeed == speed + 1);
+				run.Until(() => Player.Is_MoveState(CommonEnum.MOVE_STATE.eRail));
+				Assert.True(Player.movement.speedChangeRatio < 1);
+				run.Until(() => Player.Is_MoveState(CommonEnum.MOVE_STATE.eRun));
+
+				run.Until(() => X > 22);
+				run.Do("hold UIPlayManager/Panel_ControlRight/TouchPad_Slide 1.2");
+				run.Until(() => Player.m_goSlidingEvent == pass.gameObject);
+				Assert.True(sliding.IsInAreaEvent && Player.m_preventInputAction);
+				run.Until(() => X > 34);
+				Assert.True(!DB_PlayScene.keyState.sliding && Player.Is_MoveState(CommonEnum.MOVE_STATE.eSliding));
+				run.Until(() => !sliding.IsInAreaEvent);
+				Assert.True(X > 35 && !Player.m_preventInputAction && Player.m_goSlidingEvent == null);
+
+				// A tutorial stage's input stop (stage 1 is one).
+				Assert.True(DB_PlayScene.Instance.m_TutorialDB.IsCheck);
+				run.Until(() => Player.m_preventInputAction);
+				run.Do("wait 1", Jump, "wait 0.3");
+				Assert.False(Player.jump.jumping);
+			}
+		}
 	}
 }
