@@ -103,6 +103,7 @@ namespace UnityPlayer
 			DB_PlayScene db = new GameObject("DB_PlayScene").AddComponent<DB_PlayScene>();
 			db.m_GearCommonDB.m_prefabMagnetFX = fx.prefabs[GearMagnetFx].gameObject;
 			db.m_GearCommonDB.m_gearIconNameList = new[] { "UI_gear_default", "UI_gear_rocket", "UI_gear_glider", "UI_gear_propeller", "UI_gear_booster2" };
+			TriggerPrefabs.Register(root, db);
 			SceneFiller.Fill(db.gameObject);
 		}
 
@@ -237,6 +238,7 @@ namespace UnityPlayer
 			headUpCombo.m_tweenAlpha = headUp.AddComponent<TweenAlpha>();
 			headUpCombo.m_tweenAlpha.enabled = false;
 			manager.m_uiHeadUp = new UIPlay_HeadUp { m_headupComboControl = headUpCombo };
+			TriggerPrefabs.HeadUp(hud);
 
 			// Missions, a line each under the first free place.
 			manager.m_uiMission = new UIPlay_Mission { m_missionNotifyController = MissionNotify(hud) };

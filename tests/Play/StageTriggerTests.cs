@@ -153,5 +153,54 @@ namespace Tests
 				Assert.False(Player.jump.jumping);
 			}
 		}
+
+		[Fact]
+		public void SpawnPointsTakeTheirSetsFromThePoolsAndTheSetsGoBackBehindTheRunner()
+		{
+			using (GameRun run = new GameRun("spawns"))
+			{
+				StageRun.Run(run);
+				StageRun.Place<Trigger_Spawn>("Spawn", 25, Vector3.zero, t => { InSet(t); t.poolName = "Trigger"; t.spawnObjectPrefabName = TriggerPrefabs.JumpPad; });
+				StageRun.Place<Trigger_Spawn_Random>("SpawnRandom", 45, Vector3.zero, t => { InSet(t); t.m_poolName = "Combine"; t.m_spawnPrefabNames = new[] { TriggerPrefabs.JumpPadSet }; });
+				StageRun.Place<Trigger_SpawnObject>("SpawnObject", 70, Vector3.zero, t => { InSet(t); t.spanwedPrefabName = TriggerPrefabs.SignBoard; t.spawnPoints = new[] { Point(t, "Point", new Vector3(2, 0, 0)) }; });
+				StageRun.Place<Trigger_Spawn>("SpawnFx", 80, Vector3.zero, t => { InSet(t); t.poolName = "FX"; t.spawnObjectPrefabName = TriggerPrefabs.FlagFx; });
+				StageRun.Place<Trigger_Spawn>("SpawnAgain", 100, Vector3.zero, t => { InSet(t); t.poolName = "Trigger"; t.spawnObjectPrefabName = TriggerPrefabs.JumpPad; });
+				PathologicalGames.SpawnPool triggers = PathologicalGames.PoolManager.Pools["Trigger"];
+
+				// The jump pad, spawned as the runner comes near, throws it up and goes back to its pool once passed.
+				run.Until(() => Spawned("Trigger", TriggerPrefabs.JumpPad));
+				Assert.InRange(X, 25 - 18, 25 - 17);
+				run.Until(() => Player.jump.Is_JumpType(JumpType.eUltraJump));
+				Assert.InRange(X, 23, 26);
+				run.Until(() => !Spawned("Trigger", TriggerPrefabs.JumpPad));
+				Assert.True(X > 35);
+
+				// The set: its speed strip, its sign board and its jump pad.
+				float speed = Player.movement.speed;
+				run.Until(() => Player.movement.addSpeedChangeValue > 0);
+				Assert.InRange(X, 43, 46);
+				Transform set = PathologicalGames.PoolManager.Pools["Combine"].transform.Find(TriggerPrefabs.JumpPadSet + "001");
+				Renderer board = set.Find(TriggerPrefabs.SignBoard + "/Sprite").renderer;
+				Assert.False(board.enabled);
+				run.Until(() => board.enabled);
+				run.Until(() => Player.jump.Is_JumpType(JumpType.eUltraJump));
+				Assert.True(X > 51 && Player.movement.speed > speed);
+				run.Until(() => !Spawned("Combine", TriggerPrefabs.JumpPadSet));
+
+				// An object at its spawn point; an effect for its time.
+				run.Until(() => Spawned("Object", TriggerPrefabs.SignBoard));
+				Assert.Equal(72, PathologicalGames.PoolManager.Pools["Object"].transform.Find(TriggerPrefabs.SignBoard + "001").position.x, 1);
+				run.Until(() => Spawned("FX", TriggerPrefabs.FlagFx));
+				float shown = Time.time;
+				run.Until(() => !Spawned("FX", TriggerPrefabs.FlagFx));
+				Assert.InRange(Time.time - shown, 0.9f, 1.2f);
+
+				// The pad again: the one in the pool, its trigger on again.
+				run.Until(() => Spawned("Trigger", TriggerPrefabs.JumpPad));
+				Assert.True(triggers.transform.Find(TriggerPrefabs.JumpPad + "001").gameObject.activeSelf && triggers.transform.Find(TriggerPrefabs.JumpPad + "002") == null);
+				run.Until(() => Player.jump.Is_JumpType(JumpType.eUltraJump));
+				Assert.InRange(X, 98, 101);
+			}
+		}
 	}
 }
