@@ -52,7 +52,6 @@ namespace UnityPlayer
 					m_flagSpawnFXPrefab = fx.prefabs[FlagFx],
 					m_fxCompType = Asset_Common.FXComponentType.eSprite,
 					m_FlagSoundName = "Flag_Sector" + i,
-					m_textTid = 3100 + i,
 					m_titleSpriteName = string.Format("{0:00}_FlagWord01", i + 1),
 					m_bgSpriteName = string.Format("{0:00}_FlagBG", i + 1),
 					m_spriteNameMiniResult = string.Format("{0:00}_FlagMini", i + 1),
@@ -90,7 +89,7 @@ namespace UnityPlayer
 			enchantControl.m_enchantEffects = new GameObject[6];
 			for (int i = 0; i < enchantControl.m_enchantEffects.Length; ++i)
 			{
-				GameObject effect = Child(enchant, "Effect" + i);
+				GameObject effect = enchantControl.m_enchantEffects[i] = Child(enchant, "Effect" + i);
 				effect.AddComponent<UIPlay_EnchantEffect>().m_timeGauge = Child(effect, "Sprite_TimeGauge").AddComponent<UISprite>();
 				GameObject shown = Child(effect, "Effect");
 				UIPanel panel = shown.AddComponent<UIPanel>();

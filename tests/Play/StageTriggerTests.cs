@@ -202,5 +202,103 @@ namespace Tests
 				Assert.InRange(X, 98, 101);
 			}
 		}
+
+		// A hang-flag pole standing on the floor, its trigger along it.
+		static void Pole(string name, float ahead)
+		{
+			StageRun.Place<Trigger_HangFlagControl>(name, ahead, Vector3.zero, t =>
+			{
+				Transform pole = new GameObject(name + "Pole").transform;
+				pole.position = t.transform.position + new Vector3(0, 4, 0);
+				t.transform.parent = pole;
+				t.transform.localPosition = Vector3.zero;
+				BoxCollider box = t.gameObject.AddComponent<BoxCollider>();
+				box.isTrigger = true;
+				box.size = new Vector3(1, 8, 3);
+			});
+		}
+
+		static Renderer Shown(Component owner, string name, bool shown)
+		{
+			Renderer renderer = Point(owner, name, Vector3.zero).gameObject.AddComponent<MeshRenderer>();
+			renderer.enabled = shown;
+			return renderer;
+		}
+
+		[Fact]
+		public void StageTriggersCountBlocksTurnTheCameraPlayEventsAndHangFlagsOnTheHeadUp()
+		{
+			using (GameRun run = new GameRun("stagetriggers", users => users.Create("stagetriggers", "char_tommy").Data.TeamList.Add(new CTeamData { Key = 802, Level = 1 })))
+			{
+				StageRun.Run(run);
+				StageTable stages = AssetTable.Instance.m_StageTable;
+				StageBackground backgrounds = stages.m_stageXml.m_stageHelper.m_stageBackgroundRandom;
+				backgrounds.m_backgrounds = new[] { new GameObject("Background_A"), new GameObject("Background_B") };
+				backgrounds.m_backgrounds[1].SetActive(false);
+				Camera camera = Camera.main;
+				Transform lookAt = StageRun.Data.m_fieldCharDB.m_fieldChar.m_components.m_myBasicControl.m_startSetupInner.m_mainCameraLookAt;
+				float fov = camera.fieldOfView, look = lookAt.localPosition.y, speed = Player.movement.runSpeed;
+				StageRun.Place<Trigger_CountStep>("CountStep", 5, Box, null);
+				StageRun.Place<Trigger_ChangeBgSet>("ChangeBgSet", 6, Box, null);
+				StageRun.Place<Trigger_CameraFOV_Start>("CameraFOV_Start", 8, Box, t => { t.m_eventDeltaFOV = 10; t.m_eventMoveTime = 0.5f; });
+				StageRun.Place<Trigger_LookAtPosition>("LookAtPosition", 10, Box, t => { t.m_deltaOffsetY = 2; t.m_moveTime = 0.5f; });
+				StageRun.Place<Trigger_CameraFOV_End>("CameraFOV_End", 18, Box, t => t.m_eventMoveTime = 0.5f);
+				StageRun.Place<Trigger_CutCamera>("CutCamera", 20, Box, t => { t.m_AddSmoothTimeX = new CalculateLerp { m_value = 0.5f, m_time = 1 }; t.m_AddPlayerSpeed = new CalculateLerp { m_value = 0.2f, m_time = 1 }; });
+				StageRun.Place<Trigger_Animation>("Animation", 30, Box, null);
+				Trigger_EventAnimation animated = StageRun.Place<Trigger_EventAnimation>("EventAnimation", 32, Box, t => { t.m_animation = t.gameObject.AddComponent<Animation>(); t.m_packedSpriteList = new[] { Shown(t, "Sprite", false).gameObject.AddComponent<PackedSprite>() }; });
+				Renderer[] acted = null;
+				StageRun.Place<Trigger_EventAction>("EventAction", 34, Box, t =>
+				{
+					acted = new[] { Shown(t, "Off", true), Shown(t, "On", false), Shown(t, "Sm2", false) };
+					acted[2].gameObject.AddComponent<PackedSprite>();
+					t.postDisableRendererList = new[] { acted[0].transform };
+					t.postEnableRendererList = new[] { acted[1].transform };
+					t.postPlayAnimationSM2List = new[] { acted[2].transform };
+				});
+				Renderer sign = null;
+				StageRun.Place<Trigger_EventSM2>("EventSM2", 36, Box, t => { sign = Shown(t, "Sprite", false); sign.gameObject.AddComponent<PackedSprite>(); t.spriteAnimationObject = sign.transform; });
+				Pole("LowFlag", 40);
+
+				run.Until(() => stages.m_stageBlockCount == 1);
+				run.Until(() => backgrounds.m_backgrounds[1].activeSelf && !backgrounds.m_backgrounds[0].activeSelf);
+				run.Until(() => Mathf.Abs(camera.fieldOfView - fov - 10) < 0.01f && Mathf.Abs(lookAt.localPosition.y - look - 2) < 0.01f);
+				Assert.InRange(X, 10, 15);
+				run.Until(() => Mathf.Abs(camera.fieldOfView - fov) < 0.01f);
+				run.Until(() => Mathf.Abs(Player.movement.runSpeed - speed * 0.8f) < 0.01f);
+				Assert.InRange(X, 24, 30);
+				run.Until(() => Player.myHero.GetComponent<Animation>().IsPlaying("fall"));
+				run.Until(() => animated.m_animation.IsPlaying("active") && animated.m_packedSpriteList[0].renderer.enabled);
+				run.Until(() => !acted[0].enabled && acted[1].enabled && acted[2].enabled);
+				run.Until(() => sign.enabled);
+
+				// A flag hung at the pole's foot scores its sector, shown small over the pole.
+				int score = ScoreManager.Instance.m_totalAddScore;
+				run.Until(() => ScoreManager.Instance.m_totalAddScore > score);
+				int low = ScoreManager.Instance.m_totalAddScore - score;
+				run.Do("wait 0.5");
+				Assert.Contains("Label_FlagScoreMini: + " + string.Format("{0:n0}", low), run.Screen());
+				Assert.True(Spawned("Object", TriggerPrefabs.Flag) && Spawned("FX", TriggerPrefabs.FlagFx));
+
+				// Its missions done, a runner thrown up by a pad (the air action's enchant shows) hangs a higher flag,
+				// shown big with the score.
+				foreach (FieldMission mission in StageRun.Data.m_fieldMissionDB.MissionList)
+					StageRun.Data.m_fieldMissionDB.CheckMission(mission.m_mission.m_type, mission.m_mission.m_count, true);
+				UIPanel enchant = UIPlayManager.Instance.transform.Find("Panel_HUD/EnchantEffect/Effect0/Effect").GetComponent<UIPanel>();
+				Assert.Equal(0, enchant.alpha);
+				StageRun.Place<Trigger_UltraJumpEvent>("JumpPad", 8, new Vector3(1, 1, 3), t => t.jumpHeight = 5);
+				Pole("HighFlag", 13);
+				score = ScoreManager.Instance.m_totalAddScore;
+				run.Until(() => Player.jump.Is_JumpType(JumpType.eUltraJump));
+				run.Do("wait 0.2");
+				Assert.Equal(1, enchant.alpha);
+				run.Until(() => ScoreManager.Instance.m_totalAddScore > score);
+				Assert.True(ScoreManager.Instance.m_totalAddScore - score > low);
+				run.Do("wait 1");
+				Assert.Contains("Label_FlagScore: " + string.Format("{0:n0}", ScoreManager.Instance.m_totalAddScore), run.Screen());
+				run.Until(() => !Player.jump.jumping);
+				run.Do("wait 0.2");
+				Assert.Equal(0, enchant.alpha);
+			}
+		}
 	}
 }
