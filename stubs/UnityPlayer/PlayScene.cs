@@ -238,7 +238,6 @@ namespace UnityPlayer
 			headUpCombo.m_tweenAlpha = headUp.AddComponent<TweenAlpha>();
 			headUpCombo.m_tweenAlpha.enabled = false;
 			manager.m_uiHeadUp = new UIPlay_HeadUp { m_headupComboControl = headUpCombo };
-			TriggerPrefabs.HeadUp(hud);
 
 			// Missions, a line each under the first free place.
 			manager.m_uiMission = new UIPlay_Mission { m_missionNotifyController = MissionNotify(hud) };
@@ -282,6 +281,7 @@ namespace UnityPlayer
 				m_shieldGauge = ItemGauge(items, "Shield"),
 				m_jetpackGauge = ItemGauge(items, "Jetpack"),
 			};
+			TriggerPrefabs.HeadUp(hud);
 
 			// Alarm (item taken, jetpack pack full), its own panel.
 			GameObject alarm = Panel(root, "Panel_Alarm", PanelManager.PanelType.Play_Alarm, false);

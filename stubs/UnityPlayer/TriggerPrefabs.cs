@@ -59,9 +59,16 @@ namespace UnityPlayer
 			}
 		}
 
-		/// <summary>The HUD's head-up flag and small flag, and the team skills' enchant effects.</summary>
+		/// <summary>The HUD's head-up flag and small flag, the team skills' enchant effects, and the item bar's jetpack
+		/// gauge showing the icon of the gear worn.</summary>
 		public static void HeadUp(GameObject hud)
 		{
+			Transform jetpack = hud.transform.Find("ItemBar/Jetpack");
+			UIPlay_ItemGauge_Jetpack_Helper jetpackIcon = jetpack.gameObject.AddComponent<UIPlay_ItemGauge_Jetpack_Helper>();
+			jetpackIcon.m_spriteGearNameList = UnityEngine.Object.FindObjectOfType<DB_PlayScene>().m_GearCommonDB.m_gearIconNameList;
+			jetpackIcon.m_spriteOff = Child(jetpack.gameObject, "Sprite_Off").AddComponent<UISprite>();
+			jetpackIcon.m_spriteOnFill = jetpack.Find("Sprite_Gauge").GetComponent<UISprite>();
+
 			GameObject flag = Child(hud, "HeadUp_Flag");
 			flag.tag = "YE_UI_HEADUP_FLAG";
 			UIPlay_HeadUp_Flag_Control flagControl = flag.AddComponent<UIPlay_HeadUp_Flag_Control>();

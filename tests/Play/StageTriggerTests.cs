@@ -231,6 +231,8 @@ namespace Tests
 			using (GameRun run = new GameRun("stagetriggers", users => users.Create("stagetriggers", "char_tommy").Data.TeamList.Add(new CTeamData { Key = 802, Level = 1 })))
 			{
 				StageRun.Run(run);
+				UIPlay_ItemGauge_Jetpack_Helper jetpack = UIPlayManager.Instance.GetComponentInChildren<UIPlay_ItemGauge_Jetpack_Helper>();
+				Assert.True(jetpack.m_spriteOff.spriteName == "UI_gear_default" && jetpack.m_spriteOnFill.spriteName == "UI_gear_default");
 				StageTable stages = AssetTable.Instance.m_StageTable;
 				StageBackground backgrounds = stages.m_stageXml.m_stageHelper.m_stageBackgroundRandom;
 				backgrounds.m_backgrounds = new[] { new GameObject("Background_A"), new GameObject("Background_B") };
