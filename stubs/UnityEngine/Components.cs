@@ -151,18 +151,21 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The name of the state a queued clip plays in while its own state may still play.</summary>
+		const string QueuedClone = " - Queued Clone";
+
 		static bool IsRunning(AnimationState s)
 		{
-			if (!s.m_playing)
+			if (!s.m_playing || Time.time < s.m_startTime)
 				return false;
 			WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : WrapMode.Once;
 			return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || Mathf.Abs(s.time) < s.length;
 		}
 
+		/// <summary>True while the clip plays, in its own state or as a queued clone.</summary>
 		public bool IsPlaying(string name)
 		{
-			AnimationState s = m_states.Find(x => x.name == name);
-			return s != null && IsRunning(s);
+			return m_states.Exists(x => (x.name == name || x.name == name + QueuedClone) && IsRunning(x));
 		}
 
 		public bool Play() { return clip != null && Play(clip.name); }
@@ -180,9 +183,28 @@ namespace UnityEngine
 		}
 
 		public void CrossFade(string animation) { Play(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { Play(animation); return this[animation]; }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { Play(animation); return this[animation]; }
-		public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { if (queue != QueueMode.PlayNow) return PlayQueued(animation); Play(animation); return this[animation]; }
+
+		/// <summary>Queues the clip after the clips that play once in its layer (CompleteOthers): it plays in a clone of
+		/// its state from when they end, and they play on till then.</summary>
+		public AnimationState PlayQueued(string animation)
+		{
+			int layer = this[animation].layer;
+			float start = Time.time;
+			foreach (AnimationState s in m_states)
+				if (s.layer == layer && IsRunning(s) && (s.wrapMode == WrapMode.Default || s.wrapMode == WrapMode.Once) && s.speed > 0.0f)
+					start = Mathf.Max(start, s.m_startTime + s.length / s.speed);
+			AnimationState source = this[animation];
+			AnimationState clone = this[animation + QueuedClone];
+			clone.speed = source.speed;
+			clone.layer = source.layer;
+			clone.wrapMode = source.wrapMode;
+			clone.m_playing = true;
+			clone.m_startTime = start;
+			return clone;
+		}
+
 		public void Blend(string animation, float targetWeight) { Play(animation); }
 
 		public void Stop() { foreach (AnimationState s in m_states) s.m_playing = false; }

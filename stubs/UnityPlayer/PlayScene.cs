@@ -98,6 +98,7 @@ namespace UnityPlayer
 			PathologicalGames.SpawnPool fx = root.transform.Find("FX").GetComponent<PathologicalGames.SpawnPool>();
 			foreach (string effect in new[] { Bundles.GearJetFx, Bundles.GearChargeFx, GearMagnetFx })
 				fx.prefabs[effect] = Asset(() => new GameObject(effect).AddComponent<PackedSprite>().transform);
+			ZombieItemPrefabs.Build(root);
 
 			// The play's data hub, whose gear part names the magnet effect a running gear spawns from the FX pool.
 			DB_PlayScene db = new GameObject("DB_PlayScene").AddComponent<DB_PlayScene>();
