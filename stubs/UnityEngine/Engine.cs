@@ -661,8 +661,11 @@ namespace UnityEngine
 					SendTrigger(pair, "OnTriggerExit");
 		}
 
+		// A collider switched off by an earlier message of the frame gets no more Enter or Stay.
 		static void SendTrigger((Collider, Collider) pair, string message)
 		{
+			if (message != "OnTriggerExit" && (!pair.Item1.enabled || !pair.Item2.enabled))
+				return;
 			if (!pair.Item1.m_destroyed && !pair.Item2.m_destroyed)
 			{
 				SendMessageTo(pair.Item1.gameObject, message, pair.Item2);

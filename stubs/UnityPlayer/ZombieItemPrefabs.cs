@@ -185,8 +185,9 @@ namespace UnityPlayer
 			return root;
 		}
 
-		// A coin box: the box the hero breaks running into it, the coins (and items) it throws out forwards, its closed
-		// and open sprites, and its return to the pool once the hero is past.
+		// A coin box: the box (standing a little above the floor) the hero breaks running into it, the coins (and items)
+		// it throws out from before it (the stand-in has no physics to throw them there), its closed and open sprites,
+		// and its return to the pool once the hero is past.
 		static GameObject CoinBox(string name, bool big)
 		{
 			GameObject root = new GameObject(name);
@@ -202,7 +203,7 @@ namespace UnityPlayer
 			BoxCollider collider = box.AddComponent<BoxCollider>();
 			collider.isTrigger = true;
 			collider.size = new Vector3(1.0f, 1.0f, 1.0f);
-			collider.center = new Vector3(0.0f, 0.5f, 0.0f);
+			collider.center = new Vector3(0.0f, 0.65f, 0.0f);
 			box.AddComponent<AudioSource>();
 			Trigger_BreakableCoinBox breakable = box.AddComponent<Trigger_BreakableCoinBox>();
 			breakable.bigBox = big;
@@ -213,9 +214,10 @@ namespace UnityPlayer
 			breakable.m_SoundName = "Object_CoinBox";
 
 			GameObject direction = Child(root, "CoinDirection");
-			direction.transform.localPosition = new Vector3(0.0f, 0.5f, 0.0f);
+			direction.transform.localPosition = new Vector3(2.5f, 0.5f, 0.0f);
 			CreateItemCoins coins = root.AddComponent<CreateItemCoins>();
 			coins.coinDirection = direction.transform;
+			coins.bigBox = big;
 			coins.spawnCoinCount = big ? 8 : 4;
 			coins.m_scoreGemItemSpawnCountMin = big ? 1 : 0;
 			coins.m_scoreGemItemSpawnCountMax = big ? 2 : 1;

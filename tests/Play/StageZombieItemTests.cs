@@ -100,5 +100,106 @@ namespace Tests
 				Assert.True(StageRun.Player.canControl);
 			}
 		}
+
+		// A spawn point of an item or a coin box, that far ahead and that high.
+		static Trigger_SpawnItem SpawnItem(float ahead, float height, Trigger_SpawnItem.SPAWN_ITEM_KIND kind, string tid)
+		{
+			return PlaceOnBlock<Trigger_SpawnItem>("SpawnItem", ahead, s =>
+			{
+				s.m_resultSpawnType = kind;
+				s.m_random = tid == null;
+				s.m_staticItemTID = tid;
+				s.transform.position += Vector3.up * height;
+			});
+		}
+
+		static ItemHelper Spawned(GameRun run, Component spawn)
+		{
+			SpawnPool pool = PoolManager.Pools["Item"];
+			run.Until(() => pool.Any(i => i.position == spawn.transform.position));
+			return pool.First(i => i.position == spawn.transform.position).GetComponent<ItemHelper>();
+		}
+
+		[Fact]
+		public void ItemsAreTakenAndDoTheirActionsMagnetEnergyBallsCoinBoxAndShield()
+		{
+			using (GameRun run = new GameRun("items", users =>
+			{
+				Shared.CUserData user = users.Create("items", "char_tommy").Data;
+				user.EquipList.Add(new Shared.CEquipData { EquipID = "gear_rocket00", Level = 1 });
+				user.MainEquipID = "gear_rocket00";
+			}))
+			{
+				StageRun.Run(run);
+				ScoreManager score = ScoreManager.Instance;
+				FieldMission coins = StageRun.Data.m_fieldMissionDB.MissionList.First(m => m.m_mission.m_type == Asset_Common.MissionType.eCollectCoin);
+
+				// A coin over the runner's head stays; the magnet taken on the way pulls the next one down to him.
+				ItemHelper high = Spawned(run, SpawnItem(12.0f, 3.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eStaticItem, null));
+				ItemHelper magnet = Spawned(run, SpawnItem(18.0f, 0.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eStaticItem, "itm_magnet"));
+				ItemHelper pulled = Spawned(run, SpawnItem(24.0f, 3.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eStaticItem, null));
+				Assert.Equal("Item_Magnet", AssetTable.Instance.m_ItemTable.GetItemPrefabName(magnet.m_tid));
+				run.Until(() => magnet.m_isCollision);
+				Assert.False(high.m_isCollision);
+				Assert.True(ActionController.Instance.m_isActionMagnetTime);
+				Assert.Contains("Label_Time: 5", run.Screen());
+				run.Until(() => pulled.m_isCollision);
+				Assert.True(pulled.transform.position.y < 3.0f && Ahead(pulled.transform) > -1.0f);
+				Assert.Equal(1, coins.m_resultCount);
+				Assert.True(score.m_uiTotalGoldCount > 0);
+				Assert.Contains("Label_Mission: 1/100", run.Screen());
+
+				// Energy balls spawned near the runner, whatever their colour, turn to the rocket's (red) by a change
+				// trigger around them, and fill the rocket's gauge as they are taken.
+				SpawnItemEnergyBalls balls = StageRun.Place<SpawnItemEnergyBalls>("EnergyBalls", 30.0f, Vector3.zero, b =>
+				{
+					b.spawnPoints = new Transform[3];
+					for (int i = 0; i < 3; ++i)
+					{
+						b.spawnPoints[i] = new GameObject("SpawnPoint" + i).transform;
+						b.spawnPoints[i].parent = b.transform;
+						b.spawnPoints[i].localPosition = new Vector3(i * 1.5f, 0.0f, 0.0f);
+						b.spawnPoints[i].gameObject.AddComponent<SpawnItemEnergyBall>().isSpawnItemEnergyBall = true;
+					}
+				});
+				StageRun.Place<Trigger_ChangeEnerygItem>("ChangeEnergyItem", 31.5f, Vector3.zero, c =>
+				{
+					c.m_trigger = c.gameObject.AddComponent<SphereCollider>();
+					c.m_trigger.isTrigger = true;
+					c.m_trigger.radius = 0.0f;
+					c.m_maxChangeRange = 2.5f;
+					c.m_PrefabName = ZombieItemPrefabs.ItemChangeFx;
+				});
+				EnergyBall red = score.energyBalls[(int)Asset_Common.EnergyType.eRed];
+				run.Until(() => Ahead(balls.transform) < -4.0f);
+				Assert.Equal(3, red.count);
+				Assert.Equal(0, score.energyBalls[(int)Asset_Common.EnergyType.eBlue].count);
+				Assert.DoesNotContain("Label_TankPercent: 0%", run.Screen());
+				Assert.False(PoolManager.Pools["Item"].IsSpawned(high.transform));
+
+				// A big coin box breaks as the runner runs into it: coins and score gems fly out and are taken, the box
+				// scores with the combo.
+				int gold = score.m_uiTotalGoldCount, taken = coins.m_resultCount, total = score.m_totalScore;
+				SpawnItem(20.0f, 0.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eBigCoinBox, null);
+				SpawnPool objects = PoolManager.Pools["Object"];
+				run.Until(() => objects.Any());
+				Transform box = objects.First();
+				Assert.Equal(ZombieItemPrefabs.CoinBoxBig + "001", box.name);
+				run.Until(() => Ahead(box) < -4.0f);
+				Assert.False(box.Find("Box").GetComponent<Collider>().enabled);
+				Assert.True(coins.m_resultCount >= taken + 9);
+				Assert.True(score.m_uiTotalGoldCount >= gold + 8 + 5);
+				Assert.True(score.m_totalScore >= total + score.coinBoxScore);
+				Assert.Equal(1, score.m_comboCannonCount);
+
+				// A shield taken, a zombie running into the runner explodes instead of felling him.
+				Spawned(run, SpawnItem(15.0f, 0.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eStaticItem, "itm_shield"));
+				run.Until(() => LifeManager.Instance.HasTimeShield);
+				ZombieHelper zombie = Zombie(run, 20.0f);
+				run.Until(() => zombie.m_hitType != Asset_Common.AttackType.eNone || StageRun.Player.outerDeathState != CommonEnum.DEATH_STATE.eNone);
+				Assert.Equal(Asset_Common.AttackType.eShield, zombie.m_hitType);
+				Assert.True(StageRun.Player.canControl && StageRun.Player.outerDeathState == CommonEnum.DEATH_STATE.eNone);
+			}
+		}
 	}
 }
