@@ -1008,9 +1008,10 @@ namespace GameServer
 				stage.PlayCount++;
 				if (clear)
 				{
-					PayClearRewards(key, user, stage, p.m_AchieveStar);
+					byte stars = Stars(p.m_Stage, score);
+					PayClearRewards(key, user, stage, stars);
 					stage.MissionState = (byte)CGameDefine.MissionState.Mission_Clear;
-					stage.AchieveStar = Math.Max(stage.AchieveStar, p.m_AchieveStar);
+					stage.AchieveStar = Math.Max(stage.AchieveStar, stars);
 					stage.AchieveDate = DateTime.UtcNow;
 				}
 				else
@@ -1033,6 +1034,18 @@ namespace GameServer
 			r.m_AddLevel = addLevel;
 			r.m_AddMoney = money;
 			Send(key, r);
+		}
+
+		// The stars a clear's score reaches: one per StageMapTable starScore at or under it (the client reports the stars
+		// the stage had before the play).
+		byte Stars(int stage, int score)
+		{
+			string list = PriceTable.Text(m_prices.Find("StageMapTable", "orderTID", stage.ToString(CultureInfo.InvariantCulture), "StageMap"), "starScore");
+			byte stars = 0;
+			foreach (string star in list.Split(','))
+				if (int.TryParse(star.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int needed) && score >= needed)
+					++stars;
+			return stars;
 		}
 
 		// What a clear pays from the tables, before the stage's record takes it: the stage's crystals (StageMapTable's

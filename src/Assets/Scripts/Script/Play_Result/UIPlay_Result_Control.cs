@@ -50,6 +50,7 @@ public class UIPlay_Result_Control : MonoBehaviour
 	public void	Show( float _WaitTime )
 	{
 		this.CachedGameObject.SetActive( true );
+		PlayerDataBase.Instance.Reset_EndPlay();
 		
 		switch( GameState.m_currentGameMode )
 		{
