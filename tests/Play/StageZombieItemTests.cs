@@ -121,7 +121,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ItemsAreTakenAndDoTheirActionsMagnetEnergyBallsCoinBoxAndShield()
+		public void ItemsAreTakenAndDoTheirActionsMagnetEnergyBallsCoinBoxesAndShield()
 		{
 			using (GameRun run = new GameRun("items", users =>
 			{
@@ -191,6 +191,21 @@ namespace Tests
 				Assert.True(score.m_uiTotalGoldCount >= gold + 8 + 5);
 				Assert.True(score.m_totalScore >= total + score.coinBoxScore);
 				Assert.Equal(1, score.m_comboCannonCount);
+
+				// A blast that breaks coin boxes (a bot's Trigger_BreakCoinBox) breaks a small one before the runner reaches it.
+				SpawnItem(30.0f, 0.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eSmallCoinBox, null);
+				StageRun.Place<Trigger_BreakCoinBox>("BreakCoinBox", 30.0f, Vector3.zero, b =>
+				{
+					b.m_trigger = b.gameObject.AddComponent<SphereCollider>();
+					b.m_trigger.isTrigger = true;
+					b.m_trigger.radius = 0.0f;
+				});
+				run.Until(() => objects.Any(o => o.name.StartsWith(ZombieItemPrefabs.CoinBoxSmall)));
+				Transform small = objects.First(o => o.name.StartsWith(ZombieItemPrefabs.CoinBoxSmall));
+				run.Until(() => !small.Find("Box").GetComponent<Collider>().enabled);
+				Assert.True(Ahead(small) > 10.0f);
+				Assert.Equal(2, score.m_comboCannonCount);
+				run.Until(() => Ahead(small) < -5.0f);
 
 				// A shield taken, a zombie running into the runner explodes instead of felling him.
 				Spawned(run, SpawnItem(15.0f, 0.0f, Trigger_SpawnItem.SPAWN_ITEM_KIND.eStaticItem, "itm_shield"));
