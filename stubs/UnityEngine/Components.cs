@@ -2,7 +2,7 @@
 // (a camera's settings, a renderer's material, an audio source's clip and whether it plays, an animation's states);
 // nothing is drawn or heard. Colliders give bounds from their transform and size, for the trigger messages that
 // the frame loop sends; CharacterController.Move moves its transform and stops on a solid collider below it;
-// Physics.Raycast tests those bounds.
+// a rigidbody flies by its velocity (and falls) until it lands on a solid collider; Physics.Raycast tests those bounds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -207,10 +207,58 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		static readonly Vector3 Gravity = new Vector3(0.0f, -9.81f, 0.0f);
+
 		public Vector3 velocity { get; set; }
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public RigidbodyInterpolation interpolation { get; set; }
+
+		// A body that is not kinematic flies by its velocity, falling where it uses gravity, until its bottom comes down
+		// on the top of a solid collider under it, where it rests; it meets nothing else.
+		internal void Move(float deltaTime)
+		{
+			if (isKinematic)
+				return;
+			if (useGravity)
+				velocity += Gravity * deltaTime;
+			float bottomBefore = Bottom();
+			transform.position += velocity * deltaTime;
+			if (velocity.y >= 0.0f)
+				return;
+			float bottom = Bottom(), top = float.NegativeInfinity;
+			Vector3 at = transform.position;
+			foreach (Object o in Engine.FindObjects(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (!c.enabled || c.isTrigger || Within(c.transform))
+					continue;
+				Bounds b = c.bounds;
+				if (at.x >= b.min.x && at.x <= b.max.x && at.z >= b.min.z && at.z <= b.max.z && b.max.y <= bottomBefore && b.max.y >= bottom)
+					top = Mathf.Max(top, b.max.y);
+			}
+			if (top == float.NegativeInfinity)
+				return;
+			transform.position += new Vector3(0.0f, top - bottom, 0.0f);
+			velocity = Vector3.zero;
+		}
+
+		bool Within(Transform t)
+		{
+			for (; t != null; t = t.parent)
+				if (t == transform)
+					return true;
+			return false;
+		}
+
+		// The lowest point of the body's colliders (its position where it has none).
+		float Bottom()
+		{
+			float bottom = float.PositiveInfinity;
+			foreach (Collider c in GetComponentsInChildren<Collider>())
+				bottom = Mathf.Min(bottom, c.bounds.min.y);
+			return bottom == float.PositiveInfinity ? transform.position.y : bottom;
+		}
 	}
 
 	public class Collider : Component

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): the frame loop that the Unity player runs. It keeps the scene's
 // objects, calls the MonoBehaviour messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable,
-// OnDestroy) by name whatever their access, runs coroutines and Invoke timers, sends trigger messages, destroys
-// objects at the end of the frame and loads the scenes that the player registered. Not a Unity API: the player
-// (stubs/UnityPlayer) drives it through RegisterScene, LoadScene and Frame.
+// OnDestroy) by name whatever their access, runs coroutines and Invoke timers, moves rigidbodies by their velocity,
+// sends trigger messages, destroys objects at the end of the frame and loads the scenes that the player registered.
+// Not a Unity API: the player (stubs/UnityPlayer) drives it through RegisterScene, LoadScene and Frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -179,6 +179,7 @@ namespace UnityEngine
 					CallStart(mb);
 
 			CallAll("FixedUpdate");
+			MoveBodies();
 			UpdateTriggers();
 			ResumeCoroutines(typeof(WaitForFixedUpdate));
 			CallAll("Update");
@@ -629,7 +630,16 @@ namespace UnityEngine
 			}
 		}
 
-		// ----- triggers -----
+		// ----- bodies and triggers -----
+
+		static void MoveBodies()
+		{
+			foreach (GameObject go in s_objects.ToArray())
+				if (!go.m_destroyed && go.activeInHierarchy)
+					foreach (Component c in go.m_components)
+						if (c is Rigidbody body && !body.m_destroyed)
+							body.Move(Time.deltaTime);
+		}
 
 		static void UpdateTriggers()
 		{

@@ -83,9 +83,12 @@ namespace UnityPlayer
 			shield.m_spawnPointShield = Child(root, "SpawnPoint_Shield").transform;
 
 			Player_Delivery delivery = root.AddComponent<Player_Delivery>();
+			delivery.deliveryPrefabName = PetDeliveryPrefabs.DeliveryBox;
 			delivery.spawnPoint = Child(root, "SpawnPoint_Delivery").transform;
+			delivery.spawnPoint.localPosition = new Vector3(0.0f, 1.5f, 0.0f);
+			delivery.spawnPoint.localRotation = Quaternion.Euler(0.0f, 90.0f, 0.0f);	// facing the run
 			delivery.throwAngles = new float[0];
-			delivery.throwPowers = new float[0];
+			delivery.throwPowers = new[] { 12.0f, 13.0f, 14.0f, 15.0f };
 			root.AddComponent<Player_HitCollider>();
 
 			GameObject gearMount = Child(root, "Gear");

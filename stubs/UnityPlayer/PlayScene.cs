@@ -98,6 +98,7 @@ namespace UnityPlayer
 			PathologicalGames.SpawnPool fx = root.transform.Find("FX").GetComponent<PathologicalGames.SpawnPool>();
 			foreach (string effect in new[] { Bundles.GearJetFx, Bundles.GearChargeFx, GearMagnetFx })
 				fx.prefabs[effect] = Asset(() => new GameObject(effect).AddComponent<PackedSprite>().transform);
+			PetDeliveryPrefabs.Build(root);
 
 			// The play's data hub, whose gear part names the magnet effect a running gear spawns from the FX pool.
 			DB_PlayScene db = new GameObject("DB_PlayScene").AddComponent<DB_PlayScene>();
@@ -326,12 +327,12 @@ namespace UnityPlayer
 			manager.m_uiLifeBackIndicator = new UIPlay_Indicator { m_panelArray = new[] { lifeBackPanel } };
 
 			// Delivery: its scores and the area titles.
-			GameObject delivery = Child(hud, "Delivery");
+			GameObject delivery = Panel(hud, "Delivery", PanelManager.PanelType.Play_DeliveryScroe, false);
 			UIPlay_Delivery_Display_Control deliveryDisplay = delivery.AddComponent<UIPlay_Delivery_Display_Control>();
 			deliveryDisplay.m_labelPerfect = CommonLabel(delivery, "Label_Perfect");
 			deliveryDisplay.m_labelScore = CommonLabel(delivery, "Label_Score");
 			deliveryDisplay.m_labelBonus = CommonLabel(delivery, "Label_Bonus");
-			GameObject area = Child(hud, "DeliveryArea");
+			GameObject area = Panel(hud, "DeliveryArea", PanelManager.PanelType.Play_DeliveryArea, false);
 			UIPlay_Delivery_AreaTitle_Control areaTitle = area.AddComponent<UIPlay_Delivery_AreaTitle_Control>();
 			areaTitle.m_panelTitle = Child(area, "Panel_Title").AddComponent<UIPanel>();
 			areaTitle.m_panelComment = Child(area, "Panel_Comment").AddComponent<UIPanel>();
@@ -880,15 +881,19 @@ namespace UnityPlayer
 			};
 		}
 
+		// A label shown a moment with its tweens: the label itself carries it.
 		static UICommon_Label CommonLabel(GameObject parent, string name)
 		{
-			GameObject go = Label(parent, name, "").gameObject;
-			return go.AddComponent<UICommon_Label>();
+			UILabel label = Label(parent, name, "");
+			UICommon_Label common = label.gameObject.AddComponent<UICommon_Label>();
+			common.m_label = label;
+			common.m_tweens = new UITweener[0];
+			return common;
 		}
 
 		// ----- prefabs the scene refers to -----
 
-		static T Asset<T>(Func<T> build)
+		internal static T Asset<T>(Func<T> build)
 		{
 			bool creating = Engine.CreatingAssets;
 			Engine.CreatingAssets = true;
