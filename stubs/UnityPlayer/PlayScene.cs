@@ -189,6 +189,7 @@ namespace UnityPlayer
 			manager.uiControlLeft = Child(root, "Panel_ControlLeft").AddComponent<UIPanel>();
 			manager.uiControlRight = Child(root, "Panel_ControlRight").AddComponent<UIPanel>();
 			manager.m_goTutorialPosition = Child(root, "TutorialPosition").transform;
+			manager.m_goTutorialPosition.gameObject.tag = "YE_TUTORIAL_ANCHOR_CENTER";	// where the stage's tutorials put their UI
 
 			BuildHud(manager, root);
 			BuildStart(manager, root);
@@ -890,6 +891,67 @@ namespace UnityPlayer
 			common.m_label = label;
 			common.m_tweens = new UITweener[0];
 			return common;
+		}
+
+		// ----- the in-play tutorials' UI -----
+
+		/// <summary>
+		/// The UI prefab of the in-play tutorial of that number (1 to 12), which the tutorial stages' TutorialNNControl
+		/// instantiate under the tutorial anchor: its panel, the description label, the buttons that send the taught tap
+		/// to the tutorial (their target set by the tutorial), the indicators pointing at them and the background that
+		/// keeps other taps off.
+		/// </summary>
+		public static GameObject TutorialPlayUI(int number)
+		{
+			return Asset(() =>
+			{
+				GameObject root = new GameObject("TutorialPlayUI" + number.ToString("00"));
+				root.AddComponent<UIPanel>();
+				UILabel label = Label(root, "Label_Description", "");
+				switch (number)
+				{
+				case 1: { TutorialPlayUI01Control c = root.AddComponent<TutorialPlayUI01Control>(); c.m_labelDescription = label; c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicator = Child(root, "Indicator"); break; }
+				case 2: { TutorialPlayUI02Control c = root.AddComponent<TutorialPlayUI02Control>(); c.m_labelDescription = label; c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicator = Child(root, "Indicator"); break; }
+				case 3: { TutorialPlayUI03Control c = root.AddComponent<TutorialPlayUI03Control>(); c.m_labelDescription = label; c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicator = Child(root, "Indicator"); break; }
+				case 4: root.AddComponent<TutorialPlayUI04Control>().m_labelDescription = label; break;
+				case 5: { TutorialPlayUI05Control c = root.AddComponent<TutorialPlayUI05Control>(); c.m_labelDescription = label; c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicator = Child(root, "Indicator"); c.m_indicator2 = Child(root, "Indicator2"); break; }
+				case 6: { TutorialPlayUI06Control c = root.AddComponent<TutorialPlayUI06Control>(); c.m_labelDescription = label; c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicator = Child(root, "Indicator"); break; }
+				case 7:
+					{
+						// The gear is both pads held: a button each, the right one with its own message.
+						TutorialPlayUI07Control c = root.AddComponent<TutorialPlayUI07Control>();
+						c.m_labelDescription = label;
+						c.m_backgroundCollider = TutorialBackground(root);
+						c.m_buttonMessage = TutorialButton(root, "Button");
+						c.m_buttonMessageRight = TutorialButton(root, "Button_Right");
+						c.m_buttonMessageRight.functionName = "ButtonMessageOn_Right";
+						c.m_indicators = Child(root, "Indicators");
+						c.m_indicatorJump = Child(c.m_indicators, "Indicator_Jump");
+						c.m_indicatorGear = Child(c.m_indicators, "Indicator_Gear");
+						break;
+					}
+				case 8: { TutorialPlayUI08Control c = root.AddComponent<TutorialPlayUI08Control>(); c.m_labelDescription = label; c.m_backgroundCollider = TutorialBackground(root); c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicatorDeliveryButton = Child(root, "Indicator_DeliveryButton"); break; }
+				case 9: { TutorialPlayUI09Control c = root.AddComponent<TutorialPlayUI09Control>(); c.m_labelDescription = label; c.m_buttonMessage = TutorialButton(root, "Button"); c.m_indicators = Child(root, "Indicators"); break; }
+				case 10: root.AddComponent<TutorialPlayUI10Control>().m_labelDescription = label; break;
+				case 11: { TutorialPlayUI11Control c = root.AddComponent<TutorialPlayUI11Control>(); c.m_labelDescription = label; c.m_indicator = Child(root, "Indicator"); break; }
+				case 12: { TutorialPlayUI12Control c = root.AddComponent<TutorialPlayUI12Control>(); c.m_labelDescription = label; c.m_buttonMessageLeft = TutorialButton(root, "Button_Left"); c.m_buttonMessageRight = TutorialButton(root, "Button_Right"); c.m_indicatorLeft = Child(root, "Indicator_Left"); c.m_indicatorRight = Child(root, "Indicator_Right"); break; }
+				default: return null;
+				}
+				return root;
+			});
+		}
+
+		// A tutorial's button: what it sends goes to the tutorial that shows it (ButtonMessageOn).
+		static UIButtonMessage TutorialButton(GameObject root, string name)
+		{
+			return Button(root, name, null, "ButtonMessageOn").GetComponent<UIButtonMessage>();
+		}
+
+		static Collider TutorialBackground(GameObject root)
+		{
+			BoxCollider background = Child(root, "Background").AddComponent<BoxCollider>();
+			background.size = new Vector3(2000.0f, 2000.0f, 1.0f);
+			return background;
 		}
 
 		// ----- prefabs the scene refers to -----

@@ -12,6 +12,7 @@ namespace Tests
 	[Collection("Engine")]
 	public class StagePetDeliveryTutorialTests
 	{
+		const string Jump = "UIPlayManager/Panel_ControlLeft/TouchPad_Jump";
 		const string Slide = "UIPlayManager/Panel_ControlRight/TouchPad_Slide";
 		static readonly Vector3 Wide = new Vector3(1.0f, 4.0f, 4.0f);
 
@@ -70,6 +71,104 @@ namespace Tests
 				run.Do("hold " + Slide + " 0.5", "wait 0.3");
 				Assert.NotEqual(Asset_Common.SlidingState.eNone, Sliding);
 				Assert.Equal(0, Delivery.m_deliveryThrowCount);
+			}
+		}
+
+		// A tutorial of the stage, its UI the project's prefab; the game stops until the tap it teaches.
+		static T Tutorial<T>(int number, float ahead, System.Action<T> setup) where T : Component
+		{
+			return StageRun.Place<T>("Tutorial" + number.ToString("00"), ahead, Wide, t =>
+			{
+				typeof(T).GetField("m_uiTutorialPrefab").SetValue(t, PlayScene.TutorialPlayUI(number));
+				if (setup != null)
+					setup(t);
+			});
+		}
+
+		static void TapTutorial(GameRun run, int number, string button)
+		{
+			run.Until(() => Time.timeScale == 0.0f);
+			run.Do("tap UIPlayManager/TutorialPosition/TutorialPlayUI" + number.ToString("00") + "(Clone)/" + button);
+		}
+
+		[Fact]
+		public void TheTutorialsOfAStagePlayedBeforeStopTheRunForTheTapsTheyTeachWhenItsCheckboxIsTicked()
+		{
+			using (GameRun run = new GameRun("tutee", users =>
+			{
+				Shared.CUserData user = users.Create("tutee", "char_tommy").Data;
+				user.StageList.Add(new Shared.CStageData { Stage = 1, MissionState = 2, AchieveStar = 1 });
+				user.EquipList.Add(new Shared.CEquipData { EquipID = "gear_rocket00", Level = 1 });
+				user.MainEquipID = "gear_rocket00";
+			}))
+			{
+				// Stage 1 played before: its start shows the tutorials' checkbox, unticked; ticked, the stage's tutorials
+				// play (kept for the stage), and the operator talks before the run.
+				StageRun.StartStage1(run);
+				DB_Tutorial tutorial = DB_PlayScene.Instance.m_TutorialDB;
+				Assert.False(tutorial.IsCheck);
+				run.Do("tap UIPlayManager/Panel_CheckboxTutorial/Checkbox_Tutorial", "tap UIPlayManager/Panel_Start/StageMode/Button_Start",
+					"tap UIPlayManager/Operator/Panel_Operator/Button_Next");
+				Assert.True(tutorial.IsCheck);
+				Assert.Equal(1, PlayerPrefs.GetInt("Key_IsUsingFieldTutorial_1"));
+				run.Until(() => StageRun.Player.isAutoRun && StageRun.Player.canControl);
+				Player_Controller player = StageRun.Player;
+
+				// Jump and dive: the run slows, then stops with the description until each tap, the player's own input held.
+				Tutorial<Tutorial03Control>(3, 5.0f, t => t.m_tidComment_02 = 500001);
+				run.Until(() => tutorial.IsProgress && Time.timeScale == 0.0f);
+				Assert.True(player.m_preventInputAction);
+				Assert.Contains("Label_Description: Jump over the cars!", run.Screen());
+				TapTutorial(run, 3, "Button");
+				Assert.True(player.IsJumping());
+				TapTutorial(run, 3, "Button");
+				Assert.Equal(CommonEnum.JUMP_TYPE.eDivingJump, player.jump.jumpType);
+				Assert.Equal(1.0f, Time.timeScale);
+				run.Until(() => !tutorial.IsProgress && !player.IsJumping());
+				Assert.False(player.m_preventInputAction);
+
+				// Delivery: in the area the tutorial's first end (Callback_Tutorial_PrepareThrowDelivery) stops for the
+				// throw its button makes; its second end (Callback_Tutorial_DeliveryDone) gives the input back.
+				StageRun.Place<Trigger_DeliveryControl>("DeliveryStart", 4.0f, Wide, null);
+				Tutorial08End01 end1 = StageRun.Place<Tutorial08End01>("Tutorial08End01", 15.0f, Wide, null);
+				Tutorial08End02 end2 = StageRun.Place<Tutorial08End02>("Tutorial08End02", 25.0f, Wide, null);
+				Tutorial<Tutorial08Control>(8, 5.0f, t => { t.m_tutorialEnd01s = new[] { end1 }; t.m_tutorialEnd02 = end2; });
+				run.Until(() => tutorial.IsProgress);
+				Assert.Equal(0, Delivery.m_deliveryThrowCount);
+				TapTutorial(run, 8, "Button");
+				Assert.Equal(1, Delivery.m_deliveryThrowCount);
+				run.Until(() => !tutorial.IsProgress);
+				Assert.False(player.m_preventInputAction);
+				StageRun.Place<Trigger_DeliveryControl>("DeliveryEnd", 2.0f, Wide, c => c.m_start = false);
+
+				// The gear on a charged pack: both buttons jump and fly it (the gear's Callback_Tutorial_CheckInputGearActive);
+				// the pads let go (…Inactive) and held again end the gear tutorial.
+				UIPlayManager.Instance.IncreaseAllChargePack();
+				Tutorial<Tutorial07Control>(7, 5.0f, null);
+				run.Until(() => tutorial.IsGearTutorial);
+				TapTutorial(run, 7, "Button");
+				run.Do("tap UIPlayManager/TutorialPosition/TutorialPlayUI07(Clone)/Button_Right");
+				run.Until(() => Time.timeScale == 0.0f);
+				Assert.True(StageRun.Data.m_fieldCharDB.m_fieldChar.m_components.m_myGearControl.IsGearHoldTime);
+				run.Do("hold " + Jump + " 0.3", "hold " + Slide + " 0.3", "wait 0.35", "hold " + Jump + " 0.3", "hold " + Slide + " 0.3", "wait 0.5");
+				Assert.False(tutorial.IsGearTutorial);
+				Assert.Equal(1.0f, Time.timeScale);
+				run.Until(() => !StageRun.Data.m_fieldCharDB.m_fieldChar.m_components.m_myGearControl.IsGearHoldTime && !player.IsJumping());
+
+				// Knocked down by a zombie, the tutorial (Delegate_Tutorial_AttackedByZombie) shows instead of the life-back
+				// indicator: its button's taps get the player up.
+				Tutorial<Tutorial09Control>(9, 0.0f, null);
+				StageRun.Place<Trigger_SpawnZombie>("SpawnZombie", 25.0f, Vector3.zero, z =>
+				{
+					z.transform.parent = new GameObject("Block_Zombie").transform;
+					z.m_zombiePrefabNames = new[] { ZombieItemPrefabs.ZombieWalker };
+				});
+				run.Until(() => player.outerDeathState == CommonEnum.DEATH_STATE.eStandByDeath);
+				for (int i = 0; i < player.lifeBackLimitCount; ++i)
+					TapTutorial(run, 9, "Button");
+				Assert.Equal(CommonEnum.DEATH_STATE.eNone, player.outerDeathState);
+				Assert.DoesNotContain("panel UIPlayManager/Panel_HUD/LifeBack", run.Screen());
+				run.Until(() => player.isAutoRun && player.canControl);
 			}
 		}
 	}
