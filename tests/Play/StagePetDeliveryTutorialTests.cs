@@ -96,14 +96,15 @@ namespace Tests
 		{
 			using (GameRun run = new GameRun("tutee", users =>
 			{
+				PlayerPrefs.SetInt("Key_IsUsingFieldTutorial_1", 0);	// this phone's choice: stage 1's tutorials off
 				Shared.CUserData user = users.Create("tutee", "char_tommy").Data;
 				user.StageList.Add(new Shared.CStageData { Stage = 1, MissionState = 2, AchieveStar = 1 });
 				user.EquipList.Add(new Shared.CEquipData { EquipID = "gear_rocket00", Level = 1 });
 				user.MainEquipID = "gear_rocket00";
 			}))
 			{
-				// Stage 1 played before: its start shows the tutorials' checkbox, unticked; ticked, the stage's tutorials
-				// play (kept for the stage), and the operator talks before the run.
+				// Stage 1 played before: its start shows the tutorials' checkbox as this phone left it, unticked; ticked, the
+				// stage's tutorials play (kept for the stage), and the operator talks before the run.
 				StageRun.StartStage1(run);
 				DB_Tutorial tutorial = DB_PlayScene.Instance.m_TutorialDB;
 				Assert.False(tutorial.IsCheck);
