@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: what the patch's asset bundles hold, as they were built. The shipped bundle files of
 // the characters, gears and bots are art only (empty here), so the player registers their prefabs: for each row of
 // CharTable, EquipTable and PetTable (and the default gear), the prefab named in it, carrying the components the play
-// scene's scripts look up on it. The art stays blank: a renderer without a mesh, an animation without clips.
+// scene's scripts look up on it (a bot, the skill of its buff). The art stays blank: a renderer without a mesh, an
+// animation without clips.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -96,13 +97,14 @@ namespace UnityPlayer
 			gear.gearSpawnPoint = Child(gearMount, "SpawnPoint_Gear").transform;
 			gear.m_spawnPointMagnetFX = Child(gearMount, "SpawnPoint_MagnetFX").transform;
 
+			// The bots follow behind over the shoulders; they make items ahead, throwing them forwards and up.
 			GameObject petMount = Child(root, "Pet");
 			Player_PetControl pet = petMount.AddComponent<Player_PetControl>();
-			pet.m_botSpawnPoint1 = Child(petMount, "SpawnPoint_Bot1").transform;
-			pet.m_botSpawnPoint2 = Child(petMount, "SpawnPoint_Bot2").transform;
-			pet.m_itemSpawnPoint1 = Child(petMount, "SpawnPoint_Item1").transform;
-			pet.m_itemSpawnPoint2 = Child(petMount, "SpawnPoint_Item2").transform;
-			pet.m_rescueSpawnPoint = Child(petMount, "SpawnPoint_Rescue").transform;
+			pet.m_botSpawnPoint1 = Point(petMount, "SpawnPoint_Bot1", new Vector3(-1.5f, 2.5f, 0.0f), Quaternion.identity);
+			pet.m_botSpawnPoint2 = Point(petMount, "SpawnPoint_Bot2", new Vector3(-2.5f, 2.0f, 0.0f), Quaternion.identity);
+			pet.m_itemSpawnPoint1 = Point(petMount, "SpawnPoint_Item1", new Vector3(3.0f, 2.5f, 0.0f), Quaternion.Euler(-30.0f, 90.0f, 0.0f));
+			pet.m_itemSpawnPoint2 = Point(petMount, "SpawnPoint_Item2", new Vector3(3.0f, 2.0f, 0.0f), Quaternion.Euler(-30.0f, 90.0f, 0.0f));
+			pet.m_rescueSpawnPoint = Point(petMount, "SpawnPoint_Rescue", new Vector3(2.0f, 1.0f, 0.0f), Quaternion.identity);
 			SceneFiller.Fill(root);
 			return root;
 		}
@@ -130,18 +132,45 @@ namespace UnityPlayer
 			return root;
 		}
 
-		// A bot: the pet that follows its mount, with the point its cool-time bar hangs from.
+		static Transform Point(GameObject parent, string name, Vector3 position, Quaternion rotation)
+		{
+			Transform point = Child(parent, name).transform;
+			point.localPosition = position;
+			point.localRotation = rotation;
+			return point;
+		}
+
+		// A bot: the pet that follows its mount, with the point its cool-time bar hangs from, and the skill of its buff
+		// (BuffTable) under it: one that makes items every cool time, thrown from its item point, or a passive one; each
+		// with its effect from the FX pool.
 		static UnityEngine.Object Bot(string prefabName)
 		{
-			bool known = false;
+			Asset_BotData bot = null;
 			foreach (Asset_BotData data in AssetTable.Instance.m_botTable.m_botDic.Values)
-				known |= string.Equals(data.m_prefabName, prefabName, StringComparison.OrdinalIgnoreCase);
-			if (!known)
+				if (string.Equals(data.m_prefabName, prefabName, StringComparison.OrdinalIgnoreCase))
+					bot = data;
+			if (bot == null)
 				return null;
 
 			GameObject root = new GameObject(prefabName);
+			root.AddComponent<AudioSource>();
 			Pet pet = root.AddComponent<Pet>();
-			pet.m_spawnPointCoolTimeBar = Child(root, "SpawnPoint_CoolTimeBar").transform;
+			pet.m_spawnPointCoolTimeBar = Point(root, "SpawnPoint_CoolTimeBar", new Vector3(0.0f, 1.0f, 0.0f), Quaternion.identity);
+			Transform fxPoint = Child(root, "SpawnPoint_Fx").transform;
+			GameObject skill = Child(root, "Skill");
+			Buff buff = AssetTable.Instance.m_buffTable.GetBuff(1, bot.m_buffTID);
+			if (buff != null && (buff.m_type == Asset_Common.BuffType.eCreateItem || buff.m_type == Asset_Common.BuffType.eCreateEnergyItem))
+			{
+				pet.m_skillType = Asset_Common.BotSkillType.eActive_ItemPerCoolTime;
+				PetSkill_CreateItemPerCoolTime create = skill.AddComponent<PetSkill_CreateItemPerCoolTime>();
+				create.m_petSpawnInfo = new PetSkillHelper_SpawnInfo { m_itemSpawnPoint = Child(root, "SpawnPoint_Item").transform };
+				create.m_petFx = new PetFX { m_fxPrefabName = PetDeliveryPrefabs.BotCreateItemFx, m_spawnPointFx = fxPoint, m_SoundName = "Bot_CreateItem" };
+			}
+			else
+			{
+				pet.m_skillType = Asset_Common.BotSkillType.ePassive;
+				skill.AddComponent<PetSkill_Passive>().m_petFx = new PetFX { m_fxPrefabName = PetDeliveryPrefabs.BotPassiveFx, m_spawnPointFx = fxPoint, m_loop = true };
+			}
 			SceneFiller.Fill(root);
 			return root;
 		}

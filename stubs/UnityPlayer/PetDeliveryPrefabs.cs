@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: the Play scene's prefabs of the deliveries and the pets, as the scene's pools hold
-// them. The Npc pool holds the delivery's NPC (its catching and body targets and the area its magnet box flies to);
-// the FX pool holds the delivery box the character throws (Player_Delivery) and the bots' skill effects (PetFX).
-// The pets' cool-time bars hang over the bots on the play screen, one per bot slot. The art stays blank.
+// them, and the bots' cool-time bars. The Npc pool holds the delivery's NPC (its catching and body targets and the
+// area a delivery master's box is drawn into); the FX pool holds the delivery box the character throws
+// (Player_Delivery) and the bots' skill effects (PetFX). The cool-time bars (UIPlay_HeadUp_CoolTime_Control) hang
+// over the bots on the play screen, one per bot slot. The art stays blank.
 using PathologicalGames;
 using UnityEngine;
 using static UnityPlayer.SceneParts;
@@ -16,12 +17,42 @@ namespace UnityPlayer
 		/// <summary>The NPC a delivery goes to, in the Npc pool.</summary>
 		public const string DeliveryNpc = "Npc_Delivery";
 
+		/// <summary>The bots' skill effects in the FX pool: an item made, a passive skill at work.</summary>
+		public const string BotCreateItemFx = "Fx_BotCreateItem";
+		public const string BotPassiveFx = "Fx_BotPassive";
+
 		public static void Build(GameObject pools)
 		{
 			SpawnPool fx = pools.transform.Find("FX").GetComponent<SpawnPool>();
 			SpawnPool npc = pools.transform.Find("Npc").GetComponent<SpawnPool>();
 			fx.prefabs[DeliveryBox] = PlayScene.Asset(Box).transform;
 			npc.prefabs[DeliveryNpc] = PlayScene.Asset(Npc).transform;
+			foreach (string effect in new[] { BotCreateItemFx, BotPassiveFx })
+				fx.prefabs[effect] = PlayScene.Asset(() => new GameObject(effect).AddComponent<PackedSprite>().transform);
+			CoolTimeBars();
+		}
+
+		// The bots' cool-time bars, one per bot slot, on a panel of their own over the play: each finds its slot's bot,
+		// hangs over it and fills while the bot's skill cools down (hidden until then).
+		static void CoolTimeBars()
+		{
+			GameObject panel = new GameObject("Panel_BotCoolTime");
+			panel.AddComponent<UIPanel>();
+			foreach (CommonEnum.FIELDBOT_ORDER order in new[] { CommonEnum.FIELDBOT_ORDER.eFieldBot1, CommonEnum.FIELDBOT_ORDER.eFieldBot2 })
+			{
+				GameObject bar = Child(panel, "CoolTimeBar_" + order.ToString().Substring(1));
+				bar.AddComponent<UIPanel>().alpha = 0.0f;
+				UIPlay_HeadUp_CoolTime_Control control = bar.AddComponent<UIPlay_HeadUp_CoolTime_Control>();
+				control.m_fieldBotOrder = order;
+				control.m_tweenAlpha = bar.AddComponent<TweenAlpha>();
+				control.m_tweenAlpha.enabled = false;
+				control.m_uiCoolTimeBar = Child(bar, "Slider_CoolTime").AddComponent<UISlider>();
+				GameObject foreground = Child(control.m_uiCoolTimeBar.gameObject, "Foreground");
+				foreground.AddComponent<UISprite>();
+				control.m_uiCoolTimeBar.foreground = foreground.transform;
+				control.m_labelCoolTime = Label(bar, "Label_CoolTime", "");
+			}
+			SceneFiller.Fill(panel);
 		}
 
 		// The box: it flies by its body's velocity, its trigger meeting the NPC's targets; its visual is an animated sprite.

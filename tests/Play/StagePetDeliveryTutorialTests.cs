@@ -172,5 +172,51 @@ namespace Tests
 				run.Until(() => player.isAutoRun && player.canControl);
 			}
 		}
+
+		[Fact]
+		public void TheSelectedBotsComeIntoTheRunAndTheItemBotThrowsAnItemTheRunnerTakesAfterEachCoolTime()
+		{
+			using (GameRun run = new GameRun("botter", users =>
+			{
+				Shared.CUserData user = users.Create("botter", "char_tommy").Data;
+				user.PetList.Add(new Shared.CPetData { PetID = "bot_005h", Level = 1 });
+				user.PetList.Add(new Shared.CPetData { PetID = "bot_001n", Level = 1 });
+				user.MainPetID1 = "bot_005h";
+				user.MainPetID2 = "bot_001n";
+				user.TutorialKey = 2;	// past the Lobby's bot tutorial
+			}))
+			{
+				StageRun.Run(run);
+				Pet itemBot = StageRun.Data.m_fieldBotDB.m_fieldBot1.m_dpPet, passiveBot = StageRun.Data.m_fieldBotDB.m_fieldBot2.m_dpPet;
+				UISlider bar = itemBot.m_uiCoolTimeBarControl.m_uiCoolTimeBar;
+
+				// Both bots follow the running player at their points over his shoulders, a little behind; the passive one
+				// shows its effect (FX pool) and its buff adds to the energy he gains; the item bot's cool-time bar shows over
+				// it, filling from 60%.
+				run.Do("wait 2");
+				foreach (Pet bot in new[] { itemBot, passiveBot })
+					Assert.InRange(StageRun.Body.position.x - bot.transform.position.x, 1.5f, 8.0f);
+				Assert.Equal(2.5f, itemBot.transform.position.y, 1);
+				Assert.Equal(2.0f, passiveBot.transform.position.y, 1);
+				Assert.Contains(PoolManager.Pools["FX"], fx => fx.name.StartsWith(PetDeliveryPrefabs.BotPassiveFx) && fx.parent.parent == passiveBot.transform);
+				Assert.Equal(5.0f, GameDataBase.Instance.m_buffData.Buff_AddEnergyPercent);
+				Assert.InRange(bar.sliderValue, 0.6f, 0.8f);
+				Assert.Contains("panel Panel_BotCoolTime/CoolTimeBar_FieldBot1", run.Screen());
+
+				// Cooled down, it flies ahead and throws one of its buff's items (BuffTable) out of the Item pool; the item
+				// lands before the runner, who takes it: its time shows on the item bar.
+				ItemHelper item = null;
+				run.Until(() => (item = PoolManager.Pools["Item"].Select(t => t.GetComponent<ItemHelper>()).FirstOrDefault()) != null);
+				Assert.True(itemBot.transform.position.x > StageRun.Body.position.x && !itemBot.m_isFollowMaster);
+				Assert.Contains(item.m_pid, new[] { (int)ObjectTable.Type.eSHIELD_ITEM, (int)ObjectTable.Type.eMAGNET_ITEM });
+				UIPlay_ItemBar items = UIPlayManager.Instance.m_uiItemBar;
+				ItemGauge gauge = item.m_pid == (int)ObjectTable.Type.eSHIELD_ITEM ? items.m_shieldGauge : items.m_magnetGauge;
+				run.Until(() => gauge.m_labelTimeCount.text.Length > 0);
+
+				// Back over the runner's shoulder, its cool time starts again from empty.
+				Assert.True(itemBot.m_isFollowMaster);
+				Assert.InRange(bar.sliderValue, 0.0f, 0.3f);
+			}
+		}
 	}
 }

@@ -91,7 +91,6 @@ public class Asset_Buff
 			{
 				buff.m_itemPIDs.Add(int.Parse(pids[i].Trim()));
 			}
-			buff.m_itemPID = buff.m_itemPIDs[0];
 		}
 
 		m_buffDic.Add(buff.m_tid, buff);

@@ -377,7 +377,7 @@ public class PetSkill_CreateItemPerCoolTime : MonoBehaviour
 	{
 		float beginCoolTime = 0;
 
-		if (m_refPet.m_fieldBotOrder == CommonEnum.FIELDBOT_ORDER.eArmorBot)
+		if (m_refPet.m_fieldBotOrder == CommonEnum.FIELDBOT_ORDER.eFieldBot1)
 		{
 			beginCoolTime = m_coolTime * 0.6f;
 		}
