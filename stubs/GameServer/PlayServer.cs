@@ -995,6 +995,13 @@ namespace GameServer
 				week.Score = Math.Max(week.Score, score);
 				week.AchieveDate = DateTime.UtcNow;
 				ChallengeQuestRun(key, user);
+				// The season's rank rate (the season ranks as the week: SeasonInfo), told when the run changes it.
+				float rate = SeasonInfo(user).RankPercent;
+				if (rate != data.SeasonRankRate)
+				{
+					data.SeasonRankRate = rate;
+					Report(key, user, Packet_C2P.ValueType.SeasonRankRate, null, rate);
+				}
 			}
 			else
 			{

@@ -1137,15 +1137,16 @@ namespace UnityPlayer
 			selector.m_panelMsgSndBot = Add<UIPanel>(tips, "Panel_MsgSndBot");
 			selector.m_labelSndBot = Label(selector.m_panelMsgSndBot.gameObject, "Label_SndBot", "");
 
-			// Start: the heart it costs (or the free count of the week's ranking) and the button, by the stage's kind.
+			// Start: one button (its animation turns its collider off), showing by the stage's kind the heart it costs,
+			// the tutorial's face or the free count of the week's ranking.
 			GameObject start = Button(go, "Button_Start", null, "CheckHeartCount");
 			ready.m_ButtonStart = start.AddComponent<UILobby_Ready_ButtonStart>();
-			ready.m_ButtonStart.m_Heart = Child(start, "Heart");
-			ready.m_ButtonStart.m_labelHeartCount = Label(start, "Label_HeartCount", "");
-			ready.m_ButtonStart.m_labelFreeCount = Label(start, "Label_FreeCount", "");
-			selector.m_startButtonForNormalStage = start;
-			selector.m_startButtonForTutorialStage = Button(go, "Button_StartTutorial", start, "CheckHeartCount");
-			selector.m_startButtonForWeekRankingFree = Button(go, "Button_StartFree", start, "CheckHeartCount");
+			selector.m_startButtonForNormalStage = Child(start, "Normal");
+			ready.m_ButtonStart.m_Heart = Child(selector.m_startButtonForNormalStage, "Heart");
+			ready.m_ButtonStart.m_labelHeartCount = Label(selector.m_startButtonForNormalStage, "Label_HeartCount", "");
+			selector.m_startButtonForTutorialStage = Child(start, "Tutorial");
+			selector.m_startButtonForWeekRankingFree = Child(start, "Free");
+			ready.m_ButtonStart.m_labelFreeCount = Label(selector.m_startButtonForWeekRankingFree, "Label_FreeCount", "");
 
 			// The lobby items: one per ItemTable lobby item, used at the start of a play, and the info of the one
 			// selected (its name and text, and its purchase and use buttons, each in a row of its own).
@@ -2003,7 +2004,16 @@ namespace UnityPlayer
 			challenge.m_GameObjectEmpty = Child(go, "Empty");
 			challenge.m_RewardButton = Button(go, "Button_Reward", go, "RequestReward");
 			challenge.m_NoticeIcon = Child(challenge.m_RewardButton, "NoticeIcon");
-			challenge.m_GameStartLock = Child(go, "GameStartLock");
+			if (!past)
+			{
+				// The week's challenge started: the rank stage's info, then the ready panel (whose start plays it).
+				GameObject root = go.transform.parent.gameObject;
+				GameObject start = Button(go, "Button_GameStart", root, "SetRankStageInfo");
+				UIButtonMessage ready = start.AddComponent<UIButtonMessage>();
+				ready.target = root;
+				ready.functionName = "EnablePanel_Ready";
+				challenge.m_GameStartLock = Child(start, "GameStartLock");
+			}
 			return challenge;
 		}
 

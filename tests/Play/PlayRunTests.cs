@@ -17,25 +17,15 @@ namespace Tests
 		static PlayerDataBase Data { get { return PlayerDataBase.Instance; } }
 		static Player_Controller Player { get { return StageRun.Player; } }
 
-		// The rank stage, as the Lobby leaves the game for the Play scene: the game mode, the rank stage, the server's
-		// start of the game, the selected character, gear and bots; then the Play scene.
+		// The world challenge from the Lobby's taps: its mode, its start (the rank stage), the ready panel's start on
+		// the day's free play, then the Play scene.
 		static void StartRankStage(GameRun run)
 		{
-			NetManager net = NetManager.Instance;
-			GameState.m_currentGameMode = CGameDefine.GameMode.eWeekRanking;
-			Data.m_fieldStageDB.SetFieldStageInfo(CGameDefine.WeekRankStage);
-			int hearts = net.UserData.Heart, free = net.UserData.RankFreeCount;
-			net.C2P_RequestStartGame(false, CGameDefine.WeekRankStage);
-			run.Until(() => net.UserData.Heart != hearts || net.UserData.RankFreeCount != free);
-			GameDataBase.Instance.Reset_StartPlay();
-			Data.Reset_StartPlay();
-			AssetTable.Instance.m_ItemTable.Reset_StartPlay();
-			CUserData user = net.UserData;
-			Data.m_fieldCharDB.SetFieldChar(user, user.MainCharID);
-			Data.m_fieldGearDB.SetFieldGear(user, user.MainEquipID);
-			Data.m_fieldBotDB.SetFieldBot(user, user.MainPetID1, user.MainPetID2);
-			GameState.Instance.LoadLevelAsync(GameState.SCENE_TYPE.Play, 0f, true);
-			run.Until(() => Application.loadedLevelName == "Play");
+			const string Lobby = "UILobbyManager/";
+			run.CloseLobbyWindows();
+			run.Do("tap " + Lobby + "Mode_Select/DragPanel_SelectMode/Button_GameWeekRanking", "tap " + Lobby + "Panel_LatestWorldChallenge/Button_GameStart",
+				"tap " + Lobby + "Panel_StageReady/Button_Start");
+			run.Until(() => Application.loadedLevelName == "Play" && UIPlayManager.Instance.StartControl != null);
 		}
 
 		[Fact]
@@ -95,7 +85,17 @@ namespace Tests
 		[Fact]
 		public void RankRunEndsFromThePauseMenusQuitOnAFreePlayAndRecordsTheWeekScore()
 		{
-			using (GameRun run = new GameRun("ranker"))
+			// A user for whom the world challenge is open (its team level, the stages it asks cleared).
+			using (GameRun run = new GameRun("ranker", users =>
+			{
+				CUserData user = users.Create("ranker", "char_tommy").Data;
+				user.Level = 3;
+				for (int stage = 1; stage <= 2; ++stage)
+					user.StageList.Add(new CStageData { Stage = stage, MissionState = (byte)CGameDefine.MissionState.Mission_Clear, AchieveStar = 1 });
+				// The week's scores so far: mine between two others' (rank 2 of 3, the silver tier once a run tells it).
+				foreach (var score in new[] { ("ranker", 100), ("top", 5000), ("low", 1) })
+					(users.Find(score.Item1) ?? users.Create(score.Item1, null)).Data.RankStageList.Add(new CStageData { Stage = CGameDefine.WeekRankStage, Score = score.Item2 });
+			}))
 			{
 				NetManager net = NetManager.Instance;
 				int hearts = net.UserData.Heart;
@@ -114,6 +114,10 @@ namespace Tests
 
 				Assert.Equal(hearts, net.UserData.Heart);
 				Assert.Equal(1, run.Server.Users.Find("ranker").Data.GetRankStageData(CGameDefine.WeekRankStage).PlayCount);
+				run.Do("wait 1");
+				Assert.Contains("Label_Number: 2", run.Screen());
+				run.Do("tap UILobbyManager/Mode_Select/DragPanel_SelectMode/Button_GameWeekRanking");
+				run.Until(() => run.Screen().Contains("Label_WeekRank: Rank 2 (top 66.67%)"));
 			}
 		}
 

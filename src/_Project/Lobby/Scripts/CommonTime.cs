@@ -13,11 +13,11 @@ public class CommonTime
 			return false;
 		}
 
-		TimeSpan remain = userData.WeekRankRewardDate - DateTime.UtcNow;
-		if (remain < TimeSpan.Zero)
-		{
-			remain = TimeSpan.Zero;
-		}
+		// 주간 랭킹은 매주 CGameDefine.StartWeekRank 요일 0시(UTC)에 새로 시작한다 (WeekRankRewardDate 는 보상을 받은 시간)
+		DateTime today = DateTime.UtcNow.Date;
+		DayOfWeek start = (DayOfWeek)Enum.Parse(typeof(DayOfWeek), Shared.CGameDefine.StartWeekRank);
+		int days = ((int)start - (int)today.DayOfWeek + 6) % 7 + 1;
+		TimeSpan remain = today.AddDays(days) - DateTime.UtcNow;
 
 		string text = LocalizeManager.Instance.GetText(7001009, false);
 		if (remain.Days == 0)
