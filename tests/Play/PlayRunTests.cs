@@ -62,6 +62,7 @@ namespace Tests
 				string step02 = run.Screen();
 				Assert.Contains("Label_Fail: Fail", step02);
 				Assert.Contains("Label_Exp: ", step02);
+				Assert.Contains("Label_UserName: Sally", step02);	// the guest's rankers: the other characters (CharTable's slots 0-3)
 				run.Do("tap " + Result + "ModeStage/Step02/Again2/Button_Again");
 				run.Until(() => Application.loadedLevelName == "Lobby");
 				Assert.Equal(hearts - CGameDefine.GameHeartCount, net.UserData.Heart);
