@@ -117,8 +117,15 @@ namespace Tests
 				Assert.Equal(1, run.Server.Users.Find("ranker").Data.GetRankStageData(CGameDefine.WeekRankStage).PlayCount);
 				run.Do("wait 1");
 				Assert.Contains("Label_Number: 2", run.Screen());
+				// The VIP offer when it is due (it holds the Lobby's windows back until the mode select is shown again),
+				// the world challenge with the week's rank, then back at the mode select the presents and the notice window: the new tier.
+				if (UnityPlayer.Commands.Find("UILobbyManager/Panel_BuyVIP/Button_Close") != null)
+					run.Do("tap UILobbyManager/Panel_BuyVIP/Button_Close");
 				run.Do("tap UILobbyManager/Mode_Select/DragPanel_SelectMode/Button_GameWeekRanking");
 				run.Until(() => run.Screen().Contains("Label_WeekRank: Rank 2 (top 66.67%)"));
+				run.Do("tap UILobbyManager/Panel_LatestWorldChallenge/Button_Close");
+				run.CloseLobbyWindows();
+				run.Until(() => run.Screen().Contains("Label_Desc: Your tier went up! Top 66.67%"));
 			}
 		}
 
