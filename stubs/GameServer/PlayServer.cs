@@ -1586,12 +1586,32 @@ namespace GameServer
 		// The developers' cheat (the Start scene's cheat panel): "NAME VALUE" sets the user's value of that
 		// Packet_C2P.ValueType (Money, Cash, Heart, UserExp, UserLevel, RouletteCount) and reports it; "WeekScore VALUE"
 		// sets the user's score of the week's world challenge; "Quest KEY VALUE" counts VALUE on the quest KEY, as a play's
-		// result does.
+		// result does; "Stage VALUE" records the stages 1 to VALUE cleared (with a star), as their plays' results would.
 		void Cheat(long key, UserState user, string cheat)
 		{
 			string[] parts = (cheat ?? string.Empty).Split(new[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
 			Packet_C2P.ValueType type;
 			int value;
+			if (parts.Length == 2 && string.Compare(parts[0], "Stage", true) == 0 && int.TryParse(parts[1], out value))
+			{
+				for (int stage = 1; stage <= value; ++stage)
+				{
+					CStageData cleared = user.Data.GetStageData(stage);
+					if (cleared == null)
+					{
+						cleared = new CStageData { Stage = stage, AchieveDate = DateTime.UtcNow };
+						user.Data.StageList.Add(cleared);
+						user.Data.StageList.Sort((a, b) => a.Stage.CompareTo(b.Stage));
+					}
+					cleared.MissionState = (byte)CGameDefine.MissionState.Mission_Clear;
+					cleared.AchieveStar = Math.Max(cleared.AchieveStar, (byte)1);
+					string id = stage.ToString(CultureInfo.InvariantCulture);
+					Report(key, user, Packet_C2P.ValueType.StageMissionState, id, cleared.MissionState);
+					Report(key, user, Packet_C2P.ValueType.StageAcheiveStar, id, cleared.AchieveStar);
+				}
+				m_log("play: cheat stages 1-" + value + " cleared");
+				return;
+			}
 			if (parts.Length == 3 && string.Compare(parts[0], "Quest", true) == 0 && int.TryParse(parts[1], out int questID) && int.TryParse(parts[2], out value))
 			{
 				m_log("play: cheat quest " + questID + " + " + value);
