@@ -970,17 +970,7 @@ namespace GameServer
 
 			// Experience and level
 			int exp = CGameDefine.GetGameExp(distance, !rank && !clear);
-			byte level = data.Level;
-			int userExp = data.Exp + exp;
-			CGameDefine.GetLevelExp(ref level, ref userExp);
-			int addLevel = level - data.Level;
-			data.Exp = userExp;
-			Report(key, user, Packet_C2P.ValueType.UserExp, null, data.Exp);
-			if (addLevel > 0)
-			{
-				data.Level = level;
-				Report(key, user, Packet_C2P.ValueType.UserLevel, null, data.Level);
-			}
+			int addLevel = AddExp(key, user, exp);
 
 			// The stage's record
 			if (rank)
@@ -1441,21 +1431,25 @@ namespace GameServer
 			return team.Level * value;
 		}
 
-		void AddExp(long key, UserState user, int exp)
+		// Adds to the user's exp, a total that the client reads against UserExpTable's totals, and raises the level to the
+		// one that total reaches by the shared level formula (CGameDefine.GetLevelExp counts what is left in a level);
+		// returns the levels added.
+		int AddExp(long key, UserState user, int exp)
 		{
 			if (exp <= 0)
-				return;
+				return 0;
 			CUserData data = user.Data;
-			byte level = data.Level;
-			int userExp = data.Exp + exp;
-			CGameDefine.GetLevelExp(ref level, ref userExp);
-			data.Exp = userExp;
+			data.Exp += exp;
 			Report(key, user, Packet_C2P.ValueType.UserExp, null, data.Exp);
-			if (level != data.Level)
-			{
-				data.Level = level;
-				Report(key, user, Packet_C2P.ValueType.UserLevel, null, data.Level);
-			}
+			byte level = 1;
+			int left = data.Exp;
+			CGameDefine.GetLevelExp(ref level, ref left);
+			if (level <= data.Level)
+				return 0;
+			int added = level - data.Level;
+			data.Level = level;
+			Report(key, user, Packet_C2P.ValueType.UserLevel, null, data.Level);
+			return added;
 		}
 
 		// ----- what the day brings, after the user's data at login -----

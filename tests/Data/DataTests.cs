@@ -156,7 +156,7 @@ namespace Tests
 			Assert.Null(table.m_modeTable.GetData(CGameDefine.eModeType.UIDressShop));
 			Assert.Equal("flag_kr", table.m_nationTable.GetNationData(1001).m_iconName);
 			Assert.Equal(new List<int> { 500 }, table.m_QuestTable.GetData(2).m_valueList);
-			Assert.Equal(500, table.m_UserExpTable.GetAssetData(3).m_Exp);
+			Assert.Equal(6100, table.m_UserExpTable.GetAssetData(3).m_Exp);
 			Assert.Equal((3, CGameDefine.ITEMTYPE.heart), (table.m_newDailyEventTable.m_maxDays, table.m_newDailyEventTable.GetData(2).m_type));
 			Assert.True(table.m_prohibitTextTable.CompareText(SystemLanguage.English, "The ADMIN team"));
 			Assert.False(table.m_prohibitTextTable.CompareText(SystemLanguage.English, "Runners"));

@@ -34,7 +34,7 @@ namespace Tests
 				Assert.Matches("Label_HeartChargeTime: 0?9:[0-5][0-9]", top);
 
 				run.Do("tap " + Lobby + "Top/TopBarLevel/Button_Exp", "wait 0.3");
-				Assert.Contains("Label_Exp: ( 0 / 250 )", run.Screen());
+				Assert.Contains("Label_Exp: ( 0 / 2200 )", run.Screen());
 			}
 		}
 
