@@ -53,7 +53,7 @@ namespace UnityPlayer
 			BuildLoading(root, manager);
 			BuildReward(root, manager);
 			BuildPackages(root, manager);
-			BuildDialogScene(manager);
+			DialogScene.Build();
 			BuildQuest(root, manager);
 			BuildDailyEvent(root, manager);
 			BuildNewDailyEvent(root, manager);
@@ -137,20 +137,14 @@ namespace UnityPlayer
 		// A prefab (an asset, not in the scene): made by the build, filled as its asset file would be.
 		static GameObject Prefab(string name, Action<GameObject> build)
 		{
-			bool was = Engine.CreatingAssets;
-			Engine.CreatingAssets = true;
-			try
+			return Asset(() =>
 			{
 				GameObject go = new GameObject(name);
 				build(go);
 				Serialized(go);
 				SceneFiller.Fill(go);
 				return go;
-			}
-			finally
-			{
-				Engine.CreatingAssets = was;
-			}
+			});
 		}
 
 		// What Unity's loading gives the serialized fields the scene leaves unset: an empty array or list, and a made
@@ -1660,50 +1654,6 @@ namespace UnityPlayer
 		}
 
 		// ----- the dialog scenes (the prologue, a stage's start dialog) -----
-
-		static void BuildDialogScene(UILobbyManager manager)
-		{
-			GameObject go = Root("UIDialogSceneControl");
-			UIDialogSceneControl dialog = go.AddComponent<UIDialogSceneControl>();
-			dialog.m_panelFade = go.AddComponent<UIPanel>();
-			dialog.m_panelFade.alpha = 0.0f;
-			dialog.m_taFade = go.AddComponent<TweenAlpha>();
-			dialog.m_taFade.enabled = false;
-			GameObject res = Child(go, "DialogSceneRes");
-			UIDialogSceneRes scene = res.AddComponent<UIDialogSceneRes>();
-			dialog.m_dialogRes = scene;
-			scene.m_panel = res.AddComponent<UIPanel>();
-			scene.m_panel.alpha = 0.0f;
-			scene.m_sideLeft = DialogSide(res, "SideLeft");
-			scene.m_sideRight = DialogSide(res, "SideRight");
-			scene.m_marionetteList = new UIDialogSceneRes_Marionette[(int)DialogEnum.Marionette.eMax];
-			for (int i = 0; i < scene.m_marionetteList.Length; ++i)
-				scene.m_marionetteList[i] = new UIDialogSceneRes_Marionette { m_spriteMain = new UIDialogSceneRes_Sprite(), m_spriteFace = new UIDialogSceneRes_Sprite(), m_spriteFaces = new UIDialogSceneRes_Sprite[0] };
-			// Next (skip a line) and skip all: on only while a dialog plays.
-			GameObject next = Button(go, "Button_Next", go, "SkipButtonMessage");
-			dialog.m_tsNextButton = next.AddComponent<TweenScale>();
-			dialog.m_tcNextButton = next.AddComponent<TweenColor>();
-			dialog.m_tsNextButton.enabled = false;
-			dialog.m_tcNextButton.enabled = false;
-			GameObject skip = Button(go, "Button_SkipAll", go, "SkipAllButtonMessage");
-			dialog.m_buttonCollArray = new Collider[] { next.GetComponent<Collider>(), skip.GetComponent<Collider>() };
-			foreach (Collider c in dialog.m_buttonCollArray)
-				c.enabled = false;
-		}
-
-		static UIDialogSceneRes_Side DialogSide(GameObject parent, string name)
-		{
-			GameObject go = Child(parent, name);
-			UIDialogSceneRes_Side side = go.AddComponent<UIDialogSceneRes_Side>();
-			side.m_tweenPos = go.AddComponent<TweenPosition>();
-			side.m_tweenPos.enabled = false;
-			side.m_lableLine = Label(go, "Label_Line", "");
-			side.m_labelName = Label(go, "Label_Name", "");
-			side.m_spriteMain = Add<UISprite>(go, "Sprite_Main");
-			side.m_spriteFace = Add<UISprite>(go, "Sprite_Face");
-			side.m_taLineGroup = new UIDialogSceneRes_TweenAlphaGroup { m_taGroup = new UIDialogSceneRes_TweenAlpha[0] };
-			return side;
-		}
 
 		// ----- h: quests, the daily and new daily events, the roulette -----
 

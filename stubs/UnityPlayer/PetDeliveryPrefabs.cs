@@ -25,10 +25,10 @@ namespace UnityPlayer
 		{
 			SpawnPool fx = pools.transform.Find("FX").GetComponent<SpawnPool>();
 			SpawnPool npc = pools.transform.Find("Npc").GetComponent<SpawnPool>();
-			fx.prefabs[DeliveryBox] = PlayScene.Asset(Box).transform;
-			npc.prefabs[DeliveryNpc] = PlayScene.Asset(Npc).transform;
+			fx.prefabs[DeliveryBox] = Asset(Box).transform;
+			npc.prefabs[DeliveryNpc] = Asset(Npc).transform;
 			foreach (string effect in new[] { BotCreateItemFx, BotPassiveFx })
-				fx.prefabs[effect] = PlayScene.Asset(() => new GameObject(effect).AddComponent<PackedSprite>().transform);
+				fx.prefabs[effect] = Asset(() => new GameObject(effect).AddComponent<PackedSprite>().transform);
 			CoolTimeBars();
 		}
 

@@ -35,7 +35,7 @@ namespace UnityPlayer
 			BuildPools();
 			UIPlayManager manager = BuildPlayManager();
 			BuildSetupPlay(manager);
-			BuildDialog();
+			DialogScene.Build();
 		}
 
 		// ----- the scene's objects -----
@@ -130,51 +130,6 @@ namespace UnityPlayer
 			GameObject pad = Child(panel, name);
 			pad.AddComponent<BoxCollider>();
 			return pad.AddComponent<Joystick>();
-		}
-
-		// The dialog scene of the stages' start and end talks (a side each for the speakers, a marionette each for
-		// the characters who talk), hidden until a talk, with its fade.
-		static void BuildDialog()
-		{
-			GameObject root = new GameObject("UIDialogSceneControl");
-			UIDialogSceneControl dialog = root.AddComponent<UIDialogSceneControl>();
-			GameObject resObject = Child(root, "DialogRes");
-			UIDialogSceneRes res = resObject.AddComponent<UIDialogSceneRes>();
-			res.m_panel = resObject.AddComponent<UIPanel>();
-			res.m_panel.alpha = 0.0f;
-			res.m_sideLeft = DialogSide(resObject, "Side_Left");
-			res.m_sideRight = DialogSide(resObject, "Side_Right");
-			res.m_marionetteList = new UIDialogSceneRes_Marionette[(int)DialogEnum.Marionette.eMax];
-			for (int i = 0; i < res.m_marionetteList.Length; ++i)
-				res.m_marionetteList[i] = new UIDialogSceneRes_Marionette { m_spriteMain = new UIDialogSceneRes_Sprite(), m_spriteFace = new UIDialogSceneRes_Sprite(), m_spriteFaces = new UIDialogSceneRes_Sprite[0] };
-			dialog.m_dialogRes = res;
-			GameObject fade = Child(root, "Panel_Fade");
-			dialog.m_panelFade = fade.AddComponent<UIPanel>();
-			dialog.m_panelFade.alpha = 0.0f;
-			dialog.m_taFade = fade.AddComponent<TweenAlpha>();
-			dialog.m_taFade.enabled = false;
-			GameObject next = Button(resObject, "Button_Next", root, "SkipButtonMessage");
-			dialog.m_tsNextButton = next.AddComponent<TweenScale>();
-			dialog.m_tsNextButton.enabled = false;
-			dialog.m_tcNextButton = next.AddComponent<TweenColor>();
-			dialog.m_tcNextButton.enabled = false;
-			dialog.m_buttonCollArray = new Collider[] { next.GetComponent<Collider>() };
-			SceneFiller.Fill(root);
-		}
-
-		static UIDialogSceneRes_Side DialogSide(GameObject parent, string name)
-		{
-			GameObject go = Child(parent, name);
-			UIDialogSceneRes_Side side = go.AddComponent<UIDialogSceneRes_Side>();
-			side.m_tweenPos = go.AddComponent<TweenPosition>();
-			side.m_tweenPos.enabled = false;
-			side.m_lableLine = Label(go, "Label_Line", "");
-			side.m_labelName = Label(go, "Label_Name", "");
-			side.m_spriteMain = Child(go, "Sprite_Main").AddComponent<UISprite>();
-			side.m_spriteFace = Child(go, "Sprite_Face").AddComponent<UISprite>();
-			side.m_spriteFaceList = new UISprite[0];
-			side.m_taLineGroup = new UIDialogSceneRes_TweenAlphaGroup { m_taGroup = new UIDialogSceneRes_TweenAlpha[0] };
-			return side;
 		}
 
 		// ----- UIPlayManager and its screens -----
@@ -958,19 +913,6 @@ namespace UnityPlayer
 
 		// ----- prefabs the scene refers to -----
 
-		internal static T Asset<T>(Func<T> build)
-		{
-			bool creating = Engine.CreatingAssets;
-			Engine.CreatingAssets = true;
-			try
-			{
-				return build();
-			}
-			finally
-			{
-				Engine.CreatingAssets = creating;
-			}
-		}
 
 		// A combo count that flies up: its label and its scale, position and alpha tweens.
 		static GameObject ComboAddCountPrefab()

@@ -1,11 +1,28 @@
 // Stand-in for the Unity player: the parts that the registered scenes are made of, as NGUI's scene objects are put
-// together in the editor: a child object, a label, an input field on its label, a button sending its message.
+// together in the editor: a child object, a label, an input field on its label, a button sending its message, and
+// a prefab (an asset, made outside the scene).
+using System;
 using UnityEngine;
 
 namespace UnityPlayer
 {
 	public static class SceneParts
 	{
+		/// <summary>What build makes, made as an asset (a prefab), not as an object of the scene.</summary>
+		public static T Asset<T>(Func<T> build)
+		{
+			bool creating = Engine.CreatingAssets;
+			Engine.CreatingAssets = true;
+			try
+			{
+				return build();
+			}
+			finally
+			{
+				Engine.CreatingAssets = creating;
+			}
+		}
+
 		public static GameObject Child(GameObject parent, string name)
 		{
 			GameObject go = new GameObject(name);

@@ -243,19 +243,5 @@ namespace UnityPlayer
 			SceneFiller.Fill(go);
 			return go;
 		}
-
-		static T Asset<T>(Func<T> build)
-		{
-			bool creating = Engine.CreatingAssets;
-			Engine.CreatingAssets = true;
-			try
-			{
-				return build();
-			}
-			finally
-			{
-				Engine.CreatingAssets = creating;
-			}
-		}
 	}
 }

@@ -74,18 +74,12 @@ namespace UnityPlayer
 
 		static Transform Asset(System.Func<GameObject> build)
 		{
-			bool creating = Engine.CreatingAssets;
-			Engine.CreatingAssets = true;
-			try
+			return SceneParts.Asset(() =>
 			{
 				GameObject go = build();
 				SceneFiller.Fill(go);
 				return go.transform;
-			}
-			finally
-			{
-				Engine.CreatingAssets = creating;
-			}
+			});
 		}
 
 		// An animated sprite that goes back to its pool after a while.
