@@ -111,8 +111,7 @@ namespace Tests
 				run.Do("tap " + Lobby + "Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_GM(Clone)#1/Button_Get");
 				run.Until(() => run.Screen().Contains("Label_HeartCount: 4"));
 				run.Do("tap " + Lobby + "Panel_Mail/Button_RewardMailAll");
-				run.Until(() => run.Screen().Contains("Label_GoldCount: 100") && run.Screen().Contains("Label_CashCount: 5"));
-				Assert.DoesNotContain("Slot_GM", run.Screen());
+				run.Until(() => run.Screen().Contains("Label_GoldCount: 100") && run.Screen().Contains("Label_CashCount: 5") && !run.Screen().Contains("Slot_GM"));
 			}
 		}
 
