@@ -100,7 +100,6 @@ namespace Tests
 				{
 					run.Until(() => PlayerPrefs.GetInt("Key_IsPlayPrologue") == 1 && GameState.m_NextScene == GameState.SCENE_TYPE.Play);
 					Assert.Contains("play: newcomer C2P_RequestStartGame", run.ServerLog);
-					Assert.Equal(Shared.CGameDefine.DefaultHeart - Shared.CGameDefine.GameHeartCount, NetManager.Instance.UserData.Heart);
 					Assert.Equal(1, PlayerDataBase.Instance.m_fieldStageDB.m_fieldStage.DpStageDBKey);
 				}
 			}

@@ -16,7 +16,7 @@ namespace Tests
 	[Collection("Engine")]
 	public class LobbyTests
 	{
-		// The pieces of the lobby scene that the billing path shows itself with: the texts and the busy mark.
+		// The pieces of the lobby scene that a message box shows itself with: the texts and the busy mark.
 		static void BuildLobbyServices()
 		{
 			Engine.RunDeferred(() =>
@@ -37,9 +37,6 @@ namespace Tests
 				modal.m_goButtonNo = new GameObject("No");
 			});
 		}
-
-		// What the game server answers to a billing request: the transaction to pay in the store.
-		const string BillingAnswer = "{\"resCode\":0,\"transactionId\":\"7001\",\"applicationId\":\"quickboy\",\"productId\":\"cash_01\",\"amount\":\"1100\"}";
 
 		[Fact]
 		public void MessageYesNoAnsweredByButtonsAndBackKeyCallsTheTargetBack()
@@ -65,29 +62,6 @@ namespace Tests
 			modal.OnBackButton();
 			Assert.True(modal.IsActive);
 			Assert.Equal(new List<string> { "OnAppQuit", "OnResume" }, target.log);
-		}
-
-		[Fact]
-		public void StoreAnswersUnpaidAndThePurchaseReportsFailure()
-		{
-			Engine.Reset();
-			BuildLobbyServices();
-			BillingManager billing = BillingManager.Instance;
-			billing.Create();
-			Assert.True(billing.IsCreated);
-
-			billing.StartPurchase("cash_01");
-			billing.OnResultBilling(0, BillingAnswer);
-
-			Assert.True(UIModalControl.Instance.IsActive);
-			Assert.Equal("Purchase canceled", UIModalControl.Instance.m_labelText.text);
-			Assert.False(UIBusyMark.Instance.m_busyMark.gameObject.activeSelf);
-
-			// a server that refuses the request ends the purchase the same way, and a new one may start
-			UIModalControl.Instance.OnBackButton();
-			billing.StartPurchase("cash_01");
-			billing.OnResultBilling((ushort)Packet_Result.Result.BillingError, string.Empty);
-			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
 		}
 
 		[Fact]

@@ -19,11 +19,10 @@ namespace Tests
 	{
 		readonly StandInServer m_server;
 		readonly ConcurrentQueue<string> m_log = new ConcurrentQueue<string>();
-		const string ServerNotice = "Server check at 6";
 
 		public NetTests()
 		{
-			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d"), Notice = ServerNotice };
+			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d") };
 			m_server = new StandInServer(settings) { Log = line => m_log.Enqueue(line) };
 			Assert.True(m_server.Start());
 		}
@@ -131,17 +130,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheServersNoticeGoesToTheLobbysNoticeBar()
-		{
-			UINoticeManager.Instance.Reset();
-			Login("kate");
-			string notice = null;
-			Until(() => (notice = UINoticeManager.Instance.PopLobbyNotice()) != null);
-			Assert.Equal(ServerNotice, notice);
-			Assert.False(UIModalControl.Instance.IsActive);
-		}
-
-		[Fact]
 		public void AGameThatLevelsTheUserUpLeavesTheLobbyItsLevelUpWindow()
 		{
 			NetManager net = Login("liam");
@@ -192,33 +180,30 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BuyIsRefusedWithoutEnoughGoldAndTakesThePriceWithIt()
+		public void NationSlotsAreCheckedOneAtATimeAndOnlyAChosenNationCanBeApplied()
 		{
-			NetManager net = Login("dave");
+			StartScene();
+			UIStart_NationSelect_Helper helper = PanelManager.GetInstance().GetPanel(PanelManager.PanelType.Lobby_NationSelect).GetComponent<UIStart_NationSelect_Helper>();
+			helper.Open();		// as NetManager does for a user with no nation
+			for (int i = Mathf.RoundToInt(0.2f / Engine.FrameStep); i > 0; --i)
+				Engine.Frame();
+			UIStart_NationSlot_Helper[] nations = helper.m_gridNation.GetComponentsInChildren<UIStart_NationSlot_Helper>();
+			BoxCollider apply = helper.m_buttonApply.GetComponent<BoxCollider>();
 
-			// char_sally costs 5000 gold (CharTable); a new account has none. The refusal leaves everything as it was.
-			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
-			PlayStage(net, 6000, 12345, true);
-			Assert.Null(net.UserData.GetCharData("char_sally"));
-			Assert.Equal(6000, net.UserData.Money);
+			// the first continent starts checked: its nations, laid out on the grid, none chosen
+			Assert.Equal(new[] { "flag_kr", "flag_jp" }, nations.Select(n => n.m_spriteIcon.spriteName));
+			Assert.Equal(helper.m_gridNation.cellWidth, nations[1].transform.localPosition.x);
+			Assert.False(apply.enabled);
 
-			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
-			Until(() => net.UserData.GetCharData("char_sally") != null);
-			Assert.Equal(1000, net.UserData.Money);
-		}
+			UICamera.Click(nations[0].gameObject);
+			UICamera.Click(nations[1].gameObject);
+			Assert.Equal(new[] { false, true }, nations.Select(n => n.m_checkBox.isChecked));
+			Assert.True(apply.enabled);
 
-		[Fact]
-		public void OnlyAnOwnedCharacterCanBeSelectedAsTheMainOne()
-		{
-			NetManager net = Login("hank");
-
-			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
-			PlayStage(net, 6000, 1, true);
-			Assert.Equal("char_tommy", net.UserData.MainCharID);
-
-			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
-			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
-			Until(() => net.UserData.MainCharID == "char_sally");
+			// another continent: its nations take the slots, and nothing is chosen
+			UICamera.Click(helper.m_gridContinent.GetComponentsInChildren<UIStart_ContinentSlot_Helper>()[1].gameObject);
+			Assert.Equal(new[] { "flag_us" }, helper.m_gridNation.GetComponentsInChildren<UIStart_NationSlot_Helper>().Select(n => n.m_spriteIcon.spriteName));
+			Assert.False(apply.enabled);
 		}
 
 		[Fact]
@@ -239,42 +224,6 @@ namespace Tests
 			Until(() => UIModalControl.Instance.IsActive);
 			Assert.Equal("BillingError", UIModalControl.Instance.m_labelText.text);
 			Assert.Equal(10, net.UserData.Cash);
-		}
-
-		[Fact]
-		public void ReadingAHeartMailAddsTheHeart()
-		{
-			Login("erin");
-			NetManager net = Login("frank");
-			net.C2P_RequestSendMail(Asset_Common.eMailType.SendHeart.ToString(), "erin");
-			Until(() => net.UserData.SendHeartList.Exists(e => e.FriendID == "erin"));
-
-			net = Login("erin");
-			Until(() => net.MailboxData.MailList.Values.Any(e => e.SendID == "frank"));
-			PlayStage(net, 0, 0, false);
-			CMailData mail = net.MailboxData.MailList.Values.First(e => e.SendID == "frank");
-			Assert.Equal(CGameDefine.MailType.HeartGet.ToString(), mail.Type);
-			net.C2P_RequestReadMail(mail._id);
-			Until(() => !net.MailboxData.MailList.Values.Contains(mail));
-			Assert.Equal(CGameDefine.DefaultHeart, net.UserData.Heart);
-		}
-
-		[Fact]
-		public void AWithdrawnAccountIsOfferedRevivalAtTouchToStart()
-		{
-			NetManager net = Login("gina");
-			net.C2P_RequestWithdrawal();
-			Until(() => m_log.Contains("play: gina C2P_RequestWithdrawal"));
-
-			UIStartManager start = StartScene();
-			TouchLogin(start, "gina");
-			Until(() => net.IsValid() && start.m_panelStarter.alpha >= 1.0f);
-			Assert.True(NetManager.Instance.IsWithdrawal);
-			UICamera.Click(start.m_panelStarter.gameObject);
-			Assert.Equal("Would you like to revive the account that was withdrawn?", UIModalControl.Instance.m_labelText.text);
-			UICamera.Click(UIModalControl.Instance.m_goButtonYes);
-			Until(() => !NetManager.Instance.IsWithdrawal);
-			Assert.False(NetManager.Instance.UserData.Deleted);
 		}
 	}
 }

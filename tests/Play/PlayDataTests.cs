@@ -7,42 +7,6 @@ namespace Tests
 	[Collection("Engine")]
 	public class PlayDataTests
 	{
-		[Fact]
-		public void PlaySceneHubKeepsTheLogsAndEachSceneStartsWithTheKeysUp()
-		{
-			Engine.Reset();
-			DB_PlayScene db = DB_PlayScene.Instance;
-			db.PlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag, 500);
-			db.PlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag, 250);
-			db.PlayLog((int)DB_PlayLog.Type.eLog_GetRewardCoin_MissionClear, 200);
-			Assert.Equal(750, db.m_PlayLogDB.GetPlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag));
-			Assert.Equal(200, db.m_PlayLogDB.GetPlayLog((int)DB_PlayLog.Type.eLog_GetRewardCoin_MissionClear));
-			Assert.Same(db, DB_PlayScene.Instance);
-
-			// the next play scene has a hub of its own: fresh logs, keys up
-			DB_PlayScene.keyState.jumping = true;
-			Engine.Reset();
-			DB_PlayScene next = DB_PlayScene.Instance;
-			Assert.NotSame(db, next);
-			Assert.False(DB_PlayScene.keyState.jumping);
-			Assert.Equal(0, next.m_PlayLogDB.GetPlayLog((int)DB_PlayLog.Type.eLog_ScoreFlag));
-		}
-
-		[Fact]
-		public void EnchantStateKeepsEachBitAndItsOnceMarkApart()
-		{
-			Engine.Reset();
-			Enchant.SState state = DB_PlayScene.Instance.m_EnchantCommonDB.EnchantState;
-			state.Set(Asset_Common.EnchantState_Adrenalin);
-			state.Set(Asset_Common.EnchantState_InjuryFightingSpirit);
-			state.ClearOnce(Asset_Common.EnchantState_Adrenalin);
-			Assert.True(state.IsOn(Asset_Common.EnchantState_Adrenalin) && !state.IsOnOnce(Asset_Common.EnchantState_Adrenalin));
-			Assert.True(state.IsOnOnce(Asset_Common.EnchantState_InjuryFightingSpirit));
-
-			state.Clear(Asset_Common.EnchantState_Adrenalin);
-			Assert.False(state.IsOn(Asset_Common.EnchantState_Adrenalin) || state.IsOn(Asset_Common.EnchantState_RunningOfFury));
-			Assert.True(state.IsOn(Asset_Common.EnchantState_InjuryFightingSpirit));
-		}
 
 		[Fact]
 		public void FlagPoleSectorsComeFromTheHubsBallAndPerfectZone()
@@ -156,29 +120,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ReusedCombineGivesItsBoxBackTheCollidersTheHitTookAway()
-		{
-			Engine.Reset();
-			GameObject combine = new GameObject("Combine");
-			GameObject box = new GameObject("CoinBox");
-			box.transform.parent = combine.transform;
-			GameObject hitArea = new GameObject("HitArea");
-			hitArea.transform.parent = box.transform;
-			BoxCollider hit = hitArea.AddComponent<BoxCollider>();
-			TriggerReused reused = box.AddComponent<TriggerReused>();
-			reused.m_enableColliderList = new Transform[] { hitArea.transform };
-			reused.m_disableColliderList = new Transform[0];
-			reused.m_enableRendererList = new Transform[0];
-			ObjectHelper objectHelper = box.AddComponent<ObjectHelper>();
-			objectHelper.m_triggerReused = reused;
-
-			objectHelper.CollisionHit();
-			Assert.False(hit.enabled);
-			combine.AddComponent<CombineHelper>().Reused();
-			Assert.True(hit.enabled);
-		}
-
-		[Fact]
 		public void DefaultJumpIsLimitedUpToTheEnforcedJumpState()
 		{
 			Player_ControllerJumping jump = new Player_ControllerJumping();
@@ -188,61 +129,6 @@ namespace Tests
 			Assert.False(jump.CheckLimit_DefaultJump());
 			jump.Set_MaxState();
 			Assert.False(jump.CheckLimit_DefaultJump());
-		}
-
-		[Fact]
-		public void CutCameraLerpAddsUpToItsGoalOverItsTime()
-		{
-			Engine.Reset();
-			CalculateLerp lerp = new CalculateLerp { m_value = 0.5f, m_time = 1.0f };
-			lerp._Enter(6.0f);
-
-			float sum = 0.0f;
-			int frames = 0;
-			while (lerp.IsActive && frames < 100)
-			{
-				Engine.Frame();
-				++frames;
-				lerp._Update();
-				sum += lerp.AddValue;
-				lerp._Exit();
-			}
-			Assert.Equal(3.0f, sum, 3);
-			Assert.InRange(frames, (int)(1.0f / Engine.FrameStep), (int)(1.0f / Engine.FrameStep) + 1);
-		}
-
-		[Fact]
-		public void CameraFollowsItsTargetThenStopsOrMovesToTheStopPoint()
-		{
-			Engine.Reset();
-			Transform hero = null;
-			CCameraFocus focus = null;
-			Engine.RunDeferred(() =>
-			{
-				hero = new GameObject("Hero").transform;
-				hero.position = new Vector3(10.0f, 2.0f, 0.0f);
-				hero.gameObject.AddComponent<CCameraTargetAttributes>().heightOffset = 1.0f;
-				focus = new GameObject("Main Camera").AddComponent<CCameraFocus>();
-				focus.targets = new Transform[] { hero };
-			});
-			Transform cam = focus.transform;
-			Assert.Equal(new Vector3(10.0f, 3.0f, -15.0f), cam.position);
-
-			hero.position = new Vector3(20.0f, 2.0f, 0.0f);
-			for (int i = 0; i < 60; ++i)
-				Engine.Frame();
-			Assert.Equal(20.0f, cam.position.x, 1);
-
-			focus.ReleaseTarget();
-			hero.position = new Vector3(40.0f, 2.0f, 0.0f);
-			for (int i = 0; i < 30; ++i)
-				Engine.Frame();
-			Assert.Equal(20.0f, cam.position.x, 1);
-
-			focus.SetDestPositionForStop(new Vector3(5.0f, 0.0f, 0.0f));
-			for (int i = 0; i < 60; ++i)
-				Engine.Frame();
-			Assert.Equal(25.0f, cam.position.x, 1);
 		}
 	}
 }

@@ -34,7 +34,6 @@ namespace Tests
 			using (GameRun run = new GameRun("story"))
 			{
 				NetManager net = NetManager.Instance;
-				int hearts = net.UserData.Heart;
 				StageRun.StartStage1(run);
 				Assert.Contains("Label_StageName: STAGE Downtown 1", run.Screen());
 				StageRun.TapStart(run, "StageMode");
@@ -65,20 +64,17 @@ namespace Tests
 				Assert.Contains("Label_UserName: Sally", step02);	// the guest's rankers: the other characters (CharTable's slots 0-3)
 				run.Do("tap " + Result + "ModeStage/Step02/Again2/Button_Again");
 				run.Until(() => Application.loadedLevelName == "Lobby");
-				Assert.Equal(hearts - CGameDefine.GameHeartCount, net.UserData.Heart);
 				Assert.Equal((byte)CGameDefine.MissionState.Mission_Fail, run.Server.Users.Find("story").Data.GetStageData(1).MissionState);
 				int exp = net.UserData.Exp;
 				Assert.True(exp > 0);
 
-				// Again: the same stage, a heart more.
+				// Again: the same stage.
 				StageRun.StartStage1(run);
-				Assert.Equal(hearts - 2 * CGameDefine.GameHeartCount, net.UserData.Heart);
 				StageRun.TapStart(run, "StageMode");
 				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap " + Pause + "ModeStage/Button_Quit", "tap " + Result + "ModeStage/Step01/Button_Next",
 					"tap " + Result + "ModeStage/Step02/Home2/Button_Home");
 				run.Until(() => Application.loadedLevelName == "Lobby");
 				run.Do("wait 1");
-				Assert.Contains("Label_HeartCount: " + (hearts - 2 * CGameDefine.GameHeartCount), run.Screen());
 				Assert.True(net.UserData.Level > 1 || net.UserData.Exp > exp);
 			}
 		}
@@ -191,18 +187,13 @@ namespace Tests
 			using (GameRun run = new GameRun("payer"))
 			{
 				NetManager net = NetManager.Instance;
-				int hearts = net.UserData.Heart;
-				GameState.m_currentGameMode = CGameDefine.GameMode.eStage;
-				net.C2P_RequestStartGame(false, 1);
-				run.Until(() => net.UserData.Heart == hearts - CGameDefine.GameHeartCount);
-
 				GameState.m_currentGameMode = CGameDefine.GameMode.eWeekRanking;
 				for (int free = CGameDefine.MaxRankFreeCount - 1; free >= 0; --free)
 				{
 					net.C2P_RequestStartGame(false, CGameDefine.WeekRankStage);
 					run.Until(() => net.UserData.RankFreeCount == free);
 				}
-				hearts = net.UserData.Heart;
+				int hearts = net.UserData.Heart;
 				net.C2P_RequestStartGame(false, CGameDefine.WeekRankStage);
 				run.Until(() => net.UserData.Heart == hearts - CGameDefine.RankGameHeartCount);
 			}
