@@ -7,7 +7,8 @@
 // the start command runs, the driver that plays the user (LoginDriver).
 // The player runs the game as the Unity build (GameConfig.m_isUnityBuild): the login panel takes the account name.
 // The gate server's address is the login config file that GameConfig reads (LoginConfig.txt: ip, port, account),
-// written here from the player's settings GateIP / GatePort.
+// written here from the player's settings GateIP / GatePort. The scene's GameConfig names the CDN's config proxy file
+// (m_configFile, shipped in Data/Conf/aos), which names the config GameConfig reads at the start and each minute.
 using System;
 using System.IO;
 using UnityEngine;
@@ -33,6 +34,7 @@ namespace UnityPlayer
 		{
 			WriteLoginConfig();
 			GameConfig.Instance.m_isUnityBuild = true;
+			GameConfig.Instance.m_configFile = "QuickBoy.txt";
 
 			GameObject root = new GameObject("UIStartManager");
 			UIStartManager manager = root.AddComponent<UIStartManager>();

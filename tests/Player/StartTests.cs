@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,31 @@ namespace Tests
 			finally
 			{
 				Engine.SceneLoaded -= onLoaded;
+			}
+		}
+
+		[Fact]
+		public void AConfigWithTheServerOffEndsInTheServerOffMessage()
+		{
+			// The test's own proxy file and config on the CDN (read from Data/Conf as UrlMap.txt maps it): the shipped config, server off.
+			string conf = Path.Combine(Application.dataPath, "Conf");
+			File.WriteAllText(Path.Combine(conf, "aos", "ServerOffTest.txt"), "{ \"config\": \"ServerOffTest.txt\" }");
+			File.WriteAllText(Path.Combine(conf, "ServerOffTest.txt"), File.ReadAllText(Path.Combine(conf, "QuickBoy_aos.txt")).Replace("\"isServerOn\": true", "\"isServerOn\": false"));
+			System.Action<int, string> onLoaded = (index, name) => GameConfig.Instance.m_configFile = "ServerOffTest.txt";
+			Engine.SceneLoaded += onLoaded;
+			try
+			{
+				UnityPlayer.Program.Start();
+				for (int frame = 0; frame < 2000 && (Application.loadedLevelName != "Start" || !UIModalControl.Instance.IsActive); ++frame)
+					Engine.Frame();
+				Assert.Equal("The server is closed for maintenance.", UIModalControl.Instance.m_labelText.text);
+				Assert.False(GameConfig.Instance.IsLoaded);	// no login comes
+			}
+			finally
+			{
+				Engine.SceneLoaded -= onLoaded;
+				Engine.Reset();
+				Tests.GameRun.NewProcess();
 			}
 		}
 	}
