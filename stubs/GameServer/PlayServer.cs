@@ -1114,30 +1114,30 @@ namespace GameServer
 			if (type == SendHeart)
 			{
 				CSendHeartData sent = user.Data.SendHeartList.Find(e => e.FriendID == friendID);
-				if (sent != null && sent.SendDate.AddHours(CGameDefine.SendExpireHours) > now)
+				if (sent != null && sent.SendDate > now)
 					return Packet_Result.Result.SendError_AlreadySend;
 				if (sent == null)
 				{
 					sent = new CSendHeartData { FriendID = friendID };
 					user.Data.SendHeartList.Add(sent);
 				}
-				sent.SendDate = now;
-				Report(key, user, Packet_C2P.ValueType.SendHeartFriendID, friendID, Date(now));
+				sent.SendDate = now.AddHours(CGameDefine.SendExpireHours);	// when the next may go, as the client reads it
+				Report(key, user, Packet_C2P.ValueType.SendHeartFriendID, friendID, Date(sent.SendDate));
 				mail.Type = CGameDefine.MailType.HeartGet.ToString();
 				mail.AssetList.Add(new CAssetData { Type = CGameDefine.ITEMTYPE.heart.ToString(), ID = string.Empty, Value = CGameDefine.HeartMailHeartCount.ToString(CultureInfo.InvariantCulture) });
 			}
 			else if (type == AskHeart)
 			{
 				CAskHeartData asked = user.Data.AskHeartList.Find(e => e.FriendID == friendID);
-				if (asked != null && asked.SendDate.AddHours(CGameDefine.SendExpireHours) > now)
+				if (asked != null && asked.SendDate > now)
 					return Packet_Result.Result.SendError_AlreadyRequest;
 				if (asked == null)
 				{
 					asked = new CAskHeartData { FriendID = friendID };
 					user.Data.AskHeartList.Add(asked);
 				}
-				asked.SendDate = now;
-				Report(key, user, Packet_C2P.ValueType.AskHeartFriendID, friendID, Date(now));
+				asked.SendDate = now.AddHours(CGameDefine.SendExpireHours);
+				Report(key, user, Packet_C2P.ValueType.AskHeartFriendID, friendID, Date(asked.SendDate));
 				mail.Type = CGameDefine.MailType.AskHeart.ToString();
 				mail.AssetList.Add(new CAssetData { Type = string.Empty, ID = string.Empty, Value = string.Empty });
 			}

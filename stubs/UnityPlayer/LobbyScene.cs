@@ -586,6 +586,8 @@ namespace UnityPlayer
 				helper.m_RequestLockLabel = Label(helper.m_RequestLockButton, "Label_RequestLock", "");
 				helper.m_RequestUnlockButton = Button(helper.m_Request, "Button_RequestHeart", slot, "RequestHeart");
 				helper.m_RequestHeartIcon = Add<UISprite>(helper.m_RequestUnlockButton, "Sprite_Heart");
+				helper.m_Send.SetActive(false);	// the panel shows the one of its state (FriendSlot.ActiveButton)
+				helper.m_Request.SetActive(false);
 			});
 
 			// The present panel of a stage ranker: send a heart, ask for one, send a gift.

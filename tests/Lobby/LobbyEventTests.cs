@@ -126,6 +126,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AFriendsAvatarOnTheStageMapSendsAHeartThatTheFriendGetsFromTheMailsHeartTabOnTheNextStart()
+		{
+			UserState friend = null;
+			using (GameRun run = new GameRun("DummyUser01", users => friend = users.Create("DummyUser02", "char_tommy")))
+			{
+				friend.Data.TeamName = "Friend";
+				friend.Data.Nation = 1001;
+				friend.Data.Heart = CGameDefine.DefaultHeart - 1;	// one heart short, the next not due yet
+				friend.Data.HeartRefillTime = DateTime.UtcNow.AddHours(1);
+				run.CloseLobbyWindows();
+				run.Do(Modes + "Button_GameStage", "tap UILobbyManager/Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/StageFriends(Clone)/StageFriend(Clone)");
+				Assert.Contains("Label_Msg: Send a heart to DummyUser02(Nick)?", run.Screen());
+				run.Do("tap UILobbyManager/Panel_Present/Button_SendHeart");
+				run.Until(() => run.Screen().Contains("Label_Msg: Ask DummyUser02(Nick) for a heart?"));
+
+				run.Start("DummyUser02");
+				run.CloseLobbyWindows();
+				run.Do(Modes + "Button_UIMail", "tap UILobbyManager/Panel_Mail/Button_Mail");
+				Assert.Contains("Label_Message: DummyUser01(Nick) sent you a heart.", run.Screen());
+				run.Do("tap UILobbyManager/Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_Mail(Clone)/Button_Get");
+				run.Until(() => NetManager.Instance.UserData.Heart == CGameDefine.DefaultHeart && !run.Screen().Contains("sent you a heart."));
+			}
+		}
+
+		[Fact]
 		public void TheStartScenesCheatPanelSendsTheTypedTextToTheServer()
 		{
 			ServerSettings settings = new ServerSettings { Host = "127.0.0.1", Tables = Path.Combine(AppContext.BaseDirectory, "Data", "Patch", "aos", "20150801", "tables.unity3d") };

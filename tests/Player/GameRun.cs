@@ -35,6 +35,13 @@ namespace Tests
 			Assert.True(Server.Start());
 			if (arrange != null)
 				arrange(Server.Users);
+			Start(account);
+		}
+
+		/// <summary>The player started as a new process (the same phone, the same server) playing account, up to its Lobby.</summary>
+		public void Start(string account)
+		{
+			Engine.Reset();
 			Settings.Set("GateIP", "127.0.0.1");
 			Settings.Set("GatePort", Server.GatePort.ToString());
 			Settings.Set("Account", account);

@@ -1344,6 +1344,7 @@ public class NetManager : MonoBehaviour
 		UINewLobby_Mail_Helper mailHelper = UILobbyManager.Instance.m_uiMailHelper;
 		foreach (ObjectId mailID in MailIDList)
 		{
+			mailHelper.m_gridMailSlot.ReadMail(mailID);
 			mailHelper.m_gridMailSlot.ReadGiftMail(mailID);
 			mailHelper.m_gridMailSlot.ReadGMMail(mailID);
 		}
