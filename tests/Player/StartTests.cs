@@ -48,7 +48,7 @@ namespace Tests
 			string conf = Path.Combine(Application.dataPath, "Conf");
 			File.WriteAllText(Path.Combine(conf, "aos", "ServerOffTest.txt"), "{ \"config\": \"ServerOffTest.txt\" }");
 			File.WriteAllText(Path.Combine(conf, "ServerOffTest.txt"), File.ReadAllText(Path.Combine(conf, "QuickBoy_aos.txt")).Replace("\"isServerOn\": true", "\"isServerOn\": false"));
-			System.Action<int, string> onLoaded = (index, name) => GameConfig.Instance.m_configFile = "ServerOffTest.txt";
+			System.Action<int, string> onLoaded = (index, name) => { if (name == "Start") GameConfig.Instance.m_configFile = "ServerOffTest.txt"; };
 			Engine.SceneLoaded += onLoaded;
 			try
 			{
