@@ -16,7 +16,7 @@ namespace SNetwork
 		public int						m_Timeout	= 0;		// ms without data before a session closes with TIMEOUT; 0: never
 
 		private ConcurrentQueue<SNetEvent>		m_Events	= new ConcurrentQueue<SNetEvent>();
-		private Dictionary<long, SNetSession>	m_Sessions	= new Dictionary<long, SNetSession>();
+		protected Dictionary<long, SNetSession>	m_Sessions	= new Dictionary<long, SNetSession>();
 
 		public void Update()
 		{
@@ -60,20 +60,6 @@ namespace SNetwork
 			if (session != null) session.Close();
 		}
 
-		public void CloseAll()
-		{
-			List<SNetSession> sessions;
-			lock (m_Sessions)
-			{
-				sessions = new List<SNetSession>(m_Sessions.Values);
-			}
-
-			foreach (SNetSession session in sessions)
-			{
-				session.Close();
-			}
-		}
-
 		public SNetSession GetSession(long SessionKey)
 		{
 			lock (m_Sessions)
@@ -84,7 +70,7 @@ namespace SNetwork
 			}
 		}
 
-		internal void Push(SNetEvent e)
+		protected internal void Push(SNetEvent e)
 		{
 			m_Events.Enqueue(e);
 		}

@@ -28,7 +28,6 @@ public class CommonEnum
 	{
 		eFieldBot1 = 0,
 		eFieldBot2,
-		eArmorBot,
 	}
 
 	// 점프 상태 : eJumpState_EnforcedJump 까지는 기본 점프로 처리

@@ -1,4 +1,6 @@
+// Stand-in for the game's gate and play servers: the server side of the project's SNetwork (the game itself only connects).
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -53,6 +55,20 @@ namespace SNetwork
 				m_Listener = null;
 			}
 			CloseAll();
+		}
+
+		public void CloseAll()
+		{
+			List<SNetSession> sessions;
+			lock (m_Sessions)
+			{
+				sessions = new List<SNetSession>(m_Sessions.Values);
+			}
+
+			foreach (SNetSession session in sessions)
+			{
+				session.Close();
+			}
 		}
 
 		private void AcceptLoop(object Listener)
