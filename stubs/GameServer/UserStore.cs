@@ -87,6 +87,9 @@ namespace GameServer
 				foreach (CMailData mail in user.Mails)
 					writer.Write(mail);
 			}
+			// The game's format keeps the heart charge time as seconds from now; after the users, the time itself.
+			foreach (UserState user in m_users.Values)
+				writer.Write(user.Data.HeartRefillTime.ToUniversalTime().Ticks);
 			string dir = Path.GetDirectoryName(m_path);
 			if (!string.IsNullOrEmpty(dir))
 				Directory.CreateDirectory(dir);
@@ -113,6 +116,11 @@ namespace GameServer
 					user.Mails.Add(mail);
 				}
 				m_users[user.Data.UserID] = user;
+			}
+			foreach (UserState user in m_users.Values)
+			{
+				if (reader.Read(out long ticks))
+					user.Data.HeartRefillTime = new DateTime(ticks, DateTimeKind.Utc);
 			}
 		}
 	}
