@@ -724,6 +724,27 @@ namespace GameServer
 			return Packet_Result.Result.Success;
 		}
 
+		// Whether the user meets a row's unlock conditions (locktype_N, lockvalue_N), as the client's Asset_Common.CheckUnlock.
+		static bool Unlocked(CUserData data, Dictionary<string, string> row)
+		{
+			for (int i = 1; row.ContainsKey("locktype_" + i); i++)
+			{
+				int value = PriceTable.Int(row, "lockvalue_" + i);
+				bool met = PriceTable.Text(row, "locktype_" + i) switch
+				{
+					"stage" or "area" => data.StageList.Exists(e => e.Stage == value && e.MissionState == (byte)CGameDefine.MissionState.Mission_Clear),
+					"level" => data.Level >= value,
+					"buypetcount" => data.PetList.Count >= value,
+					"maxlevelpetcount" => data.PetList.FindAll(e => e.Level == CGameDefine.MaxPetLevel).Count >= value,
+					"combo" => data.MaxCombo >= value,
+					_ => true,
+				};
+				if (!met)
+					return false;
+			}
+			return true;
+		}
+
 		// ----- requests -----
 
 		Packet_Result.Result Buy(long key, UserState user, Packet_C2P.BuyType type, string id, int index)
@@ -768,7 +789,8 @@ namespace GameServer
 					return Packet_Result.Result.DataError;
 				if (data.GetPetData(id) != null)
 					return Packet_Result.Result.BuyError_AlreadyExist;
-				result = Pay(key, user, PriceTable.Int(row, "money") + PriceTable.Int(row, "gold"), PriceTable.Int(row, "cash"));
+				// its gold once unlocked, else its cash, as the bot's slot shows (UINewLobby_Bot_Slot_LockHelper)
+				result = Unlocked(data, row) ? Pay(key, user, PriceTable.Int(row, "money"), 0) : Pay(key, user, 0, PriceTable.Int(row, "cash"));
 				if (result == Packet_Result.Result.Success)
 					AddAsset(key, user, "pet", id, 1);
 				return result;

@@ -161,7 +161,7 @@ namespace Tests
 		[Fact]
 		public void TheSelectorBuysAndSelectsCharactersJetpacksAndBotsAndLevelsUpAJetpack()
 		{
-			using (GameRun run = new GameRun("lobby_select", users => users.Create("lobby_select", "char_tommy").Data.Money = 20000))
+			using (GameRun run = new GameRun("lobby_select", users => { Shared.CUserData user = users.Create("lobby_select", "char_tommy").Data; user.Money = 20000; user.Cash = 100; }))
 			{
 				const string Lists = Lobby + "Selector/";
 				const string Select = Lobby + "Panel_StageReadySelect/";
@@ -170,25 +170,42 @@ namespace Tests
 				{
 					if (slot.Contains("Jetpack"))
 						run.Do("tap " + Select + "Tab_Jetpack");
-					int money = NetManager.Instance.UserData.Money;
+					int cash = NetManager.Instance.UserData.Cash;
 					run.Do("tap " + slot + "Tween/Button_Cash", "tap " + slot + "Tween/Button_Buy");
-					run.Until(() => NetManager.Instance.UserData.Money < money);
+					run.Until(() => NetManager.Instance.UserData.Cash < cash);
 					run.Do("wait 0.3", "tap " + slot + "Button_OwnIcon", "tap " + slot + "Button_Use", "wait 0.5");
 				}
 				string ready = run.Screen();
 				Assert.Contains("Label_Name: Sally", ready);
 				Assert.Contains("Label_Name: Glider", ready);
-				Assert.Equal(12000, NetManager.Instance.UserData.Money);
+				Assert.Equal(20, NetManager.Instance.UserData.Cash);
 
 				// The jetpack's "+" opens its level up; the level up takes its gold (EquipTable) and shows the new level.
 				run.Do("tap " + Select + "JetInfo/SelectInfo/JetLevel/Button_Up", "tap " + Lobby + "Panel_LevelUp/Gear/Button_LevelUp");
 				run.Until(() => NetManager.Instance.UserData.GetEquipData("gear_glider01").Level == 2);
-				Assert.Equal(11800, NetManager.Instance.UserData.Money);
+				Assert.Equal(19800, NetManager.Instance.UserData.Money);
 
 				const string Bot = Lists + "Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#1/";
 				run.Do("tap " + Lobby + "Panel_LevelUp/Button_Close", "tap " + Select + "Tab_Bot", "tap " + Bot + "Lock/Tween/Button_Money", "tap " + Bot + "Lock/Tween/Button_Buy");
 				run.Do("tap " + Bot + "UnLock/Button_Select");
 				run.Until(() => NetManager.Instance.UserData.MainPetID1 == "bot_005h");
+			}
+		}
+
+		[Fact]
+		public void ALockedBotIsBoughtForTheCashItsSlotShows()
+		{
+			using (GameRun run = new GameRun("lobby_bot", users => { Shared.CUserData user = users.Create("lobby_bot", "char_tommy").Data; user.Money = 5000; user.Cash = 50; }))
+			{
+				// Chip (bot_001n) opens at team level 3; before that its slot sells it for its cash (PetTable).
+				const string Chip = Lobby + "Selector/Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#2/Lock/";
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Selector/Button_Character", "tap " + Lobby + "Panel_StageReadySelect/Tab_Bot");
+				Assert.Contains("Label_Cash: 20", run.Screen());
+				run.Do("tap " + Chip + "Tween/Button_Cash", "tap " + Chip + "Tween/Button_Buy");
+				run.Until(() => NetManager.Instance.UserData.GetPetData("bot_001n") != null);
+				run.Do("wait 0.3");
+				Assert.Contains("Label_CashCount: 30", run.Screen());
+				Assert.Contains("Label_GoldCount: 5,000", run.Screen());
 			}
 		}
 

@@ -196,15 +196,16 @@ namespace Tests
 		{
 			NetManager net = Login("dave");
 
-			// char_sally costs 5000 gold (CharTable); a new account has none. The refusal leaves everything as it was.
+			// char_sally costs 50 cash (CharTable); a new account has none. The refusal leaves everything as it was.
 			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
 			PlayStage(net, 6000, 12345, true);
 			Assert.Null(net.UserData.GetCharData("char_sally"));
 			Assert.Equal(6000, net.UserData.Money);
 
+			m_server.Users.Find("dave").Data.Cash = 60;
 			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
 			Until(() => net.UserData.GetCharData("char_sally") != null);
-			Assert.Equal(1000, net.UserData.Money);
+			Assert.Equal(10, net.UserData.Cash);
 		}
 
 		[Fact]
@@ -216,6 +217,7 @@ namespace Tests
 			PlayStage(net, 6000, 1, true);
 			Assert.Equal("char_tommy", net.UserData.MainCharID);
 
+			m_server.Users.Find("hank").Data.Cash = 50;
 			net.C2P_RequestBuy((int)Packet_C2P.BuyType.Char, "char_sally");
 			net.C2P_RequestSelect((int)Packet_C2P.SelectType.MainChar, "char_sally");
 			Until(() => net.UserData.MainCharID == "char_sally");
