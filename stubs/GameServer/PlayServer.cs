@@ -796,6 +796,13 @@ namespace GameServer
 				return result;
 			case Packet_C2P.BuyType.Item:
 				row = m_prices.Row("ItemTable", id);
+				if (row != null && row.ContainsKey("bundleTID"))
+				{
+					// the chosen bundle of the item's ItemBundleTable Bundle: its Count rows, in order
+					List<Dictionary<string, string>> bundles = m_prices.Rows("ItemBundleTable");
+					int at = bundles.FindIndex(e => e["#element"] == "Bundle" && PriceTable.Text(e, "tid") == PriceTable.Text(row, "bundleTID"));
+					row = at >= 0 && at + 1 + index < bundles.Count && bundles.FindIndex(at + 1, index + 1, e => e["#element"] != "Count") < 0 ? bundles[at + 1 + index] : null;
+				}
 				if (row == null)
 					return Packet_Result.Result.DataError;
 				result = Pay(key, user, row);

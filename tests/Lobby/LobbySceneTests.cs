@@ -210,6 +210,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnItemBundleIsBoughtForItsPriceAndGivesItsCount()
+		{
+			using (GameRun run = new GameRun("lobby_item", users => users.Create("lobby_item", "char_tommy").Data.Money = 10000))
+			{
+				// The score booster's third bundle (ItemBundleTable): 10 for 8,000 gold.
+				const string Bundle = Lobby + "Panel_Item/Bundle3/Tween/";
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/LobbyItems/Item_itm_lobby_score",
+					"tap " + Lobby + "Panel_StageReady/LobbyItemInfo/Purchase/Button_Purchase", "tap " + Bundle + "Button_Money", "tap " + Bundle + "Button_Buy");
+				run.Until(() => run.Screen().Contains("Label_ItemCount: 10"));
+				Assert.Contains("Label_GoldCount: 2,000", run.Screen());
+			}
+		}
+
+		[Fact]
 		public void ATeamSkillLevelIsBoughtWithItsGoldAndItsDetailShown()
 		{
 			using (GameRun run = new GameRun("lobby_skill", users =>
