@@ -1309,7 +1309,7 @@ namespace GameServer
 		}
 
 		// Upgrading a jetpack (EquipTable's Level rows: the cost by level and the jetpack's grade) or a bot (PetTable's
-		// Level rows: the gold by the bot's grade and level), paid in gold.
+		// Level rows: the gold and parts by the bot's grade and level), paid in gold.
 		Packet_Result.Result Upgrade(long key, UserState user, bool equip, string id, bool isCash)
 		{
 			CUserData data = user.Data;
@@ -1320,6 +1320,7 @@ namespace GameServer
 				return Packet_Result.Result.DataError;
 			int level = equip ? equipData.Level : petData.Level;
 			int price;
+			Dictionary<string, string> partsRow = null;
 			if (equip)
 			{
 				Dictionary<string, string> levelRow = m_prices.Find("EquipTable", "level", level.ToString(CultureInfo.InvariantCulture), "Level");
@@ -1333,13 +1334,16 @@ namespace GameServer
 			else
 			{
 				Dictionary<string, string> levelRow = m_prices.Rows("PetTable", "Level").Find(e => PriceTable.Text(e, "grade") == PriceTable.Text(row, "grade") && PriceTable.Int(e, "level") == level);
-				if (levelRow == null || level >= CGameDefine.MaxPetLevel)
+				if (levelRow == null || level >= CGameDefine.MaxPetLevel || !Parts(key, user, levelRow, false))
 					return Packet_Result.Result.DataError;
 				price = PriceTable.Int(levelRow, "gold");
+				partsRow = levelRow;
 			}
 			Packet_Result.Result result = Pay(key, user, price, 0);
 			if (result != Packet_Result.Result.Success)
 				return result;
+			if (partsRow != null)
+				Parts(key, user, partsRow, true);
 			if (equip)
 			{
 				equipData.Level = level + 1;
@@ -1351,6 +1355,30 @@ namespace GameServer
 				Report(key, user, Packet_C2P.ValueType.PetUpdate, id, petData.Level);
 			}
 			return result;
+		}
+
+		// Whether the user has a bot level's parts (PetTable's Level row: low_count of its two normal parts together,
+		// high_count, best_count), as the level-up panel counts them (UILevelup_BotHelper); take: takes them too.
+		bool Parts(long key, UserState user, Dictionary<string, string> levelRow, bool take)
+		{
+			foreach (string[] part in new[] { new[] { "low_count", "normal_tid1", "normal_tid2" }, new[] { "high_count", "high_tid" }, new[] { "best_count", "best_tid" } })
+			{
+				int need = PriceTable.Int(levelRow, part[0]);
+				for (int i = 1; i < part.Length; i++)
+				{
+					CItemData item = user.Data.PartsItemList.Find(e => e.ItemID == PriceTable.Text(levelRow, part[i]));
+					int used = item == null ? 0 : Math.Min(item.Count, need);
+					need -= used;
+					if (take && used > 0)
+					{
+						item.Count -= used;
+						Report(key, user, Packet_C2P.ValueType.PartsItemCount, item.ItemID, item.Count);
+					}
+				}
+				if (need > 0)
+					return false;
+			}
+			return true;
 		}
 
 		// The team skills (TeamSkillTable's skills by key: gold plus levelmoney a level, up to maxlevel).

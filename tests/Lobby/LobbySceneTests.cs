@@ -224,6 +224,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ABotLevelUpTakesItsPartsAndGold()
+		{
+			using (GameRun run = new GameRun("lobby_botup", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_botup", "char_tommy").Data;
+				user.Money = 1000;
+				user.PetList.Add(new Shared.CPetData { PetID = "bot_005h", Level = 1 });
+				user.PartsItemList.Add(new Shared.CItemData { ItemID = "itm_parts01", Count = 6 });
+				user.PartsItemList.Add(new Shared.CItemData { ItemID = "itm_parts02", Count = 6 });
+				user.PartsItemList.Add(new Shared.CItemData { ItemID = "itm_HQparts", Count = 2 });
+			}))
+			{
+				// PetTable's Silver level 1: 10 low parts (of the two kinds together), 1 high part and 200 gold.
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Selector/Button_Character", "tap " + Lobby + "Panel_StageReadySelect/Tab_Bot",
+					"tap " + Lobby + "Selector/Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#1/UnLock/Button_LevelUp", "tap " + Lobby + "Panel_LevelUp/Bot/Button_LevelUp");
+				run.Until(() => NetManager.Instance.UserData.GetPetData("bot_005h").Level == 2);
+				Shared.CUserData data = NetManager.Instance.UserData;
+				Assert.Equal((800, 0, 2, 1), (data.Money, data.PartsItemList.Find(e => e.ItemID == "itm_parts01").Count, data.PartsItemList.Find(e => e.ItemID == "itm_parts02").Count, data.PartsItemList.Find(e => e.ItemID == "itm_HQparts").Count));
+			}
+		}
+
+		[Fact]
 		public void ATeamSkillLevelIsBoughtWithItsGoldAndItsDetailShown()
 		{
 			using (GameRun run = new GameRun("lobby_skill", users =>
