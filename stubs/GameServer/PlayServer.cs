@@ -724,6 +724,27 @@ namespace GameServer
 			return Packet_Result.Result.Success;
 		}
 
+		// Whether the user meets a row's unlock conditions (locktype_N, lockvalue_N), as the client's Asset_Common.CheckUnlock.
+		static bool Unlocked(CUserData data, Dictionary<string, string> row)
+		{
+			for (int i = 1; row.ContainsKey("locktype_" + i); i++)
+			{
+				int value = PriceTable.Int(row, "lockvalue_" + i);
+				bool met = PriceTable.Text(row, "locktype_" + i) switch
+				{
+					"stage" or "area" => data.StageList.Exists(e => e.Stage == value && e.MissionState == (byte)CGameDefine.MissionState.Mission_Clear),
+					"level" => data.Level >= value,
+					"buypetcount" => data.PetList.Count >= value,
+					"maxlevelpetcount" => data.PetList.FindAll(e => e.Level == CGameDefine.MaxPetLevel).Count >= value,
+					"combo" => data.MaxCombo >= value,
+					_ => true,
+				};
+				if (!met)
+					return false;
+			}
+			return true;
+		}
+
 		// ----- requests -----
 
 		Packet_Result.Result Buy(long key, UserState user, Packet_C2P.BuyType type, string id, int index)
@@ -768,12 +789,20 @@ namespace GameServer
 					return Packet_Result.Result.DataError;
 				if (data.GetPetData(id) != null)
 					return Packet_Result.Result.BuyError_AlreadyExist;
-				result = Pay(key, user, PriceTable.Int(row, "money") + PriceTable.Int(row, "gold"), PriceTable.Int(row, "cash"));
+				// its gold once unlocked, else its cash, as the bot's slot shows (UINewLobby_Bot_Slot_LockHelper)
+				result = Unlocked(data, row) ? Pay(key, user, PriceTable.Int(row, "money"), 0) : Pay(key, user, 0, PriceTable.Int(row, "cash"));
 				if (result == Packet_Result.Result.Success)
 					AddAsset(key, user, "pet", id, 1);
 				return result;
 			case Packet_C2P.BuyType.Item:
 				row = m_prices.Row("ItemTable", id);
+				if (row != null && row.ContainsKey("bundleTID"))
+				{
+					// the chosen bundle of the item's ItemBundleTable Bundle: its Count rows, in order
+					List<Dictionary<string, string>> bundles = m_prices.Rows("ItemBundleTable");
+					int at = bundles.FindIndex(e => e["#element"] == "Bundle" && PriceTable.Text(e, "tid") == PriceTable.Text(row, "bundleTID"));
+					row = at >= 0 && at + 1 + index < bundles.Count && bundles.FindIndex(at + 1, index + 1, e => e["#element"] != "Count") < 0 ? bundles[at + 1 + index] : null;
+				}
 				if (row == null)
 					return Packet_Result.Result.DataError;
 				result = Pay(key, user, row);
@@ -1280,7 +1309,7 @@ namespace GameServer
 		}
 
 		// Upgrading a jetpack (EquipTable's Level rows: the cost by level and the jetpack's grade) or a bot (PetTable's
-		// Level rows: the gold by the bot's grade and level), paid in gold.
+		// Level rows: the gold and parts by the bot's grade and level), paid in gold.
 		Packet_Result.Result Upgrade(long key, UserState user, bool equip, string id, bool isCash)
 		{
 			CUserData data = user.Data;
@@ -1291,6 +1320,7 @@ namespace GameServer
 				return Packet_Result.Result.DataError;
 			int level = equip ? equipData.Level : petData.Level;
 			int price;
+			Dictionary<string, string> partsRow = null;
 			if (equip)
 			{
 				Dictionary<string, string> levelRow = m_prices.Find("EquipTable", "level", level.ToString(CultureInfo.InvariantCulture), "Level");
@@ -1304,13 +1334,16 @@ namespace GameServer
 			else
 			{
 				Dictionary<string, string> levelRow = m_prices.Rows("PetTable", "Level").Find(e => PriceTable.Text(e, "grade") == PriceTable.Text(row, "grade") && PriceTable.Int(e, "level") == level);
-				if (levelRow == null || level >= CGameDefine.MaxPetLevel)
+				if (levelRow == null || level >= CGameDefine.MaxPetLevel || !Parts(key, user, levelRow, false))
 					return Packet_Result.Result.DataError;
 				price = PriceTable.Int(levelRow, "gold");
+				partsRow = levelRow;
 			}
 			Packet_Result.Result result = Pay(key, user, price, 0);
 			if (result != Packet_Result.Result.Success)
 				return result;
+			if (partsRow != null)
+				Parts(key, user, partsRow, true);
 			if (equip)
 			{
 				equipData.Level = level + 1;
@@ -1322,6 +1355,30 @@ namespace GameServer
 				Report(key, user, Packet_C2P.ValueType.PetUpdate, id, petData.Level);
 			}
 			return result;
+		}
+
+		// Whether the user has a bot level's parts (PetTable's Level row: low_count of its two normal parts together,
+		// high_count, best_count), as the level-up panel counts them (UILevelup_BotHelper); take: takes them too.
+		bool Parts(long key, UserState user, Dictionary<string, string> levelRow, bool take)
+		{
+			foreach (string[] part in new[] { new[] { "low_count", "normal_tid1", "normal_tid2" }, new[] { "high_count", "high_tid" }, new[] { "best_count", "best_tid" } })
+			{
+				int need = PriceTable.Int(levelRow, part[0]);
+				for (int i = 1; i < part.Length; i++)
+				{
+					CItemData item = user.Data.PartsItemList.Find(e => e.ItemID == PriceTable.Text(levelRow, part[i]));
+					int used = item == null ? 0 : Math.Min(item.Count, need);
+					need -= used;
+					if (take && used > 0)
+					{
+						item.Count -= used;
+						Report(key, user, Packet_C2P.ValueType.PartsItemCount, item.ItemID, item.Count);
+					}
+				}
+				if (need > 0)
+					return false;
+			}
+			return true;
 		}
 
 		// The team skills (TeamSkillTable's skills by key: gold plus levelmoney a level, up to maxlevel).

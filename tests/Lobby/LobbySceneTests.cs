@@ -161,7 +161,7 @@ namespace Tests
 		[Fact]
 		public void TheSelectorBuysAndSelectsCharactersJetpacksAndBotsAndLevelsUpAJetpack()
 		{
-			using (GameRun run = new GameRun("lobby_select", users => users.Create("lobby_select", "char_tommy").Data.Money = 20000))
+			using (GameRun run = new GameRun("lobby_select", users => { Shared.CUserData user = users.Create("lobby_select", "char_tommy").Data; user.Money = 20000; user.Cash = 100; }))
 			{
 				const string Lists = Lobby + "Selector/";
 				const string Select = Lobby + "Panel_StageReadySelect/";
@@ -170,25 +170,78 @@ namespace Tests
 				{
 					if (slot.Contains("Jetpack"))
 						run.Do("tap " + Select + "Tab_Jetpack");
-					int money = NetManager.Instance.UserData.Money;
+					int cash = NetManager.Instance.UserData.Cash;
 					run.Do("tap " + slot + "Tween/Button_Cash", "tap " + slot + "Tween/Button_Buy");
-					run.Until(() => NetManager.Instance.UserData.Money < money);
+					run.Until(() => NetManager.Instance.UserData.Cash < cash);
 					run.Do("wait 0.3", "tap " + slot + "Button_OwnIcon", "tap " + slot + "Button_Use", "wait 0.5");
 				}
 				string ready = run.Screen();
 				Assert.Contains("Label_Name: Sally", ready);
 				Assert.Contains("Label_Name: Glider", ready);
-				Assert.Equal(12000, NetManager.Instance.UserData.Money);
+				Assert.Equal(20, NetManager.Instance.UserData.Cash);
 
 				// The jetpack's "+" opens its level up; the level up takes its gold (EquipTable) and shows the new level.
 				run.Do("tap " + Select + "JetInfo/SelectInfo/JetLevel/Button_Up", "tap " + Lobby + "Panel_LevelUp/Gear/Button_LevelUp");
 				run.Until(() => NetManager.Instance.UserData.GetEquipData("gear_glider01").Level == 2);
-				Assert.Equal(11800, NetManager.Instance.UserData.Money);
+				Assert.Equal(19800, NetManager.Instance.UserData.Money);
 
 				const string Bot = Lists + "Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#1/";
 				run.Do("tap " + Lobby + "Panel_LevelUp/Button_Close", "tap " + Select + "Tab_Bot", "tap " + Bot + "Lock/Tween/Button_Money", "tap " + Bot + "Lock/Tween/Button_Buy");
 				run.Do("tap " + Bot + "UnLock/Button_Select");
 				run.Until(() => NetManager.Instance.UserData.MainPetID1 == "bot_005h");
+			}
+		}
+
+		[Fact]
+		public void ALockedBotIsBoughtForTheCashItsSlotShows()
+		{
+			using (GameRun run = new GameRun("lobby_bot", users => { Shared.CUserData user = users.Create("lobby_bot", "char_tommy").Data; user.Money = 5000; user.Cash = 50; }))
+			{
+				// Chip (bot_001n) opens at team level 3; before that its slot sells it for its cash (PetTable).
+				const string Chip = Lobby + "Selector/Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#2/Lock/";
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Selector/Button_Character", "tap " + Lobby + "Panel_StageReadySelect/Tab_Bot");
+				Assert.Contains("Label_Cash: 20", run.Screen());
+				run.Do("tap " + Chip + "Tween/Button_Cash", "tap " + Chip + "Tween/Button_Buy");
+				run.Until(() => NetManager.Instance.UserData.GetPetData("bot_001n") != null);
+				run.Do("wait 0.3");
+				Assert.Contains("Label_CashCount: 30", run.Screen());
+				Assert.Contains("Label_GoldCount: 5,000", run.Screen());
+			}
+		}
+
+		[Fact]
+		public void AnItemBundleIsBoughtForItsPriceAndGivesItsCount()
+		{
+			using (GameRun run = new GameRun("lobby_item", users => users.Create("lobby_item", "char_tommy").Data.Money = 10000))
+			{
+				// The score booster's third bundle (ItemBundleTable): 10 for 8,000 gold.
+				const string Bundle = Lobby + "Panel_Item/Bundle3/Tween/";
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/LobbyItems/Item_itm_lobby_score",
+					"tap " + Lobby + "Panel_StageReady/LobbyItemInfo/Purchase/Button_Purchase", "tap " + Bundle + "Button_Money", "tap " + Bundle + "Button_Buy");
+				run.Until(() => run.Screen().Contains("Label_ItemCount: 10"));
+				Assert.Contains("Label_GoldCount: 2,000", run.Screen());
+			}
+		}
+
+		[Fact]
+		public void ABotLevelUpTakesItsPartsAndGold()
+		{
+			using (GameRun run = new GameRun("lobby_botup", users =>
+			{
+				Shared.CUserData user = users.Create("lobby_botup", "char_tommy").Data;
+				user.Money = 1000;
+				user.PetList.Add(new Shared.CPetData { PetID = "bot_005h", Level = 1 });
+				user.PartsItemList.Add(new Shared.CItemData { ItemID = "itm_parts01", Count = 6 });
+				user.PartsItemList.Add(new Shared.CItemData { ItemID = "itm_parts02", Count = 6 });
+				user.PartsItemList.Add(new Shared.CItemData { ItemID = "itm_HQparts", Count = 2 });
+			}))
+			{
+				// PetTable's Silver level 1: 10 low parts (of the two kinds together), 1 high part and 200 gold.
+				run.Do("tap " + Modes + "Button_GameStage", "tap " + Stage1, "tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Selector/Button_Character", "tap " + Lobby + "Panel_StageReadySelect/Tab_Bot",
+					"tap " + Lobby + "Selector/Panel_Bot/DragPanel_Bot/Grid_Bot/Slot_Bot(Clone)#1/UnLock/Button_LevelUp", "tap " + Lobby + "Panel_LevelUp/Bot/Button_LevelUp");
+				run.Until(() => NetManager.Instance.UserData.GetPetData("bot_005h").Level == 2);
+				Shared.CUserData data = NetManager.Instance.UserData;
+				Assert.Equal((800, 0, 2, 1), (data.Money, data.PartsItemList.Find(e => e.ItemID == "itm_parts01").Count, data.PartsItemList.Find(e => e.ItemID == "itm_parts02").Count, data.PartsItemList.Find(e => e.ItemID == "itm_HQparts").Count));
 			}
 		}
 
