@@ -1672,7 +1672,8 @@ public class NetManager : MonoBehaviour
 	// cheat : 치트 종료 (미션 완료로 보고)
 	public void C2P_RequestEndGame(Asset_Common.ExitType exitType, bool cheat)
 	{
-		PlayerDataBase.Instance.m_resultDB.ExitType = exitType;
+		PlayerDataBase_Result resultDB = PlayerDataBase.Instance.m_resultDB;
+		resultDB.ExitType = exitType;
 
 		GameData_Result result = GameDataBase.Instance.m_resultGameData;
 		PlayerDataBase_FieldStage fieldStage = PlayerDataBase.Instance.m_fieldStageDB;
@@ -1693,6 +1694,17 @@ public class NetManager : MonoBehaviour
 		packet.m_Delivery = result.m_myDeliveryScore;
 		packet.m_PassDeliveryCount = (byte)result.m_myDeliverySuccessCount;
 		packet.m_TouchDown = (byte)((cheat || fieldStage.IsTouchDown) ? 1 : 0);
+		if (GameState.IsGameMode_Story())
+		{
+			// 로비가 읽는 플레이 결과: 다시 할 스테이지, 클리어했으면 다음 스테이지, 최초 클리어 여부
+			CStageData stageData = UserData.GetStageData(packet.m_Stage);
+			bool cleared = stageData != null && stageData.MissionState == (byte)CGameDefine.MissionState.Mission_Clear;
+			bool clear = packet.m_MissionState == (byte)CGameDefine.MissionState.Mission_Clear;
+			resultDB.IsPlayDone = true;
+			resultDB.StageDBKey = (short)packet.m_Stage;
+			resultDB.NextDBKey = (short)((clear || cleared) ? packet.m_Stage + 1 : -1);
+			resultDB.IsStageFirst = clear && !cleared;
+		}
 		ReliableWritePlayServer(packet.GetProtocol(), packet.GetCrypt(), packet);
 	}
 

@@ -1571,7 +1571,10 @@ public class UILobbyManager : MonoBehaviour
 		{
 			UINewLobby_StageInfo_Content content = stepControl.m_parent.GetComponent<UINewLobby_StageInfo_Content>();
 			if(content != null)
+			{
 				content.OpenPanel_StageInfo();
+				m_uiStageInfoHelper.Open();
+			}
 		}
 
 		Debug.Log(string.Format("Again Stage: {0}:{1}", resultDB.ExitType.ToString(), resultDB.NextDBKey.ToString()));
@@ -1844,7 +1847,10 @@ public class UILobbyManager : MonoBehaviour
 			{
 				UINewLobby_StageInfo_Content content = stepControl.m_parent.GetComponent<UINewLobby_StageInfo_Content>();
 				if(content != null)
+				{
 					content.OpenPanel_StageInfo();
+					m_uiStageInfoHelper.Open();
+				}
 			}
 
 			Debug.Log(string.Format("Next Stage: {0}:{1}", resultDB.ExitType.ToString(), resultDB.NextDBKey.ToString()));
