@@ -133,5 +133,37 @@ namespace Tests
 				Assert.Contains("Label_GoldCount: " + net.UserData.Money.ToString("n0"), run.Screen());
 			}
 		}
+
+		[Fact]
+		public void AgainOpensThePlayedStagesInfoAndNextAfterAClearTheNextStagesInfo()
+		{
+			// A VIP, whom the Lobby offers no VIP (the offer would hold its windows back until the mode select shows again).
+			using (GameRun run = new GameRun("nexter", users => users.Create("nexter", "char_tommy").Data.VipEndDate = System.DateTime.UtcNow.AddDays(1)))
+			{
+				// Stage 1 quit, then Again: back in the Lobby its info opens by itself, and its Ready plays it again.
+				StartStage(run, 1);
+				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap UIPlayManager/PauseMenu/Panel_PauseMenu/ModeStage/Button_Quit",
+					"tap " + Result + "Step01/Button_Next", "tap " + Result + "Step02/Again2/Button_Again");
+				run.Until(() => Application.loadedLevelName == "Lobby");
+				run.CloseLobbyWindows();
+				run.Until(() => run.Screen().Contains("Label_StageNum: Stage Downtown 1"));
+				run.Do("tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
+				run.Until(() => Application.loadedLevelName == "Play" && UIPlayManager.Instance.StartControl != null);
+				StageRun.TapStart(run, "StageMode");
+
+				// The missions done and the score, the end point (a first clear), then Next: the Lobby opens stage 2's info.
+				PlayerDataBase_FieldMission missions = StageRun.Data.m_fieldMissionDB;
+				foreach (FieldMission mission in missions.MissionList)
+					missions.CheckMission(mission.m_mission.m_type, mission.m_mission.m_count, true);
+				ScoreManager.Instance.AddTotalScore(12000);
+				Place<Trigger_StageEndPoint>("EndPoint", 15.0f, null);
+				run.Until(() => UIPlayManager.Instance.m_ResultControl.gameObject.activeSelf);
+				run.Do("wait 1", "tap " + Result + "Step01/Button_Next", "tap " + Result + "Step02/Next/Button_Next");
+				run.Until(() => Application.loadedLevelName == "Lobby");
+				run.CloseLobbyWindows();
+				run.Until(() => run.Screen().Contains("Label_StageNum: Stage Downtown 2"));
+				Assert.NotNull(Commands.Find(Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Achieve/Star3"));	// the first clear's stars, by its spot's event
+			}
+		}
 	}
 }

@@ -14,7 +14,7 @@ namespace PlayInfo
 		[System.NonSerialized]
 		public StageData m_currStageData;
 
-		// 이번 플레이의 미션 결과 (Shared.CGameDefine.MissionState)
+		// 이번 플레이의 미션 결과 (Shared.CGameDefine.MissionState), 결과를 보낸 뒤에는 플레이 전 스테이지의 상태 (Check_CurrentPlayStageClear)
 		[System.NonSerialized]
 		public byte m_dpMissionState;
 

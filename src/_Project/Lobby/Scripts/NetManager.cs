@@ -1696,9 +1696,10 @@ public class NetManager : MonoBehaviour
 		packet.m_TouchDown = (byte)((cheat || fieldStage.IsTouchDown) ? 1 : 0);
 		if (GameState.IsGameMode_Story())
 		{
-			// 로비가 읽는 플레이 결과: 다시 할 스테이지, 클리어했으면 다음 스테이지, 최초 클리어 여부
+			// 로비가 읽는 플레이 결과: 다시 할 스테이지, 클리어했으면 다음 스테이지, 최초 클리어 여부, 플레이 전 스테이지 상태
 			CStageData stageData = UserData.GetStageData(packet.m_Stage);
-			bool cleared = stageData != null && stageData.MissionState == (byte)CGameDefine.MissionState.Mission_Clear;
+			fieldStage.m_fieldStage.m_dpMissionState = stageData != null ? stageData.MissionState : (byte)CGameDefine.MissionState.Mission_None;
+			bool cleared = fieldStage.m_fieldStage.m_dpMissionState == (byte)CGameDefine.MissionState.Mission_Clear;
 			bool clear = packet.m_MissionState == (byte)CGameDefine.MissionState.Mission_Clear;
 			resultDB.IsPlayDone = true;
 			resultDB.StageDBKey = (short)packet.m_Stage;
