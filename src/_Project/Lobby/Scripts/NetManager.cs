@@ -456,6 +456,7 @@ public class NetManager : MonoBehaviour
 				P2C_ResultUserData p = new P2C_ResultUserData();
 				SNetReader.ReadPacket(Packet, p);
 				UserData = p.m_UserData;
+				Singleton<OptionManager>.GetInstance().SetHeart(!UserData.MessageOff);
 				m_IsWithdrawal = UserData.Deleted;
 				PlayerDataBase.Instance.UserLevel = UserData.Level;
 				SkillManager.GetInstance().SetSkillList(UserData.TeamList);
