@@ -36,7 +36,7 @@ namespace Tests
 				run.Do(Modes + "Button_UIDailyQuest", "tap UILobbyManager/Panel_Quest/DragPanel_Quest/Grid_Quest/Slot_Quest(Clone)#1/Quest/Button_Quest");
 				run.Until(() => user.Money == 500 && user.Exp == 50);
 				Assert.Contains("Label_Count: 3/3", run.Screen());
-				Assert.Equal(1, Regex.Matches(run.Screen(), "Label: Receive").Count);
+				Assert.Equal(1, Regex.Matches(run.Screen(), "Label: Go").Count);	// the quest still to play
 
 				run.Do("tap UILobbyManager/Main_Button_TL/Button_NewDaily");
 				Assert.Contains("2 Label Local IC Day: DAY 1", run.Screen());
