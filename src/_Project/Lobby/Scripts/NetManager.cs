@@ -456,6 +456,7 @@ public class NetManager : MonoBehaviour
 				P2C_ResultUserData p = new P2C_ResultUserData();
 				SNetReader.ReadPacket(Packet, p);
 				UserData = p.m_UserData;
+				Singleton<OptionManager>.GetInstance().SetHeart(!UserData.MessageOff);
 				m_IsWithdrawal = UserData.Deleted;
 				PlayerDataBase.Instance.UserLevel = UserData.Level;
 				SkillManager.GetInstance().SetSkillList(UserData.TeamList);
@@ -1673,7 +1674,8 @@ public class NetManager : MonoBehaviour
 	// cheat : 치트 종료 (미션 완료로 보고)
 	public void C2P_RequestEndGame(Asset_Common.ExitType exitType, bool cheat)
 	{
-		PlayerDataBase.Instance.m_resultDB.ExitType = exitType;
+		PlayerDataBase_Result resultDB = PlayerDataBase.Instance.m_resultDB;
+		resultDB.ExitType = exitType;
 
 		GameData_Result result = GameDataBase.Instance.m_resultGameData;
 		PlayerDataBase_FieldStage fieldStage = PlayerDataBase.Instance.m_fieldStageDB;
@@ -1694,6 +1696,18 @@ public class NetManager : MonoBehaviour
 		packet.m_Delivery = result.m_myDeliveryScore;
 		packet.m_PassDeliveryCount = (byte)result.m_myDeliverySuccessCount;
 		packet.m_TouchDown = (byte)((cheat || fieldStage.IsTouchDown) ? 1 : 0);
+		if (GameState.IsGameMode_Story())
+		{
+			// 로비가 읽는 플레이 결과: 다시 할 스테이지, 클리어했으면 다음 스테이지, 최초 클리어 여부, 플레이 전 스테이지 상태
+			CStageData stageData = UserData.GetStageData(packet.m_Stage);
+			fieldStage.m_fieldStage.m_dpMissionState = stageData != null ? stageData.MissionState : (byte)CGameDefine.MissionState.Mission_None;
+			bool cleared = fieldStage.m_fieldStage.m_dpMissionState == (byte)CGameDefine.MissionState.Mission_Clear;
+			bool clear = packet.m_MissionState == (byte)CGameDefine.MissionState.Mission_Clear;
+			resultDB.IsPlayDone = true;
+			resultDB.StageDBKey = (short)packet.m_Stage;
+			resultDB.NextDBKey = (short)((clear || cleared) ? packet.m_Stage + 1 : -1);
+			resultDB.IsStageFirst = clear && !cleared;
+		}
 		ReliableWritePlayServer(packet.GetProtocol(), packet.GetCrypt(), packet);
 	}
 
