@@ -1370,10 +1370,7 @@ namespace GameServer
 					int used = item == null ? 0 : Math.Min(item.Count, need);
 					need -= used;
 					if (take && used > 0)
-					{
-						item.Count -= used;
-						Report(key, user, Packet_C2P.ValueType.PartsItemCount, item.ItemID, item.Count);
-					}
+						AddAsset(key, user, "parts", item.ItemID, -used);
 				}
 				if (need > 0)
 					return false;
