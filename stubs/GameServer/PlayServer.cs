@@ -1115,6 +1115,14 @@ namespace GameServer
 			if (hearts > 0 && user.Data.Heart + hearts > MaxHeart(user))
 				return Packet_Result.Result.ReadMailError_MaxHeartCount;
 
+			// Reading a friend's ask is the answer: a heart goes back, as the Send on a friend does.
+			if (mail.Type == CGameDefine.MailType.AskHeart.ToString())
+			{
+				Packet_Result.Result sent = SendMail(key, user, SendHeart, mail.SendID);
+				if (sent != Packet_Result.Result.Success)
+					return sent;
+			}
+
 			foreach (CAssetData asset in mail.AssetList)
 			{
 				if (!string.IsNullOrEmpty(asset.Type))

@@ -139,13 +139,26 @@ namespace Tests
 				Assert.Contains("Label_Msg: Send a heart to DummyUser02(Nick)?", run.Screen());
 				run.Do("tap UILobbyManager/Panel_Present/Button_SendHeart");
 				run.Until(() => run.Screen().Contains("Label_Msg: Ask DummyUser02(Nick) for a heart?"));
+				run.Do("tap UILobbyManager/Panel_Present/Button_AskHeart");
 
 				run.Start("DummyUser02");
 				run.CloseLobbyWindows();
 				run.Do(Modes + "Button_UIMail", "tap UILobbyManager/Panel_Mail/Button_Mail");
 				Assert.Contains("Label_Message: DummyUser01(Nick) sent you a heart.", run.Screen());
-				run.Do("tap UILobbyManager/Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_Mail(Clone)/Button_Get");
+				run.Do("tap UILobbyManager/Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_Mail(Clone)#2/Button_Get");
 				run.Until(() => NetManager.Instance.UserData.Heart == CGameDefine.DefaultHeart && !run.Screen().Contains("sent you a heart."));
+
+				// the ask is answered with the slot's Send, and the heart waits in the asker's heart tab
+				Assert.Contains("Label_Message: DummyUser01(Nick) asks you for a heart.", run.Screen());
+				run.Do("tap UILobbyManager/Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_Mail(Clone)/Button_Send");
+				run.Until(() => run.Screen().Contains("A heart was sent to DummyUser01."));
+				run.Server.Users.Find("DummyUser01").Data.Heart = CGameDefine.DefaultHeart - 1;
+				run.Start("DummyUser01");
+				run.CloseLobbyWindows();
+				run.Do(Modes + "Button_UIMail", "tap UILobbyManager/Panel_Mail/Button_Mail");
+				Assert.Contains("Label_Message: DummyUser02(Nick) sent you a heart.", run.Screen());
+				run.Do("tap UILobbyManager/Panel_Mail/DragPanel_Mail/Grid_Mail/Slot_Mail(Clone)/Button_Get");
+				run.Until(() => NetManager.Instance.UserData.Heart == CGameDefine.DefaultHeart);
 			}
 		}
 

@@ -72,8 +72,10 @@ namespace Tests
 		[Fact]
 		public void StarSectionAndGaugeFollowTheStageThresholds()
 		{
-			FieldStarScore stars = new FieldStarScore();
-			stars.SetStarScore(new List<int> { 3000, 6000, 10000 });
+			ShippedData.Load();
+			PlayerDataBase_FieldStage stageDB = new PlayerDataBase_FieldStage();
+			stageDB.SetFieldStageInfo(1);
+			FieldStarScore stars = stageDB.m_fieldStarScore;
 			Assert.Equal(Asset_Common.StarSection.eNone, stars.CheckStarSection(2999));
 			Assert.Equal(Asset_Common.StarSection.eS2, stars.CheckStarSection(6000));
 			Assert.Equal(Asset_Common.StarSection.eS3, stars.CheckStarSection(20000));

@@ -23,7 +23,13 @@ public class FieldStarScore
 			return;
 		}
 
-		m_starScoreList.AddRange(starScoreList);
+		// 테이블은 별마다 앞 별과의 차이 : 누적해서 별 점수로
+		int sum = 0;
+		for (int i = 0, max = starScoreList.Count; i < max; ++i)
+		{
+			sum += starScoreList[i];
+			m_starScoreList.Add(sum);
+		}
 	}
 
 	/// <summary>

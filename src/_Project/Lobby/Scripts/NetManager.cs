@@ -1359,6 +1359,10 @@ public class NetManager : MonoBehaviour
 		{
 			UILobby_Common_Message.Instance.ShowCenterPopup_GetHeart(lastMail.SendID);
 		}
+		else if (lastMail != null && lastMail.Type == CGameDefine.MailType.AskHeart.ToString())
+		{
+			UILobby_Common_Message.Instance.ShowCenterPopup_SendHeart(lastMail.SendID);
+		}
 		else
 		{
 			UILobby_Common_Message.Instance.ShowCenterPopup_GetReward();
