@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using Shared;
 
 // 캐시 상점 테이블 : CashTable.xml (캐시 상품, 패키지, VIP)
@@ -70,10 +71,10 @@ public class Asset_Cash
 
 		XmlAttribute attr;
 		attr = node.Attributes["name"];		if (attr != null)	data.m_nameTId = int.Parse(attr.Value);
-		attr = node.Attributes["dollar"];	if (attr != null)	data.m_dollar = float.Parse(attr.Value);
+		attr = node.Attributes["dollar"];	if (attr != null)	data.m_dollar = float.Parse(attr.Value, CultureInfo.InvariantCulture);
 		attr = node.Attributes["won"];		if (attr != null)	data.m_won = int.Parse(attr.Value);
 		attr = node.Attributes["cash"];		if (attr != null)	data.m_cashAmount = int.Parse(attr.Value);
-		attr = node.Attributes["bonus"];	if (attr != null)	data.m_bonus = float.Parse(attr.Value);
+		attr = node.Attributes["bonus"];	if (attr != null)	data.m_bonus = float.Parse(attr.Value, CultureInfo.InvariantCulture);
 
 		m_cashDic.Add(data.m_tid, data);
 	}
@@ -88,8 +89,8 @@ public class Asset_Cash
 		attr = node.Attributes["count"];		if (attr != null)	data.m_packageCount = int.Parse(attr.Value);
 		attr = node.Attributes["buyCount"];		if (attr != null)	data.m_packageBuyCount = int.Parse(attr.Value);
 		attr = node.Attributes["name"];			if (attr != null)	data.m_nameTId = int.Parse(attr.Value);
-		attr = node.Attributes["originDollar"];	if (attr != null)	data.m_originDollar = float.Parse(attr.Value);
-		attr = node.Attributes["dollar"];		if (attr != null)	data.m_dollar = float.Parse(attr.Value);
+		attr = node.Attributes["originDollar"];	if (attr != null)	data.m_originDollar = float.Parse(attr.Value, CultureInfo.InvariantCulture);
+		attr = node.Attributes["dollar"];		if (attr != null)	data.m_dollar = float.Parse(attr.Value, CultureInfo.InvariantCulture);
 		attr = node.Attributes["won"];			if (attr != null)	data.m_won = int.Parse(attr.Value);
 		attr = node.Attributes["cash"];			if (attr != null)	data.m_cashAmount = int.Parse(attr.Value);
 		attr = node.Attributes["open"];			if (attr != null)	data.m_openState = bool.Parse(attr.Value);
@@ -121,12 +122,12 @@ public class Asset_Cash
 
 		XmlAttribute attr;
 		attr = node.Attributes["name"];			if (attr != null)	data.m_nameTId = int.Parse(attr.Value);
-		attr = node.Attributes["dollar"];		if (attr != null)	data.m_doller = float.Parse(attr.Value);
+		attr = node.Attributes["dollar"];		if (attr != null)	data.m_doller = float.Parse(attr.Value, CultureInfo.InvariantCulture);
 		attr = node.Attributes["won"];			if (attr != null)	data.m_won = int.Parse(attr.Value);
 		attr = node.Attributes["amount"];		if (attr != null)	data.m_amount = int.Parse(attr.Value);
 		attr = node.Attributes["bonus"];		if (attr != null)	data.m_bonus = int.Parse(attr.Value);
 		attr = node.Attributes["cashCount"];	if (attr != null)	data.m_cashCount = int.Parse(attr.Value);
-		attr = node.Attributes["expCount"];		if (attr != null)	data.m_expCount = float.Parse(attr.Value);
+		attr = node.Attributes["expCount"];		if (attr != null)	data.m_expCount = float.Parse(attr.Value, CultureInfo.InvariantCulture);
 		attr = node.Attributes["days"];			if (attr != null)	data.m_days = int.Parse(attr.Value);
 		attr = node.Attributes["gameCount"];	if (attr != null)	data.m_gameCount = int.Parse(attr.Value);
 		attr = node.Attributes["autoOpenHour"];	if (attr != null)	data.m_autoOpenHour = int.Parse(attr.Value);
