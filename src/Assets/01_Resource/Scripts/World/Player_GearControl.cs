@@ -176,7 +176,7 @@ public class Player_GearControl : MonoBehaviour
 		m_gearHoldTime = true;
 		InitHoldTime();
 					
-		float time = 0;
+		float time = m_dpGearTime;
 		GameData_Buff buffData = GameDataBase.Instance.m_buffData;
 		if (buffData != null){
 			time = buffData.AddGearTime(m_dpGearTime);
@@ -329,6 +329,7 @@ public class Player_GearControl : MonoBehaviour
 
 	void DespawnGear()
 	{
+		if (currentGear != null) { Destroy(currentGear.gameObject); }
 		currentGear = null;
 	}
 
