@@ -121,6 +121,10 @@ public class ItemCollect : MonoBehaviour
 			{ 
 				spawnPool.Despawn( spawn, fxHelper.despawnDelayTime );
 			}
+			else
+			{
+				spawnPool.Despawn( spawn, despawnDelayTimeFX );
+			}
 		}
 	}
 	
