@@ -276,6 +276,10 @@ public class UINewLobby_QuestSlot_Helper : MonoBehaviour
                 {
                     m_button.gameObject.SetActive(false);
                 }
+                else
+                {
+                    m_button.gameObject.SetActive(true);
+                }
             }
         }
     }
