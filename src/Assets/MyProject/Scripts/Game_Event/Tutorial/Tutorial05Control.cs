@@ -340,6 +340,10 @@ public class Tutorial05Control : MonoBehaviour
 				m_myController.m_preventInputAction = false;
 			}
 			
+			//----------------------------------------
+			//チュートリアル演出の進行フラグをオフ
+			DB_PlayScene.Instance.m_TutorialDB.IsProgress	= false;
+			
 			yield return new WaitForSeconds( 1.5f * Time.timeScale );
 			
 			//打ち切り判定
