@@ -1908,6 +1908,7 @@ public class Player_Controller : MonoBehaviour
 
     public void StartLifeBackTimer()
     {
+        m_canclelifeBackTimer = false;
         StartCoroutine("ActiveLifeBackTimer");
     }
 
