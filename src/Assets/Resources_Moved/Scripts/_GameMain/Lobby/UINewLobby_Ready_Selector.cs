@@ -222,7 +222,7 @@ public class UINewLobby_Ready_Selector : MonoBehaviour {
 			
 			for ( int i = 0; i < userData.StageList.Count; ++i )
 			{
-				if ( userData.StageList[i].Stage < stageNum )
+				if ( userData.StageList[i].Stage == stageNum )
 				{
 					if ( (userData.StageList[i].Stage == stageNum) && (userData.StageList[i].MissionState == 2) )
 					{
@@ -232,9 +232,13 @@ public class UINewLobby_Ready_Selector : MonoBehaviour {
 					{
 						//못깸.
 						CheckMsgPanel( eType );
+						return;
 					}
 				}
 			}
+
+			//못깸.
+			CheckMsgPanel( eType );
 		}
 	}
 	
