@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class SmartBalanceManager {
 
@@ -110,17 +111,17 @@ public class SmartBalanceManager {
 			tabledata = new SmartData();
 
 			tabledata.BotList = new Dictionary<int, float>();
-			tabledata.Base_Coef = float.Parse(child.Attributes["coef"].Value);
-			tabledata.Stage_Coef = float.Parse(child.Attributes["stage_coef"].Value);
-			tabledata.Distance_Coef = float.Parse(child.Attributes["distance_coef"].Value);
-			tabledata.TeamLevel_Coef = float.Parse(child.Attributes["team_level_coef"].Value);
-			tabledata.StagePer_Coef = float.Parse(child.Attributes["stage_per_coef"].Value);
+			tabledata.Base_Coef = float.Parse(child.Attributes["coef"].Value, CultureInfo.InvariantCulture);
+			tabledata.Stage_Coef = float.Parse(child.Attributes["stage_coef"].Value, CultureInfo.InvariantCulture);
+			tabledata.Distance_Coef = float.Parse(child.Attributes["distance_coef"].Value, CultureInfo.InvariantCulture);
+			tabledata.TeamLevel_Coef = float.Parse(child.Attributes["team_level_coef"].Value, CultureInfo.InvariantCulture);
+			tabledata.StagePer_Coef = float.Parse(child.Attributes["stage_per_coef"].Value, CultureInfo.InvariantCulture);
 			
 			for (int j = 0; j < child.ChildNodes.Count; ++j)
 			{
 				XmlNode childbot = child.ChildNodes[j];
 				
-				tabledata.BotList.Add(int.Parse(childbot.Attributes["nid"].Value), float.Parse(childbot.Attributes["coef"].Value));
+				tabledata.BotList.Add(int.Parse(childbot.Attributes["nid"].Value), float.Parse(childbot.Attributes["coef"].Value, CultureInfo.InvariantCulture));
 			}
 
 			m_DicSmartData.Add((SmartBalanceManager.SmartType)(int.Parse(child.Attributes["Type"].Value)), tabledata);
@@ -207,6 +208,8 @@ public class SmartBalanceManager {
         m_LifeCount = 0;
 
         m_DicSpawn.Clear();
+        m_DicZombie.Clear();
+        m_DicEnergy.Clear();
     }
 
     public void Check(int _BlockIndex)
@@ -276,6 +279,11 @@ public class SmartBalanceManager {
 
         for (int i = _BlockIndex, Max = m_DicSpawn.Count; i < Max; i++)
         {
+            if (!m_DicSpawn.ContainsKey(i))
+            {
+                continue;
+            }
+
             if (_BigBox)
             {
                 Count += m_DicSpawn[i].BigBox;
