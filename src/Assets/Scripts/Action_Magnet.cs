@@ -74,7 +74,7 @@ public class Action_Magnet
 		del.Normalize();
 		m_velocity = del * m_speed;
 		
-		m_sourceTR.Translate(m_velocity * Time.smoothDeltaTime);
+		m_sourceTR.Translate(m_velocity * Time.smoothDeltaTime, Space.World);
 	}
 	
 	public void Exit()
