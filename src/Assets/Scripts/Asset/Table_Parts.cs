@@ -100,7 +100,7 @@ public class Asset_Parts
                     System.Xml.XmlAttribute bonusAtt = node.Attributes["bonus"];
                     if(bonusAtt != null)
                     {
-                        data.m_bonus = float.Parse(bonusAtt.Value);
+                        data.m_bonus = float.Parse(bonusAtt.Value, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     
                     m_partsDic.Add(data.m_tid, data);
