@@ -300,6 +300,10 @@ public class CCameraFOV_Trigger
 	
 	public void RevertOriginFOV(float moveTime)
 	{
+		if(m_stepFOV == StepFOV.eApply)
+		{
+			m_deltaFOV = m_prevAddFOV;
+		}
 		m_stepFOV = StepFOV.eRevert;
 		
 		m_t = 0;
