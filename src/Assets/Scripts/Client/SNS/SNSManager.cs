@@ -125,6 +125,13 @@ public class SNSManager : MonoBehaviour
         WWW www = new WWW(_URL);
         yield return www;
 
+        //로딩 실패시 저장하지 않음.
+        if (string.IsNullOrEmpty(www.error) == false)
+        {
+            www.Dispose();
+            yield break;
+        }
+
         //파일이 없다면 저장하는걸로.
         if (_File.Exists == false)
         {
