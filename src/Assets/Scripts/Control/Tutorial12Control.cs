@@ -186,7 +186,7 @@ public class Tutorial12Control : MonoBehaviour {
 	
 	private IEnumerator yPrepareStop_NoInput() {
 		yield return new WaitForSeconds(m_waitTimeFirst * Time.timeScale);
-		if (DB_PlayScene.Instance.m_TutorialDB.IsPlayOut)
+		if (DB_PlayScene.Instance.m_TutorialDB.IsPlayOut || m_buttonInputCount != 0)
 			yield break;
 		
 		Time.timeScale = m_timeScale;
