@@ -360,7 +360,7 @@ public class UINewLobby_Message_Type
 		{
 			ActivePopupObject();
 			
-			ShowPopupMessage( message );
+			ShowCenterPopupMessage( message );
 		}
 	}
 	
