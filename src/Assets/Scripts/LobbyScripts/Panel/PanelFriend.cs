@@ -55,7 +55,9 @@ public class FriendSlot : MonoBehaviour
 		if( info != null ) {
 			if( System.DateTime.UtcNow > info.SendDate ) {
 				//	전송 가능.
-				RefreshSendState();
+				if( m_SendLockButton.activeSelf ) {
+					RefreshSendState();
+				}
 				m_SendLockButton.SetActive( false );
 				m_SendUnlockButton.SetActive( true );
 
@@ -71,7 +73,9 @@ public class FriendSlot : MonoBehaviour
 					} else {
 						m_SendHeartIcon.spriteName = "UI_icon_heart_ask";
 						m_SendHeartIcon.transform.localScale = m_vSendScaleOn;
-						Asset_Common.SetActivityChildUI( m_Send, true );
+						if( !m_SendState ) {
+							Asset_Common.SetActivityChildUI( m_Send, true );
+						}
 						m_SendLockLabel.color = m_cloroDefault;
 					}
 				}
