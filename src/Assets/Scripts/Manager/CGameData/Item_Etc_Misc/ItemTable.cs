@@ -175,12 +175,18 @@ public class ItemTable
                 continue;
             }
 
+            int tidStartIndex = tidList != null ? tidList.Count : 0;
+
             // 총 가중치 (테이블에 입력된 아이템의 가중치가 다 다를 경우 합산을 위한 변수)
             int totalWeight = 0; 
 
             for (int j = 0, jmax = itemList.Count; j < jmax; ++j)
             {
                 XmlNode listNode = itemList[j];
+                if (listNode.NodeType == XmlNodeType.Comment)
+                {
+                    continue;
+                }
                 string tid = listNode.Attributes["tid"].Value;
                     
                 if (m_itemTable.ContainsKey(tid))
@@ -317,7 +323,7 @@ public class ItemTable
             // 가중치를 고려한 아이템 소환 확률
             if (probabilityPool != null)
             {
-                for (int j = 0, tidCount = tidList.Count; j < tidCount; ++j)
+                for (int j = tidStartIndex, tidCount = tidList.Count; j < tidCount; ++j)
                 {
                     string tid = tidList[j];
                     ItemModel model2 = m_itemTable[tid];
