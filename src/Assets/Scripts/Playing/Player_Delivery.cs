@@ -16,6 +16,7 @@ public class Player_Delivery : MonoBehaviour
 	private float throwPower = 0.0f; //投掷速度
 	private float throwAngle = 0.0f; //投掷角度
 	private bool enableThrow = true;
+	private Quaternion spawnPointBaseRotation = Quaternion.identity;
 
 	void Start () 
 	{
@@ -44,6 +45,7 @@ public class Player_Delivery : MonoBehaviour
 		throwInitAngle = Mathf.Clamp(throwInitAngle, 0.0f, 90.0f);
 		throwAngle = (360.0f - (90.0f - throwInitAngle));
 		spawnPoint.Rotate(Vector3.right * throwAngle);
+		spawnPointBaseRotation = spawnPoint.localRotation;
 	}
 	
 	public void ThrowDelivery(){
@@ -89,7 +91,7 @@ public class Player_Delivery : MonoBehaviour
 				}
 				
 				if(throwAngle > 0.0f){
-					spawnPoint.Rotate(Vector3.right * throwAngle);
+					spawnPoint.localRotation = spawnPointBaseRotation * Quaternion.Euler(Vector3.right * throwAngle);
 				}
 			}
 			
