@@ -135,7 +135,7 @@ public class FieldBot
 
     private void ReleaseFx()
     {
-        m_dpPet.ReleaseFx();
+        if (m_dpPet != null) { m_dpPet.ReleaseFx(); }
     }
 
     private void _Destroy()
@@ -199,13 +199,13 @@ public class PlayerDataBase_FieldBots {
 
 	public void StopSound()
 	{
-		if (m_fieldBot1.IsFieldBot())
+		if (m_fieldBot1.IsFieldBot() && m_fieldBot1.m_dpBotPrefab != null)
 		{
 			var audio = m_fieldBot1.m_dpBotPrefab.audio;
 			if ( audio ) audio.Stop();
 		}
 		
-		if (m_fieldBot2.IsFieldBot())
+		if (m_fieldBot2.IsFieldBot() && m_fieldBot2.m_dpBotPrefab != null)
 		{
 			var audio = m_fieldBot2.m_dpBotPrefab.audio;
 			if ( audio ) audio.Stop();
@@ -214,14 +214,14 @@ public class PlayerDataBase_FieldBots {
 	
 	public void StopSkillAI()
 	{
-		if (m_fieldBot1.IsFieldBot()) { m_fieldBot1.m_dpPet.IsStopSkill = true; }
-		if (m_fieldBot2.IsFieldBot()) { m_fieldBot2.m_dpPet.IsStopSkill = true; }
+		if (m_fieldBot1.IsFieldBot() && m_fieldBot1.m_dpPet != null) { m_fieldBot1.m_dpPet.IsStopSkill = true; }
+		if (m_fieldBot2.IsFieldBot() && m_fieldBot2.m_dpPet != null) { m_fieldBot2.m_dpPet.IsStopSkill = true; }
 	}
 	
 	public void RestartSkillAI()
 	{
-		if (m_fieldBot1.IsFieldBot()) { m_fieldBot1.m_dpPet.IsStopSkill = false; }
-		if (m_fieldBot2.IsFieldBot()) { m_fieldBot2.m_dpPet.IsStopSkill = false; }
+		if (m_fieldBot1.IsFieldBot() && m_fieldBot1.m_dpPet != null) { m_fieldBot1.m_dpPet.IsStopSkill = false; }
+		if (m_fieldBot2.IsFieldBot() && m_fieldBot2.m_dpPet != null) { m_fieldBot2.m_dpPet.IsStopSkill = false; }
 	}
 
     // 대표펫 지정하기
@@ -265,6 +265,8 @@ public class PlayerDataBase_FieldBots {
             if (botData != null) {
                 fieldBot.m_dpBotData = botData;
                 fieldBot.m_dpBotLevel = pet.Level;
+                fieldBot.m_dpBotBuffData = null;
+                fieldBot.BotBuffValue = 0;
 
                 if (!string.IsNullOrEmpty(botData.m_buffTID)) {
                     Asset_Buff asset_Buff = assetTable.m_buffTable;
