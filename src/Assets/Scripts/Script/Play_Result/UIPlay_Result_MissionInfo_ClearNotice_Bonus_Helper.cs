@@ -312,6 +312,14 @@ public class UIPlay_Result_MissionInfo_ClearNotice_Bonus_Helper : MonoBehaviour
 		}
 	
 		labelTotalScore.text = string.Format( "{0:n0}", resultData.m_myTotalScore );
+		if( GameState.IsGameMode_Story() == true )
+		{
+			uiStarScoreGauge.AdjustStarGauge( resultData.m_myTotalScore );
+		}
+		else
+		{
+			m_scoreStepGaugeControlForRankMode.SetStarGaugeValue( resultData.m_myTotalScore );
+		}
 		
 		m_soundControl.Stop();
 	}
