@@ -212,17 +212,17 @@ public class EventManager
                 string.Compare(itemEvetData.RewardItem.ID, assetData.ID) == 0 &&
                 string.Compare(itemEvetData.RewardItem.Value, assetData.Value) == 0)
             {
-                break;
+                return itemEvetData;
             }
             else if (string.Compare(itemEvetData.SubRewardItem.Type, assetData.Type) == 0 &&
                 string.Compare(itemEvetData.SubRewardItem.ID, assetData.ID) == 0 &&
                 string.Compare(itemEvetData.SubRewardItem.Value, assetData.Value) == 0)
             {
-                break;
+                return itemEvetData;
             }
         }
 
-        return itemEvetData;
+        return null;
     }
 
     //이벤트 타입으로 찾는다
