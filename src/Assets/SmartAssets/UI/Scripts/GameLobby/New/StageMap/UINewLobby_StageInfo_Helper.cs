@@ -124,6 +124,9 @@ public class UINewLobby_StageInfo_Helper : MonoBehaviour
 
 	private void SetStageMissionInfo(PlayerDataBase_FieldStage fieldStageDB, Shared.CStageData sd)
 	{
+		if( fieldStageDB == null )
+			return;
+
 		StageMapData stageMapData = fieldStageDB.m_fieldStage.m_currStageMapData;
 		if( stageMapData == null )
 			return;
@@ -158,6 +161,11 @@ public class UINewLobby_StageInfo_Helper : MonoBehaviour
 
 	private void SetStageFirstExperience(PlayerDataBase_FieldStage fieldStageDB, Shared.CStageData sd)
 	{
+		if( fieldStageDB == null ) {
+			m_MyRank.SetActive(sd != null);
+			return;
+		}
+
 		if( sd != null ) {
 			m_MyRank.SetActive(true);
 
