@@ -13,6 +13,8 @@ public class Trigger_LookAtPosition : MonoBehaviour
 
 	float	m_prevAddY;
 
+	float	m_absOffsetY;
+
 	bool	m_dirUp;
 	bool	m_active;					// CASE ON/OFF
 	bool	m_stop;						// 카메라이동정지 or 시작
@@ -59,11 +61,13 @@ public class Trigger_LookAtPosition : MonoBehaviour
 		{
 			m_dirUp				=	false;
 
-			m_deltaOffsetY		=	- m_deltaOffsetY;
+			m_absOffsetY		=	- m_deltaOffsetY;
 		}
 		else
 		{
 			m_dirUp				=	true;
+
+			m_absOffsetY		=	m_deltaOffsetY;
 		}
 
 	}
@@ -84,7 +88,7 @@ public class Trigger_LookAtPosition : MonoBehaviour
 		if( m_t	>	1.0f )
 			m_t	=	1.0f;
 
-		float				addY			=	Mathf.Lerp( 0.0f, m_deltaOffsetY, m_t );
+		float				addY			=	Mathf.Lerp( 0.0f, m_absOffsetY, m_t );
 
 		float				deltaAddY		=	addY - m_prevAddY;
 
