@@ -96,6 +96,8 @@ public class Trigger_RailEvent : MonoBehaviour
 		if( Input.GetKeyDown( KeyCode.Space ) == true )
 		{
 			isSucceedAnim = true;
+
+			myBasicControl.myController.Set_RailMoveState (isSucceedAnim);
 		}
 	}
 	
