@@ -173,7 +173,7 @@ public class PatchManager : Singleton<PatchManager>
             {
                 _Retry = false;
                 www = WWW.LoadFromCacheOrDownload(_URL.ToLower(), _BundleInfo.Version);
-                while (!www.isDone)
+                while (!www.isDone || !string.IsNullOrEmpty(www.error))
                 {
                     if (!string.IsNullOrEmpty(www.error))
                     {
@@ -195,7 +195,7 @@ public class PatchManager : Singleton<PatchManager>
             {
                 _BundleInfo.CacheData = www.assetBundle;
             }
-            if (_BundleInfo.Unload)
+            if (_BundleInfo.Unload && _BundleInfo.CacheData != null)
             {
                 _BundleInfo.CacheData.Unload(true);
                 _BundleInfo.CacheData = null;
