@@ -23,7 +23,7 @@ public class PetFX
         if (pool == null) return;
 
         if (m_instFx)
-            AttachTo(pool.gameObject.transform, m_instFx);
+            DespawnFX();
         m_instFx = pool.Spawn(m_fxPrefabName, m_spawnPointFx.position, Quaternion.identity);
         if(m_instFx)
         {
