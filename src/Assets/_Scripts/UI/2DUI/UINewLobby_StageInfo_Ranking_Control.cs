@@ -523,7 +523,7 @@ public class UINewLobby_StageInfo_Ranking_Control : MonoBehaviour
         }
 
         // 100% 보정
-        startIndex = startIndex < 0 ? 0 : startIndex;
+        startIndex = startIndex < 3 ? 3 : startIndex;
 
         for (int i = startIndex, max_i = listRanker.Count; i < max_i; ++i)
         {
@@ -750,7 +750,7 @@ public class UINewLobby_StageInfo_Ranking_Control : MonoBehaviour
 			if (!m_rankSlotList[i].gameObject.activeSelf)
 				continue;
 
-			SetHeartState(m_rankSlotList[i].m_BtnHeart, m_rankSlotList[i].m_imgHeart, m_rankSlotList[i].m_UserID, false);
+			SetHeartState(m_rankSlotList[i].m_BtnHeart, m_rankSlotList[i].m_imgHeart, m_rankSlotList[i].m_UserID, string.IsNullOrEmpty(m_rankSlotList[i].m_UserID));
 		}
 	}
 
