@@ -113,7 +113,8 @@ public class UINewLobby_StageInfo_Step : MonoBehaviour
 		if (!m_stepOn.activeSelf)
 			return;
 
-		m_stepOnEffect.SetActive(m_isStepOnEffect);
+		if (m_stepOnEffect != null)
+			m_stepOnEffect.SetActive(m_isStepOnEffect);
 	}
 
 	public void ActiveStepOnEffectImmediately(bool bActive)
@@ -148,7 +149,8 @@ public class UINewLobby_StageInfo_Step : MonoBehaviour
 
 		m_stepOff.SetActive(false);
 		m_stepOn.SetActive(false);
-		m_stepOnEffect.SetActive(false);
+		if (m_stepOnEffect != null)
+			m_stepOnEffect.SetActive(false);
 		m_stepOpen.SetActive(true);
 
 		// TweenScale, UICommon_Tween - Disable
