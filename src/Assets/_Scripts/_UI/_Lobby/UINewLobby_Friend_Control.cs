@@ -73,7 +73,7 @@ public class UINewLobby_Friend_Control : MonoBehaviour
 
 			if ( stage == null )
 			{
-				return;
+				continue;
 			}
 			if ( stage.Stage <= 0 )
 			{
