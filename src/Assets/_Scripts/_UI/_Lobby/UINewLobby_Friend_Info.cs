@@ -187,14 +187,14 @@ public class UINewLobby_Friend_Info : MonoBehaviour
 			friendData = dic_array[list_array[i]];
 			if (friendData == null)
 			{
-				return;
+				continue;
 			}
 
 			Shared.CStageData stage = friendData.StageData;
 
 			if ( stage == null )
 			{
-				return;
+				continue;
 			}
 			if ( stage.Stage <= 0 )
 			{
