@@ -353,6 +353,8 @@ public class UINewLobby_StageInfo_StepControl : MonoBehaviour
 
 		for( int i = stageNameLength, max = m_listStarCount.Count; i < max; i ++ )
 			Object.Destroy(m_listStarCount[i].gameObject);
+		if( m_listStarCount.Count > stageNameLength )
+			m_listStarCount.RemoveRange(stageNameLength, m_listStarCount.Count - stageNameLength);
 
 		referenceSprite.spriteName = string.Format("Num_{0}", stageName[0]);
 		referenceSprite.MakePixelPerfect();
