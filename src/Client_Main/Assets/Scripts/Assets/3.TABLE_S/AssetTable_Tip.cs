@@ -78,7 +78,7 @@ public class AssetTable_Tip
 			assetTipData	= new Asset_TipData();
 
 			xmlAttribute	= node.Attributes["tid"];				if(null != xmlAttribute)	assetTipData.m_tid				= int.Parse(xmlAttribute.Value);
-			xmlAttribute	= node.Attributes["textureRatio"];		if(null != xmlAttribute)	assetTipData.m_textureRatio		= float.Parse(xmlAttribute.Value);
+			xmlAttribute	= node.Attributes["textureRatio"];		if(null != xmlAttribute)	assetTipData.m_textureRatio		= float.Parse(xmlAttribute.Value, System.Globalization.CultureInfo.InvariantCulture);
 			xmlAttribute	= node.Attributes["distanceMin"];		if(null != xmlAttribute)	assetTipData.m_distanceMin		= int.Parse(xmlAttribute.Value);
 			xmlAttribute	= node.Attributes["distanceMax"];		if(null != xmlAttribute)	assetTipData.m_distanceMax		= int.Parse(xmlAttribute.Value);
 			xmlAttribute	= node.Attributes["missionFail"];		if(null != xmlAttribute)	assetTipData.m_missionFail		= bool.Parse(xmlAttribute.Value.ToLower());
