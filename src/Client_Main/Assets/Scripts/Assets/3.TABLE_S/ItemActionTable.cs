@@ -39,13 +39,13 @@ public class ItemAction
 	public float			m_percent
 	{
 		get { return (float)CNmssSvWrapper.getfvl(hPercent);	}
-		set {		 CNmssSvWrapper.setfvl(hPercent, (long)value);	}
+		set {		 CNmssSvWrapper.setfvl(hPercent, value);	}
 	}
 
 	public float			m_time
 	{
 		get { return (float)CNmssSvWrapper.getfvl(hTime);		}
-		set {		 CNmssSvWrapper.setfvl(hTime, (long)value);	}
+		set {		 CNmssSvWrapper.setfvl(hTime, value);	}
 	}
 
 	public int				m_score
