@@ -633,6 +633,7 @@ public class UIPlayManager : MonoBehaviour
         m_goScreenPlay.SetActive( true );
         for (int i = 0, n = m_panelScreenPlayList.Length; i < n; i++)
         {
+            m_panelScreenPlayList[i].gameObject.SetActive( true );
             m_panelScreenPlayList[i].alpha = 1f;
         }
 
@@ -654,7 +655,7 @@ public class UIPlayManager : MonoBehaviour
             bool isInactive = false;
             for (int i = 0, n = m_panelScreenPlayList.Length; i < n; i++)
             {
-                if ( m_panelScreenPlayList[i].alpha <= 0f )
+                if ( m_panelScreenPlayList[i].alpha <= 0f && m_panelScreenPlayList[i].gameObject.activeSelf )
                 {
                     m_panelScreenPlayList[i].gameObject.SetActive( false );
                     isInactive = true;
