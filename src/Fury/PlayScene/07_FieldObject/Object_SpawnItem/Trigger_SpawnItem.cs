@@ -66,6 +66,7 @@ public class Trigger_SpawnItem : Trigger_Spawn_Base
 		else if(m_random == true)
 		{
 			CalculateWeightForSpawnItemKind();
+			m_randomStaticItem = (m_resultSpawnType == SPAWN_ITEM_KIND.eStaticItem);
 		}
 
 		PlayerDataBase_FieldStage stageDB = PlayerDataBase.Instance.m_fieldStageDB;
