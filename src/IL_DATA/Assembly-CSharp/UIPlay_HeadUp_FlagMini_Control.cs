@@ -43,6 +43,8 @@ public class UIPlay_HeadUp_FlagMini_Control : MonoBehaviour
     public void ShowHeadUpFlagMini(HangFlagObject flagObject, int flagScore)
     {
         Show(true);
+        StopAllCoroutines();
+        StartCoroutine(yShowHeadUpFlagMini());
 
         m_spriteFlagMini.spriteName = flagObject.m_spriteNameMiniResult;
         m_spriteFlagMini.MakePixelPerfect();
