@@ -2013,8 +2013,8 @@ public class PluginManager : MonoBehaviour
 
         if( "OK" == result )
         {
-            List<object> inviterList = (List<object>)obj[ "inviterList" ];
-            if( inviterList == null ) return;
+            List<object> inviterList = obj.ContainsKey( "inviterList" ) ? (List<object>)obj[ "inviterList" ] : null;
+            if( inviterList == null ) inviterList = new List<object>();
 
             foreach( Dictionary<string, object> item in inviterList )
             {
