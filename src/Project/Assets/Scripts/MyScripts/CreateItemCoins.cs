@@ -135,12 +135,12 @@ public class CreateItemCoins : MonoBehaviour
                 if (_DB_ItemProbPool2.hasFieldGear)
                 {
                     m_itemModel01 = _ItemTable.GetDynamicItemPrefabForSpawn(-1);
-                    m_itemModel02 = _ItemTable.GetDynamicItemPrefabForSpawn(m_itemModel01.pid);
+                    m_itemModel02 = _ItemTable.GetDynamicItemPrefabForSpawn(m_itemModel01 != null ? m_itemModel01.pid : -1);
                 }
                 else
                 {
                     m_itemModel01 = _ItemTable.GetSubDynamicItemModel(_DB_ItemProbPool2.SubDynamicItemProbPool, -1);
-                    m_itemModel02 = _ItemTable.GetSubDynamicItemModel(_DB_ItemProbPool2.SubDynamicItemProbPool, m_itemModel01.pid);
+                    m_itemModel02 = _ItemTable.GetSubDynamicItemModel(_DB_ItemProbPool2.SubDynamicItemProbPool, m_itemModel01 != null ? m_itemModel01.pid : -1);
                 }
                 break;
         }
