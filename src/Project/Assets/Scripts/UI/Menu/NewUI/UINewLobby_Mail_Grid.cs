@@ -108,7 +108,7 @@ public class UINewLobby_Mail_Grid : MonoBehaviour
 			mailenumerator.MoveNext();
 			UINewLobby_Mail_SlotHelper	slot = mailenumerator.Current.Value;
 			if(slot)
-				slot.SetMailInfo(m_MailList[i]);
+				slot.SetMailInfo(slot.m_mailData);
 		}
 
 		Dictionary<byte[], UINewLobby_Mail_SlotHelper>.Enumerator	giftenumerator = m_giftSlotDic.GetEnumerator();
@@ -117,7 +117,7 @@ public class UINewLobby_Mail_Grid : MonoBehaviour
 			giftenumerator.MoveNext();
 			UINewLobby_Mail_SlotHelper	slot = giftenumerator.Current.Value;
 			if(slot)
-				slot.SetMailInfo(m_GiftList[i]);
+				slot.SetMailInfo(slot.m_mailData);
 		}
 
 		Dictionary<byte[], UINewLobby_Mail_GM_SlotHelper>.Enumerator	gmenumerator = m_gmSlotDic.GetEnumerator();
