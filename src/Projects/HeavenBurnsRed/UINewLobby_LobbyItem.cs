@@ -70,6 +70,7 @@ public class UINewLobby_LobbyItem : MonoBehaviour
 
 		// 사용중 잠금 체크
 		bool checkUsing = false;
+		this.KeepAutoUsingKey = string.Format(Asset_Common.AutoUsingItem, m_tid);
 		if( GameState.IsGameMode_Story() ||
 			GameState.IsGameMode_WeekRanking() ) {
 			checkUsing = this.CheckLockType();
