@@ -45,6 +45,8 @@ public class Player_ShieldControl : MonoBehaviour
 		if (m_currentShield && m_actionTID == itemAction.m_tid)
 			return;
 
+		DespawnShieldItem();
+
 		// 쉴드 아이템 스폰 
 		m_currentShield 			= itemPool.Spawn(itemAction.m_prefab, m_spawnPointShield.position, Quaternion.identity);
 		if(m_currentShield)
