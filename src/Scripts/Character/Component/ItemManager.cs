@@ -211,7 +211,7 @@ public class ItemManager : MonoBehaviour
 					// 랜덤 확률
 					for( int i = 0; i < MAX_CHANCE; ++i )
 					{
-						if( totalPrefabCount < prefabs ) // 에너지볼 중복 방지
+						if( totalPrefabCount <= prefabs ) // 에너지볼 중복 방지
 						{
 							continue;
 						}
@@ -292,7 +292,10 @@ public class ItemManager : MonoBehaviour
 							}
 						}
 						
-						chanceEnerygBalls.Add( prefabs );
+						if( totalPrefabCount > prefabs )
+						{
+							chanceEnerygBalls.Add( prefabs );
+						}
 					}
 				}
 				else
@@ -428,7 +431,7 @@ public class ItemManager : MonoBehaviour
 			// 랜덤 확률
 			for( int i = 0; i < MAX_CHANCE; ++i )
 			{
-				if( totalPrefabCount < prefabs ) // 에너지볼 중복 방지
+				if( totalPrefabCount <= prefabs ) // 에너지볼 중복 방지
 				{
 					continue;
 				}
