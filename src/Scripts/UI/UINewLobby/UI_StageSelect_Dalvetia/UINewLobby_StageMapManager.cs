@@ -476,9 +476,12 @@ public class UINewLobby_StageMapManager
 
             if (mapData.m_stageType != Asset_Common.StageType.Stage_Gateway)
             {
-                if (stage <= clearCount)
+                for (int j = 0; j < clearCount; j++)
                 {
-                    starCount += userData.StageList[stage - 1].AchieveStar;
+                    if (userData.StageList[j].Stage == stage)
+                    {
+                        starCount += userData.StageList[j].AchieveStar;
+                    }
                 }
             }
             else
