@@ -51,6 +51,16 @@ public class PetSkill_ActionPerReCoolTime : MonoBehaviour
 
         StopAllCoroutines();
         m_petMoveInfo.m_isMoveToDest = false;
+        m_isReCoolTime = false;
+        m_isEnableAction = false;
+
+        FieldBot fieldBot = GetFieldBotByOrder();
+        if (fieldBot != null)
+        {
+            fieldBot.SetInputDisable(false);
+            fieldBot.SetReCoolTime(false);
+        }
+
         m_startT = -10.0f;
         m_tempCooTime = 0.0f;
         m_isHoldCoolTime = false;
