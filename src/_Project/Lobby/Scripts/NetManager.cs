@@ -1519,7 +1519,10 @@ public class NetManager : MonoBehaviour
 
 		if (GameState.IsLobbyScene())
 		{
-			helper.OpenWorldChallenge();
+			if (helper != null)
+			{
+				helper.OpenWorldChallenge();
+			}
 			UILobbyManager.Instance.ActiveNationSlectHelper(false);
 		}
 		else
