@@ -2158,7 +2158,8 @@ public class UILobbyManager : MonoBehaviour
 
         yield return new WaitForSeconds(2.5f);
 
-        gateStepControl.ActiveOpenGateLock(false);
+        if(gateStepControl != null)
+            gateStepControl.ActiveOpenGateLock(false);
 
         float fdelayTime = 0f;
         UINewLobby_StageInfo_StepControl nextStepControl = stageMapManager.Get((short)(_GateID + 1));
