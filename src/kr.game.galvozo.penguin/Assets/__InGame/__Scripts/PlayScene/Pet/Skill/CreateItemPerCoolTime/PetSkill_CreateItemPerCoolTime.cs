@@ -212,7 +212,7 @@ public class PetSkill_CreateItemPerCoolTime : MonoBehaviour
 			}
 			
 			rand = Random.Range(0, m_tempProbabilityPool.size);
-			var pid2 = m_tempProbabilityPool[rand];
+			var pid2 = (m_tempProbabilityPool.size > 0) ? m_tempProbabilityPool[rand] : pid;
 			
 			var item2 = AssetTable.Instance.m_ItemTable.GetItemModelForPID(pid);
 			
