@@ -55,6 +55,11 @@ public class Trigger_KillZombie : MonoBehaviour
 		}
 		
 
+		if (!zombieHelper)
+		{
+			return;
+		}
+
 		PlayerDataBase.Instance.m_fieldMissionDB.CheckMission(Asset_Common.MissionType.eKillZombie);
 		DB_PlayScene.Instance.PlayLog(2, 1);
 		
