@@ -35,7 +35,7 @@ public class TierManager : Singleton<TierManager>
 
 			Tier_Detail tier = new Tier_Detail();
 			tier.ID = int.Parse(node.Attributes["id"].Value);
-			tier.Rate = float.Parse(node.Attributes["rate"].Value);
+			tier.Rate = float.Parse(node.Attributes["rate"].Value, System.Globalization.CultureInfo.InvariantCulture);
 			tier.SpriteName = node.Attributes["sprite"].Value;
 			m_tierList.Add(tier);
 		}
