@@ -67,10 +67,10 @@ public class Asset_Buff
 		attr = node.Attributes["text_tid2"];			if (attr != null)	buff.m_textTID2 = int.Parse(attr.Value);
 		attr = node.Attributes["type"];					if (attr != null)	buff.m_type = Asset_Common.GetBuffType(attr.Value);
 		attr = node.Attributes["final"];				if (attr != null)	buff.m_final = bool.Parse(attr.Value);
-		attr = node.Attributes["add_value"];			if (attr != null)	{ buff.m_addValueF = float.Parse(attr.Value); buff.m_addValueI = (int)buff.m_addValueF; }
-		attr = node.Attributes["per_level"];			if (attr != null)	buff.m_perLevelF = float.Parse(attr.Value);
-		attr = node.Attributes["cooltime"];				if (attr != null)	buff.m_coolTime = float.Parse(attr.Value);
-		attr = node.Attributes["active_time"];			if (attr != null)	buff.m_activeTime = float.Parse(attr.Value);
+		attr = node.Attributes["add_value"];			if (attr != null)	{ buff.m_addValueF = float.Parse(attr.Value, System.Globalization.CultureInfo.InvariantCulture); buff.m_addValueI = (int)buff.m_addValueF; }
+		attr = node.Attributes["per_level"];			if (attr != null)	buff.m_perLevelF = float.Parse(attr.Value, System.Globalization.CultureInfo.InvariantCulture);
+		attr = node.Attributes["cooltime"];				if (attr != null)	buff.m_coolTime = float.Parse(attr.Value, System.Globalization.CultureInfo.InvariantCulture);
+		attr = node.Attributes["active_time"];			if (attr != null)	buff.m_activeTime = float.Parse(attr.Value, System.Globalization.CultureInfo.InvariantCulture);
 		attr = node.Attributes["item_tid"];				if (attr != null)	buff.m_itemTID = attr.Value;
 		attr = node.Attributes["item_count"];			if (attr != null)	buff.m_itemCount = int.Parse(attr.Value);
 		attr = node.Attributes["gear_tid"];				if (attr != null)	buff.m_gearTID = attr.Value;
@@ -101,7 +101,7 @@ public class Asset_Buff
 		LobbyBuff lobbyBuff = new LobbyBuff();
 		lobbyBuff.m_tid = node.Attributes["tid"].Value;
 		lobbyBuff.m_type = Asset_Common.GetLobbyBuffType(node.Attributes["type"].Value);
-		lobbyBuff.m_value = float.Parse(node.Attributes["value"].Value);
+		lobbyBuff.m_value = float.Parse(node.Attributes["value"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
 		m_buffLobbyDic.Add(lobbyBuff.m_tid, lobbyBuff);
 	}

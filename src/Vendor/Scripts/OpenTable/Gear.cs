@@ -142,7 +142,7 @@ public class Asset_Gear
 			if( string.IsNullOrEmpty( attr.Value ) )
 				elementAsset.m_gearTime = 0.0f;
 			else
-				elementAsset.m_gearTime = float.Parse( attr.Value );
+				elementAsset.m_gearTime = float.Parse( attr.Value, System.Globalization.CultureInfo.InvariantCulture );
 		}
 		
 		attr = childNode.Attributes ["gear_can_dive_falling"];

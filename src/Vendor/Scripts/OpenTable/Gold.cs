@@ -78,7 +78,7 @@ public class Asset_Gold
 
 					attr = childNode.Attributes ["bonus"];
 					if ( attr != null )
-						elementAsset.m_bonus = float.Parse( attr.Value );
+						elementAsset.m_bonus = float.Parse( attr.Value, System.Globalization.CultureInfo.InvariantCulture );
 					
 					m_goldDic.Add(elementAsset.m_tid, elementAsset);
 				}

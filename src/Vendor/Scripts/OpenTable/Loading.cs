@@ -111,7 +111,7 @@ public class AssetTable_Loading
 		XmlAttribute attribute = null;
 		attribute = node.Attributes["commonRatio"];
 		if ( null != attribute ) {
-			ratio = float.Parse( attribute.Value );
+			ratio = float.Parse( attribute.Value, System.Globalization.CultureInfo.InvariantCulture );
 		}
 		
 		XmlAttribute tipTid = null;
@@ -129,7 +129,7 @@ public class AssetTable_Loading
 					continue;
 
 				data.m_tipTid = int.Parse( tipTid.Value );
-				data.m_ratio = float.Parse( tipRatio.Value );
+				data.m_ratio = float.Parse( tipRatio.Value, System.Globalization.CultureInfo.InvariantCulture );
 				list.Add( data );
 			}
 		}

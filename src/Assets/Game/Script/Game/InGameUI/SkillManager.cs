@@ -84,7 +84,7 @@ public class SkillManager
 					XmlAttribute _NodeAttr = _Node.Attributes["levelvalue"];
 					if (_NodeAttr != null)
 					{
-						_Sk.LevelValue = float.Parse(_NodeAttr.Value);
+						_Sk.LevelValue = float.Parse(_NodeAttr.Value, System.Globalization.CultureInfo.InvariantCulture);
 					}
 					_NodeAttr = _Node.Attributes["iconInGame"];
 					if (_NodeAttr != null)
@@ -99,7 +99,7 @@ public class SkillManager
 					_NodeAttr = _Node.Attributes["time"];
 					if (_NodeAttr != null)
 					{
-						_Sk.KeepTime = float.Parse(_NodeAttr.Value);
+						_Sk.KeepTime = float.Parse(_NodeAttr.Value, System.Globalization.CultureInfo.InvariantCulture);
 					}
 
 					_Sk.CurrentLevel = -1;

@@ -148,8 +148,8 @@ public class ItemActionTable
 					xmlAttribute = node.Attributes["tid"		];	if(null != xmlAttribute)	itemAction.m_tid		= xmlAttribute.Value;
 					xmlAttribute = node.Attributes["type"		];	if(null != xmlAttribute)	itemAction.m_type		= Asset_Common.GetActionType(xmlAttribute.Value);
 					xmlAttribute = node.Attributes["value"		];	if(null != xmlAttribute)	itemAction.m_value		= int.Parse(xmlAttribute.Value);
-					xmlAttribute = node.Attributes["percent"	];	if(null != xmlAttribute)	itemAction.m_percent	= float.Parse(xmlAttribute.Value);
-					xmlAttribute = node.Attributes["time"		];	if(null != xmlAttribute)	itemAction.m_time		= float.Parse(xmlAttribute.Value);
+					xmlAttribute = node.Attributes["percent"	];	if(null != xmlAttribute)	itemAction.m_percent	= float.Parse(xmlAttribute.Value, System.Globalization.CultureInfo.InvariantCulture);
+					xmlAttribute = node.Attributes["time"		];	if(null != xmlAttribute)	itemAction.m_time		= float.Parse(xmlAttribute.Value, System.Globalization.CultureInfo.InvariantCulture);
 					xmlAttribute = node.Attributes["score"		];	if(null != xmlAttribute)	itemAction.m_score		= int.Parse(xmlAttribute.Value);
 					xmlAttribute = node.Attributes["isCount"	];	if(null != xmlAttribute)	itemAction.m_isCount	= bool.Parse(xmlAttribute.Value);
 					xmlAttribute = node.Attributes["inchantID"];
