@@ -607,6 +607,10 @@ public class ItemTable
         for (int i = 0, max = itemBundleList.Count; i < max; ++i)   // root/ItemBundleList/Bundle
         {
             XmlNode node = itemBundleList[i];
+            if (node.NodeType == XmlNodeType.Comment)
+            {
+                continue;
+            }
 
             attribute = node.Attributes["tid"];
             int key = int.Parse(attribute.Value);

@@ -134,6 +134,8 @@ public class ItemActionTable
 				{
 					XmlNode node;
 					node = xnlChild[j];
+					if (node.NodeType == XmlNodeType.Comment)
+						continue;
 
 					if(m_itemActions.ContainsKey(node.Attributes["tid"].Value))
 					{
