@@ -97,7 +97,9 @@ public class FriendSlot : MonoBehaviour
 		if( info != null ) {
 			if( System.DateTime.UtcNow > info.SendDate ) {
 				//	전송 가능.
-				RefreshRequestState();
+				if( m_RequestLockButton.activeSelf ) {
+					RefreshRequestState();
+				}
 				m_RequestLockButton.SetActive( false );
 				m_RequestUnlockButton.SetActive( true );
 
@@ -114,7 +116,9 @@ public class FriendSlot : MonoBehaviour
 					} else {
 						m_RequestHeartIcon.spriteName = "UI_Icon_heart_half_S";
 						m_RequestHeartIcon.transform.localScale = m_vRequestScaleOn;
-						Asset_Common.SetActivityChildUI( m_Request, true );
+						if( !m_RequestState ) {
+							Asset_Common.SetActivityChildUI( m_Request, true );
+						}
 						m_RequestLockLabel.color = m_cloroDefault;
 					}
 				}
