@@ -126,7 +126,7 @@ public class UINewLobby_Mail_Grid : MonoBehaviour
 			gmenumerator.MoveNext();
 			UINewLobby_Mail_GM_SlotHelper	slot = gmenumerator.Current.Value;
 			if(slot)
-				slot.SetMailInfo(m_MailBoxList[i]);
+				slot.SetMailInfo(m_MailBoxList.Find(e => e._id == slot.m_mailId));
 		}
 	}
 
