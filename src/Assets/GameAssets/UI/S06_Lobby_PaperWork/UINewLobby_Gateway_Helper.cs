@@ -216,7 +216,7 @@ public class UINewLobby_Gateway_Helper : MonoBehaviour
 		short requireStarCnt = 0;
 		for(short i=1; i<(userData.StageList.Count+1); i++) 
 		{
-			StageMapData stageMapData = stageXML.GetStageMapData((short)i);
+			StageMapData stageMapData = stageXML.GetStageMapData((short)userData.StageList[(int)(i-1)].Stage);
 			if(stageMapData.m_stageType != Asset_Common.StageType.Stage_Gateway)
 			{
 				requireStarCnt += userData.StageList[(int)(i-1)].AchieveStar;

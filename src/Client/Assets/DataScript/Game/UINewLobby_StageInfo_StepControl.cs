@@ -199,9 +199,9 @@ public class UINewLobby_StageInfo_StepControl : MonoBehaviour
 				return (e.Stage == prevStageDBKey);
 			}) )
 			{
-				if( uiUserData.StageList[prevStageDBKey - 1].AchieveStar == 2 )
+				if( uiUserData.StageList.Find(e => e.Stage == prevStageDBKey).AchieveStar == 2 )
 					m_eventSetpOnStartDelayTime = 0.65f;
-				else if( uiUserData.StageList[prevStageDBKey - 1].AchieveStar == 3 )
+				else if( uiUserData.StageList.Find(e => e.Stage == prevStageDBKey).AchieveStar == 3 )
 					m_eventSetpOnStartDelayTime = 2.30f;
 			}
 		}
