@@ -23,6 +23,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APhoneWithCommaDecimalsReadsTheTablesDecimalsAsWritten()
+		{
+			System.Globalization.CultureInfo phone = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			comma.NumberFormat.NumberGroupSeparator = ".";
+			System.Globalization.CultureInfo.CurrentCulture = comma;
+			try
+			{
+				AssetTable table = ShippedData.Load();
+
+				Assert.Equal(0.99f, table.m_cashTable.GetAssetData("cash_010").m_dollar);
+				Assert.Equal(9.99f, table.m_cashTable.GetAssetPackageData("package_novice").m_originDollar);
+				Assert.Equal(0.5f, table.m_buffTable.GetBuff(1, "buff_gear_rocket00").m_addValueF);
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = phone;
+			}
+		}
+
+		[Fact]
 		public void BlockStageKeepsTheBlockRunAndTheNextOneOn()
 		{
 			AssetTable table = ShippedData.BuildStartScene();
