@@ -280,6 +280,8 @@ namespace Tests
 				run.Do("wait 0.5");
 				Assert.Contains("Label_FlagScoreMini: + " + string.Format("{0:n0}", low), run.Screen());
 				Assert.True(Spawned("Object", TriggerPrefabs.Flag) && Spawned("FX", TriggerPrefabs.FlagFx));
+				run.Do("wait 1.5");
+				Assert.DoesNotContain("Label_FlagScoreMini", run.Screen());
 
 				// Its missions done, a runner thrown up by a pad (the air action's enchant shows) hangs a higher flag,
 				// shown big with the score.
