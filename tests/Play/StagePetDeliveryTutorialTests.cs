@@ -170,6 +170,15 @@ namespace Tests
 				Assert.Equal(CommonEnum.DEATH_STATE.eNone, player.outerDeathState);
 				Assert.DoesNotContain("panel UIPlayManager/Panel_HUD/LifeBack", run.Screen());
 				run.Until(() => player.isAutoRun && player.canControl);
+
+				// Jump and delivery, both tapped before the tutorial's wait for no input ends: the run keeps its speed.
+				Tutorial<Tutorial12Control>(12, 5.0f, t => t.m_timeScale = 0.5f);
+				run.Until(() => tutorial.IsProgress);
+				run.Do("tap UIPlayManager/TutorialPosition/TutorialPlayUI12(Clone)/Button_Left");
+				TapTutorial(run, 12, "Button_Right");
+				run.Until(() => !tutorial.IsProgress);
+				run.Do("wait 1.5");
+				Assert.Equal(1.0f, Time.timeScale);
 			}
 		}
 
