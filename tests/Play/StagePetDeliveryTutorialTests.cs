@@ -171,6 +171,11 @@ namespace Tests
 				Assert.DoesNotContain("panel UIPlayManager/Panel_HUD/LifeBack", run.Screen());
 				run.Until(() => player.isAutoRun && player.canControl);
 
+				// The combo jump, its quick version: once jumped, the tutorial is over and the player's input is his own.
+				Tutorial<Tutorial05Control>(5, 5.0f, null);
+				TapTutorial(run, 5, "Button");
+				run.Until(() => !tutorial.IsProgress && !player.IsJumping());
+
 				// Jump and delivery, both tapped before the tutorial's wait for no input ends: the run keeps its speed.
 				Tutorial<Tutorial12Control>(12, 5.0f, t => t.m_timeScale = 0.5f);
 				run.Until(() => tutorial.IsProgress);
