@@ -55,7 +55,9 @@ public class FriendSlot : MonoBehaviour
 		if( info != null ) {
 			if( System.DateTime.UtcNow > info.SendDate ) {
 				//	전송 가능.
-				RefreshSendState();
+				if( m_SendLockButton.activeSelf ) {
+					RefreshSendState();
+				}
 				m_SendLockButton.SetActive( false );
 				m_SendUnlockButton.SetActive( true );
 
@@ -71,7 +73,9 @@ public class FriendSlot : MonoBehaviour
 					} else {
 						m_SendHeartIcon.spriteName = "UI_icon_heart_ask";
 						m_SendHeartIcon.transform.localScale = m_vSendScaleOn;
-						Asset_Common.SetActivityChildUI( m_Send, true );
+						if( !m_SendState ) {
+							Asset_Common.SetActivityChildUI( m_Send, true );
+						}
 						m_SendLockLabel.color = m_cloroDefault;
 					}
 				}
@@ -93,7 +97,9 @@ public class FriendSlot : MonoBehaviour
 		if( info != null ) {
 			if( System.DateTime.UtcNow > info.SendDate ) {
 				//	전송 가능.
-				RefreshRequestState();
+				if( m_RequestLockButton.activeSelf ) {
+					RefreshRequestState();
+				}
 				m_RequestLockButton.SetActive( false );
 				m_RequestUnlockButton.SetActive( true );
 
@@ -110,7 +116,9 @@ public class FriendSlot : MonoBehaviour
 					} else {
 						m_RequestHeartIcon.spriteName = "UI_Icon_heart_half_S";
 						m_RequestHeartIcon.transform.localScale = m_vRequestScaleOn;
-						Asset_Common.SetActivityChildUI( m_Request, true );
+						if( !m_RequestState ) {
+							Asset_Common.SetActivityChildUI( m_Request, true );
+						}
 						m_RequestLockLabel.color = m_cloroDefault;
 					}
 				}

@@ -39,13 +39,13 @@ public class ItemAction
 	public float			m_percent
 	{
 		get { return (float)CNmssSvWrapper.getfvl(hPercent);	}
-		set {		 CNmssSvWrapper.setfvl(hPercent, (long)value);	}
+		set {		 CNmssSvWrapper.setfvl(hPercent, value);	}
 	}
 
 	public float			m_time
 	{
 		get { return (float)CNmssSvWrapper.getfvl(hTime);		}
-		set {		 CNmssSvWrapper.setfvl(hTime, (long)value);	}
+		set {		 CNmssSvWrapper.setfvl(hTime, value);	}
 	}
 
 	public int				m_score
@@ -134,6 +134,8 @@ public class ItemActionTable
 				{
 					XmlNode node;
 					node = xnlChild[j];
+					if (node.NodeType == XmlNodeType.Comment)
+						continue;
 
 					if(m_itemActions.ContainsKey(node.Attributes["tid"].Value))
 					{
@@ -148,8 +150,8 @@ public class ItemActionTable
 					xmlAttribute = node.Attributes["tid"		];	if(null != xmlAttribute)	itemAction.m_tid		= xmlAttribute.Value;
 					xmlAttribute = node.Attributes["type"		];	if(null != xmlAttribute)	itemAction.m_type		= Asset_Common.GetActionType(xmlAttribute.Value);
 					xmlAttribute = node.Attributes["value"		];	if(null != xmlAttribute)	itemAction.m_value		= int.Parse(xmlAttribute.Value);
-					xmlAttribute = node.Attributes["percent"	];	if(null != xmlAttribute)	itemAction.m_percent	= float.Parse(xmlAttribute.Value);
-					xmlAttribute = node.Attributes["time"		];	if(null != xmlAttribute)	itemAction.m_time		= float.Parse(xmlAttribute.Value);
+					xmlAttribute = node.Attributes["percent"	];	if(null != xmlAttribute)	itemAction.m_percent	= float.Parse(xmlAttribute.Value, System.Globalization.CultureInfo.InvariantCulture);
+					xmlAttribute = node.Attributes["time"		];	if(null != xmlAttribute)	itemAction.m_time		= float.Parse(xmlAttribute.Value, System.Globalization.CultureInfo.InvariantCulture);
 					xmlAttribute = node.Attributes["score"		];	if(null != xmlAttribute)	itemAction.m_score		= int.Parse(xmlAttribute.Value);
 					xmlAttribute = node.Attributes["isCount"	];	if(null != xmlAttribute)	itemAction.m_isCount	= bool.Parse(xmlAttribute.Value);
 					xmlAttribute = node.Attributes["inchantID"];
