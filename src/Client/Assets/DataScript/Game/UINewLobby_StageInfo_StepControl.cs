@@ -194,14 +194,15 @@ public class UINewLobby_StageInfo_StepControl : MonoBehaviour
 		CUserData uiUserData = NetManager.Instance.UserData;
 		if( uiUserData != null )
 		{
-			if( uiUserData.StageList.Exists(delegate(CStageData e)
+			CStageData prevStage = uiUserData.StageList.Find(delegate(CStageData e)
 			                                {
 				return (e.Stage == prevStageDBKey);
-			}) )
+			});
+			if( prevStage != null )
 			{
-				if( uiUserData.StageList.Find(e => e.Stage == prevStageDBKey).AchieveStar == 2 )
+				if( prevStage.AchieveStar == 2 )
 					m_eventSetpOnStartDelayTime = 0.65f;
-				else if( uiUserData.StageList.Find(e => e.Stage == prevStageDBKey).AchieveStar == 3 )
+				else if( prevStage.AchieveStar == 3 )
 					m_eventSetpOnStartDelayTime = 2.30f;
 			}
 		}
