@@ -163,6 +163,15 @@ namespace Tests
 				run.CloseLobbyWindows();
 				run.Until(() => run.Screen().Contains("Label_StageNum: Stage Downtown 2"));
 				Assert.NotNull(Commands.Find(Lobby + "Panel_StageMap/DragPanel_Stage/Map/Stage_1/Spot/Achieve/Star3"));	// the first clear's stars, by its spot's event
+
+				// Stage 2 with the server gone: Home at the result can't send the play, and the notice says so.
+				run.Do("tap " + Lobby + "Panel_StageInfo/Button_Ready", "tap " + Lobby + "Panel_StageReady/Button_Start");
+				run.Until(() => Application.loadedLevelName == "Play" && UIPlayManager.Instance.StartControl != null);
+				StageRun.TapStart(run, "StageMode");
+				run.Server.Stop();
+				run.Do("tap UIPlayManager/Panel_HUD/Button_Pause", "tap UIPlayManager/PauseMenu/Panel_PauseMenu/ModeStage/Button_Quit",
+					"tap " + Result + "Step01/Button_Next", "tap " + Result + "Step02/Home2/Button_Home");
+				run.Until(() => run.Screen().Contains("Label_Text: Could not read the game settings."));
 			}
 		}
 	}

@@ -32,6 +32,10 @@ public class UIBusyMark : MonoBehaviour {
 
 	void Awake()
 	{
+		if(m_busyMark == null)
+		{
+			return;
+		}
 		m_busyMark.enabled = false;
 	}
 
@@ -54,12 +58,15 @@ public class UIBusyMark : MonoBehaviour {
 		m_refCount = 0;
 		m_showBilling = false;
 		StopCoroutine("ShowCoroutine");
-		m_busyMark.gameObject.SetActive(false);
+		if(m_busyMark != null)
+		{
+			m_busyMark.gameObject.SetActive(false);
+		}
 	}
 
 	public void Show(string text, float waitTime = 0.0f)
 	{
-		if(++m_refCount > 1)
+		if(++m_refCount > 1 || m_busyMark == null)
 		{
 			return;
 		}
@@ -90,6 +97,10 @@ public class UIBusyMark : MonoBehaviour {
 		}
 
 		m_showBilling = true;
+		if(m_busyMark == null)
+		{
+			return;
+		}
 		m_busyMarkLabel.text = text;
 		m_busyMarkLabel.font = LocalizeManager.Instance.GetFont();
 		StartCoroutine("ShowCoroutine", 0.0f);
