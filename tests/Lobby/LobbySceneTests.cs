@@ -189,6 +189,14 @@ namespace Tests
 				run.Do("tap " + Lobby + "Panel_LevelUp/Button_Close", "tap " + Select + "Tab_Bot", "tap " + Bot + "Lock/Tween/Button_Money", "tap " + Bot + "Lock/Tween/Button_Buy");
 				run.Do("tap " + Bot + "UnLock/Button_Select");
 				run.Until(() => NetManager.Instance.UserData.MainPetID1 == "bot_005h");
+
+				// The first bot's button shows its skill for a moment; tapped again while it shows, it still fades away.
+				const string BotSlots = Lists + "Panel_Bot/BotSlots/";
+				UIPanel skill = UnityPlayer.Commands.Find(BotSlots + "Panel_FstSkill").GetComponent<UIPanel>();
+				run.Do("tap " + BotSlots + "Button_Bot1", "wait 0.5");
+				Assert.Equal(1.0f, skill.alpha);
+				run.Do("tap " + BotSlots + "Button_Bot1", "wait 2");
+				Assert.Equal(0.0f, skill.alpha);
 			}
 		}
 

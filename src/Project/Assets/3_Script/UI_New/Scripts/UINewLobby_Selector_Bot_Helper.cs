@@ -152,11 +152,6 @@ public class UINewLobby_Selector_Bot_Helper : MonoBehaviour
     //보조로봇1 상세버튼
     public IEnumerator ActiveFstBotSkill()
     {
-        if (0f != m_FstSkill.alpha)
-        {
-            StopCoroutine("ActiveFstBotSkill");
-        }
-
         LocalizeManager localManager = LocalizeManager.Instance;
 
         m_labelFstSkill.gameObject.SetActive(false);
@@ -208,11 +203,6 @@ public class UINewLobby_Selector_Bot_Helper : MonoBehaviour
     //보조로봇2 상세버튼
     public IEnumerator ActiveSndBotSkill()
     {
-        if (0f != m_SndSkill.alpha)
-        {
-            StopCoroutine("ActiveSndBotSkill");
-        }
-
         LocalizeManager localManager = LocalizeManager.Instance;
 
         m_labelSndSkill.gameObject.SetActive(false);
@@ -275,10 +265,18 @@ public class UINewLobby_Selector_Bot_Helper : MonoBehaviour
 
         if (m_buttonFst == go)
         {
+            if (0f != m_FstSkill.alpha)
+            {
+                StopCoroutine("ActiveFstBotSkill");
+            }
             StartCoroutine("ActiveFstBotSkill");
         }
         else if (m_buttonSnd == go)
         {
+            if (0f != m_SndSkill.alpha)
+            {
+                StopCoroutine("ActiveSndBotSkill");
+            }
             StartCoroutine("ActiveSndBotSkill");
         }
 
