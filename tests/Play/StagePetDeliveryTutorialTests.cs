@@ -48,6 +48,7 @@ namespace Tests
 				Assert.Contains("Label_AreaTitle: Downtown", area);
 				Assert.Contains("Label_AreaComment: Delivery to 0", area);
 				Assert.Equal(1, Delivery.m_deliveryNpcCount);
+				Assert.Equal(1, DB_PlayScene.Instance.m_PlayLogDB.GetPlayLog((int)DB_PlayLog.Type.eLog_SpawnNpcCount_DeliveryNpc));	// the runner's colliders pass it once
 
 				// The NPC comes out of the Npc pool; the slide pad throws a box instead of sliding, and 14 m before the NPC
 				// the box falls into its hands: the delivery is counted and scores.

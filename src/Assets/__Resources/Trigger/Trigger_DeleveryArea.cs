@@ -11,6 +11,8 @@ public class Trigger_DeleveryArea : MonoBehaviour
   //------------------------------------------------
   private void OnTriggerEnter( Collider other )
   {
+    if(!other.CompareTag("YE_HERO")) { return; }
+
     DB_DeliveryCommonInfo deliveryCommonDB = DB_PlayScene.Instance.m_DeliveryCommonDB;
     deliveryCommonDB.m_deliveryNpcCount = deliveryNpcCount;
     DB_PlayScene.Instance.PlayLog(9, deliveryNpcCount);
