@@ -513,7 +513,7 @@ public class EventManager
                 }
             case CGameDefine.MailType.ShopDisCountEvent:
                 {
-                    return GetMailMessage_ShopDisCount(strItemName, strName, strValue);
+                    return GetMailMessage_ShopDisCount(strName, strItemName, strValue);
                 }
             case CGameDefine.MailType.LevelUpEvent:
                 {
