@@ -50,6 +50,7 @@ public class UILobby_Rank_Ranker : MonoBehaviour
 					{
 						helper.m_labelRankNumber.text = count.ToString();
 						sb.Remove(0, sb.Length);
+						sb.AppendFormat("{0:n0}", friendData.WeekRankScore);
                         helper.m_labelScore.text = sb.ToString();
 						helper.m_labelUserName.text = name;
 						helper.m_labelUserName.font = font;
